@@ -1,0 +1,61 @@
+using System;
+using ElreVio.ContainersVer2Module.Infrastructure.Adapters;
+using System.ComponentModel;
+using System.Windows.Forms;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Properties;
+using Owen.ProgrammableRelay;
+
+namespace ElreVio.ContainersVer2Module.Infrastructure.Details
+{
+	public sealed class VariableDescriptorCell : DataGridViewTextBoxCell
+	{
+		public override void InitializeEditingControl(int rowIndex, object initialFormattedValue,
+			DataGridViewCellStyle dataGridViewCellStyle)
+		{
+			base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+			// Only a VariableDescriptorColumn can set up the editor, because it holds the
+			// presenter factory.
+			if (!(OwningColumn is VariableDescriptorColumn editingPresenterColumn)) throw new InvalidOperationException();
+
+			// This cast holds because EditType is LabelButtonEditingControl.
+			var editingControl = (LabelButtonEditingControl)DataGridView.EditingControl;
+			editingPresenterColumn.InitializeEditingControl(editingControl,
+				OwningRow.DataBoundItem);
+		}
+
+		public override Type ValueType => typeof(IVariableDescriptor);
+
+		public override Type FormattedValueType => typeof(IVariableDescriptor);
+
+		public override Type EditType => typeof(LabelButtonEditingControl);
+
+		public override object DefaultNewRowValue => null;
+
+		/// <summary>
+		/// Any value that is not an IVariableDescriptor, null included, shows the empty-variable
+		/// text; otherwise the variable name is shown.
+		/// </summary>
+		protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+			TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter,
+			DataGridViewDataErrorContexts context)
+		{
+			if (!(value is IVariableDescriptor descriptor))
+			{
+				return Resources.EmptyVariable;
+			}
+			return descriptor.NameVariable;
+		}
+
+		public override bool ReadOnly
+		{
+			get
+			{
+				// Rows whose parameter type cannot be bound become read-only; rows with no
+				// ParameterViewModel fall back to the stored flag.
+				return OwningRow.DataBoundItem is ParameterViewModel viewModel ? viewModel.IsTypeNotSupportedForBinding() : base.ReadOnly;
+			}
+			set => base.ReadOnly = value;
+		}
+	}
+}

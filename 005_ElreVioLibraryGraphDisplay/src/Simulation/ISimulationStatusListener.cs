@@ -1,0 +1,20 @@
+using System;
+using ElreVio.GraphicInterfaces;
+using ElreVio.LibraryGraphDisplay.ActionType;
+
+namespace ElreVio.LibraryGraphDisplay.Simulation
+{
+    /// <summary>
+    /// Receives variable updates and step requests from the host while a simulation runs.
+    /// </summary>
+    public interface ISimulationStatusListener
+    {
+        void UpdateReferencedVariable(Guid variable, object value);
+        void ExecuteStep();
+        bool IsRunning { get; set; }
+        /// <summary>
+        /// Resets the simulation state.
+        /// </summary>
+        void Reset();
+    }
+}

@@ -1,0 +1,1 @@
+using System;namespace ElreVio.Visualization.Presenters{internal abstract class BaseVisualizationSimulateController{protected BaseVisualizationSimulateController(){}}}

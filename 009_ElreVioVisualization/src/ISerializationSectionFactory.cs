@@ -1,0 +1,15 @@
+using Jalmenex.General;
+
+namespace ElreVio.Visualization
+{
+    /// <summary>
+    /// Фабрика объектов сериализации.
+    /// </summary>
+    internal interface ISerializationSectionFactory
+    {
+        /// <summary>
+        /// Создать объект сериализации.
+        /// </summary>
+        SerializationSection CreateSerializationSection();
+    }
+}

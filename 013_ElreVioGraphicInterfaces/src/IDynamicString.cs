@@ -1,0 +1,11 @@
+namespace ElreVio.GraphicInterfaces
+{
+	/// <summary>
+	/// A text paired with the variable value that selects it.
+	/// </summary>
+	public interface IDynamicString
+	{
+		string StringValue { get; }
+		uint BindedVariableValue { get; }
+	}
+}

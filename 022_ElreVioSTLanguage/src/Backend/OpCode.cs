@@ -1,0 +1,125 @@
+namespace ElreVio.STLanguage.Backend
+{
+    /// <summary>
+    /// Instruction codes written to the bytecode; the numeric values are the encoding, so changing
+    /// or reusing one breaks existing output.
+    /// </summary>
+    internal enum OpCode
+    {
+        Drop = 0x0000,
+        Swap = 0x0001,
+        LShift = 0x0002,
+        RShift = 0x0003,
+        Or = 0x0004,
+        And = 0x0005,
+        Xor = 0x0006,
+        Add = 0x0007,
+        Sub = 0x0008,
+        ToBit = 0x0009,
+        ToByte = 0x000A,
+        ToUint = 0x000B,
+        Load = 0x000C,
+        Save = 0x000D,
+        Not = 0x000E,
+        RTrig = 0x000F,
+        FTrig = 0x0010,
+        Ton = 0x0011,
+        Tof = 0x0012,
+        Ctu = 0x0013,
+        Sel = 0x0014,
+        Extract = 0x0015,
+        PutBit = 0x0016,
+        Blink = 0x0017,
+        Gt = 0x0018,
+        Eq = 0x0019,
+        JumpNot = 0x001A,
+        Rs = 0x001B,
+        Sr = 0x001C,
+        DTrig = 0x001D,
+        StackLoad = 0x001E,
+        Tp = 0x001F,
+        Mul = 0x0020,
+        Div = 0x0021,
+        Mod = 0x0022,
+        Dup = 0x0023,
+        Over = 0x0024,
+        Decode32 = 0x0025,
+        Code32 = 0x0026,
+        PeriodMaskTimer = 0x0027,
+        LoadFB = 0x0028,
+        SaveFB = 0x0029,
+        Ctud = 0x002A,
+        FirstBit = 0x002B,
+        FGt = 0x002C,
+        FEq = 0x002D,
+        FAdd = 0x002E,
+        FSub = 0x002F,
+        FMul = 0x0030,
+        FDiv = 0x0031,
+        FPow = 0x0032,
+        FAbs = 0x0033,
+        FloatToUlong = 0x0034,
+        UlongToFloat = 0x0035,
+        FGe = 0x0036,
+        FLt = 0x0037,
+        FLe = 0x0038,
+        /// <summary>
+        /// Values 0x0039 through 0x0040 are not assigned.
+        /// </summary>
+        Pid = 0x0041,
+        SaveCS = 0x0042,
+        LoadI = 0x0043,
+        SaveI = 0x0044,
+        /// <summary>
+        /// Values 0x0045 and 0x0046 are not assigned.
+        /// </summary>
+        RLoad = 0x0047,
+        RSave = 0x0048,
+        RLoadI = 0x0049,
+        RSaveI = 0x004A,
+        Lt = 0x004B,
+        Le = 0x004C,
+        Ge = 0x004D,
+        SGet = 0x004E,
+        SPut = 0x004F,
+        MultiDrop = 0x0050,
+        RsGet = 0x0051,
+        RsPut = 0x0052,
+        StackStack = 0x0053,
+        MemToMem = 0x0054,
+        SByteToULong = 0x0055,
+        SIntToULong = 0x0056,
+        SLongToULong = 0x0057,
+        FloatToSLong = 0x0058,
+        SLongToFloat = 0x0059,
+        SLongToShort = 0x005A,
+        ShortToSByte = 0x005B,
+        SByteToLong = 0x005C,
+        NEq = 0x005D,
+        SLt = 0x005E,
+        Call = 0x005F,
+        SGt = 0x0060,
+        SGe = 0x0061,
+        SLe = 0x0062,
+        CallNot = 0x0063,
+        Enter = 0x0064,
+        Exit = 0x0065,
+        Goto = 0x0066,
+        MultiPush = 0x0067,
+        JmpNod = 0x0068,
+        ClrBit = 0x0069,
+        SetBit = 0x006A,
+
+        /// <summary>
+        /// The values from 0xFF00 up sit apart from the sequential instruction range, so new
+        /// sequential codes must stay below them.
+        /// </summary>
+        NotOp = 0xFF00,
+        RetFunc = 0xFFFE,
+        RetFB = 0xFFFD,
+        /// <summary>
+        /// Every code fits in 16 bits, so each one is stored as a ushort-sized value.
+        /// </summary>
+        End = 0xFFFF,
+    }
+}

@@ -1,0 +1,12 @@
+namespace ElreVio.STLanguage.SyntaxTree.Statements
+{
+    /// <summary>
+    /// Visibility of a variable; None is the default.
+    /// </summary>
+    public enum VariableScope
+    {
+        None,
+        Local,
+        Public
+    }
+}
