@@ -28,8 +28,7 @@ namespace TransportLevel.Converters {
             }
             var convertedBuffer = new byte[2];
             Array.ConstrainedCopy(bytes, 0, convertedBuffer, 0, bytes.Length);
-            // Decodes as unsigned, so 0xFF 0xFE gives 65534, not -2.
-            return BitConverter.ToUInt16(convertedBuffer, 0);
+            return BitConverter.ToInt16(convertedBuffer, 0);
         }
 
         public IEnumerable<byte> ConvertFrom(object value) {

@@ -32,13 +32,13 @@ namespace TransportLevel.Converters {
             int dataSelect = bytes[0] & 0x0F;
             while (shift > 0) {
                 switch (shift) {
-                    // The last field counted takes all remaining bytes as a little-endian sum,
+                    // The last field counted takes all remaining bytes, low byte first,
                     // e.g. 0x05 then 0x01 gives 5 + 256 = 261.
                     case 1:
                         int buf = 0;
                         int k = 0;
                         while (idx < bytes.Length) {
-                            buf = buf + bytes[idx++] + k * 256;
+                            buf = buf + (bytes[idx++] << (8 * k));
                             k = k + 1;
                         }
                         rtcRegisters[dataSelect] = buf;

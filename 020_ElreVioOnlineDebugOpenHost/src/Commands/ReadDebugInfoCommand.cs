@@ -38,14 +38,13 @@ namespace ElreVio.OnlineDebugOpenHost.Commands
                     var responceHeader = parsedResponce.GetHeader();
                     HandleToggleBit(header, responceHeader);
 
-                    // On the earlier attempts a rejected reply falls through and its status is
-                    // still evaluated.
                     if (!IsCommandAccepted(header, responceHeader))
                     {
                         if (isLastAttempt)
                         {
                             throw new CommandNotAcceptedException();
                         }
+                        continue;
                     }
 
                     var result = IsCommandCompleted(parsedResponce.Status, isLastAttempt);

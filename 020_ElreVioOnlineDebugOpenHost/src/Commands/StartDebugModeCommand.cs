@@ -43,6 +43,7 @@ namespace ElreVio.OnlineDebugOpenHost.Commands
                         {
                             throw new CommandNotAcceptedException();
                         }
+                        continue;
                     }
 
                     var result = IsCommandCompleted(parsedResponce.Status, isLastAttempt);

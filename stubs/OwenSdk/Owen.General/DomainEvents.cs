@@ -1,0 +1,40 @@
+// Stand-in for the vendor library Owen.General: raises domain events to the handlers registered in
+// the current flow of execution (an await keeps them); a handler is removed when its token is disposed.
+using System;
+using System.Linq;
+using System.Threading;
+
+namespace Owen.General
+{
+    public static class DomainEvents
+    {
+        private static readonly AsyncLocal<Delegate[]> Handlers = new AsyncLocal<Delegate[]>();
+
+        public static IDisposable RegisterHandler<T>(Action<T> handler) where T : DomainEvent
+        {
+            Handlers.Value = (Handlers.Value ?? new Delegate[0]).Concat(new Delegate[] { handler }).ToArray();
+            return new Registration(() => Handlers.Value = Handlers.Value?.Where(h => h != (Delegate)handler).ToArray());
+        }
+
+        public static void Raise<T>(T domainEvent) where T : DomainEvent
+        {
+            foreach (var handler in Handlers.Value ?? new Delegate[0])
+            {
+                (handler as Action<T>)?.Invoke(domainEvent);
+            }
+        }
+
+        private sealed class Registration : IDisposable
+        {
+            private Action _remove;
+
+            public Registration(Action remove) => _remove = remove;
+
+            public void Dispose()
+            {
+                _remove?.Invoke();
+                _remove = null;
+            }
+        }
+    }
+}
