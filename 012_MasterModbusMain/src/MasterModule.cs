@@ -82,7 +82,7 @@ internal class MasterModule : IModule
         Dictionary<VariableType, string> variableTypes = new()
         {
             { VariableType.Boolean, Resources.BooleanName },
-            { VariableType.Integer, Resources.LongName },
+            { VariableType.Long, Resources.LongName },
             { VariableType.Float, Resources.FloatName }
         };
         var slaveDevicePresenter = new SlaveDevicePresenter
@@ -167,22 +167,22 @@ internal class MasterModule : IModule
     public Image GetIcon() => throw new NotSupportedException();
 
     /// <summary>
-    /// The string values are the labels shown for each function. CustomFunction has no code, so it
+    /// The string values are the labels shown for each function. None has no code, so it
     /// shows a "not defined" resource text instead.
     /// </summary>
     static Dictionary<ModbusFunction, string> GetModbusFunctions()
     {
         return new Dictionary<ModbusFunction, string>
         {
-            { ModbusFunction.ReadDigitalInputs, "0x01" },
-            { ModbusFunction.ReadCoils, "0x02" },
-            { ModbusFunction.ReadHoldingRegisters, "0x03" },
-            { ModbusFunction.ReadInputRegisters, "0x04" },
-            { ModbusFunction.WriteCoil, "0x05" },
-            { ModbusFunction.WriteRegister, "0x06" },
-            { ModbusFunction.WriteRegisters, "0x0F" },
-            { ModbusFunction.WriteCoils, "0x10" },
-            { ModbusFunction.CustomFunction, Resources.ModbusFunctionNotDefined }
+            { ModbusFunction.OxO1, "0x01" },
+            { ModbusFunction.OxO2, "0x02" },
+            { ModbusFunction.OxO3, "0x03" },
+            { ModbusFunction.OxO4, "0x04" },
+            { ModbusFunction.OxO5, "0x05" },
+            { ModbusFunction.OxO6, "0x06" },
+            { ModbusFunction.OxOf, "0x0F" },
+            { ModbusFunction.Ox1O, "0x10" },
+            { ModbusFunction.None, Resources.ModbusFunctionNotDefined }
         };
     }
 }

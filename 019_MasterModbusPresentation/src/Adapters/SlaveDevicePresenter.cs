@@ -146,8 +146,8 @@ internal sealed class SlaveDevicePresenter
     
     var variableType = ConvertVariableTypeFromIndex(newValue);
 
-    // Float32 uses two registers; every other type uses one.
-    var bitSize = (variableType == VariableType.Float32) ? 2 : 1;
+    // Float uses two registers; every other type uses one.
+    var bitSize = (variableType == VariableType.Float) ? 2 : 1;
 
     // The chain is built from the outside in, so the outer processors wrap the inner ones. Type is
     // the field being edited here, so its error display is outermost. The type-specific
@@ -160,7 +160,7 @@ internal sealed class SlaveDevicePresenter
     viewModel.FunctionValues = GetModbusFunctionsByVariableType(variableType).ToList();
 
     // The function is reset to the first entry of the list just narrowed to this type, because the
-    // previously selected function may not be valid for the new type. Bit size is 2 for Float32
+    // previously selected function may not be valid for the new type. Bit size is 2 for Float
     // and 1 otherwise, and it stands in the register-count slot of the command.
     var command = new ChangeValueCommand(variableType, viewModel.Name, viewModel.Register, bitSize, viewModel.Bit, ConvertModbusFunctionFromIndex(0, viewModel.FunctionValues), viewModel.VariableUniqueId, viewModel.DeviceUniqueId, GetBitTextBoxVisible(variableType));
     _variableComponent.SetVariableType(command, processor);
@@ -457,8 +457,8 @@ internal sealed class SlaveDevicePresenter
   }
 
   /// <summary>
-  /// Bit variables get only coil and discrete-input functions, Int16 and Float32 get register
-  /// functions, and PresetSingleRegister is offered for Int16 only. An enum value not listed here
+  /// Boolean variables get only coil and discrete-input functions, Long and Float get register
+  /// functions, and OxO6 (preset single register) is offered for Long only. An enum value not listed here
   /// throws NotSupportedException when the sequence is enumerated.
   /// </summary>
   private IEnumerable<string> GetModbusFunctionsByVariableType(VariableType variableType)
@@ -466,15 +466,15 @@ internal sealed class SlaveDevicePresenter
     return _modbusFunctionValues
       .Where(item => item.Key switch
       {
-        ModbusFunction.ReadCoilStatus => variableType == VariableType.Bit,
-        ModbusFunction.ReadDiscreteInputs => variableType == VariableType.Bit,
-        ModbusFunction.ReadHoldingRegisters => variableType == VariableType.Int16 || variableType == VariableType.Float32,
-        ModbusFunction.ReadInputRegisterStatus => variableType == VariableType.Int16 || variableType == VariableType.Float32,
-        ModbusFunction.ForceSingleCoil => variableType == VariableType.Bit,
-        ModbusFunction.PresetSingleRegister => variableType == VariableType.Int16,
-        ModbusFunction.ForceMultipleCoils => variableType == VariableType.Bit,
-        ModbusFunction.PresetMultipleRegisters => variableType == VariableType.Int16 || variableType == VariableType.Float32,
-        ModbusFunction.Undefinded =>  false,
+        ModbusFunction.OxO1 => variableType == VariableType.Boolean,
+        ModbusFunction.OxO2 => variableType == VariableType.Boolean,
+        ModbusFunction.OxO3 => variableType == VariableType.Long || variableType == VariableType.Float,
+        ModbusFunction.OxO4 => variableType == VariableType.Long || variableType == VariableType.Float,
+        ModbusFunction.OxO5 => variableType == VariableType.Boolean,
+        ModbusFunction.OxO6 => variableType == VariableType.Long,
+        ModbusFunction.OxOf => variableType == VariableType.Boolean,
+        ModbusFunction.Ox1O => variableType == VariableType.Long || variableType == VariableType.Float,
+        ModbusFunction.None =>  false,
         _ => throw new NotSupportedException(),
       })
       .Select(item => item.Value);
@@ -483,36 +483,36 @@ internal sealed class SlaveDevicePresenter
   private static bool GetBitLabelVisible(VariableType variableType)
     => variableType switch
     {
-      VariableType.Bit => true,
-      VariableType.Int16 => true,
+      VariableType.Boolean => true,
+      VariableType.Long => true,
       _ => false,
     };
 
   /// <summary>
-  /// For Int16 the same label shows register-count text instead of bit text.
+  /// For Long the same label shows register-count text instead of bit text.
   /// </summary>
   private static string GetBitLabelText(VariableType variableType)
     => variableType switch
     {
-      VariableType.Bit => Properties.Resources.BitLabelText,
-      VariableType.Int16 => Properties.Resources.RegisterCountLabelText,
+      VariableType.Boolean => Properties.Resources.BitLabelText,
+      VariableType.Long => Properties.Resources.RegisterCountLabelText,
       _ => string.Empty,
     };
 
   private static bool GetBitTextBoxVisible(VariableType variableType)
-    => variableType == VariableType.Bit;
+    => variableType == VariableType.Boolean;
 
   private static string GetPeriodLabelTextByFunction(ModbusFunction function)
     => IsWritingFunction(function) ? Properties.Resources.WritingFunctionPeriodLabelText : Properties.Resources.ReadingFunctionPeriodLabelText;
 
   private static bool IsWritingFunction(ModbusFunction function)
-      => function == ModbusFunction.ForceSingleCoil
-      || function == ModbusFunction.PresetSingleRegister
-      || function == ModbusFunction.ForceMultipleCoils
-      || function == ModbusFunction.PresetMultipleRegisters;
+      => function == ModbusFunction.OxO5
+      || function == ModbusFunction.OxO6
+      || function == ModbusFunction.OxOf
+      || function == ModbusFunction.Ox1O;
 
   private static bool GetRegisterCountTextBoxVisible(VariableType variableType)
-    => variableType == VariableType.Int16;
+    => variableType == VariableType.Long;
 
   /// <summary>
   /// A negative period is shown as the "disabled" text. For example, -1 gives PeriodDisabled, and
