@@ -1,5 +1,6 @@
 // Stand-in for the vendor library Owen.General: raises domain events to the handlers registered in
-// the current flow of execution (an await keeps them); a handler is removed when its token is disposed.
+// the current flow of execution (an await keeps them); a handler is removed when its token is disposed,
+// and Union joins two tokens into one.
 using System;
 using System.Linq;
 using System.Threading;
@@ -22,6 +23,15 @@ namespace Owen.General
             {
                 (handler as Action<T>)?.Invoke(domainEvent);
             }
+        }
+
+        public static IDisposable Union(this IDisposable first, IDisposable second)
+        {
+            return new Registration(() =>
+            {
+                first.Dispose();
+                second.Dispose();
+            });
         }
 
         private sealed class Registration : IDisposable
