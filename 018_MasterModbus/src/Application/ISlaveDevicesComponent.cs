@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using MasterModbus.Application.BoundaryDataObjects;
 using MasterModbus.Domain;
-using Jalmenex.ExternalInterfaces;
+using Owen.ExternalInterfaces;
 namespace MasterModbus.Application
 {
     /// <summary>

@@ -314,20 +314,16 @@ namespace MasterModbus.Application
                 return;
             }
 
-            // Conflict here means same link, same IP text and same Modbus address; the port is not
-            // compared. SingleOrDefault throws if more than one device matches.
-            var foundSameDevice = _slaveDeviceRepository.LoadByInterfaceName(interfaceName).SingleOrDefault(d =>
-                d.UniqueId != deviceUniqueId
-                && d.IpAddress.ToString() == ipAddress
-                && d.Address.Value == slaveDevice.Address.Value);
-
-            if (foundSameDevice != null)
-            {
-                throw new DeviceWithThisAddressExistAlreadyException(
-                    string.Format(
-                        Properties.Resources.DeviceWithThisAddressAndIpAddressAndPortAlreadyExists,
-                        foundSameDevice.Name));
-            }
+            EnforceSameDeviceInvariant(
+                interfaceType,
+                interfaceName,
+                address,
+                ipAddress,
+                port,
+                deviceUniqueId,
+                deviceName => string.Format(
+                    Properties.Resources.DeviceWithThisAddressAndIpAddressAndPortAlreadyExists,
+                    deviceName));
 
             UpdateDeviceByChangedProperties(
                 changedProperties,
@@ -603,11 +599,9 @@ namespace MasterModbus.Application
             {
                 try
                 {
-                    // Convert.ToUInt32 reports out-of-range values with OverflowException, which
-                    // is not caught here and so escapes unwrapped.
                     slaveDevice.Port = Convert.ToUInt32(port);
                 }
-                catch (Exception ex) when (ex is ArgumentException or FormatException)
+                catch (Exception ex) when (ex is ArgumentException or FormatException or OverflowException)
                 {
                     throw new DevicePortException(Properties.Resources.PortRange);
                 }
@@ -619,7 +613,7 @@ namespace MasterModbus.Application
                 {
                     slaveDevice.Address = new(Convert.ToInt32(address, CultureInfo.CurrentCulture));
                 }
-                catch (Exception ex) when (ex is ArgumentException or FormatException)
+                catch (Exception ex) when (ex is ArgumentException or FormatException or OverflowException)
                 {
                     throw new DeviceAddressException(Properties.Resources.DeviceAddressRange);
                 }

@@ -2,6 +2,7 @@ using System;
 using MasterModbus.Domain;
 using MasterModbus.Domain.Events;
 using MasterModbus.Properties;
+using Owen.General;
 
 namespace MasterModbus.Application
 {
@@ -52,9 +53,7 @@ namespace MasterModbus.Application
                 return;
             }
 
-            // The type change listens for RegisterChangedEvent, so the device is flagged only when
-            // the type change alters the register.
-            using (DomainEvents.RegisterHandler<RegisterChangedEvent>(
+            using (DomainEvents.RegisterHandler<VariableTypeChangedEvent>(
                        _ =>
                        {
                            _slaveDeviceRepository.LoadByUniqueId(deviceGuid).IsModified = true;
