@@ -1,0 +1,7 @@
+// Stand-in for Nevron's command (a menu or toolbar item).
+namespace Nevron.UI.WinForm.Controls
+{
+    public class NCommand
+    {
+    }
+}
