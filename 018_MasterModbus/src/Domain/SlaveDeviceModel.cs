@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
 
 namespace MasterModbus.Domain
 {
     /// <summary>
     /// A slave device polled by the master on one link, with the ids of its variables. The IP address
     /// and port matter on Ethernet only, but are never null, so every device can be compared and
-    /// shown the same way.
+    /// shown the same way. Its tree node and view come from the master's node containers, so as a
+    /// project model it has no children, parameters or container of its own.
     /// </summary>
-    public sealed class SlaveDeviceModel
+    public sealed class SlaveDeviceModel : IModelInfo
     {
         private readonly List<Guid> _variables = new List<Guid>();
         private IPAddress _ipAddress = IPAddress.Any;
@@ -51,10 +55,19 @@ namespace MasterModbus.Domain
         public bool IsElderRegisterForward { get; set; }
         public bool IsModified { get; set; }
 
+        public IModelInfo ParentModelInfo => null;
+
         public IEnumerable<Guid> GetAllVariables() => _variables.AsReadOnly();
 
         public void AddVariable(Guid variableUniqueId) => _variables.Add(variableUniqueId);
 
         public bool RemoveVariable(Guid variableUniqueId) => _variables.Remove(variableUniqueId);
+
+        public INodeContainer CreateNodeContainer(IModuleHost host) => null;
+
+        public IList<IModelInfo> GetModelChildren() => new List<IModelInfo>();
+
+        public IEnumerable<IParameter> GetDeviceParameters(IDeviceParameterFactory parameterFactory) =>
+            Enumerable.Empty<IParameter>();
     }
 }
