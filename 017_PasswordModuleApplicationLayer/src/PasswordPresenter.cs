@@ -1,6 +1,6 @@
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Interfaces;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
 using PasswordModule.Properties;
 using System;
 using System.Linq;
@@ -80,23 +80,23 @@ namespace PasswordModule.ApplicationLayer
                 // Rebuilds the control from the new state, so after a reset (empty new password)
                 // the page shows the unprotected form.
                 UpdateControl(!string.IsNullOrEmpty(newPassword));
-                _passwordConteinerHost.ShowNotification(Resources.WritePasswordTitle, successMessage, JalmenexSystemImages.Information);
+                _passwordConteinerHost.ShowNotification(Resources.WritePasswordTitle, successMessage, OwenSystemImages.Information);
             }
             catch (ObjectDisposedException)
             { }
             catch (System.Security.Cryptography.CryptographicException)
             {
-                _passwordConteinerHost.ShowMessage($@"{Resources.OldPasswordIncorrectBold}{Environment.NewLine}{Environment.NewLine}{Resources.OldPasswordIncorrectDescription}", MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
+                _passwordConteinerHost.ShowMessage($@"{Resources.OldPasswordIncorrectBold}{Environment.NewLine}{Environment.NewLine}{Resources.OldPasswordIncorrectDescription}", MessageBoxButtons.OK, OwenSystemImages.Exclamation);
                 _passwordControl.CanWritePassword = true;
             }
             catch (DeviceOfflineException)
             {
-                _passwordConteinerHost.ShowMessage($@"{Resources.PasswordWriteFailedBold}{Environment.NewLine}{Environment.NewLine}{Resources.CheckDeviceConnection}", MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
+                _passwordConteinerHost.ShowMessage($@"{Resources.PasswordWriteFailedBold}{Environment.NewLine}{Environment.NewLine}{Resources.CheckDeviceConnection}", MessageBoxButtons.OK, OwenSystemImages.Exclamation);
                 _passwordControl.CanWritePassword = true;
             }
             catch (Exception ex)
             {
-                _passwordConteinerHost.ShowMessage(ex.Message, MessageBoxButtons.OK, JalmenexSystemImages.Error);
+                _passwordConteinerHost.ShowMessage(ex.Message, MessageBoxButtons.OK, OwenSystemImages.Error);
                 _passwordControl.CanWritePassword = true;
             }
         }
@@ -123,7 +123,7 @@ namespace PasswordModule.ApplicationLayer
             }
             catch (Exception ex)
             {
-                _passwordConteinerHost.ShowMessage(ex.Message, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
+                _passwordConteinerHost.ShowMessage(ex.Message, MessageBoxButtons.OK, OwenSystemImages.Exclamation);
                 _passwordHostControl.SetControl(_controlFactory.CreateRetryControl(this));
             }
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using Owen.ExternalInterfaces;
-using Properties = Owen.ExternalInterfaces.Properties.Resources;
+using ExternalResources = Owen.ExternalInterfaces.Properties.Resources;
 
 namespace ElreVio.SymbolScreen.Converters
 {
@@ -41,7 +41,7 @@ namespace ElreVio.SymbolScreen.Converters
             {
                 // The message starts with bold markup, and the presenter joins these messages one
                 // per line.
-                error = string.Format(@"<b>{0} {1}.</b> {2}", Properties.ReadFromParameterError, _propertyName, e.Message);
+                error = string.Format(@"<b>{0} {1}.</b> {2}", ExternalResources.ReadFromParameterError, _propertyName, e.Message);
                 result = false;
             }
 
@@ -67,7 +67,7 @@ namespace ElreVio.SymbolScreen.Converters
             }
             catch (Exception e)
             {
-                error = string.Format(@"<b>{0} {1}.</b> {2}", Properties.WriteToParameterError, _propertyName, e.Message);
+                error = string.Format(@"<b>{0} {1}.</b> {2}", ExternalResources.WriteToParameterError, _propertyName, e.Message);
                 result = false;
             }
 

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using Owen.ExternalInterfaces;
-using Properties = Owen.ExternalInterfaces.Properties.Resources;
+using ExternalResources = Owen.ExternalInterfaces.Properties.Resources;
 
 namespace ElreVio.SymbolScreen.Converters
 {
@@ -42,7 +42,7 @@ namespace ElreVio.SymbolScreen.Converters
             {
                 // This uses the same message format as ByteValueConverter, so the presenter can
                 // join both kinds.
-                error = string.Format(@"<b>{0} {1}.</b> {2}", Properties.ReadFromParameterError, _propertyName, e.Message);
+                error = string.Format(@"<b>{0} {1}.</b> {2}", ExternalResources.ReadFromParameterError, _propertyName, e.Message);
                 result = false;
             }
 
@@ -68,7 +68,7 @@ namespace ElreVio.SymbolScreen.Converters
             }
             catch (Exception e)
             {
-                error = string.Format(@"<b>{0} {1}.</b> {2}", Properties.WriteToParameterError, _propertyName, e.Message);
+                error = string.Format(@"<b>{0} {1}.</b> {2}", ExternalResources.WriteToParameterError, _propertyName, e.Message);
                 result = false;
             }
 

@@ -1,0 +1,57 @@
+// Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
+// modules cast their host to, each answered by one of the small services beside it (Messages,
+// Notifications, Device). To answer a new host interface, add it here and delegate to a service.
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.Primitives;
+using System.Drawing;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
+
+namespace Host
+{
+    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost
+    {
+        public ModuleHost(Messages messages, Notifications notifications, Device device)
+        {
+            Messages = messages;
+            Notifications = notifications;
+            Device = device;
+        }
+
+        public Messages Messages { get; }
+
+        public Notifications Notifications { get; }
+
+        public Device Device { get; }
+
+        public DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image, IWin32Window owner = null, IHyperLinkProcessor hyperLinkProcessor = null)
+            => Messages.Show(text, buttons, owner);
+
+        public void ShowNotification(string title, string message, Image image) => Notifications.Show(title, message);
+
+        public Task<bool> IsNotPasswordProtected(CancellationToken token) => Device.Password.IsNotProtected(token);
+
+        public Task SetNewPasswordForDevice(string newPassword, string oldPassword, CancellationToken token)
+            => Device.Password.Set(newPassword, oldPassword, token);
+
+        /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
+        internal CompositionBatch Exports()
+        {
+            var batch = new CompositionBatch();
+            foreach (var type in GetType().GetInterfaces())
+            {
+                var metadata = new Dictionary<string, object>
+                {
+                    { CompositionConstants.ExportTypeIdentityMetadataName, AttributedModelServices.GetTypeIdentity(type) }
+                };
+                batch.AddExport(new Export(AttributedModelServices.GetContractName(type), metadata, () => this));
+            }
+            return batch;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// The start: the IDE stand-in that joins the plug-in parts listed in Modules.cs (see README).
+using System;
+using System.Windows.Forms;
+
+namespace Host
+{
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            Application.EnableVisualStyles();
+            var host = new ModuleHost(new Messages(), new Notifications(), new Device());
+            Application.Run(new MainForm(new Project(host, Modules.All)));
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Nevron's colour schemes.
+namespace Nevron.UI.WinForm.Controls
+{
+    public enum ColorScheme
+    {
+        Aluminum
+    }
+}

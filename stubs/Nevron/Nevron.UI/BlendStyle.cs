@@ -1,0 +1,8 @@
+// Stand-in for Nevron's blend styles of a palette.
+namespace Nevron.UI
+{
+    public enum BlendStyle
+    {
+        ActiveForm
+    }
+}

@@ -1,0 +1,45 @@
+// Stand-in for the IDE SDK's own texts (Resources.resx beside this file).
+namespace Owen.ExternalInterfaces.Properties {
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    public class Resources {
+
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        public Resources() {
+        }
+
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("Owen.ExternalInterfaces.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+
+        public static string ReadFromParameterError {
+            get {
+                return ResourceManager.GetString("ReadFromParameterError", resourceCulture);
+            }
+        }
+
+        public static string WriteToParameterError {
+            get {
+                return ResourceManager.GetString("WriteToParameterError", resourceCulture);
+            }
+        }
+    }
+}
