@@ -41,5 +41,18 @@ namespace Owen.ExternalInterfaces.Properties {
                 return ResourceManager.GetString("WriteToParameterError", resourceCulture);
             }
         }
+
+        public static string String10 {
+            get {
+                return ResourceManager.GetString("String10", resourceCulture);
+            }
+        }
+
+        /// <summary>The warning icon of an error provider: the system's own.</summary>
+        public static global::System.Drawing.Icon warning_2099 {
+            get {
+                return global::System.Drawing.SystemIcons.Warning;
+            }
+        }
     }
 }
