@@ -88,35 +88,28 @@ internal class MasterModule : IModule
         var slaveDevicePresenter = new SlaveDevicePresenter
         (
             variableComponent: _variableComponent,
-            variableTypes: variableTypes,
-            functions: GetModbusFunctions(),
+            typeValues: variableTypes,
+            modbusFunctionValues: GetModbusFunctions(),
             slaveDeviceRepository: _slaveDeviceRepo,
             variableModelRepository: _variableModelRepo,
             outputAdapter: _hostAdapter
         );
         var variableCommandFactory = new ToolbarCommandFactory(_logicCommandProcessor);
         var updateVariableByRemoteService = new UpdateVariableByRemoteService(_variableModelRepo, _slaveDeviceRepo);
-        // The variable table view and its event handler are created only on first access. Until
-        // then, remote LogicContext events are not routed to this presenter.
-        Lazy<VariableTableView> lazyView = new(() =>
-        {
-            VariableTableView view = new(slaveDevicePresenter, variableCommandFactory)
-            {
-                Dock = System.Windows.Forms.DockStyle.Fill
-            };
-            var unsubscriber = _eventAggregator.RegisterHandler
+        // Remote LogicContext events reach the presenter from the start; the variable table view is
+        // created only on first access.
+        var unsubscriber = _eventAggregator.RegisterHandler
+        (
+            new LogicContextEventHandler
             (
-                new LogicContextEventHandler
-                (
-                    slaveDevicePresenter,
-                    _variableComponent,
-                    updateVariableByRemoteService
-                )
-            );
-            // The handler subscription lives exactly as long as the view. Disposing the view
-            // unregisters it, so events stop reaching a dead presenter.
-            view.Disposed += (_, _) => unsubscriber.Dispose();
-            return view;
+                slaveDevicePresenter,
+                _variableComponent,
+                updateVariableByRemoteService
+            )
+        );
+        Lazy<VariableTableView> lazyView = new(() => new(slaveDevicePresenter, variableCommandFactory)
+        {
+            Dock = System.Windows.Forms.DockStyle.Fill
         });
         var slaveDeviceNodeContainerFactory = new SlaveDeviceNodeContainerFactory
         (
@@ -142,8 +135,10 @@ internal class MasterModule : IModule
 
         container.Disposed += (_, _) =>
         {
-            // This checks IsValueCreated so that disposal does not construct the view, and
-            // register its handler, just to dispose it.
+            // The handler subscription lives as long as the container, so events stop reaching a
+            // dead presenter. IsValueCreated keeps disposal from constructing the view just to
+            // dispose it.
+            unsubscriber.Dispose();
             if (lazyView.IsValueCreated)
             {
                 lazyView.Value.Dispose();

@@ -1,46 +1,64 @@
-// The start's window, standing in for the IDE's: the project tree with the parts' nodes, the selected
-// node's view (its TopControl above its Content), and the IDE's device connection, parameter write and read.
+// The start's window, standing in for the IDE's: the project tree with the parts' nodes and their context
+// commands, the selected node's view (its TopControl above its Content; a node left is checked and told, one
+// shown is told), the IDE's device connection, parameter write and read, the window of the project's
+// variables, and the reopening of the project (the parts joined anew, the host's project data kept).
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Owen.ExternalInterfaces;
+using Owen.General.Interfaces;
 
 namespace Host
 {
     public sealed class MainForm : Form
     {
-        private readonly Project _project;
+        private Project _project;
         private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 220, HideSelection = false };
         private readonly Panel _view = new Panel { Dock = DockStyle.Fill };
+        private INodeContainer _shown;
 
         public MainForm(Project project)
         {
             _project = project;
             Text = "ElreVio";
-            ClientSize = new Size(760, 420);
-            var device = project.Host.Device;
+            ClientSize = new Size(1120, 720);
+            var host = project.Host;
+            var device = host.Device;
             var online = new ToolStripButton("Device online") { CheckOnClick = true, Checked = device.IsOnline };
             online.CheckedChanged += (sender, args) => device.IsOnline = online.Checked;
             var tools = new ToolStrip();
-            tools.Items.Add("Write to device", null, (sender, args) => Run(project.WriteToDevice));
+            tools.Items.Add("Write to device", null, (sender, args) => Run(_project.WriteToDevice));
             tools.Items.Add("Read from device", null, (sender, args) => Run(ReadFromDevice));
             tools.Items.Add(online);
+            tools.Items.Add("Project variables", null, (sender, args) => new VariablesForm(host.Logic, host.Messages).Show(this));
+            tools.Items.Add("Reopen project", null, (sender, args) => Reopen());
             var notification = new ToolStripStatusLabel();
-            project.Host.Notifications.Shown += text => notification.Text = text;
+            host.Notifications.Shown += text => notification.Text = text;
             Controls.Add(_view);
             Controls.Add(_tree);
             Controls.Add(tools);
             Controls.Add(new StatusStrip { Items = { notification } });
 
-            foreach (var module in project.Modules)
-            {
-                _tree.Nodes.Add(module.Container.GetTreeNode());
-            }
+            FillTree();
             _tree.AfterSelect += (sender, args) => ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
+            _tree.NodeMouseClick += (sender, args) =>
+            {
+                if (args.Button == MouseButtons.Right && args.Node is TreeNodeEx node && node.Commands.Length > 0)
+                {
+                    var menu = new ContextMenuStrip();
+                    foreach (var command in node.Commands)
+                    {
+                        menu.Items.Add(command.Properties.Text, null, (s, a) => RunCommand(command.PerformClick, node));
+                    }
+                    menu.Show(_tree, args.Location);
+                }
+            };
         }
 
         public void ShowContainer(INodeContainer container)
         {
+            Leave();
             _view.Controls.Clear();
             var top = container.TopControl;
             if (top != null)
@@ -52,6 +70,65 @@ namespace Host
             content.Dock = DockStyle.Fill;
             _view.Controls.Add(content);
             content.BringToFront();
+            _shown = container;
+            (container as IActivatedView)?.OnActivatedView();
+        }
+
+        /// <summary>Runs a node's context command; its refusal is shown, a node it removed is left.</summary>
+        public void RunCommand(Action command, TreeNode node)
+        {
+            try
+            {
+                command();
+            }
+            catch (InvalidOperationException e)
+            {
+                _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
+            }
+            node.Expand();
+            if (_shown != null && _shown.GetTreeNode()?.TreeView == null)
+            {
+                _shown = null;
+                _tree.SelectedNode = node.TreeView == null ? null : node;
+                _view.Controls.Clear();
+            }
+        }
+
+        /// <summary>The node shown is checked (a failure is shown in the status bar) and told that it is left.</summary>
+        private void Leave()
+        {
+            if (_shown == null || _shown.GetTreeNode()?.TreeView == null)
+            {
+                return;
+            }
+            var result = _shown.ValidateData();
+            if (result != ValidationResult.Success)
+            {
+                _project.Host.Notifications.Show(_shown.GetTreeNode().Text, result.Message);
+            }
+            (_shown as IActivatedView)?.OnDeactivatedView();
+        }
+
+        private void FillTree()
+        {
+            foreach (var module in _project.Modules)
+            {
+                _tree.Nodes.Add(module.Container.GetTreeNode());
+            }
+        }
+
+        private void Reopen()
+        {
+            Leave();
+            _shown = null;
+            _view.Controls.Clear();
+            _tree.Nodes.Clear();
+            foreach (var container in _project.Modules.Select(m => m.Container).OfType<IDisposable>())
+            {
+                container.Dispose();
+            }
+            _project = new Project(_project.Host, Modules.All);
+            FillTree();
         }
 
         private void ReadFromDevice()

@@ -1,6 +1,7 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device). To answer a new host interface, add it here and delegate to a service.
+// Notifications, Device, LogicContext). To answer a new host interface, add it here and delegate to a service.
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -9,12 +10,13 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using CommandProcessor;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
 
 namespace Host
 {
-    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost
+    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, ICommandProcessor, IEventAggregator
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
         {
@@ -29,6 +31,8 @@ namespace Host
 
         public Device Device { get; }
 
+        public LogicContext Logic { get; } = new LogicContext();
+
         public DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image, IWin32Window owner = null, IHyperLinkProcessor hyperLinkProcessor = null)
             => Messages.Show(text, buttons, owner);
 
@@ -38,6 +42,12 @@ namespace Host
 
         public Task SetNewPasswordForDevice(string newPassword, string oldPassword, CancellationToken token)
             => Device.Password.Set(newPassword, oldPassword, token);
+
+        public CommandResult Handle(Command command) => Logic.Handle(command);
+
+        public void Publish(Event @event) => Logic.Receive(@event);
+
+        public IDisposable RegisterHandler(object handler) => Logic.RegisterHandler(handler);
 
         /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
         internal CompositionBatch Exports()

@@ -1,6 +1,7 @@
 // The plug-in parts that the start (the IDE stand-in) joins, in the order of the project tree: one entry
 // per part. To join a part, reference its project in Host.csproj and add its entry here.
 using ElreVio.SymbolScreen;
+using MasterModbus.Main;
 using PasswordModule.ApplicationLayer;
 
 namespace Host
@@ -13,6 +14,9 @@ namespace Host
             new ModuleEntry(typeof(SymbolScreenModule)),
             // 017: only a node container factory (internal), joined to a host model.
             new ModuleEntry(typeof(PasswordPresenter).Assembly.GetType("PasswordModule.ApplicationLayer.Factories.PasswordNodeContainerFactory")),
+            // 012: the Modbus master, an IModule without an export, whose host is also its command processor
+            // and event aggregator: created by type.
+            new ModuleEntry(typeof(MasterModule)),
         };
     }
 }

@@ -2,9 +2,9 @@ using System;
 using MasterModbus.Application;
 using MasterModbus.Presentation.Properties;
 using MVP;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.General.Interfaces;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
+using Owen.General.Interfaces;
 
 namespace MasterModbus.Presentation.Adapters;
 
@@ -71,13 +71,21 @@ internal sealed class SlaveDeviceNodeContainer :
     }
 
     /// <summary>
-    /// Disposes both controls, so the container owns them once they are assigned.
+    /// The top and content controls are shared by all devices of the master, so they stay; the master's
+    /// own container disposes them.
     /// </summary>
     public void Dispose()
     {
-        TopControl?.Dispose();
-        Content?.Dispose();
+        TopControl = null;
+        Content = null;
     }
+
+    public void UpdateTreeNodeText() => GetTreeNode().Text = _slaveDevicesComponent.GetDeviceName(DeviceUniqueId);
+
+    /// <summary>
+    /// A slave device has no device parameters.
+    /// </summary>
+    public void UpdateModelFromParameters(out string errorString) => errorString = string.Empty;
 
     /// <summary>
     /// New view models are built on every activation, so edits are read from the model each time.

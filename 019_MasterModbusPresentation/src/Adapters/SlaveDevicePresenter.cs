@@ -11,8 +11,8 @@ using MasterModbus.Application.Variables;
 using MasterModbus.Domain;
 using MasterModbus.Domain.Events;
 using MasterModbus.Presentation.Properties;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.General;
+using Owen.ExternalInterfaces;
+using Owen.General;
 using Nevron.UI.WinForm.Controls;
 using MasterModbus.Application.BoundaryDataObjects;
 
@@ -436,7 +436,7 @@ internal sealed class SlaveDevicePresenter
 
     yield return new DataGridViewTextBoxColumn()
     {
-      HeaderText = Jalmenex.ExternalInterfaces.Properties.Resources.String10,
+      HeaderText = Owen.ExternalInterfaces.Properties.Resources.String10,
       Width = 150,
       DefaultCellStyle = new DataGridViewCellStyle { Alignment = DataGridViewContentAlignment.MiddleCenter },
       DataPropertyName = nameof(VariableViewModelOfTable.Comment),

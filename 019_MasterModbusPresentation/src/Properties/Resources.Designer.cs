@@ -130,7 +130,7 @@ namespace MasterModbus.Presentation.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Устройство содержит недопустимые параметры.
+        ///   Ищет локализованную строку, похожую на Устройство {0} содержит недопустимые параметры.
         /// </summary>
         internal static string DeviceHasInvalidParameters {
             get {
@@ -274,7 +274,7 @@ namespace MasterModbus.Presentation.Properties {
         }
 
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Период опроса устройства не должен быть меньше минимального периода опроса {0} мс.
+        ///   Ищет локализованную строку, похожую на Отключён.
         /// </summary>
         internal static string PeriodDisabled {
             get {
@@ -382,7 +382,7 @@ namespace MasterModbus.Presentation.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Переменная содержит недопустимые параметры.
+        ///   Ищет локализованную строку, похожую на Переменная {0} содержит недопустимые параметры.
         /// </summary>
         internal static string VariableHasInvalidParameters {
             get {
@@ -423,6 +423,24 @@ namespace MasterModbus.Presentation.Properties {
         internal static string WritingFunctionPeriodLabelText {
             get {
                 return ResourceManager.GetString("WritingFunctionPeriodLabelText", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Записывать по изменению.
+        /// </summary>
+        internal static string ByChangingText {
+            get {
+                return ResourceManager.GetString("ByChangingText", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Ищет локализованную строку, похожую на Переменная-команда:.
+        /// </summary>
+        internal static string VariableAsCommandLabelText {
+            get {
+                return ResourceManager.GetString("VariableAsCommandLabelText", resourceCulture);
             }
         }
     }

@@ -6,9 +6,8 @@ using System.Windows.Forms;
 using MasterModbus.Application.BoundaryDataObjects;
 using MasterModbus.Presentation.Adapters;
 using Nevron.UI.WinForm.Controls;
-using Nevron.UI.WinForm.Docking;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Properties;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Properties;
 
 namespace MasterModbus.Presentation.Details.Views
 {
