@@ -542,9 +542,9 @@ internal sealed class SlaveDevicePresenter
   {
     var functionValue = functionValues.ElementAtOrDefault(index);
 
-    // First throws if the text at the index matches no function, for example when the index is -1
-    // and functionValue is null.
-    return _modbusFunctionValues.First(item => string.Equals(functionValue, item.Value, StringComparison.CurrentCulture)).Key;
+    // Text at the index that matches no function, for example at index -1, gives None, which the
+    // function stage of the chain refuses.
+    return _modbusFunctionValues.FirstOrDefault(item => string.Equals(functionValue, item.Value, StringComparison.CurrentCulture)).Key;
   }
 
   private VariableViewModel CreateVariableViewModel(VariableModelData variableData, Guid deviceUniqueId)

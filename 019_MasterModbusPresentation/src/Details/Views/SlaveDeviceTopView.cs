@@ -114,6 +114,7 @@ namespace MasterModbus.Presentation.Details.Views
             // The error provider reads its warnings from the view model through the shared
             // BindingSource.
             errorProvider1.DataSource = _bindingSource;
+            _bindingSource.FollowViewModel(errorProvider1, this);
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

@@ -21,9 +21,11 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
     private readonly SlaveDevicePresenter _presenter;
     private readonly BindingSource _variable = new();
     private readonly DataGridView _table;
-    private readonly TableLayoutPanel _editor;
+    private readonly Panel _editor;
     private readonly IDisposable _domainEvents;
+    private const int RowHeight = 27;
     private bool _filling;
+    private int _rows;
 
     public VariableTableView(SlaveDevicePresenter presenter, ToolbarCommandFactory commandFactory)
     {
@@ -33,8 +35,14 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
         {
             toolbar.Items.Add(command.Properties.Text, null, (_, _) =>
             {
-                Validate();
+                Commit();
+                var rows = _table.Rows.Count;
                 command.PerformClick();
+                // A variable just added is selected for editing.
+                if (_table.Rows.Count > rows)
+                {
+                    _table.CurrentCell = _table.Rows[_table.Rows.Count - 1].Cells[0];
+                }
             });
         }
 
@@ -54,19 +62,8 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
                 e.CellStyle.BackColor = Color.MistyRose;
             }
         };
-        presenter.TableVariableViewModels.ListChanged += (_, e) =>
-        {
-            // A variable just added is selected for editing.
-            if (!_filling && e.ListChangedType == ListChangedType.ItemAdded && e.NewIndex < _table.Rows.Count)
-            {
-                _table.CurrentCell = _table.Rows[e.NewIndex].Cells[0];
-            }
-        };
 
-        _editor = new TableLayoutPanel
-        {
-            Name = "variableEditor", Dock = DockStyle.Bottom, AutoSize = true, ColumnCount = 2, Padding = new Padding(4)
-        };
+        _editor = new Panel { Name = "variableEditor", Dock = DockStyle.Bottom, Height = 8 * RowHeight + 12 };
         var name = AddField(Resources.VariableColumnName, new NTextBox { Name = "nameTextBox", Width = 200 });
         Bind(name, "Text", nameof(VariableViewModel.Name), value => presenter.ChangeVariableName(value, Variable, DeviceViewModel));
         var type = AddField(Resources.VariableTypeColumnName, new ItemsBindingNComboBox<string> { Name = "typeComboBox", DropDownStyle = ComboBoxStyle.DropDownList });
@@ -77,7 +74,7 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
         Bind(register, "Text", nameof(VariableViewModel.Register), value => presenter.ConvertToRegister(value, Variable, DeviceViewModel));
 
         // For a Boolean the bit; for a Long the count of registers read.
-        var bitLabel = new Label { Name = "bitLabel", AutoSize = true, Anchor = AnchorStyles.Left };
+        var bitLabel = new Label { Name = "bitLabel", AutoSize = true };
         Display(bitLabel, "Text", nameof(VariableViewModel.BitLabelText));
         Display(bitLabel, "Visible", nameof(VariableViewModel.BitLabelVisible));
         var bit = new NTextBox { Name = "bitTextBox", Width = 50 };
@@ -88,14 +85,14 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
         Display(count, "Visible", nameof(VariableViewModel.RegisterCountTextBoxVisible));
         Bind(count, "SelectedIndex", nameof(VariableViewModel.RegisterCountSelectedIndex),
             value => presenter.ConvertToRegisterCount(value, Variable, DeviceViewModel), true);
-        AddRow(bitLabel, Row(bit, count));
+        AddRow(bitLabel, bit, count);
 
         var function = AddField(Resources.FunctionColumnName, new ItemsBindingNComboBox<string> { Name = "functionComboBox", DropDownStyle = ComboBoxStyle.DropDownList });
         Display(function, "ItemsSource", nameof(VariableViewModel.FunctionValues));
         Bind(function, "SelectedIndex", nameof(VariableViewModel.FunctionSelectedIndex),
             value => presenter.ConvertToFunctionIndex(value, Variable, DeviceViewModel), true);
 
-        var periodLabel = new Label { Name = "periodLabel", AutoSize = true, Anchor = AnchorStyles.Left };
+        var periodLabel = new Label { Name = "periodLabel", AutoSize = true };
         Display(periodLabel, "Text", nameof(VariableViewModel.PeriodLabelText));
         var period = new NComboBox { Name = "periodComboBox", Width = 120 };
         period.Items.Add(Resources.PeriodDisabled);
@@ -103,22 +100,21 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
         var byChanging = new NCheckBox { Name = "byChangingCheckBox", Text = Resources.ByChangingText, AutoSize = true };
         Display(byChanging, "Visible", nameof(VariableViewModel.ByChangingVisible));
         Bind(byChanging, "Checked", nameof(VariableViewModel.ByChanging), value => presenter.ChangeByChanging(value, Variable), true);
-        AddRow(periodLabel, Row(period, byChanging));
+        AddRow(periodLabel, period, byChanging);
 
-        var asCommand = new Label { Name = "variableAsCommandLabel", AutoSize = true, Anchor = AnchorStyles.Left };
+        var asCommand = new Label { Name = "variableAsCommandLabel", Width = 200, Height = 20, TextAlign = ContentAlignment.MiddleLeft };
         Display(asCommand, "Text", nameof(VariableViewModel.VariableNameAsCommand));
         var select = new Button { Name = "selectVariableAsCommandButton", Text = "...", Width = 30 };
         select.Click += (_, _) => presenter.SelectVariableAsCommand(Variable);
-        AddField(Resources.VariableAsCommandLabelText, Row(asCommand, select));
+        AddRow(new Label { Text = Resources.VariableAsCommandLabelText, AutoSize = true }, asCommand, select);
         var comment = AddField(Owen.ExternalInterfaces.Properties.Resources.String10, new NTextBox { Name = "commentTextBox", Width = 300 });
         Bind(comment, "Text", nameof(VariableViewModel.Comment), value => presenter.ChangeComment(value, Variable));
 
-        _ = new ErrorProvider(this)
+        _variable.FollowViewModel(new ErrorProvider(this)
         {
             Icon = Owen.ExternalInterfaces.Properties.Resources.warning_2099,
-            BlinkStyle = ErrorBlinkStyle.NeverBlink,
-            DataSource = _variable
-        };
+            BlinkStyle = ErrorBlinkStyle.NeverBlink
+        }, _editor);
         Controls.Add(_table);
         Controls.Add(_editor);
         Controls.Add(toolbar);
@@ -160,7 +156,7 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
         // Enter takes the field being typed, as leaving it would.
         if (keyData == Keys.Enter && ActiveControl is not DataGridView)
         {
-            Validate(true);
+            Commit();
             return true;
         }
 
@@ -203,28 +199,44 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
         }
 
         // The edit of the field being left goes to the variable it was typed for.
-        Validate();
+        Commit();
         DeviceViewModel.SelectedVariableOfTable = row;
         DeviceViewModel.SelectedVariable = _presenter.CreateVariableViewModel(row.VariableUId, DeviceViewModel.DeviceUniqueId);
     }
 
+    /// <summary>
+    /// Takes the edit of the field being typed (what leaving it does).
+    /// </summary>
+    private void Commit()
+    {
+        var bindings = ActiveControl?.DataBindings.Cast<Binding>() ?? Enumerable.Empty<Binding>();
+        foreach (var binding in bindings.Where(binding => binding.DataSourceUpdateMode != DataSourceUpdateMode.Never))
+        {
+            binding.WriteValue();
+        }
+    }
+
     private T AddField<T>(string label, T control) where T : Control
     {
-        AddRow(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left }, control);
+        AddRow(new Label { Text = label, AutoSize = true }, control);
         return control;
     }
 
-    private void AddRow(Control label, Control control)
+    /// <summary>
+    /// A row of the editor: its label, then its controls with room after each for an error icon.
+    /// </summary>
+    private void AddRow(Control label, params Control[] controls)
     {
+        var y = 6 + _rows++ * RowHeight;
+        label.Location = new Point(6, y + 3);
         _editor.Controls.Add(label);
-        _editor.Controls.Add(control);
-    }
-
-    private static FlowLayoutPanel Row(params Control[] controls)
-    {
-        var row = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Margin = Padding.Empty };
-        row.Controls.AddRange(controls);
-        return row;
+        var x = 280;
+        foreach (var control in controls)
+        {
+            control.Location = new Point(x, y);
+            _editor.Controls.Add(control);
+            x += control.Width + 24;
+        }
     }
 
     private void Display(Control control, string property, string member) =>
@@ -234,6 +246,17 @@ internal sealed class VariableTableView : UserControl, IBindableView<SlaveDevice
     {
         var binding = control.DataBindings.Add(property, _variable, member, true,
             onChange ? DataSourceUpdateMode.OnPropertyChanged : DataSourceUpdateMode.OnValidation);
-        binding.Parse += (_, e) => e.Value = change(e.Value);
+        var shown = typeof(VariableViewModel).GetProperty(member);
+        binding.Parse += (_, e) =>
+        {
+            // A value taken unchanged, as a binding also writes back what it has just shown, is no edit.
+            if (Convert.ToString(e.Value) == Convert.ToString(shown.GetValue(Variable)) && Variable[member].Length == 0)
+            {
+                e.Value = shown.GetValue(Variable);
+                return;
+            }
+
+            e.Value = change(e.Value);
+        };
     }
 }
