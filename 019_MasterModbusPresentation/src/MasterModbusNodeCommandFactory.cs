@@ -13,12 +13,13 @@ namespace MasterModbus.Presentation;
 internal sealed class MasterModbusNodeCommandFactory
 {
     private readonly ISlaveDevicesComponent _slaveDevicesComponent;
-    private readonly ICommandProcessor _commandProcessor;
 
+    /// <summary>
+    /// The commands ask nothing of the host, so its command processor is not kept.
+    /// </summary>
     public MasterModbusNodeCommandFactory(ISlaveDevicesComponent slaveDevicesComponent, ICommandProcessor commandProcessor)
     {
         _slaveDevicesComponent = slaveDevicesComponent;
-        _commandProcessor = commandProcessor;
     }
 
     /// <summary>

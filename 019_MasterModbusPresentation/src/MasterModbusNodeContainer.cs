@@ -21,10 +21,12 @@ internal sealed class MasterModbusNodeContainer : INodeContainer, IDisposable
     private readonly ISlaveDevicesComponent _slaveDevicesComponent;
     private readonly ICommandProcessor _commandProcessor;
     private readonly SlaveDeviceNodeContainerFactory _nodeContainerFactory;
-    private readonly MasterModbusNodeCommandFactory _commandFactory;
     private readonly IVariableComponent _variableComponent;
     private readonly MasterModbusModel _model;
 
+    /// <summary>
+    /// The root's commands are made by MasterModule from the command factory, so it is not kept.
+    /// </summary>
     public MasterModbusNodeContainer(TreeNodeCollection treeNodes, ISlaveDevicesComponent slaveDevicesComponent,
         ICommandProcessor commandProcessor, SlaveDeviceNodeContainerFactory nodeContainerFactory,
         MasterModbusNodeCommandFactory commandFactory, IVariableComponent variableComponent, MasterModbusModel model)
@@ -33,7 +35,6 @@ internal sealed class MasterModbusNodeContainer : INodeContainer, IDisposable
         _slaveDevicesComponent = slaveDevicesComponent;
         _commandProcessor = commandProcessor;
         _nodeContainerFactory = nodeContainerFactory;
-        _commandFactory = commandFactory;
         _variableComponent = variableComponent;
         _model = model;
     }

@@ -13,11 +13,11 @@ namespace MasterModbus.Presentation;
 /// </summary>
 internal sealed class ToolbarCommandFactory
 {
-    private readonly ICommandProcessor _commandProcessor;
-
+    /// <summary>
+    /// The commands ask nothing of the host, so its command processor is not kept.
+    /// </summary>
     public ToolbarCommandFactory(ICommandProcessor commandProcessor)
     {
-        _commandProcessor = commandProcessor;
     }
 
     public IEnumerable<NCommand> CreateVariableCommands(SlaveDevicePresenter presenter)

@@ -28,6 +28,7 @@ namespace Host
                 foreach (DataGridViewColumn column in grid.Columns)
                 {
                     column.ReadOnly = !_editable.Contains(column.DataPropertyName);
+                    column.Visible = !column.DataPropertyName.EndsWith("UniqueId");
                 }
             };
             object before = null;

@@ -45,8 +45,12 @@ internal sealed class SlaveDeviceNodeContainerFactory
         var remove = new NCommand(new NCommandProperties { Text = Resources.RemoveDevice });
         remove.Click += (_, _) =>
         {
-            // The shared panels leave the device while it still exists.
-            container.OnDeactivatedView();
+            // The shared panels leave the device, if they show it, while it still exists.
+            if (_presenter.SelectedDeviceViewModel.DeviceUniqueId == deviceUniqueId)
+            {
+                container.OnDeactivatedView();
+            }
+
             _slaveDevicesComponent.RemoveDeviceByUniqueId(deviceUniqueId);
             _treeNodes.RemoveBySlaveDeviceUniqueId(deviceUniqueId);
             container.Dispose();
