@@ -1,4 +1,4 @@
-// Stand-in for the arguments of a Nevron command's click: the command clicked.
+// Stand-in for Nevron's command click arguments: the command clicked.
 using System;
 
 namespace Nevron.UI.WinForm.Controls

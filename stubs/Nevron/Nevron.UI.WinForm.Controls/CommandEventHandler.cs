@@ -1,4 +1,4 @@
-// Stand-in for Nevron's handler of a command's click.
+// Stand-in for Nevron's command click handler.
 namespace Nevron.UI.WinForm.Controls
 {
     public delegate void CommandEventHandler(object sender, CommandEventArgs e);

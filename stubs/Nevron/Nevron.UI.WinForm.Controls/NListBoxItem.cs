@@ -1,15 +1,21 @@
-// Stand-in for Nevron's list item: an item of a list or combo box shown by its text.
+// Stand-in for Nevron's list item: a text with a tag, shown by its text.
 namespace Nevron.UI.WinForm.Controls
 {
     public class NListBoxItem
     {
-        public NListBoxItem(object text)
+        public string Text { get; set; }
+
+        public object Tag { get; set; }
+
+        public override string ToString() => Text;
+
+        public NListBoxItem()
         {
-            Text = text;
         }
 
-        public object Text { get; }
-
-        public override string ToString() => Text?.ToString() ?? string.Empty;
+        public NListBoxItem(object text)
+        {
+            Text = text?.ToString();
+        }
     }
 }

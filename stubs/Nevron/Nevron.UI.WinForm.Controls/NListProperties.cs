@@ -1,4 +1,4 @@
-// Stand-in for the look of the drop-down list of a Nevron combo box; kept, not drawn.
+// Stand-in for the drop-down list settings of Nevron's combo box.
 namespace Nevron.UI.WinForm.Controls
 {
     public class NListProperties

@@ -1,5 +1,4 @@
-// Stand-in for the vendor library CommandProcessor: a handler of the events published on an event aggregator
-// (registered through IEventAggregator.RegisterHandler).
+// Stand-in for the vendor library CommandProcessor: a handler of the events published on an event aggregator.
 namespace CommandProcessor
 {
     public interface IEventHandler

@@ -1,9 +1,9 @@
-// Stand-in for the vendor library Owen.General: a list that a grid or a combo box binds to (a BindingList
-// that tells its binders of every change), which can also take a range of items.
+// Stand-in for the IDE SDK's list that a grid or a combo box binds to: a BindingList (it tells its binders of
+// every change) that can also take a range of items.
 using System.Collections.Generic;
 using System.ComponentModel;
 
-namespace Owen.General
+namespace Owen.ExternalInterfaces
 {
     public class SourceList<T> : BindingList<T>
     {
