@@ -26,7 +26,7 @@ namespace Host
 
         public List<SlaveDeviceData> Devices { get; } = new List<SlaveDeviceData>();
 
-        public BindingList<ProjectVariable> Variables { get; } = new BindingList<ProjectVariable>();
+        public BindingList<ModbusVariable> Variables { get; } = new BindingList<ModbusVariable>();
 
         /// <summary>The events the modules published, in order.</summary>
         public List<Event> Received { get; } = new List<Event>();
@@ -35,7 +35,7 @@ namespace Host
         /// The variable picker: given the candidates and the variable linked now, the id chosen, Guid.Empty for
         /// none, or null when the user cancelled.
         /// </summary>
-        public Func<IList<ProjectVariable>, Guid, Guid?> Pick { get; set; } = VariablesForm.Pick;
+        public Func<IList<ModbusVariable>, Guid, Guid?> Pick { get; set; } = ModbusVariablesForm.Pick;
 
         public CommandResult Handle(Command command)
         {
@@ -59,7 +59,7 @@ namespace Host
                     }
                     break;
                 case AddVariableCommand add:
-                    Variables.Add(new ProjectVariable(add));
+                    Variables.Add(new ModbusVariable(add));
                     break;
                 case RemoveVariableCommand remove:
                     Remove(Find(remove.VariableUniqueId));
@@ -115,9 +115,9 @@ namespace Host
         /// Sends the master a name or layout edited in the project (property: the one edited); the master's
         /// refusal (InvalidOperationException) comes back to the caller.
         /// </summary>
-        public void SendEdit(ProjectVariable variable, string property)
+        public void SendEdit(ModbusVariable variable, string property)
         {
-            Send(property == nameof(ProjectVariable.Name)
+            Send(property == nameof(ModbusVariable.Name)
                 ? (Event)new VariableNameChangedEvent(variable.Name, variable.UniqueId, variable.DeviceUniqueId)
                 : new VariableLayoutChangedEvent(variable.Type, variable.Register, variable.RegisterCount, variable.Bit,
                     variable.Function, variable.UniqueId, variable.DeviceUniqueId));
@@ -131,10 +131,10 @@ namespace Host
             }
         }
 
-        private ProjectVariable Find(Guid variableUniqueId) => Variables.FirstOrDefault(v => v.UniqueId == variableUniqueId);
+        private ModbusVariable Find(Guid variableUniqueId) => Variables.FirstOrDefault(v => v.UniqueId == variableUniqueId);
 
         /// <summary>A variable gone from the project is unlinked from the variables it was the command of.</summary>
-        private void Remove(ProjectVariable variable)
+        private void Remove(ModbusVariable variable)
         {
             Variables.Remove(variable);
             foreach (var linked in Variables.Where(v => v.VariableAsCommand == variable.UniqueId).ToList())

@@ -31,7 +31,7 @@ namespace Host
             tools.Items.Add("Write to device", null, (sender, args) => Run(_project.WriteToDevice));
             tools.Items.Add("Read from device", null, (sender, args) => Run(ReadFromDevice));
             tools.Items.Add(online);
-            tools.Items.Add("Project variables", null, (sender, args) => new VariablesForm(host.Logic, host.Messages).Show(this));
+            tools.Items.Add("Modbus variables", null, (sender, args) => new ModbusVariablesForm(host.Logic, host.Messages).Show(this));
             tools.Items.Add("Reopen project", null, (sender, args) => Reopen());
             var notification = new ToolStripStatusLabel();
             host.Notifications.Shown += text => notification.Text = text;

@@ -20,7 +20,7 @@ namespace ElreVio.Tests.MasterModbusMain
 
         private void AddVariable() => _window.Toolbar("Add variable");
 
-        private ProjectVariable Hosted(string name) => _window.Logic.Variables.Single(v => v.Name == name);
+        private ModbusVariable Hosted(string name) => _window.Logic.Variables.Single(v => v.Name == name);
 
         [Fact]
         public void Devices_AreAddedEditedAndRemovedFromTheMasterBranch()
@@ -194,13 +194,13 @@ namespace ElreVio.Tests.MasterModbusMain
             var hosted = _window.Logic.Variables.Single();
 
             hosted.Name = "Level";
-            _window.Logic.SendEdit(hosted, nameof(ProjectVariable.Name));
+            _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Name));
             hosted.Type = VariableType.Float;
             hosted.Register = 100;
             hosted.RegisterCount = 2;
-            _window.Logic.SendEdit(hosted, nameof(ProjectVariable.Register));
+            _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Register));
             hosted.Register = 70000;
-            Assert.Throws<InvalidOperationException>(() => _window.Logic.SendEdit(hosted, nameof(ProjectVariable.Register)));
+            Assert.Throws<InvalidOperationException>(() => _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Register)));
 
             _window.Show((TreeNodeEx)_window.Root.FirstNode);
             Assert.Equal(new[] { "Level", "Float", "100" }, Enumerable.Range(0, 3).Select(c => _window.Cell(0, c)));
@@ -214,7 +214,7 @@ namespace ElreVio.Tests.MasterModbusMain
             AddVariable();
             var hosted = _window.Logic.Variables.Single();
             hosted.Function = ModbusFunction.OxO5;
-            _window.Logic.SendEdit(hosted, nameof(ProjectVariable.Function));
+            _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Function));
             Assert.Equal(-1, _window.Variable.FunctionSelectedIndex);
 
             _window.Type("registerTextBox", "20");

@@ -6,9 +6,9 @@ using MasterModbus.Messages.Commands;
 
 namespace Host
 {
-    public sealed class ProjectVariable
+    public sealed class ModbusVariable
     {
-        public ProjectVariable(AddVariableCommand added)
+        public ModbusVariable(AddVariableCommand added)
         {
             UniqueId = added.VariableUniqueId;
             DeviceUniqueId = added.DeviceUniqueId;

@@ -1,4 +1,4 @@
-// Stand-in for the IDE's window of the project's variables (those of the Modbus master): a name or layout
+// Stand-in for the IDE's window of the project's Modbus master variables: a name or layout
 // edited here goes to the master, and what the master refuses is shown and undone. Also the IDE's variable
 // picker (Pick).
 using System;
@@ -9,17 +9,17 @@ using System.Windows.Forms;
 
 namespace Host
 {
-    public sealed class VariablesForm : Form
+    public sealed class ModbusVariablesForm : Form
     {
         private readonly string[] _editable =
         {
-            nameof(ProjectVariable.Name), nameof(ProjectVariable.Type), nameof(ProjectVariable.Register),
-            nameof(ProjectVariable.RegisterCount), nameof(ProjectVariable.Bit), nameof(ProjectVariable.Function)
+            nameof(ModbusVariable.Name), nameof(ModbusVariable.Type), nameof(ModbusVariable.Register),
+            nameof(ModbusVariable.RegisterCount), nameof(ModbusVariable.Bit), nameof(ModbusVariable.Function)
         };
 
-        public VariablesForm(LogicContext logic, Messages messages)
+        public ModbusVariablesForm(LogicContext logic, Messages messages)
         {
-            Text = "Project variables";
+            Text = "Modbus variables";
             ClientSize = new Size(760, 300);
             var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, DataSource = logic.Variables };
             Controls.Add(grid);
@@ -54,7 +54,7 @@ namespace Host
         }
 
         /// <summary>The picker: a list of the candidates and "(none)"; the id chosen, Guid.Empty for none, null when cancelled.</summary>
-        public static Guid? Pick(IList<ProjectVariable> candidates, Guid current)
+        public static Guid? Pick(IList<ModbusVariable> candidates, Guid current)
         {
             using (var dialog = new Form { Text = "Select a variable", ClientSize = new Size(300, 240), StartPosition = FormStartPosition.CenterParent })
             {
