@@ -14,6 +14,8 @@ namespace Examples
             { "transport", TransportExample.Run },
             { "debug", DebugExample.Run },
             { "pid", SimulatorExample.Run },
+            { "st-compile", StLanguageExample.Compile },
+            { "st-simulate", StLanguageExample.Simulate },
         };
 
         private static int Main(string[] args)

@@ -30,8 +30,6 @@ namespace ElreVio.STLanguage
                     _cachedResult = compiler.Compile();
 
                     // Maps each network number to the name of the unit with the same source file.
-                    // First throws if no unit matches, and ToDictionary throws on duplicate
-                    // numbers; neither is an AggregateException, so both escape this method.
                     _networkToUnitName = _cachedResult.Networks
                         .ToDictionary(n => n.Number, n => units.First(u => u.SourceFile == n.SourceFile).Name);
                 }
@@ -46,6 +44,12 @@ namespace ElreVio.STLanguage
 
                     // A failed compile leaves the cache empty, so the next call tries again.
                     return new CompilationResult([], errors);
+                }
+                catch (Exception e) when (e is CompilationException or IndexOutOfRangeException or ArgumentException)
+                {
+                    // The compiler throws these directly: a unit it cannot compile, a function
+                    // without variables, names that clash.
+                    return new CompilationResult([], [new ProgramError(0, 0, 0, 0, e.Message, "")]);
                 }
             }
 

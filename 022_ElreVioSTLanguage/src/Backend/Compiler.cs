@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using ElreVio.STLanguage.Backend.Environments;
-using ElreVio.STLanguage.Backend.Expressions;
 using ElreVio.STLanguage.Backend.Operations;
 using ElreVio.STLanguage.Properties;
 using ElreVio.STLanguage.SourceModel;

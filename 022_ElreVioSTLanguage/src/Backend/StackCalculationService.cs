@@ -31,8 +31,8 @@ internal static class StackCalculationService
             prevStackDelta = stackDelta;
         }
 
-        // The function's own result slot sits above all its variables.
-        result[func.Name.ToLower()] = ArgumentToStackSize(func.Type) + prevStackDelta;
+        // The function's own result slot sits above all its variables, past the first one.
+        result[func.Name.ToLower()] = ArgumentToStackSize(variables[0].Type) + prevStackDelta;
 
         return result;
     }

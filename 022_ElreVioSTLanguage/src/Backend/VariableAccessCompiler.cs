@@ -36,11 +36,12 @@ internal class VariableAccessCompiler
             var size = (ushort) _functionEnvironment.GetArraySizeByName(variable);
             networkOperations.Add(new PrefixOperation(OpCode.MultiPush, size, size, node.Line));
             // Positions are relative to the stack top, so the current delta is added after
-            // MultiPush, which already moved it by size.
+            // MultiPush, which already moved it by size. StackStack takes source, destination and
+            // length; the pushed block is at the top (0).
             var arg = (ushort) (_functionEnvironment.GetVariableStackPosition(variable) + networkOperations.StackDelta);
             networkOperations.Add(new MultiargPrefixOperation(
                 OpCode.StackStack,
-                new[] {arg, size, size},
+                new[] {arg, (ushort) 0, size},
                 stackMovement: 0,
                 sourceLine: node.Line
             ));
@@ -81,10 +82,9 @@ internal class VariableAccessCompiler
         {
             var size = (ushort) _functionEnvironment.GetArraySizeByName(aStm.Target.Identifier);
 
-            // The argument order differs from the read path: size comes first, then the target
-            // offset.
+            // The value is the block at the top (0); it is copied to the target's offset.
             networkOperations.Add(new MultiargPrefixOperation(OpCode.StackStack,
-                new[] {size, currentVariableDelta, size},
+                new[] {(ushort) 0, currentVariableDelta, size},
                 stackMovement: 0,
                 sourceLine: aStm.Line));
             // The stack copy moves nothing, so the drop is what removes the array value from the

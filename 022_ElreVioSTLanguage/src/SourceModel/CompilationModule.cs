@@ -1,7 +1,5 @@
 using ElreVio.STLanguage.Properties;
 using ElreVio.STLanguage.SyntaxTree.Analyzers;
-using ElreVio.STLanguage.SyntaxTree.CIL;
-using ElreVio.STLanguage.SyntaxTree.Simulator;
 using ElreVio.STLanguage.SyntaxTree.Statements;
 using ElreVio.STLanguage.SyntaxTree.Symbols;
 using System;
@@ -173,7 +171,8 @@ namespace ElreVio.STLanguage.SourceModel
             RemoveCurrentFunctionsFromEnviorment(files);
 
             // Zparsuje vsechny jednotky.
-            IEnumerable<AbstractSyntaxTree> trees = _programBuilder.Parse(files);
+            // All files are parsed before any is analysed, so each sees the functions of the others.
+            IEnumerable<AbstractSyntaxTree> trees = _programBuilder.Parse(files).ToList();
             // ohodnoti je syntaktickym analyzatorem a aktualizuje prostredi, tzn. i jednotky.
             trees = _programBuilder.Analize(trees).ToList();
 
@@ -279,7 +278,7 @@ namespace ElreVio.STLanguage.SourceModel
         /// <returns>Formulare zavisle na jednotce.</returns>
         public IEnumerable<ICompilationUnit> GetDependentUnits(string sourceFile)
         {
-            return _dependencyService.UnitsDependentOnFunction(sourceFile);
+            return _dependencyService.UnitsDependentOnFunction(_unitsRepository.GetUnit(sourceFile).Name);
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace ElreVio.STLanguage.Backend.Operations;
 /// </summary>
 internal class PostfixOperation : Operation
 {
-    public PostfixOperation(OpCode opCode, uint argument, int stackMovement, int sourceLine)
+    public PostfixOperation(OpCode opCode, uint argument, int stackMovement, int sourceLine = 0)
         : base(opCode, stackMovement, sourceLine)
     {
         Argument = argument;

@@ -9,7 +9,7 @@ namespace ElreVio.STLanguage.Backend.Operations;
 /// </summary>
 internal class PrefixOperation : Operation
 {
-    public PrefixOperation(OpCode opCode, ushort argument, int stackMovement, int sourceLine)
+    public PrefixOperation(OpCode opCode, ushort argument, int stackMovement, int sourceLine = 0)
         : base(opCode, stackMovement, sourceLine)
     {
         Argument = argument;

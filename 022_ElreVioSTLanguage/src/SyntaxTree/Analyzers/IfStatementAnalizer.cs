@@ -27,7 +27,7 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
                 var child = elsif.Children.First(ch => ch.InnerNode is IExpression);
 
                 if (child.Type != StType.Bool)
-                    yield return new(ifStatement.Condition, Resources.ProgramError_ElsifConditionShouldBeOfBoolType, environment.SourceFile);
+                    yield return new(child.InnerNode, Resources.ProgramError_ElsifConditionShouldBeOfBoolType, environment.SourceFile);
             }
         }
     }

@@ -35,7 +35,7 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
             var type = StType.TryGetDefaultTypes(d.Type);
             if (type == StType.Undefined)
             {
-                string errorMsg = string.Format(Resources.ProgramError_UnknownType, type.Name);
+                string errorMsg = string.Format(Resources.ProgramError_UnknownType, d.Type);
                 yield return new ProgramError(d, errorMsg, environment.SourceFile);
             }
 
@@ -74,7 +74,7 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
             var type = StType.TryGetDefaultTypes(ad.Type);
             if (type == StType.Undefined)
             {
-                string errorMsg = string.Format(Resources.ProgramError_UnknownType, type);
+                string errorMsg = string.Format(Resources.ProgramError_UnknownType, ad.Type);
                 yield return new ProgramError(ad, errorMsg, environment.SourceFile);
             }
 
