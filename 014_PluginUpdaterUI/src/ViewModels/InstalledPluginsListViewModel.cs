@@ -172,7 +172,7 @@ namespace PluginUpdaterUI.ViewModels
 			// version 2.0. Others keep their installed version.
 			var needUpdate = updatable.ContainsKey(p.Id);
 			return new PackageStatus(
-				isInstalled: true, needUpdate: needUpdate, newVersion: needUpdate ? updatable[p.Id] : p.Version.ToString());
+				isInstalled: true, needUpdate: needUpdate, maxVersion: needUpdate ? updatable[p.Id] : p.Version.ToString());
 		}
 
 		private PluginViewModel CreateViewModel(Package plugin, PackageStatus status) =>
@@ -235,7 +235,7 @@ namespace PluginUpdaterUI.ViewModels
 				}
 
 				// Updated or selected plugins changed.
-				this.PluginsNotifyCount = this.Plugins.Count();
+				this.PluginsNotifyCount = this.Plugins.Count(p => p.NeedUpdate);
 			}
 			catch (Exception ex)
 			{
