@@ -14,6 +14,7 @@ namespace Examples
             { "transport", TransportExample.Run },
             { "debug", DebugExample.Run },
             { "pid", SimulatorExample.Run },
+            { "vizu-build", BinaryVisualizationExample.Run },
         };
 
         private static int Main(string[] args)

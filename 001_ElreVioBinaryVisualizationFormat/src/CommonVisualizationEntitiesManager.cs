@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ElreVio.GraphicInterfaces;
 using ElreVio.BinaryVisualizationFormat.Interfaces;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 
 namespace ElreVio.BinaryVisualizationFormat
 {
@@ -124,7 +124,7 @@ namespace ElreVio.BinaryVisualizationFormat
         /// shared generator. Every later id in the build comes after these.
         /// </summary>
         public void AssignIdsToVisualizationEntities(IEnumerable<IGraphicScreen> screens, 
-            IStyle globalStyle, 
+            ITheme globalStyle, 
             IIdGenerator idGenerator)
         {
             var screensList = screens.ToList();
@@ -132,7 +132,7 @@ namespace ElreVio.BinaryVisualizationFormat
             _screensToVid = screensList.ToDictionary(s => s.Id, a => idGenerator.GetNextId());
             // Materialised later by ToDictionary; variable Ids are already unique here, so the
             // dictionary cannot collide.
-            VariablesInUse = screensList.SelectAllBindedVariables();
+            VariablesInUse = screensList.SelectAllBindedVariables().Select(v => v.WithVariable(_selector.GetVariableById(v.Id)));
             _varIdTable =
                 VariablesInUse
                 .Select(v => v)

@@ -1,6 +1,6 @@
 using ElreVio.BinaryVisualizationFormat.Interfaces;
 using ElreVio.GraphicInterfaces;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 
 namespace ElreVio.BinaryVisualizationFormat
 {

@@ -5,7 +5,7 @@ using ElreVio.BinaryVisualizationFormat.Formatters;
 using ElreVio.GraphicInterfaces;
 using ElreVio.BinaryVisualizationFormat.Interfaces;
 using ElreVio.BinaryVisualizationFormat.ResourceCalculators;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 using System;
 using System.Drawing;
 

@@ -54,7 +54,7 @@ namespace ElreVio.BinaryVisualizationFormat
             catch (KeyNotFoundException)
             {
                 throw new ArgumentException(string.Format(Properties.Resources.NotFoundIDInIDsFromTargetsxml,
-                    propertyName, controlName));
+                    controlName, propertyName));
             }
         }
 

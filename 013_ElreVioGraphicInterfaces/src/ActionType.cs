@@ -19,5 +19,12 @@ namespace ElreVio.GraphicInterfaces
 		/// AND.
 		/// </summary>
 		VariableManipulation = SetToTrue + SetToFalse + InvertValue + KeepTrueWhenActive,
+		/// <summary>
+		/// The device's variable actions (001), in the order of their device codes 2, 3, 4, 5.
+		/// </summary>
+		Write = 32,
+		Falling = 64,
+		Rising = 128,
+		Reset = 256,
 	}
 }

@@ -11,5 +11,6 @@ namespace ElreVio.GraphicInterfaces
 		/// </summary>
 		bool IsEmpty { get; }
 		VariableType Type { get; }
+		bool IsReadWrite { get; }
 	}
 }

@@ -2,7 +2,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters;
 
 using ElreVio.BinaryVisualizationFormat.Interfaces;
 using GraphicInterfaces;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 using System;
 using System.Collections.Generic;
 
@@ -33,7 +33,7 @@ internal class ActionFormatter : IObjectFormatter<IAction>
 
         // Only a transition targets a screen; every other action type is treated as a variable
         // action and validated there.
-        var attributes = action.Type == ActionType.Transition
+        var attributes = action.Type == ActionType.ScreenTransition
             ? CreateScreenAttributes(action.TargetId)
             : CreateVariableAttributes(action.TargetId, action.Type);
 

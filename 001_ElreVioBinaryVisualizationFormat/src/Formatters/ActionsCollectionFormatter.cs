@@ -1,7 +1,7 @@
 namespace ElreVio.BinaryVisualizationFormat.Formatters;
 
 using GraphicInterfaces;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 using System;
 using System.Collections.Generic;
 using System.Linq;

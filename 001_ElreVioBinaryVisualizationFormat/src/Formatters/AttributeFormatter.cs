@@ -2,7 +2,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters;
 
 using ElreVio.BinaryVisualizationFormat;
 using GraphicInterfaces;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -109,7 +109,7 @@ internal class AttributeFormatter
             IDynamicStringGroup strGroup => CreateReferenceToStringGroup(strGroup),
             IVariable variable when variable.IsEmpty == false => CreateReferenceToVariable(variable),
             IVariable emptyVariable when emptyVariable.IsEmpty == true => null,
-            _ when formatterType == FormatterType.ByteEnumeration => CreateByteEnumeration(),
+            _ when formatterType == FormatterType.Enum => CreateByteEnumeration(),
             _ => CreateSimpleAttrubute(),
         };
     }

@@ -3,7 +3,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters;
 using ElreVio.BinaryVisualizationFormat.Formatters;
 using ElreVio.BinaryVisualizationFormat.Interfaces;
 using GraphicInterfaces;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 using System;
 using System.Collections.Generic;
 

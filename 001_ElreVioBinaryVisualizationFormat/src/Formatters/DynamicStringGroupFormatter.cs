@@ -2,7 +2,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters;
 
 using ElreVio.BinaryVisualizationFormat.Interfaces;
 using GraphicInterfaces;
-using JalmenexFormatTreePacker;
+using OwenFormatTreePacker;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -48,7 +48,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters
             // Screens are formatted before the reference count, because that count walks the
             // formatted tree.
             var formattedChildScreens = screens.Select(_screenFormatter.MakeFormattedObject).ToList();
-            var attributeValue = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ValueTypeBindingAttribute,
+            var attributeValue = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                 AttributeFormatter.GetValueTypeBinary(typeof(ushort)));
             // The total is cast to ushort, so more than 65535 variables in use wraps silently.
             var variablesCount = new FormatAttribute(AllVariablesCountId, attributeValue,

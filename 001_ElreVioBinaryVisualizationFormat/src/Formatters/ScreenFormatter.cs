@@ -40,7 +40,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters
         {
             // Properties are formatted as VisualEditorModel attributes and come before the count
             // and transition attributes added below.
-            var attributes = screen.Properties.Select(p=>_attributeFormatter.MakeFormattedAttribute(p, VisualEditorModelTypeName, FormatterType.Properties)).ToList();
+            var attributes = screen.Properties.Select(p=>_attributeFormatter.MakeFormattedAttribute(p, VisualEditorModelTypeName, FormatterType.Default)).ToList();
 
             var controls = screen.ControlElements.Select(_controlsFormatter.MakeFormattedObject).ToList();
 
@@ -57,12 +57,12 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters
                 .Select(_deviceButtonsFormatter.MakeFormattedObject);
             controls.AddRange(buttons);//buttons will be after normal elements
 
-            // Only adds the reference when the screen has transitions; the manager must already
+            // Only adds the reference when the screen has transitions by variable; the manager must already
             // hold a transition id for this screen, so the transitions group has to be formatted
             // before the screens.
             void AddTransitionsAttributeIfTransitionsCreated(IGraphicScreen @do, List<FormatAttribute> screenAttrs)
             {
-                if (!@do.Transitions.Any())
+                if (!@do.Transitions.OfType<ITransitionByVariable>().Any())
                 {
                     return;//transition not created
                 }
@@ -73,7 +73,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters
             }
             
 
-            var byteValue = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ValueTypeBindingAttribute,
+            var byteValue = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                 AttributeFormatter.GetValueTypeBinary(typeof(ushort)));
             
             // Buttons are included because they are already in the list; the walk goes through all

@@ -38,7 +38,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters
 
         private List<FormatAttribute> CreateAttributes(ITransitionByVariable valueToFormat)
         {
-            var byteSize = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ValueTypeBindingAttribute,
+            var byteSize = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                 AttributeFormatter.GetValueTypeBinary(typeof(byte)));
             var actionTypeAttribute = new FormatAttribute(ActionTypeAttributeId, byteSize, new byte[] { ScreenTransitionTypeValue });
             // The target screen id comes from the manager, so the screen must already be

@@ -32,7 +32,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters
         {
             // Children are formatted first, so each child gets a lower instance id than its group.
             var transitions = valueToFormat.Select(_transitionFormatter.MakeFormattedObject).ToList();
-            var byteSize = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ValueTypeBindingAttribute,
+            var byteSize = AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType,
                 AttributeFormatter.GetValueTypeBinary(typeof(byte)));
             const byte StandardTransitionGroupTypeId= 23;
             var attributes = new List<FormatAttribute>()
