@@ -16,6 +16,7 @@ namespace Examples
             { "pid", SimulatorExample.Run },
             { "st-compile", StLanguageExample.Compile },
             { "st-simulate", StLanguageExample.Simulate },
+            { "vizu-build", BinaryVisualizationExample.Run },
         };
 
         private static int Main(string[] args)
