@@ -14,6 +14,9 @@ namespace Examples
             { "transport", TransportExample.Run },
             { "debug", DebugExample.Run },
             { "pid", SimulatorExample.Run },
+            { "st-compile", StLanguageExample.Compile },
+            { "st-simulate", StLanguageExample.Simulate },
+            { "vizu-build", BinaryVisualizationExample.Run },
         };
 
         private static int Main(string[] args)
