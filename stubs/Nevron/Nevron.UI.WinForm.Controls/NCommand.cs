@@ -19,5 +19,30 @@ namespace Nevron.UI.WinForm.Controls
         public event CommandEventHandler Click;
 
         public void PerformClick() => Click?.Invoke(this, new CommandEventArgs(this));
+
+        private readonly System.Collections.Generic.List<System.Windows.Forms.ToolStripItem> _items = new System.Collections.Generic.List<System.Windows.Forms.ToolStripItem>();
+        private bool _enabled = true;
+
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                _enabled = value;
+                _items.ForEach(item => item.Enabled = value);
+            }
+        }
+
+        /// <summary>An item of its own for each toolbar or menu that shows it, raising Click and following Enabled.</summary>
+        internal System.Windows.Forms.ToolStripItem CreateItem()
+        {
+            var item = new System.Windows.Forms.ToolStripButton(Properties.Text, Properties.ImageInfo.Image, (sender, args) => PerformClick())
+            {
+                Enabled = _enabled,
+                DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText
+            };
+            _items.Add(item);
+            return item;
+        }
     }
 }

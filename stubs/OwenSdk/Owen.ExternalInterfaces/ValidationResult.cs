@@ -11,5 +11,12 @@ namespace Owen.ExternalInterfaces
         }
 
         public string Message { get; }
+
+        public ValidationResult(bool isSuccessful, string message)
+            : this(isSuccessful ? null : message)
+        {
+        }
+
+        public bool IsSuccessful => Message == null;
     }
 }
