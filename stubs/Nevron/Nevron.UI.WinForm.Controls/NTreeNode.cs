@@ -1,6 +1,7 @@
 // Stand-in for Nevron's tree node: a Windows Forms tree node whose child nodes tell of their changes and sort;
 // disposing it takes it out of its tree.
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
@@ -14,11 +15,29 @@ namespace Nevron.UI.WinForm.Controls
 
         public NTreeNode()
         {
-            Nodes = new NTreeNodeCollection(base.Nodes);
+            Nodes = new NTreeNodeCollection(base.Nodes) { Owner = this };
         }
 
         public new NTreeNodeCollection Nodes { get; }
 
         NLightUIItem NLightUIItem.Parent => Parent as NTreeNode;
+
+        private bool _selected;
+
+        public Image Image { get; set; }
+
+        public new NContextMenu ContextMenu { get; set; }
+
+        public NTooltipInfo TooltipInfo { get; } = new NTooltipInfo(new Control());
+
+        public bool Selected
+        {
+            get => _selected;
+            set
+            {
+                _selected = value;
+                (TreeView as NTreeViewEx)?.SetSelected(this, value);
+            }
+        }
     }
 }

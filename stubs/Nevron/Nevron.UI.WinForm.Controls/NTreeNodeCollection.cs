@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
 {
-    public class NTreeNodeCollection : IEnumerable
+    public class NTreeNodeCollection : NLightUIItemCollection
     {
         private readonly TreeNodeCollection _nodes;
 
@@ -52,8 +52,35 @@ namespace Nevron.UI.WinForm.Controls
             OnChanged();
         }
 
-        public IEnumerator GetEnumerator() => _nodes.GetEnumerator();
+        public override IEnumerator GetEnumerator() => _nodes.GetEnumerator();
 
         private void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>The node these nodes are the children of (null for a tree's own nodes).</summary>
+        public NTreeNode Owner { get; internal set; }
+
+        public override NLightUIItem FirstVisible => Count > 0 ? this[0] : null;
+
+        public void AddRange(NTreeNode[] nodes)
+        {
+            _nodes.AddRange(nodes);
+            OnChanged();
+        }
+
+        public void Insert(int index, NTreeNode node)
+        {
+            _nodes.Insert(index, node);
+            OnChanged();
+        }
+
+        public void Clear()
+        {
+            _nodes.Clear();
+            OnChanged();
+        }
+
+        public void Suspend() => _nodes.Cast<TreeNode>().FirstOrDefault()?.TreeView?.BeginUpdate();
+
+        public void Resume() => _nodes.Cast<TreeNode>().FirstOrDefault()?.TreeView?.EndUpdate();
     }
 }

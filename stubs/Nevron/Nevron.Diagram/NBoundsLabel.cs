@@ -1,0 +1,24 @@
+// Stand-in for Nevron's label kept at the bounds of its shape (given by the shape's unique id).
+using System;
+using Nevron.GraphicsCore;
+
+namespace Nevron.Diagram
+{
+    [Serializable]
+    public class NBoundsLabel : NLabel
+    {
+        public NBoundsLabel()
+        {
+        }
+
+        public NBoundsLabel(string text, Guid anchorUniqueId, NMargins margins) : base(text)
+        {
+            AnchorUniqueId = anchorUniqueId;
+            Margins = margins;
+        }
+
+        public Guid AnchorUniqueId { get; set; }
+
+        public NMargins Margins { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Nevron's persistency formats.
+namespace Nevron.Serialization
+{
+    public enum PersistencyFormat
+    {
+        Binary
+    }
+}
