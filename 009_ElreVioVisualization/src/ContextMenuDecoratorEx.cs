@@ -7,10 +7,9 @@ using Nevron.Diagram.WinForm;
 using Nevron.Dom;
 using Nevron.GraphicsCore;
 using Nevron.UI.WinForm.Controls;
-using Nevron.UI.WinForm.Layout;
 using System.ComponentModel;
 using ElreVio.Visualization.Properties;
-using Jalmenex.ExternalInterfaces;
+using Owen.ExternalInterfaces;
 
 namespace ElreVio.Visualization
 {

@@ -14,10 +14,10 @@ using ElreVio.Visualization.Helper;
 using Nevron.Diagram;
 using Nevron.Dom;
 using Nevron.GraphicsCore;
-using Jalmenex.Compiling;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.ProgrammableRelay;
+using Owen.Compiling;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization
 {

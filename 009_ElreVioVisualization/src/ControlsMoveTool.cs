@@ -8,7 +8,7 @@ using ElreVio.Visualization.Interfaces;
 using ElreVio.Visualization.Properties;
 using Nevron.Dom;
 using Nevron.Diagram.WinForm;
-using Jalmenex.ProgrammableRelay;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization
 {

@@ -4,14 +4,13 @@ using System.Text;
 using System.Windows.Forms;
 using Nevron.Diagram;
 using Nevron.GraphicsCore;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.General;
-using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.Exceptions;
-using Jalmenex.ProgrammableRelay.Interfaces;
-using Jalmenex.ProgrammableRelay.VisualStructures;
-using Jalmenex.ProgrammableRelay.Visualization;
-using ElreVio.MessageBox;
+using Owen.ExternalInterfaces;
+using Owen.General;
+using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.Exceptions;
+using Owen.ProgrammableRelay.Interfaces;
+using Owen.ProgrammableRelay.VisualStructures;
+using Owen.ProgrammableRelay.Visualization;
 using ElreVio.Visualization.Elements.ElementProperties;
 using ElreVio.Visualization.Enums;
 using ElreVio.Visualization.Factories;
@@ -120,7 +119,7 @@ namespace ElreVio.Visualization
                 if (!(propVariable.Value is IVariableDescriptor))
                     return;
                 if (((IShowingMessage)GetHost()).ShowMessage(String.Format(Resources.VariableTypeWarning, propVariable.Value),
-                        MessageBoxButtons.YesNo, JalmenexSystemImages.Exclamation, null, null) ==
+                        MessageBoxButtons.YesNo, OwenSystemImages.Exclamation, null, null) ==
                     DialogResult.Yes)
                 {
                     propVariable.Value = propVariable.DefaultValue;
@@ -305,7 +304,7 @@ namespace ElreVio.Visualization
             return result;
         }
 
-        protected override bool UpdateFromVariable(IEnumerable<Jalmenex.Compiling.ProgramItem> programItems)
+        protected override bool UpdateFromVariable(IEnumerable<Owen.Compiling.ProgramItem> programItems)
         {
             return true;
         }

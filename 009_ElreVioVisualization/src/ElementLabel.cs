@@ -4,11 +4,11 @@ using System.Linq;
 using System.Text;
 using Nevron.Diagram;
 using Nevron.GraphicsCore;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ProgrammableRelay;
-using Jalmenex.ProgrammableRelay.Interfaces;
-using Jalmenex.ProgrammableRelay.VisualStructures;
-using Jalmenex.ProgrammableRelay.Visualization;
+using Owen.ExternalInterfaces;
+using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.Interfaces;
+using Owen.ProgrammableRelay.VisualStructures;
+using Owen.ProgrammableRelay.Visualization;
 using ElreVio.Visualization.Factories;
 using ElreVio.Visualization.Properties;
 using Resources = ElreVio.Visualization.Properties.Resources;
@@ -93,7 +93,7 @@ namespace ElreVio.Visualization
             return result;
         }
 
-        protected override bool UpdateFromVariable(IEnumerable<Jalmenex.Compiling.ProgramItem> programItems)
+        protected override bool UpdateFromVariable(IEnumerable<Owen.Compiling.ProgramItem> programItems)
         {
             // A label has no bound variable, so a variable update never changes it.
             return false;

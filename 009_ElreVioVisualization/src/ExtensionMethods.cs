@@ -85,6 +85,29 @@ namespace ElreVio.Visualization
          return field.FieldHandle;
       }
 
+      /// <summary>Adds the item; silent: the list tells no one (its binders are rebuilt after).</summary>
+      public static void Add<T>(this BindingList<T> bindingList, T item, bool silent)
+      {
+         AddRange(bindingList, new[] { item }, silent);
+      }
+
+      public static void AddRange<T>(this BindingList<T> bindingList, IEnumerable<T> items, bool silent = false)
+      {
+         var raise = bindingList.RaiseListChangedEvents;
+         bindingList.RaiseListChangedEvents = raise && !silent;
+         try
+         {
+            foreach (var item in items.ToList())
+            {
+               bindingList.Add(item);
+            }
+         }
+         finally
+         {
+            bindingList.RaiseListChangedEvents = raise;
+         }
+      }
+
       #endregion // Methods
    }
 }

@@ -1,8 +1,8 @@
 using ElreVio.Visualization.ApplicationLayer;
 using ElreVio.Visualization.Domain;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.General;
-using Jalmenex.General.Interfaces;
+using Owen.ExternalInterfaces;
+using Owen.General;
+using Owen.General.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;

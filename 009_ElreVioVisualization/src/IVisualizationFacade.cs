@@ -1,6 +1,6 @@
 using ElreVio.Visualization.Domain;
 using ElreVio.Visualization.Factories;
-using Jalmenex.ExternalInterfaces;
+using Owen.ExternalInterfaces;
 using System.Collections.Generic;
 
 namespace ElreVio.Visualization

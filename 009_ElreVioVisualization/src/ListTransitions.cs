@@ -6,9 +6,9 @@ using System.Linq;
 using Nevron.Diagram;
 using ElreVio.Visualization.Elements.ElementProperties;
 using ElreVio.Visualization.Properties;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.General;
-using Jalmenex.ProgrammableRelay;
+using Owen.ExternalInterfaces;
+using Owen.General;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization
 {

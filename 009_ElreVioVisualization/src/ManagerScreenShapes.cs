@@ -8,7 +8,7 @@ using Nevron.Collections;
 using ElreVio.Visualization.Factories;
 using ElreVio.Visualization.Properties;
 using Nevron.GraphicsCore;
-using Jalmenex.ExternalInterfaces;
+using Owen.ExternalInterfaces;
 
 namespace ElreVio.Visualization
 {

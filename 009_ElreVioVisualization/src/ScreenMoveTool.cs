@@ -7,7 +7,6 @@ using Nevron.Diagram.Batches;
 using Nevron.Diagram.WinForm;
 using Nevron.Dom;
 using Nevron.GraphicsCore;
-using ElreVio.MessageBox;
 using ElreVio.Visualization.History;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.History;

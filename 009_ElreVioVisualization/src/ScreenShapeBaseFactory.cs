@@ -1,4 +1,3 @@
-using Nevron.Presentation;
 
 namespace ElreVio.Visualization
 {

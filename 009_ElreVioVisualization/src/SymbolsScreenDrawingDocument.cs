@@ -16,10 +16,10 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using Nevron.Collections;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.History;
-using Jalmenex.General;
-using Jalmenex.ProgrammableRelay;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.History;
+using Owen.General;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization
 {
@@ -569,7 +569,7 @@ namespace ElreVio.Visualization
             // and nothing changes.
             if (_lines.Count <= _defaultCountLines)
             {
-                ((IShowingMessage)currentView.Host).ShowMessage(Resources.String9, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation, null, null);
+                ((IShowingMessage)currentView.Host).ShowMessage(Resources.String9, MessageBoxButtons.OK, OwenSystemImages.Exclamation, null, null);
                 return;
             }
             int index = _lines.IndexOf(line);

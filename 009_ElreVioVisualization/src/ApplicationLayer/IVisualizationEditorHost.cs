@@ -1,5 +1,5 @@
-using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.ProgrammableRelay;
+using Owen.ExternalInterfaces.Interfaces;
+using Owen.ProgrammableRelay;
 using System.Collections.Generic;
 
 namespace ElreVio.Visualization.ApplicationLayer

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ElreVio.Visualization.Elements.ElementProperties;
-using Nevron.Drawing;
 using Nevron.UI.WinForm.Controls;
 using Owen.ExternalInterfaces;
 using Owen.ProgrammableRelay;

@@ -1,4 +1,4 @@
-using Jalmenex.ExternalInterfaces.Interfaces;
+using Owen.ExternalInterfaces.Interfaces;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading.Tasks;

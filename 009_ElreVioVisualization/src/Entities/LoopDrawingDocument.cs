@@ -1,6 +1,5 @@
 using Nevron.Diagram;
 using Nevron.Dom;
-using Nevron.Presentation;
 using Nevron.UI;
 using Owen.ExternalInterfaces.Interfaces;
 using System;
@@ -10,11 +9,9 @@ using System.Security.Permissions;
 using Nevron.Diagram.Batches;
 using ElreVio.Visualization.Elements.Transitions;
 using ElreVio.Visualization.Factories;
-using Nevron.Diagram.Shapes;
 using System.Windows.Forms;
 using Nevron.Collections;
 using Owen.ProgrammableRelay.Messages;
-using Nevron.Tesseract;
 using Owen.ExternalInterfaces;
 
 

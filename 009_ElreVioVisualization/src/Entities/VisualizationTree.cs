@@ -1,4 +1,3 @@
-using ElreVio.MessageBox;
 using ElreVio.Visualization.ApplicationLayer;
 using ElreVio.Visualization.Domain;
 using ElreVio.Visualization.Factories;
@@ -6,14 +5,13 @@ using ElreVio.Visualization.Helper;
 using ElreVio.Visualization.Presenters;
 using ElreVio.Visualization.Properties;
 using Nevron.Diagram;
-using Nevron.Diagram.Extensions;
 using Nevron.Diagram.WinForm;
 using Nevron.GraphicsCore;
 using Nevron.Serialization;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.General;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
+using Owen.General;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -325,7 +323,7 @@ namespace ElreVio.Visualization.Entities
         }
         private void OnRemoveVisualizationItem(ITreeNodeDescription treeNodeDescription)
         {
-            if (_host.ShowMessage(string.Format(Resources.String35, treeNodeDescription.Text), MessageBoxButtons.YesNo, JalmenexSystemImages.Information) !=
+            if (_host.ShowMessage(string.Format(Resources.String35, treeNodeDescription.Text), MessageBoxButtons.YesNo, OwenSystemImages.Information) !=
                 DialogResult.Yes)
             {
                 return;
@@ -503,7 +501,7 @@ namespace ElreVio.Visualization.Entities
                         () => _selectedTreeNodes.All(n => n is ScreenViewModel))
                         {
                             Text = Resources.CopyString,
-                            Image = Jalmenex.ExternalInterfaces.Properties.Resources.Copy_16
+                            Image = Owen.ExternalInterfaces.Properties.Resources.Copy_16
                         }
                 },
                 {
@@ -517,7 +515,7 @@ namespace ElreVio.Visualization.Entities
                                 && _screenCopyPasteService.CanPaste())
                         {
                             Text = Resources.PasteString,
-                            Image = Jalmenex.ExternalInterfaces.Properties.Resources.Paste_16
+                            Image = Owen.ExternalInterfaces.Properties.Resources.Paste_16
                         }
                 },
                 {
@@ -526,7 +524,7 @@ namespace ElreVio.Visualization.Entities
                         () => _selectedTreeNodes.All(n => n is LoopViewModel))
                         {
                             Text = Resources.CopyScreens,
-                            Image = Jalmenex.ExternalInterfaces.Properties.Resources.Copy_16
+                            Image = Owen.ExternalInterfaces.Properties.Resources.Copy_16
                         }
                 },
                 {
@@ -536,7 +534,7 @@ namespace ElreVio.Visualization.Entities
                                 && _screenCopyPasteService.CanPaste())
                         {
                             Text = Resources.PasteString,
-                            Image = Jalmenex.ExternalInterfaces.Properties.Resources.Paste_16
+                            Image = Owen.ExternalInterfaces.Properties.Resources.Paste_16
                         }
                 }
             };
@@ -551,7 +549,7 @@ namespace ElreVio.Visualization.Entities
             {
                 _host.ShowMessage(
                     string.Format(Resources.VisualizationNodeNameMustBeUnique, loopName), 
-                    MessageBoxButtons.OK, JalmenexSystemImages.Exclamation);
+                    MessageBoxButtons.OK, OwenSystemImages.Exclamation);
                 e.Canceled = true;
             }
         }

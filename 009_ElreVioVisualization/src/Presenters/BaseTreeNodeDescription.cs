@@ -1,5 +1,5 @@
 using ElreVio.Visualization.Domain;
-using Jalmenex.ExternalInterfaces.Interfaces;
+using Owen.ExternalInterfaces.Interfaces;
 
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
-using ElreVio.MVP;
+using MVP;
 using Owen.ExternalInterfaces;
 using Owen.ProgrammableRelay;
 

@@ -1,4 +1,3 @@
-using ElreVio.MessageBox;
 using ElreVio.Visualization.ApplicationLayer;
 using ElreVio.Visualization.Domain;
 using ElreVio.Visualization.Infrastructure.Adapters;
@@ -6,11 +5,11 @@ using ElreVio.Visualization.Properties;
 using MVP;
 using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Annotations;
-using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.General;
-using Jalmenex.General.Interfaces;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Annotations;
+using Owen.ExternalInterfaces.Interfaces;
+using Owen.General;
+using Owen.General.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -122,7 +121,7 @@ namespace ElreVio.Visualization.Presenters
             var error = (propertyGrid.SelectedObject as IDataErrorInfo)?[e.ChangedItem.PropertyDescriptor?.Name];
             if (error != null)
             {
-                _host.ShowMessage(error, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation, null, null);
+                _host.ShowMessage(error, MessageBoxButtons.OK, OwenSystemImages.Exclamation, null, null);
             }
             return;
         }

@@ -1,7 +1,6 @@
 using Owen.ExternalInterfaces;
 using System;
 using System.ComponentModel;
-using Nevron.Math;
 using ElreVio.Visualization.Properties;
 using Nevron.Dom;
 using MVP;

@@ -6,8 +6,8 @@ using System.Linq;
 using System.Windows.Forms;
 using ElreVio.Visualization.Presenters;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces.Behaviors;
-using Jalmenex.General;
+using Owen.ExternalInterfaces.Behaviors;
+using Owen.General;
 
 namespace ElreVio.Visualization.Views
 {

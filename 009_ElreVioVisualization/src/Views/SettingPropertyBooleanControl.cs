@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using ElreVio.Visualization.Presenters;
 
-using Jalmenex.ExternalInterfaces.Properties;
-using Jalmenex.ProgrammableRelay;
+using Owen.ExternalInterfaces.Properties;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Views
 {

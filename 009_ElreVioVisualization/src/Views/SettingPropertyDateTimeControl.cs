@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using ElreVio.Visualization.Elements.ElementProperties;
 using ElreVio.Visualization.Presenters;
 
-using Jalmenex.ProgrammableRelay;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Views
 {

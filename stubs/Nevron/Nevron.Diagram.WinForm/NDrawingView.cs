@@ -223,5 +223,21 @@ namespace Nevron.Diagram.WinForm
             DropTool<NDragDropTargetTool>()?.ProcessDragLeave(e);
             Refresh();
         }
+
+        public NGlobalVisibility GlobalVisibility { get; } = new NGlobalVisibility();
+
+        public NVisibleSetting Grid { get; } = new NVisibleSetting();
+
+        public NVisibleSetting HorizontalRuler { get; } = new NVisibleSetting();
+
+        public NVisibleSetting VerticalRuler { get; } = new NVisibleSetting();
+
+        public Color WindowBackColor
+        {
+            get => BackColor;
+            set => BackColor = value;
+        }
+
+        public void SmartRefresh() => Refresh();
     }
 }

@@ -29,5 +29,8 @@ namespace Nevron.Diagram.WinForm
 
         /// <summary>The scene's mapping to the view's client area (InvertPoint maps a client point to the scene).</summary>
         public NMatrix2DF SceneToWorld => SceneToDevice;
+
+        /// <summary>Whether the nodes can be copied (some are).</summary>
+        public bool CanCopy(Nevron.Dom.NNodeList nodes) => nodes.Count > 0;
     }
 }

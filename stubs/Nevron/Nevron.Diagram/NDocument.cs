@@ -62,7 +62,24 @@ namespace Nevron.Diagram
 
         public NBackgroundStyle BackgroundStyle { get; set; } = new NBackgroundStyle();
 
-        public bool IsModified { get; set; }
+        private bool _isModified;
+
+        [field: NonSerialized]
+        public event DocumentEventHandler Modified;
+
+        /// <summary>Setting it raises Modified.</summary>
+        public bool IsModified
+        {
+            get => _isModified;
+            set
+            {
+                _isModified = value;
+                if (value)
+                {
+                    Modified?.Invoke(new NDocumentEventArgs(this));
+                }
+            }
+        }
 
         public NRectangleF Bounds
         {

@@ -6,7 +6,7 @@ using Nevron.GraphicsCore;
 namespace Nevron.Diagram
 {
     [Serializable]
-    public abstract class NModel : NStyleableElement
+    public abstract class NModel : NStyleableElement, INBoundable
     {
         protected NRectangleF _bounds;
 

@@ -6,23 +6,29 @@ namespace Nevron.Dom
         public NTransactionResult(string name)
         {
             Name = name;
-            Succeeded = true;
         }
 
         public NTransactionResult(bool succeeded)
         {
-            Succeeded = succeeded;
+            Status = succeeded ? TransactionResultStatus.Succeeded : TransactionResultStatus.Failed;
         }
 
         public string Name { get; }
 
-        public bool Succeeded { get; private set; }
+        public bool Succeeded => Status == TransactionResultStatus.Succeeded;
 
-        public TransactionResultStatus Status => Succeeded ? TransactionResultStatus.Succeeded : TransactionResultStatus.Failed;
+        public TransactionResultStatus Status { get; set; }
+
+        public System.Collections.Generic.List<string> ErrorLog { get; } = new System.Collections.Generic.List<string>();
+
+        public void LogError(System.Exception exception) => ErrorLog.Add(exception.Message);
 
         public void Combine(NTransactionResult result, bool stopOnFailure)
         {
-            Succeeded &= result.Succeeded;
+            if (!result.Succeeded)
+            {
+                Status = TransactionResultStatus.Failed;
+            }
         }
     }
 }

@@ -17,6 +17,10 @@ namespace Nevron.GraphicsCore
             Height = height;
         }
 
+        public NRectangleF(Rectangle rectangle) : this(rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height)
+        {
+        }
+
         public NRectangleF(NPointF location, NSizeF size) : this(location.X, location.Y, size.Width, size.Height)
         {
         }
@@ -107,6 +111,8 @@ namespace Nevron.GraphicsCore
         }
 
         public RectangleF ToRectangleF() => new RectangleF(X, Y, Width, Height);
+
+        public Rectangle ToRectangle() => Rectangle.Round(ToRectangleF());
 
         public static bool operator ==(NRectangleF a, NRectangleF b) => a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
 

@@ -44,5 +44,22 @@ namespace Nevron.UI.WinForm.Controls
             _items.Add(item);
             return item;
         }
+
+        private bool _checked;
+
+        public bool Checked
+        {
+            get { return _checked; }
+            set
+            {
+                _checked = value;
+                _items.ForEach(item => { if (item is System.Windows.Forms.ToolStripButton button) button.Checked = value; });
+            }
+        }
+
+        /// <summary>Raised when whoever shows the command asks for its state (before showing it).</summary>
+        public event System.EventHandler QueryUIState;
+
+        public void UpdateUIState() => QueryUIState?.Invoke(this, System.EventArgs.Empty);
     }
 }

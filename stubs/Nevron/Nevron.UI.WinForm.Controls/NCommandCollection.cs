@@ -27,5 +27,28 @@ namespace Nevron.UI.WinForm.Controls
         public IEnumerator<NCommand> GetEnumerator() => _commands.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        /// <summary>A collection of its own (not shown by a tool strip).</summary>
+        public NCommandCollection() : this(new ToolStrip().Items)
+        {
+        }
+
+        public int Count => _commands.Count;
+
+        public void Add(NCommand command) => AddRange(new[] { command });
+
+        public void Clear()
+        {
+            _commands.Clear();
+            _items.Clear();
+        }
+
+        public void DisposeChildren()
+        {
+            foreach (ToolStripItem item in _items)
+            {
+                item.Dispose();
+            }
+        }
     }
 }

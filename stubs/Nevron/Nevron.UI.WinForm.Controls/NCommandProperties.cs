@@ -8,5 +8,10 @@ namespace Nevron.UI.WinForm.Controls
         public bool BeginGroup { get; set; }
 
         public NImageInfo ImageInfo { get; } = new NImageInfo();
+
+        public string TooltipText { get; set; }
+
+        /// <summary>Any object the command's owner keeps with it.</summary>
+        public object Tag { get; set; }
     }
 }

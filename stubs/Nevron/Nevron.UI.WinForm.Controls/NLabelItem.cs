@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
 {
-    public class NLabelItem
+    public class NLabelItem : NImageAndTextItem
     {
         private readonly Label _owner;
 
@@ -22,6 +22,12 @@ namespace Nevron.UI.WinForm.Controls
         public Nevron.UI.NPadding Padding
         {
             set { _owner.Padding = new Padding(value.All); }
+        }
+
+        public override Image Image
+        {
+            get { return _owner.Image; }
+            set { _owner.Image = value; }
         }
     }
 }

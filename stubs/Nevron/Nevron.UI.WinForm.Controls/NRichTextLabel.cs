@@ -18,5 +18,15 @@ namespace Nevron.UI.WinForm.Controls
         public NDrawInfo ShadowInfo { get; } = new NDrawInfo();
 
         public NDrawInfo StrokeInfo { get; } = new NDrawInfo();
+
+        public NTooltipInfo TooltipInfo => _tooltipInfo ?? (_tooltipInfo = new NTooltipInfo(this));
+
+        private NTooltipInfo _tooltipInfo;
+
+        public bool SizeToContent
+        {
+            get { return AutoSize; }
+            set { AutoSize = value; }
+        }
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for Nevron's vertical scroll bar.
+using System.Windows.Forms;
+
 namespace Nevron.UI.WinForm.Controls
 {
-    public class NVScrollBar : System.Windows.Forms.VScrollBar
+    public class NVScrollBar : VScrollBar
     {
     }
 }

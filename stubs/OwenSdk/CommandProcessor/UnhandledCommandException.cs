@@ -12,5 +12,11 @@ namespace CommandProcessor
         }
 
         public Command Command { get; }
+
+        public UnhandledCommandException(Command command, Exception innerException)
+            : base("Unhandled command: " + command?.GetType().FullName, innerException)
+        {
+            Command = command;
+        }
     }
 }

@@ -14,5 +14,21 @@ namespace Owen.ExternalInterfaces
                 Add(item);
             }
         }
+
+        /// <summary>Raised before an item is removed (a handler may cancel it).</summary>
+        public event System.EventHandler<Owen.General.ActionEventArgs<ListChangedEventArgs>> ListChanging;
+
+        /// <summary>The items as they are (before the change being told).</summary>
+        public IList<T> GetOriginalItems() => Items;
+
+        protected override void RemoveItem(int index)
+        {
+            var changing = new Owen.General.ActionEventArgs<ListChangedEventArgs>(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
+            ListChanging?.Invoke(this, changing);
+            if (!changing.Canceled)
+            {
+                base.RemoveItem(index);
+            }
+        }
     }
 }

@@ -3,5 +3,8 @@ namespace Owen.General.Interfaces
 {
     public interface IRealVariable
     {
+
+        /// <summary>The value in the simulation, as the device stores it (little-endian bytes).</summary>
+        byte[] ValueSimulator { get; set; }
     }
 }

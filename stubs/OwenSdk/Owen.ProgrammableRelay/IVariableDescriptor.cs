@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 
+using Owen.General.Interfaces;
+
 namespace Owen.ProgrammableRelay
 {
     public interface IVariableDescriptor
@@ -21,5 +23,14 @@ namespace Owen.ProgrammableRelay
         IEnumerable<BaseReferenceToVariableDescriptor> GetReferences();
 
         BaseReferenceToVariableDescriptor FindReferenceByTarget(object target);
+
+        /// <summary>The document (program) the variable belongs to.</summary>
+        Guid OwnerUniqueId { get; }
+
+        /// <summary>The variable as the compiled program holds it (its simulated value).</summary>
+        IRealVariable GetVariable(ProgramCode program);
+
+        /// <summary>Drops every reference of the target to this variable.</summary>
+        void RemoveAllVariableReferences(object target);
     }
 }

@@ -4,6 +4,8 @@ namespace Owen.ProgrammableRelay
     public enum StorageType
     {
         Network,
-        Remote
+        Remote,
+        Constant,
+        Variable
     }
 }

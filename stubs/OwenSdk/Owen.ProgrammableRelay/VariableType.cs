@@ -21,6 +21,23 @@ namespace Owen.ProgrammableRelay
         BinaryDiscrete = TYPE_BOOL,
         AnalogOutput = TYPE_DI32,
         AnalogString = TYPE_DI32,
-        AnalogFloat = Float
+        AnalogFloat = Float,
+        Bit = TYPE_BOOL,
+        Logic = TYPE_BOOL,
+        Int = TYPE_DI32,
+        TINT32 = TYPE_DI32,
+        SignedInteger = TYPE_DI32,
+        Unsigned32 = TYPE_DI32,
+        TUINT32 = TYPE_DI32,
+        UInt32 = UINT32,
+        RP_TYPE_REAL = Float,
+        UInt16 = AnalogUnsignedShortInteger,
+        Unsigned16 = AnalogUnsignedShortInteger,
+        String = 6,
+        TSTRING_ARRAY = 7,
+        Unsigned8 = 8,
+        Hidden = 9,
+        NonResolvedType = 10,
+        Undefined = 11
     }
 }

@@ -5,5 +5,9 @@ namespace VisualizationContext.Messages
     {
         OperatingMemory,
         FlashMemory,
+        Constant,
+        Variable,
+        SystemArea,
+        VisualizationArea
     }
 }

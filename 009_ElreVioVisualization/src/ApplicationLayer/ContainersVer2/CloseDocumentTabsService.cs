@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ElreVio.Visualization.Domain;
-using Jalmenex.ExternalInterfaces;
+using Owen.ExternalInterfaces;
 
 namespace ElreVio.Visualization.ApplicationLayer.ContainersVer2;
 

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using ElreVio.Visualization.Elements;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces;
+using Owen.ExternalInterfaces;
 
 namespace ElreVio.Visualization.ApplicationLayer.ContainersVer2;
 

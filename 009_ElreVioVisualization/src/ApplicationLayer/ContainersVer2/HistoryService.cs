@@ -1,6 +1,6 @@
 using System;
 using CommandProcessor;
-using Jalmenex.ExternalInterfaces.Interfaces;
+using Owen.ExternalInterfaces.Interfaces;
 using VisualizationContext.Messages.Commands;
 
 namespace ElreVio.Visualization.ApplicationLayer.ContainersVer2;

@@ -1,8 +1,8 @@
 using ElreVio.Visualization.Domain.ContainersVer2;
 using ElreVio.Visualization.Entities.ContainersVer2;
-using Jalmenex.ExternalInterfaces.Interfaces;
-using Jalmenex.ExternalInterfaces.InternalVisualization.Messages.Events;
-using Jalmenex.General;
+using Owen.ExternalInterfaces.Interfaces;
+using Owen.ExternalInterfaces.InternalVisualization.Messages.Events;
+using Owen.General;
 using System;
 
 namespace ElreVio.Visualization.ApplicationLayer.ContainersVer2

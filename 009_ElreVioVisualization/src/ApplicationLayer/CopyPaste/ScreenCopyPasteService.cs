@@ -11,11 +11,11 @@ using Nevron.Diagram;
 using Nevron.Diagram.WinForm;
 using Nevron.Dom;
 using Nevron.Filters;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.History;
-using Jalmenex.ExternalInterfaces.Properties;
-using Jalmenex.General;
-using Jalmenex.ProgrammableRelay;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.History;
+using Owen.ExternalInterfaces.Properties;
+using Owen.General;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.ApplicationLayer.CopyPaste;
 

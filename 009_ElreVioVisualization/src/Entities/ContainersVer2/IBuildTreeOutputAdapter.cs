@@ -1,5 +1,5 @@
 using ElreVio.Visualization.Domain.ContainersVer2;
-using Jalmenex.ExternalInterfaces.Interfaces;
+using Owen.ExternalInterfaces.Interfaces;
 using System.Collections.Generic;
 
 namespace ElreVio.Visualization.Entities.ContainersVer2

@@ -10,7 +10,7 @@ using ElreVio.Visualization.Entities;
 using ElreVio.Visualization.Helper;
 using ElreVio.Visualization.Infrastructure.Details.Serialization.StoreModels.LoopAggregate;
 using ElreVio.Visualization.Presenters;
-using Jalmenex.General;
+using Owen.General;
 
 namespace ElreVio.Visualization.Infrastructure.Details.Serialization
 {

@@ -1,6 +1,6 @@
 using System;
 using ElreVio.Visualization.Elements;
-using Jalmenex.ProgrammableRelay;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Infrastructure.Details.Serialization.StoreModels.ElementProperties
 {

@@ -1,4 +1,4 @@
-using Jalmenex.ProgrammableRelay;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Infrastructure.Details.Serialization.StoreModels.LoopAggregate
 {

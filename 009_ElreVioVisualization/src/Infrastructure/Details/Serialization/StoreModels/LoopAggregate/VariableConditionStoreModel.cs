@@ -1,5 +1,5 @@
 using System;
-using Jalmenex.ProgrammableRelay;
+using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Infrastructure.Details.Serialization.StoreModels.LoopAggregate
 {

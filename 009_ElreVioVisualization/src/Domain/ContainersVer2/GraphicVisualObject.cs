@@ -1,0 +1,17 @@
+using Owen.General.Interfaces;
+
+namespace ElreVio.Visualization.Domain.ContainersVer2
+{
+    /// <summary>A built graphic visualization: the builder has it write its files to the device's containers.</summary>
+    internal sealed class GraphicVisualObject : IVisualObject
+    {
+        private readonly IWriteVisualDataService _writer;
+
+        public GraphicVisualObject(IWriteVisualDataService writer)
+        {
+            _writer = writer;
+        }
+
+        public void WriteVisualizationData() => _writer.WriteVisualizationData();
+    }
+}

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using ElreVio.Visualization.ApplicationLayer;
+using ElreVio.Visualization.Domain;
+using Nevron.UI.WinForm.Controls;
+using Owen.General.Interfaces;
+
+namespace ElreVio.Visualization.Managers
+{
+    /// <summary>
+    /// The screens manager panel: the tree of loops and screens (with its toolbar and help label) above the
+    /// property grid of the node selected; the host's calls go to its presenter.
+    /// </summary>
+    internal sealed class ScreensManagerView : UserControl, IScreensManagerView
+    {
+        private readonly IScreensManagerPresenter _presenter;
+
+        public ScreensManagerView(IScreensManagerPresenter presenter)
+        {
+            _presenter = presenter;
+            var split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 250 };
+            var toolbar = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
+            presenter.FillInToolbar(new NCommandCollection(toolbar.Items));
+            toolbar.Visible = toolbar.Items.Count > 0;
+            foreach (var control in presenter.VisualizationItemView)
+            {
+                split.Panel1.Controls.Add(control);
+            }
+            split.Panel1.Controls.Add(toolbar);
+            presenter.PropertyView.Dock = DockStyle.Fill;
+            split.Panel2.Controls.Add(presenter.PropertyView);
+            Controls.Add(split);
+        }
+
+        public void ResetData() => _presenter.ResetData();
+
+        public void ShowDefaultPage() => _presenter.ShowDefaultPage();
+
+        public IEnumerable<ITreeNodeDescription> GetTreeNodeDescriptions() => _presenter.GetTreeNodeDescriptions();
+
+        public IEnumerable<byte> Serialize(ISerializeCommandProcessor commandProcessor) => _presenter.Serialize(commandProcessor);
+
+        public void Deserialize(IEnumerable<byte> data, IDeserializeCommandProcessor commandProcessor) => _presenter.Deserialize(data, commandProcessor);
+
+        public IVisualObject AnaliseVisualization(IBuilderFacade buildingFacade) => _presenter.AnaliseVisualization(buildingFacade);
+
+        public int GetAllocatedSize(ICollection<byte> visualizationData, ICollection<byte> constantData) => _presenter.GetAllocatedSize(visualizationData, constantData);
+    }
+}

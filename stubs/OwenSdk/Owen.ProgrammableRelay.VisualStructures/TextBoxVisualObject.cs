@@ -1,0 +1,15 @@
+// Stand-in for the IDE SDK's compiled number editor.
+using System.Collections.Generic;
+
+namespace Owen.ProgrammableRelay.VisualStructures
+{
+    public class TextBoxVisualObject : VisualObject
+    {
+        public TextBoxVisualObject(uint id, IEnumerable<VisualBaseProperty> properties) : base(properties)
+        {
+            TextBoxId = id;
+        }
+
+        public uint TextBoxId { get; }
+    }
+}

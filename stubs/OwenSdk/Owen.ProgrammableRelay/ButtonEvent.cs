@@ -1,0 +1,25 @@
+// Stand-in for the IDE SDK's event of a device button (a screen transition condition).
+using System;
+
+namespace Owen.ProgrammableRelay
+{
+    [Serializable]
+    public class ButtonEvent
+    {
+        public ButtonEvent(uint id, string name)
+        {
+            Id = id;
+            Name = name;
+        }
+
+        public uint Id { get; }
+
+        public string Name { get; }
+
+        public override bool Equals(object obj) => obj is ButtonEvent other && other.Id == Id;
+
+        public override int GetHashCode() => Id.GetHashCode();
+
+        public override string ToString() => Name;
+    }
+}
