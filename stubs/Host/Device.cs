@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.BoundaryObjects;
+using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.Series200;
 
 namespace Host
 {
@@ -56,6 +58,23 @@ namespace Host
             {
                 throw new DeviceOfflineException();
             }
+        }
+
+        /// <summary>
+        /// What the device is: two RS-485 interfaces (whose models the current model factory
+        /// makes), registers 512 to 767 reachable over the network, Modbus master support, floats.
+        /// </summary>
+        public DeviceDescription Description { get; } = CreateDescription();
+
+        private static DeviceDescription CreateDescription()
+        {
+            var description = new DeviceDescription { CanFloat = true, MasterModbus = { Supported = true } };
+            description.Architecture.StorageDescriptions.Add(new StorageDescription(new[] { new AddressOutside { AddressRegister = "512", Count = 256 } }) { StorageType = StorageType.Network });
+            for (var slot = 0; slot < 2; slot++)
+            {
+                description.Rs485Interfaces.Add(new Rs485InterfaceDescription { ModelFactory = "ElreVio.InterfaceRs485.Factories.InterfaceRs485ModelFactory", CanAdd = true, CanRemove = true });
+            }
+            return description;
         }
     }
 }

@@ -1,6 +1,7 @@
 // How the start, like the IDE, creates one plug-in part and joins it: the module through MEF where its
 // assembly exports it, else by type; then Initialize, CreateModel and CreateNodeContainer. A part that
-// brings only a node container factory gets a host model (FactoryModel) around it.
+// brings only a node container factory gets a host model (FactoryModel) around it. An interface module
+// is made by its factory for the device's first interface, which makes the default interface.
 using System;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.ReflectionModel;
@@ -17,7 +18,7 @@ namespace Host
             Type = type;
         }
 
-        /// <summary>The module type, or the node container factory type.</summary>
+        /// <summary>The module type, or the node container factory or interface module factory type.</summary>
         public Type Type { get; }
 
         public JoinedModule Join(ModuleHost host)
@@ -26,6 +27,15 @@ namespace Host
             {
                 var factoryModel = new FactoryModel((INodeContainerFactory)Activator.CreateInstance(Type, true));
                 return new JoinedModule(null, factoryModel, factoryModel.CreateNodeContainer(host));
+            }
+            if (typeof(IInterfaceModuleFactory).IsAssignableFrom(Type))
+            {
+                var factory = (IInterfaceModuleFactory)Activator.CreateInstance(Type, true);
+                var interfaceModule = factory.CreateInterfaceModule(host.Device.Description.Rs485Interfaces[0], host);
+                interfaceModule.Initialize(host);
+                interfaceModule.CreateDefaultInterface();
+                var interfaceModel = host.Rs485.Models.Last();
+                return new JoinedModule(interfaceModule, interfaceModel, interfaceModule.CreateNodeContainer(interfaceModel));
             }
             var module = (IModule)Create(host);
             module.Initialize(host);

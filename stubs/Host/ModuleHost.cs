@@ -1,6 +1,7 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device). To answer a new host interface, add it here and delegate to a service.
+// Notifications, Device, ProjectVariables, Rs485Interfaces). To answer a new host interface, add it here
+// and delegate to a service.
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -11,16 +12,24 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
+using Owen.ProgrammableRelay;
 
 namespace Host
 {
-    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost
+    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, IModuleInterfaceHost
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
+            : this(messages, notifications, device, new ProjectVariables())
+        {
+        }
+
+        public ModuleHost(Messages messages, Notifications notifications, Device device, ProjectVariables variables)
         {
             Messages = messages;
             Notifications = notifications;
             Device = device;
+            Variables = variables;
+            Rs485 = new Rs485Interfaces(variables, device.Description);
         }
 
         public Messages Messages { get; }
@@ -53,5 +62,27 @@ namespace Host
             }
             return batch;
         }
+
+        public ProjectVariables Variables { get; }
+
+        public Rs485Interfaces Rs485 { get; }
+
+        public DeviceDescription GetDeviceDescription() => Device.Description;
+
+        public IVariableCollectionController GetVariableCollectionController() => Rs485;
+
+        public uint GetFreeSlotNumber() => Rs485.GetFreeSlotNumber();
+
+        public object GetInterfaceDefaultSettings() => Rs485.DefaultSettings;
+
+        public void SetInterfaceDefaultSettings(object defaultSettings) => Rs485.DefaultSettings = defaultSettings;
+
+        public IVariableFunctionManager GetVariableFunctionManager() => Rs485;
+
+        public bool GetFreeModbusAddress(IRs485DeviceInfo deviceInfo, VariableType variableType, IEnumerable<StorageDescription> storages, out uint register, out uint bit)
+            => Rs485.GetFreeModbusAddress(deviceInfo, variableType, storages, out register, out bit);
+
+        public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor current)
+            => Variables.Select(variableTypes, current);
     }
 }

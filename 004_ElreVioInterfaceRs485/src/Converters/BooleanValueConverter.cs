@@ -50,9 +50,9 @@ namespace ElreVio.InterfaceRs485.Converters
             error = string.Empty;
             try
             {
-                // The inversion is not applied on this path. With InvertValue set, a value that is
-                // read and then written back comes out flipped.
-                bool value = Convert.ToBoolean(_model.GetType().GetProperty(_propertyName).GetValue(_model, null));
+                // The inversion is applied as in UpdateModel, so a value read and written back keeps
+                // its meaning.
+                bool value = Convert.ToBoolean(_model.GetType().GetProperty(_propertyName).GetValue(_model, null)) ^ _invertValue;
                 _parameter.Value = value ? "1" : "0";
             }
             catch (Exception ex)

@@ -10,7 +10,6 @@ using Owen.ExternalInterfaces.Interfaces;
 using Owen.ProgrammableRelay;
 using Owen.ProgrammableRelay.Exceptions;
 using Owen.ProgrammableRelay.Interfaces;
-using Owen.ProgrammableRelay.MbDevices;
 using ElreVio.InterfaceRs485.Properties;
 using Owen.General;
 using Owen.General.Interfaces;
@@ -675,8 +674,9 @@ namespace ElreVio.InterfaceRs485.Models
 
     /// <summary>
     /// Metadata describing a device template: the name, the description, the image and a flat list
-    /// of its variables.
+    /// of its variables. It is saved with its device.
     /// </summary>
+    [Serializable]
     public class DeviceMetaData : ComponentMetaDataBase
     {
         private readonly List<DeviceMetaDataVariable> _variables;

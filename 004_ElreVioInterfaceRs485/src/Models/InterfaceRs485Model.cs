@@ -120,7 +120,7 @@ namespace ElreVio.InterfaceRs485.Models
             // pass.
             _parameterValueConverters.Clear();
 
-            int slotNumber = _slotNumber;
+            int slotNumber = (int)_slotNumber;
 
             //Режим работы
             IParameter mode = parameterFactory.Create(Resources.Rs485Interf_mode, typeof(byte), slotNumber,
@@ -330,11 +330,13 @@ namespace ElreVio.InterfaceRs485.Models
 
         /// <summary>
         /// The version 1 model exposes only speed and stop bits. It passes -1 as the slot number
-        /// instead of _slotNumber, and it does not clear _parameterValueConverters before adding to
-        /// it.
+        /// instead of _slotNumber, and like the version 2 model it rebuilds _parameterValueConverters
+        /// on each enumeration.
         /// </summary>
         public override IEnumerable<IParameter> GetDeviceParameters(IDeviceParameterFactory parameterFactory)
         {
+            _parameterValueConverters.Clear();
+
             //Скорость
             IParameter speed = parameterFactory.Create(Resources.Rs485Interf_speed, typeof(uint), -1,
                 Resources.Rs485Interf_speedDesc, false);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Owen.ExternalInterfaces;
-using Owen.ExternalInterfaces.DomainEvents;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.ExternalInterfaces.Properties;
 using Owen.General;

@@ -3,7 +3,6 @@ using ElreVio.InterfaceRs485.Application;
 using ElreVio.InterfaceRs485.Models;
 using ElreVio.InterfaceRs485.Properties;
 using ElreVio.InterfaceRs485.Views;
-using ElreVio.MessageBox;
 using MVP;
 using Nevron.UI.WinForm.Controls;
 using Owen.ExternalInterfaces;
@@ -393,9 +392,9 @@ namespace ElreVio.InterfaceRs485.Presenters
 
         internal void SelectPollingVariable()
         {
-            // Only DiscreteOutput variables can be chosen; a cancelled choice returns null, and
-            // the descriptor already stored is kept.
-            IVariableDescriptor descriptor = _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(VariableType.DiscreteOutput, 1), null);
+            // Only variables of the type the model takes can be chosen; a cancelled choice returns
+            // null, and the descriptor already stored is kept.
+            IVariableDescriptor descriptor = _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(_model.EnablePollingVariableType, 1), null);
 
             if (descriptor == null)
                 return;
@@ -408,7 +407,7 @@ namespace ElreVio.InterfaceRs485.Presenters
 
         internal void SelectStatusVariable()
         {
-            var descriptor = _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(VariableType.DiscreteOutput, 1), null);
+            var descriptor = _moduleInterfaceHost.SelectVariableDescriptor(Enumerable.Repeat(_model.StatusVariableType, 1), null);
 
             if (descriptor == null)
                 return;
@@ -419,14 +418,14 @@ namespace ElreVio.InterfaceRs485.Presenters
 
         internal Rs485VariableModel AddVariable()
         {
-            // The new variable's type depends on the mode, but the free address is always looked
-            // up for DiscreteOutput.
+            // The new variable's type depends on the mode, and the free address is looked up for
+            // that type.
             var mode = _model.Mode == Rs485Mode.Slave ? VariableType.AnalogOutput : VariableType.DiscreteOutput;
 
             // Picks an unused number from 1 up for the default name suffix.
             _variableNumbers.GetFreeIndex(out var freeIndex, uint.MaxValue, 1);
 
-            if (!_moduleInterfaceHost.GetFreeModbusAddress(_model, VariableType.DiscreteOutput, GetNetworkDescriptions(), out var addrReg,
+            if (!_moduleInterfaceHost.GetFreeModbusAddress(_model, mode, GetNetworkDescriptions(), out var addrReg,
                 out var addrBit))
             {
                 // When no address is left, nothing is added, the number is not reserved and the
@@ -503,7 +502,7 @@ namespace ElreVio.InterfaceRs485.Presenters
             {
                 var variableModel = viewModel.VariableModel;
                 if (!validatorChain.IsValid(variableModel.Register, variableModel, addrReqest, null) ||
-                    !validatorChain.IsValid(variableModel.Register, variableModel, bitRequest, null))
+                    !validatorChain.IsValid(variableModel.Bit, variableModel, bitRequest, null))
                     yield return viewModel;
             }
         }
@@ -537,18 +536,21 @@ namespace ElreVio.InterfaceRs485.Presenters
                 else
                     validAddr += step * (i + 1u);
 
+                // Past the last Modbus register no offset can pass the address check any more.
+                if (validAddr > ushort.MaxValue)
+                    break;
+
                 IRs485VariableInfo validatedVariableModel = ((Rs485VariableModel)sourceVariableInfo).Clone();
                 validatedVariableModel.Name = nameTemplate + (startNumber + registerNumber);
                 validatedVariableModel.Register = validAddr;
                 validatedVariableModel.Bit = validBit;
 
                 // An invalid register address is skipped and the next offset is tried, while a
-                // failed bit check stops all replication. If the address check keeps failing, the
-                // loop keeps trying offsets until a check passes.
+                // failed bit check stops all replication.
                 if (!validatorChain.IsValid(validAddr, validatedVariableModel, addrReqest, null))
                     continue;
 
-                if (!validatorChain.IsValid(validAddr, validatedVariableModel, bitRequest, null))
+                if (!validatorChain.IsValid(validBit, validatedVariableModel, bitRequest, null))
                     break;
 
                 yield return validatedVariableModel;

@@ -190,7 +190,7 @@ namespace ElreVio.InterfaceRs485.Presenters
     public int WriteFunctionsSelectedIndex
     {
       // Returns -1 if the model's function is not in the list for the current type.
-      get => this._writeFunctions.FindIndex((Predicate<Rs485WriteFunction>) (item => item == this._viewModel.Model.WriteFunction));
+      get => this.WriteFunctions.FindIndex((Predicate<Rs485WriteFunction>) (item => item == this._viewModel.Model.WriteFunction));
       set
       {
         Rs485WriteFunction writeFunctionFromIndex = this.GetWriteFunctionFromIndex(value);
@@ -206,7 +206,7 @@ namespace ElreVio.InterfaceRs485.Presenters
 
     public int ReadFunctionsSelectedIndex
     {
-      get => this._readFunctions.FindIndex((Predicate<Rs485ReadFunction>) (item => this._viewModel.Model.ReadFunction == item));
+      get => this.ReadFunctions.FindIndex((Predicate<Rs485ReadFunction>) (item => this._viewModel.Model.ReadFunction == item));
       set
       {
         // Out-of-range indexes are clamped by GetReadFunctionFromIndex instead of throwing.

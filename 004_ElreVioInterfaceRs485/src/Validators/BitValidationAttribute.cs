@@ -35,8 +35,8 @@ namespace ElreVio.InterfaceRs485.Validators
             var valueToValidate = (uint)value;
             var validator = validatorChain.GetVariableValidator() ?? throw new InvalidOperationException();
             // This selects the bit number rule. The register attribute shares the same flow but
-            // uses Address.
-            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.Bit;
+            // uses AddressRegister.
+            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.BitInRegister;
 
             string? error = null;
 

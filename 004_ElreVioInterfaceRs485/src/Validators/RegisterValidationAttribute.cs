@@ -29,7 +29,7 @@ namespace ElreVio.InterfaceRs485.Validators
             // failing validation.
             var valueToValidate = (uint)value;
             var validator = validatorChain.GetVariableValidator() ?? throw new InvalidOperationException();
-            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.Address;
+            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.AddressRegister;
 
             string? error = null;
 

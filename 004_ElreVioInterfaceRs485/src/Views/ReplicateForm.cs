@@ -4,7 +4,6 @@ namespace ElreVio.InterfaceRs485.Views
   using ElreVio.InterfaceRs485.Details;
   using ElreVio.InterfaceRs485.Properties;
   using Owen.ExternalInterfaces.Interfaces;
-  using Owen.ExternalInterfaces.Services.SupportForm;
 
   /// <summary>
   /// Dialog that collects the base name, start number, count and step for copying a variable into a

@@ -9,7 +9,6 @@ namespace ElreVio.InterfaceRs485.Views
     using ElreVio.InterfaceRs485.Properties;
     using Owen.ExternalInterfaces;
     using Owen.ExternalInterfaces.Interfaces;
-    using Owen.ExternalInterfaces.Services.SupportForm;
 
     /// <summary>
     /// View Rs485 Device for Owen RS485
@@ -178,10 +177,10 @@ namespace ElreVio.InterfaceRs485.Views
         public Nevron.UI.WinForm.Controls.NCommand[] GetContextMenuCommands()
         {
             var commands = new System.Collections.Generic.List<Nevron.UI.WinForm.Controls.NCommand>();
-            // Commands exist only in Native mode. Any other mode yields an empty array, leaving
-            // both the context menu and the toolbar without entries. Mode is read only when the
-            // commands are built.
-            if (this._presenter.Mode == Owen.ExternalInterfaces.Rs485Mode.Native)
+            // Commands exist only for a polled device (Master mode). The controller's own device
+            // (Slave mode) yields an empty array, leaving both the context menu and the toolbar
+            // without entries. Mode is read only when the commands are built.
+            if (this._presenter.Mode == Owen.ExternalInterfaces.Rs485Mode.Master)
             {
                 var saveTemplate = new Nevron.UI.WinForm.Controls.NCommand(
                     new Nevron.UI.WinForm.Controls.NCommandProperties()

@@ -1,6 +1,7 @@
-using ElreVio.MVP;
+using MVP;
+using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces.Properties;
+using Owen.ExternalInterfaces.Properties;
 using ElreVio.InterfaceRs485.Presenters;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,7 +1,8 @@
-using ElreVio.MVP;
+using MVP;
 using ElreVio.InterfaceRs485.Presenters;
+using Nevron.UI;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces.Properties;
+using Owen.ExternalInterfaces.Properties;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

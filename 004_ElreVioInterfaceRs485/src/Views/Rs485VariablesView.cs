@@ -9,7 +9,6 @@ namespace ElreVio.InterfaceRs485.Views
     using System.Windows.Forms;
     using Owen.ExternalInterfaces;
     using Owen.General;
-    using ElreVio.InterfaceRs485.Interfaces.Data;
     using ElreVio.InterfaceRs485.Presenters;
     using Nevron.UI.WinForm.Controls;  
     using Owen.ProgrammableRelay;

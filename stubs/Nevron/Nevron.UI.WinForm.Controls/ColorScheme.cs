@@ -3,6 +3,9 @@ namespace Nevron.UI.WinForm.Controls
 {
     public enum ColorScheme
     {
-        Aluminum
+        Aluminum,
+        WindowsXPSilver,
+        Fog,
+        VS2010 = 29
     }
 }

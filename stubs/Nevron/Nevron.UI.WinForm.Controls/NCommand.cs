@@ -1,7 +1,47 @@
-// Stand-in for Nevron's command (a menu or toolbar item).
+// Stand-in for Nevron's command (a menu or toolbar item): each toolbar or menu that shows it gets an
+// item of its own, which raises Click and follows Enabled.
+using System.Collections.Generic;
+using System.Windows.Forms;
+
 namespace Nevron.UI.WinForm.Controls
 {
     public class NCommand
     {
+        private readonly List<ToolStripItem> _items = new List<ToolStripItem>();
+        private bool _enabled = true;
+
+        public NCommand() : this(new NCommandProperties())
+        {
+        }
+
+        public NCommand(NCommandProperties properties)
+        {
+            Properties = properties;
+        }
+
+        public NCommandProperties Properties { get; }
+
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                _enabled = value;
+                _items.ForEach(item => item.Enabled = value);
+            }
+        }
+
+        public event CommandEventHandler Click;
+
+        internal ToolStripItem CreateItem()
+        {
+            var item = new ToolStripButton(Properties.Text, Properties.ImageInfo.Image, (sender, args) => Click?.Invoke(this, new CommandEventArgs(this)))
+            {
+                Enabled = _enabled,
+                DisplayStyle = ToolStripItemDisplayStyle.ImageAndText
+            };
+            _items.Add(item);
+            return item;
+        }
     }
 }

@@ -3,6 +3,9 @@ namespace Nevron.UI
 {
     public enum BlendStyle
     {
-        ActiveForm
+        ActiveForm,
+        Light,
+        VS2010_1,
+        Office12
     }
 }

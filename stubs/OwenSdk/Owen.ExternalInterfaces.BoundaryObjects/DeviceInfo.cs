@@ -3,5 +3,7 @@ namespace Owen.ExternalInterfaces.BoundaryObjects
 {
     public class DeviceInfo
     {
+        /// <summary>The slot the model is made for, where the module sits in one.</summary>
+        public int SlotNumber { get; set; }
     }
 }

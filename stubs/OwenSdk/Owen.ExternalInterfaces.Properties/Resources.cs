@@ -41,5 +41,77 @@ namespace Owen.ExternalInterfaces.Properties {
                 return ResourceManager.GetString("WriteToParameterError", resourceCulture);
             }
         }
+
+        public static string AddressRangeExhaused {
+            get {
+                return ResourceManager.GetString("AddressRangeExhaused", resourceCulture);
+            }
+        }
+
+        public static string EmptyVariable {
+            get {
+                return ResourceManager.GetString("EmptyVariable", resourceCulture);
+            }
+        }
+
+        public static string InvalidAddress {
+            get {
+                return ResourceManager.GetString("InvalidAddress", resourceCulture);
+            }
+        }
+
+        public static string ShouldRemoveAllReferences {
+            get {
+                return ResourceManager.GetString("ShouldRemoveAllReferences", resourceCulture);
+            }
+        }
+
+        public static string String8 {
+            get {
+                return ResourceManager.GetString("String8", resourceCulture);
+            }
+        }
+
+        public static string String9 {
+            get {
+                return ResourceManager.GetString("String9", resourceCulture);
+            }
+        }
+
+        public static string String10 {
+            get {
+                return ResourceManager.GetString("String10", resourceCulture);
+            }
+        }
+
+        public static string VariableDefaultName {
+            get {
+                return ResourceManager.GetString("VariableDefaultName", resourceCulture);
+            }
+        }
+
+        public static global::System.Drawing.Bitmap AddVar_16 {
+            get {
+                return (global::System.Drawing.Bitmap)ResourceManager.GetObject("AddVar_16", resourceCulture);
+            }
+        }
+
+        public static global::System.Drawing.Bitmap Delete_16 {
+            get {
+                return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Delete_16", resourceCulture);
+            }
+        }
+
+        public static global::System.Drawing.Bitmap remove_device {
+            get {
+                return (global::System.Drawing.Bitmap)ResourceManager.GetObject("remove_device", resourceCulture);
+            }
+        }
+
+        public static global::System.Drawing.Icon warning_2099 {
+            get {
+                return (global::System.Drawing.Icon)ResourceManager.GetObject("warning_2099", resourceCulture);
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the IDE SDK's node container: a project tree node with its view, as the modules implement it.
 using System.Windows.Forms;
 using Nevron.UI.WinForm.Controls;
+using Owen.ExternalInterfaces.Interfaces;
 
 namespace Owen.ExternalInterfaces
 {

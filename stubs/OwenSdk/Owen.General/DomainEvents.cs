@@ -46,5 +46,15 @@ namespace Owen.General
                 _remove = null;
             }
         }
+
+        /// <summary>Creates the event and raises it only when a handler for it is registered.</summary>
+        public static void RaiseWithDeferredCreation<T>(Func<T> createEvent) where T : DomainEvent
+        {
+            if ((Handlers.Value ?? new Delegate[0]).Any(handler => handler is Action<T>))
+            {
+                Raise(createEvent());
+            }
+        }
     }
 }
+

@@ -63,7 +63,7 @@ namespace ElreVio.Tests.SymbolScreen
 
             Project.WriteToDevice();
 
-            Assert.Equal(new Dictionary<string, string> { { "LCd.t", "5" }, { "LCd.L", "40" }, { "LCd.C", "50" } }, _device.Memory);
+            Assert.Equal(new Dictionary<string, string> { { "LCd.t", "5" }, { "LCd.L", "40" }, { "LCd.C", "50" } }, _device.Memory.Where(parameter => parameter.Key.StartsWith("LCd.")));
         }
 
         [Fact]

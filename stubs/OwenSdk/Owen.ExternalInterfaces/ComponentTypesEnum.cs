@@ -1,0 +1,8 @@
+// Stand-in for the IDE SDK's kinds of library component.
+namespace Owen.ExternalInterfaces
+{
+    public enum ComponentTypesEnum
+    {
+        Rs485Device
+    }
+}

@@ -1,8 +1,0 @@
-// Stand-in for the IDE SDK's result of a node container's data check.
-namespace Owen.ExternalInterfaces
-{
-    public sealed class ValidationResult
-    {
-        public static readonly ValidationResult Success = new ValidationResult();
-    }
-}

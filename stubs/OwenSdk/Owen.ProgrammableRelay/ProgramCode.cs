@@ -1,0 +1,7 @@
+// Stand-in for the IDE SDK's compiled program.
+namespace Owen.ProgrammableRelay
+{
+    public class ProgramCode
+    {
+    }
+}
