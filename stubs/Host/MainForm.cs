@@ -53,6 +53,16 @@ namespace Host
             Controls.Add(new StatusStrip { Items = { notification } });
 
             ShowTree();
+            // Like the IDE, the page shown is checked before another one is shown; a page with errors stays.
+            _tree.BeforeSelect += (sender, args) =>
+            {
+                var result = (_tree.SelectedNode as TreeNodeEx)?.ParamsContainer.ValidateData();
+                if (result != null && !result.IsSuccessful)
+                {
+                    _project.Host.Messages.Show(result.Message, MessageBoxButtons.OK, this);
+                    args.Cancel = true;
+                }
+            };
             _tree.AfterSelect += (sender, args) => ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
         }
 
@@ -116,6 +126,7 @@ namespace Host
             using (var form = new Form { Text = Path.GetFileName(path), ClientSize = new Size(480, 200) })
             {
                 form.Controls.Add((await new DeviceMetaDataReader().ReadFromZipStreamAsync(file)).CreateMetaDataView());
+                form.Controls.Add(new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK });
                 form.ShowDialog(this);
             }
         }
