@@ -6,7 +6,7 @@ namespace Owen.ProgrammableRelay.Exceptions
     public class InvalidReferenceException : Exception
     {
         public InvalidReferenceException(BaseReferenceToVariableDescriptor reference, IVariableDescriptor variableDescriptor)
-            : base($"The variable {variableDescriptor.NameVariable} of type {variableDescriptor.TypeVariable} does not fit {reference.GetPath()}.")
+            : base($"The variable {variableDescriptor.NameVariable} of type {Owen.General.EnumHelper.GetDescription(variableDescriptor.TypeVariable)} does not fit {reference.GetPath()}.")
         {
             Reference = reference;
             VariableDescriptor = variableDescriptor;
