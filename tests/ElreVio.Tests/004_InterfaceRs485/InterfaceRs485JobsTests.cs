@@ -210,7 +210,7 @@ namespace ElreVio.Tests.InterfaceRs485
             Click(view, "Remove device");
 
             Assert.Empty(Interface.GetModelChildren());
-            Assert.Equal(0, Page.GetTreeNode().Nodes.Count);
+            Assert.Empty(Page.GetTreeNode().Nodes);
             Assert.Equal(5, Host.Variables.All.Count);
         }
 
@@ -230,7 +230,9 @@ namespace ElreVio.Tests.InterfaceRs485
 
                 using (var file = File.OpenRead(path))
                 {
-                    var metaData = Task.Run(() => new DeviceMetaDataReader().ReadFromZipStreamAsync(file)).Result;
+                    DeviceMetaData metaData = null;
+                    new DeviceMetaDataReader().ReadFromZipStreamAsync(file).ContinueWith(read => metaData = read.Result, TaskScheduler.Default);
+                    WaitFor(() => metaData != null);
                     Assert.Equal(("Meter", "Energy meter", "Variable1"), (metaData.Name, metaData.Description, metaData.Variables.Single().VariableName));
                     var metaView = metaData.CreateMetaDataView();
                     Assert.Equal("Meter", metaView.Controls.Find("nameLabel", true).Single().Text);
