@@ -1,5 +1,7 @@
-// Stand-in for the IDE's device parameter: one value of the device's memory, as a model fills or reads it.
+// Stand-in for the IDE's device parameter: one value of the device's memory, as a model fills or reads it;
+// a value set tells the model (ValueChanged) and is checked against the parameter's type (Error).
 using System;
+using System.ComponentModel;
 using Owen.ExternalInterfaces;
 
 namespace Host
@@ -25,8 +27,38 @@ namespace Host
 
         public bool ReadOnly { get; }
 
-        public string Value { get; set; }
+        public string Value
+        {
+            get { return _value; }
+            set
+            {
+                _value = value;
+                Error = Check(value);
+                ValueChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public bool WriteOnly { get; set; }
+
+        public string Error { get; private set; }
+
+        public event EventHandler ValueChanged;
 
         public string Address => Index < 0 ? Name : Name + "[" + Index + "]";
+
+        private string _value;
+
+        private string Check(string value)
+        {
+            try
+            {
+                TypeDescriptor.GetConverter(Type).ConvertFromInvariantString(value);
+                return string.Empty;
+            }
+            catch (Exception e)
+            {
+                return e.GetBaseException().Message;
+            }
+        }
     }
 }

@@ -11,5 +11,12 @@ namespace Nevron.UI.WinForm.Controls
         }
 
         public NPalette Palette { get; }
+
+        public NListProperties ListProperties { get; } = new NListProperties();
+
+        public class NListProperties
+        {
+            public bool ColumnOnLeft { get; set; }
+        }
     }
 }

@@ -3,6 +3,7 @@ namespace Nevron.UI
 {
     public enum BlendStyle
     {
-        ActiveForm
+        ActiveForm,
+        Soft
     }
 }

@@ -41,5 +41,11 @@ namespace Owen.ExternalInterfaces.Properties {
                 return ResourceManager.GetString("WriteToParameterError", resourceCulture);
             }
         }
+
+        public static string EmptyVariable {
+            get {
+                return ResourceManager.GetString("EmptyVariable", resourceCulture);
+            }
+        }
     }
 }

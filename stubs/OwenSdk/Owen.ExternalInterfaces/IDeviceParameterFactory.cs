@@ -5,6 +5,6 @@ namespace Owen.ExternalInterfaces
 {
     public interface IDeviceParameterFactory
     {
-        IParameter Create(string name, Type type, int index, string description, bool readOnly);
+        IParameter Create(string name, Type type, int index, string description = null, bool readOnly = false);
     }
 }

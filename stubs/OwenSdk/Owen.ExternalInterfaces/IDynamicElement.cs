@@ -1,0 +1,12 @@
+// Stand-in for the IDE SDK's diagram element (an input or output of the program); the host implements it.
+using Owen.ProgrammableRelay;
+
+namespace Owen.ExternalInterfaces
+{
+    public interface IDynamicElement
+    {
+        void SetPortType(VariableType type, int index = -1);
+
+        void OnPropertyTypeValueChanged(object sender, string propertyName, object oldValue);
+    }
+}
