@@ -48,9 +48,9 @@ namespace ElreVio.InputOutputModule
         /// </summary>
         public IModelInfo CreateModel(IInputOutputDescription inOutDescription) => new DiscreteInputModel(inOutDescription.ParameterId, ((IDeviceDescriptor)_host).GetDeviceDescription().CanFilterInput);
         /// <summary>
-        /// Unlike the analog module, a JSON "null" is passed on as null to the translator, which
-        /// then dereferences it.
+        /// As in the analog module, a JSON literal "null" is turned into a JsonException instead
+        /// of reaching the translator.
         /// </summary>
-        public IModelInfo Deserialize(string data) => InputOutputTranslator.From(JsonSerializer.Deserialize<DiscreteInputStoreModel>(data));
+        public IModelInfo Deserialize(string data) => InputOutputTranslator.From(JsonSerializer.Deserialize<DiscreteInputStoreModel>(data) ?? throw new JsonException());
     }
 }

@@ -43,8 +43,9 @@ namespace ElreVio.InputOutputModule
         /// </summary>
         public IModelInfo CreateModel(IInputOutputDescription inOutDescription) => new DiscreteInputModel(inOutDescription.ParameterId, false);
         /// <summary>
-        /// A null string gives a null model instead of an exception from the JSON parser.
+        /// A null string gives a null model instead of an exception from the JSON parser; a JSON
+        /// "null" throws JsonException.
         /// </summary>
-        public IModelInfo Deserialize(string data) => data == null ? null : InputOutputTranslator.From(JsonSerializer.Deserialize<DiscreteInputStoreModel>(data));
+        public IModelInfo Deserialize(string data) => data == null ? null : InputOutputTranslator.From(JsonSerializer.Deserialize<DiscreteInputStoreModel>(data) ?? throw new JsonException());
     }
 }

@@ -51,8 +51,9 @@ namespace ElreVio.InputOutputModule
             return new DynamicInputOutputModel(modelCollection, new InputOutputIdentificator(ioDescription.ParameterId, ioDescription.VariableIndex));
         }
         /// <summary>
-        /// If the host is not IModelDeserializable the translator throws ArgumentNullException.
+        /// If the host is not IModelDeserializable the translator throws ArgumentNullException; a
+        /// JSON "null" throws JsonException.
         /// </summary>
-        public IModelInfo Deserialize(string data) => InputOutputTranslator.From(JsonSerializer.Deserialize<DynamicInputOutputStoreModel>(data), _host as IModelDeserializable<IContainerInputOutputParameterDescription>);
+        public IModelInfo Deserialize(string data) => InputOutputTranslator.From(JsonSerializer.Deserialize<DynamicInputOutputStoreModel>(data) ?? throw new JsonException(), _host as IModelDeserializable<IContainerInputOutputParameterDescription>);
     }
 }

@@ -67,10 +67,10 @@ namespace ElreVio.InputOutputModule
         public IModelInfo Deserialize(string data)
         {
             // Stored JSON is read into the store model first, then translated into the runtime
-            // model. Malformed text makes JsonSerializer throw JsonException, and null data throws
+            // model. Malformed text or a JSON "null" throws JsonException, and null data throws
             // ArgumentNullException.
             return InputOutputTranslator.From(JsonSerializer.Deserialize
-                <PwmAnalogOutputStoreModel>(data));
+                <PwmAnalogOutputStoreModel>(data) ?? throw new JsonException());
         }
     }
 }

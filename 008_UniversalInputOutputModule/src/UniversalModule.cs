@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Drawing;
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Windows.Forms;
-using ElreVio.MessageBox;
 using Nevron.UI.WinForm;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
@@ -76,6 +76,13 @@ namespace UniversalInputOutputModule
         {
         }
 
+        /// <summary>
+        /// The host finds this module by its ModuleName metadata, not by a type name or icon.
+        /// </summary>
+        public string GetTypeName() => throw new NotSupportedException();
+
+        public Image GetIcon() => throw new NotSupportedException();
+
         #endregion
 
         #region IInOutModelFactory
@@ -90,7 +97,7 @@ namespace UniversalInputOutputModule
         {
             // The model must be an InputOutputModel, as built by CreateModel or Deserialize; any
             // other model throws on the cast.
-            return new TableView(new TableViewModel((InputOutputModel) model, _host));
+            return new TableView(new TableViewModel((InputOutputModel) model, (IShowingMessage) _host));
         }
 
         #endregion

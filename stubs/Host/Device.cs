@@ -1,9 +1,11 @@
-// Stand-in for the connected device: its connection, its parameter memory (written and read through the
-// parameters that it hands out as the IDE's IDeviceParameterFactory) and its password.
+// Stand-in for the connected device: its description, its connection, its parameter memory (written and read
+// through the parameters that it hands out as the IDE's IDeviceParameterFactory; a write-only one is not read)
+// and its password.
 using System;
 using System.Collections.Generic;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.BoundaryObjects;
+using Owen.ProgrammableRelay;
 
 namespace Host
 {
@@ -15,6 +17,8 @@ namespace Host
         }
 
         public DeviceInfo Info { get; } = new DeviceInfo();
+
+        public DeviceDescription Description { get; } = InputsOutputs.Create();
 
         public bool IsOnline { get; set; } = true;
 
@@ -43,7 +47,7 @@ namespace Host
             EnsureOnline();
             foreach (DeviceParameter parameter in parameters)
             {
-                if (Memory.TryGetValue(parameter.Address, out var value))
+                if (!parameter.WriteOnly && Memory.TryGetValue(parameter.Address, out var value))
                 {
                     parameter.Value = value;
                 }

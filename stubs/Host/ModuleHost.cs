@@ -1,6 +1,6 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device). To answer a new host interface, add it here and delegate to a service.
+// Notifications, Device, Containers). To answer a new host interface, add it here and delegate to a service.
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -11,16 +11,22 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
+using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.ContainersVer2.InputOutputDescriptions;
+using Owen.ProgrammableRelay.Types;
 
 namespace Host
 {
-    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost
+    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, IDeviceDescriptor, IInputOutputParameterHost,
+        IModelDeserializable<IContainerInputOutputParameterDescription>
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
         {
             Messages = messages;
             Notifications = notifications;
             Device = device;
+            // The SDK's message box shows its messages in the IDE's message window.
+            MessageBoxEx.Presenter = (text, caption, buttons, owner) => messages.Show(text, buttons, owner);
         }
 
         public Messages Messages { get; }
@@ -38,6 +44,15 @@ namespace Host
 
         public Task SetNewPasswordForDevice(string newPassword, string oldPassword, CancellationToken token)
             => Device.Password.Set(newPassword, oldPassword, token);
+
+        public Containers Containers { get; } = new Containers();
+
+        public DeviceDescription GetDeviceDescription() => Device.Description;
+
+        public IEnumerable<IContainerInputOutputParameterDescription> GetInOutContainerParameterDescriptions(InputOutputDescription description)
+            => Containers.GetParameterDescriptions(description);
+
+        public IContainerInputOutputParameterDescription Deserialize(string data) => Containers.Deserialize(data);
 
         /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
         internal CompositionBatch Exports()

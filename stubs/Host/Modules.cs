@@ -1,7 +1,11 @@
 // The plug-in parts that the start (the IDE stand-in) joins, in the order of the project tree: one entry
-// per part. To join a part, reference its project in Host.csproj and add its entry here.
+// per part. To join a part, reference its project in Host.csproj and add its entry here; an input/output
+// element part is found by its MEF exports in the assemblies of InputOutputs.
+using System.Reflection;
+using ElreVio.InputOutputModule;
 using ElreVio.SymbolScreen;
 using PasswordModule.ApplicationLayer;
+using UniversalInputOutputModule;
 
 namespace Host
 {
@@ -13,6 +17,14 @@ namespace Host
             new ModuleEntry(typeof(SymbolScreenModule)),
             // 017: only a node container factory (internal), joined to a host model.
             new ModuleEntry(typeof(PasswordPresenter).Assembly.GetType("PasswordModule.ApplicationLayer.Factories.PasswordNodeContainerFactory")),
+        };
+
+        public static readonly Assembly[] InputOutputs =
+        {
+            // 003: the analog, discrete, PWM, analog output and container-described input/output modules.
+            typeof(AnaloqueInputModule).Assembly,
+            // 008: the universal input/output (table) module.
+            typeof(UniversalModule).Assembly,
         };
     }
 }

@@ -11,7 +11,13 @@ namespace Host
         {
             Application.EnableVisualStyles();
             var host = new ModuleHost(new Messages(), new Notifications(), new Device());
-            Application.Run(new MainForm(new Project(host, Modules.All)));
+            var project = new Project(host, Modules.All);
+            // The project starts with an element on each of the device's inputs and outputs.
+            foreach (var point in project.Points)
+            {
+                project.AddElement(point);
+            }
+            Application.Run(new MainForm(project));
         }
     }
 }

@@ -1,11 +1,14 @@
+using ElreVio.InputOutputModule.Properties;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Descriptions.DynamicElements;
 using Owen.ExternalInterfaces.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
 
 namespace ElreVio.InputOutputModule.ElementProperties
 {
@@ -124,13 +127,19 @@ namespace ElreVio.InputOutputModule.ElementProperties
         #region Clone, CopyTo
 
         /// <summary>
-        /// Creates a blank instance of the same runtime type through its parameterless constructor;
-        /// no settings are carried over, so use CopyTo to fill it.
+        /// Copies this instance with its own copy of the model through binary serialization; the
+        /// element is not serialized, so OnDeserialized attaches the clone to its element. CopyTo
+        /// can then fill it.
         /// </summary>
         public object Clone()
         {
-            var clone = (BaseElementProperties)Activator.CreateInstance(GetType());
-            return clone;
+            using (var stream = new MemoryStream())
+            {
+                var formatter = new BinaryFormatter();
+                formatter.Serialize(stream, this);
+                stream.Position = 0;
+                return formatter.Deserialize(stream);
+            }
         }
 
         /// <summary>

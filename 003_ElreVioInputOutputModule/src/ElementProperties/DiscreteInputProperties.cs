@@ -1,4 +1,5 @@
 using ElreVio.InputOutputModule.Models;
+using ElreVio.InputOutputModule.Properties;
 using ElreVio.InputOutputModule.Serialization;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Descriptions.DynamicElements;

@@ -17,6 +17,7 @@ namespace ElreVio.InputOutputModule.ElementProperties
     {
         #region Fields
         private readonly DynamicInputOutputModel _model;
+        [NonSerialized]
         private IDynamicElement _element;
         /// <summary>
         /// The updater is not serialized, so after deserialization it is null again and

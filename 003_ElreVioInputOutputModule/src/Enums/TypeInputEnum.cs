@@ -1,3 +1,5 @@
+using ElreVio.InputOutputModule.Properties;
+
 namespace ElreVio.InputOutputModule.Enums
 {
     public enum TypeInputEnum

@@ -1,3 +1,4 @@
+using ElreVio.InputOutputModule.Properties;
 using Owen.ProgrammableRelay.Attributes;
 
 namespace ElreVio.InputOutputModule.Enums
@@ -17,6 +18,11 @@ namespace ElreVio.InputOutputModule.Enums
         [MyDescription(nameof(Resources.String6))]
         Current = 11,
         [MyDescription(nameof(Resources.String7))]
-        Voltage = 14
+        Voltage = 14,
+        /// <summary>
+        /// A sensor whose limits do not apply: the analog view disables the limit boxes and the
+        /// decimal point for it.
+        /// </summary>
+        Four
     }
 }

@@ -1,5 +1,6 @@
 namespace ElreVio.InputOutputModule.Models
 {
+    using System;
     using System.Collections.Generic;
     using System.Linq;
 
@@ -8,6 +9,7 @@ namespace ElreVio.InputOutputModule.Models
     using Owen.ProgrammableRelay.ContainersVer2.InputOutputDescriptions;
 
     /// <inheritdoc />
+    [Serializable]
     public class DynamicInputOutputModel : IModelInfo
     {
         /// <summary>Описание модели входов и выходов в контейнере.</summary>

@@ -7,8 +7,8 @@ namespace ElreVio.InputOutputModule.Views
     using ElreVio.InputOutputModule.Presenters;
     using ElreVio.InputOutputModule.Properties;
     using Nevron.UI.WinForm.Controls;
-    using Jalmenex.ExternalInterfaces;
-    using Jalmenex.ExternalInterfaces.Interfaces;
+    using Owen.ExternalInterfaces;
+    using Owen.ExternalInterfaces.Interfaces;
 
     /// <summary>
     /// Представляет класс <see cref="AnalogInputView"/>, реализующий представление параметров
@@ -130,7 +130,7 @@ namespace ElreVio.InputOutputModule.Views
             }
             catch (Exception exception)
             {
-                MessageBoxEx.Show(exception.Message, Resources.InputError, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation, this);
+                MessageBoxEx.Show(exception.Message, Resources.InputError, MessageBoxButtons.OK, OwenSystemImages.Exclamation, this);
 
                 // Вернем отображение data-binding
                 this.UpdateView();
@@ -380,7 +380,7 @@ namespace ElreVio.InputOutputModule.Views
         private void ShowErrorMessage(string message)
         {
             // The message box is owned by this view, so it opens over it.
-            MessageBoxEx.Show(message, Resources.InputError, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation, this);
+            MessageBoxEx.Show(message, Resources.InputError, MessageBoxButtons.OK, OwenSystemImages.Exclamation, this);
         }
     }
 }

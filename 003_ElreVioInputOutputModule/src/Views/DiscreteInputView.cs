@@ -3,8 +3,8 @@ namespace ElreVio.InputOutputModule.Views
     using System;
     using System.ComponentModel;
     using MVP;
-    using Jalmenex.ExternalInterfaces;
-    using Jalmenex.ExternalInterfaces.Interfaces;
+    using Owen.ExternalInterfaces;
+    using Owen.ExternalInterfaces.Interfaces;
     using ElreVio.InputOutputModule.Presenters;
     using System.Windows.Forms;
     using Nevron.UI.WinForm.Controls;
@@ -140,7 +140,7 @@ namespace ElreVio.InputOutputModule.Views
             // The presenter reports input errors through this command, and the message box opens
             // over this view.
             presenter.SetShowErrorMessageCommand(new ActionCommand<string>(message =>
-                MessageBoxEx.Show(message, Resources.InputError, MessageBoxButtons.OK, JalmenexSystemImages.Exclamation, this)
+                MessageBoxEx.Show(message, Resources.InputError, MessageBoxButtons.OK, OwenSystemImages.Exclamation, this)
                 ));
 
             this.Disposed += (sender, args) =>

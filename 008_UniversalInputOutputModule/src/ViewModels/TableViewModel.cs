@@ -5,12 +5,11 @@ using System.Drawing;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
-using ElreVio.MessageBox;
 using MVP;
 using Nevron.UI;
 using Nevron.UI.WinForm;
 using Nevron.UI.WinForm.Controls;
-using Jalmenex.ExternalInterfaces;
+using Owen.ExternalInterfaces;
 using UniversalInputOutputModule.Helper;
 using UniversalInputOutputModule.Models;
 
@@ -159,7 +158,7 @@ namespace UniversalInputOutputModule.ViewModels
             // acts on that row.
             dataGrid.Rows[hitTestInfo.RowIndex].Selected = true;
             dataGrid.Refresh();
-            contextMenu.Show(this, Cursor.Position);
+            contextMenu.Show(dataGrid, Cursor.Position);
         }
 
         internal void OnDataGridDataError(DataGridViewDataErrorEventArgs args)

@@ -1,0 +1,79 @@
+// Stand-in for the IDE's property grid of a diagram element: it shows the element's properties, and the input
+// error that a property's converter kept (IExceptionInterceptor) after each change. Mono's grid finds each
+// property again by its name, so properties that share a name (008's parameters) are shown by position.
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Owen.ExternalInterfaces.Interfaces;
+
+namespace Host
+{
+    public sealed class ElementPropertyGrid : PropertyGrid
+    {
+        public ElementPropertyGrid(InputOutputElement element, Messages messages)
+        {
+            var properties = TypeDescriptor.GetProperties(element.Properties).Cast<PropertyDescriptor>();
+            SelectedObject = properties.GroupBy(p => p.Name).Any(g => g.Count() > 1) ? new ByPosition(element.Properties) : (object)element.Properties;
+            PropertyValueChanged += (sender, args) =>
+            {
+                var error = (args.ChangedItem.PropertyDescriptor?.Converter as IExceptionInterceptor)?.Release();
+                if (error != null)
+                {
+                    messages.Show(error.Message, MessageBoxButtons.OK, this);
+                }
+            };
+        }
+
+        private sealed class ByPosition : CustomTypeDescriptor
+        {
+            private readonly object _owner;
+
+            public ByPosition(object owner) : base(TypeDescriptor.GetProvider(owner).GetTypeDescriptor(owner))
+            {
+                _owner = owner;
+            }
+
+            public override PropertyDescriptorCollection GetProperties() => GetProperties(null);
+
+            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+            {
+                return new PropertyDescriptorCollection(TypeDescriptor.GetProperties(_owner, attributes).Cast<PropertyDescriptor>()
+                    .Select((property, position) => (PropertyDescriptor)new Positioned(property, position, _owner)).ToArray());
+            }
+
+            public override object GetPropertyOwner(PropertyDescriptor pd) => this;
+        }
+
+        private sealed class Positioned : PropertyDescriptor
+        {
+            private readonly PropertyDescriptor _property;
+            private readonly object _owner;
+
+            public Positioned(PropertyDescriptor property, int position, object owner)
+                : base(property.Name + position, property.Attributes.Cast<Attribute>().ToArray())
+            {
+                _property = property;
+                _owner = owner;
+            }
+
+            public override Type ComponentType => _property.ComponentType;
+
+            public override bool IsReadOnly => _property.IsReadOnly;
+
+            public override Type PropertyType => _property.PropertyType;
+
+            public override TypeConverter Converter => _property.Converter;
+
+            public override bool CanResetValue(object component) => _property.CanResetValue(_owner);
+
+            public override object GetValue(object component) => _property.GetValue(_owner);
+
+            public override void ResetValue(object component) => _property.ResetValue(_owner);
+
+            public override void SetValue(object component, object value) => _property.SetValue(_owner, value);
+
+            public override bool ShouldSerializeValue(object component) => _property.ShouldSerializeValue(_owner);
+        }
+    }
+}
