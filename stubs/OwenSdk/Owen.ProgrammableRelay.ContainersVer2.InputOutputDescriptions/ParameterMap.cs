@@ -1,9 +1,11 @@
 // Stand-in for the vendor library's map from the values of an input or output's mode parameter to its port types.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Owen.ProgrammableRelay.ContainersVer2.InputOutputDescriptions
 {
+    [Serializable]
     public class ParameterMap
     {
         public Dictionary<string, VariableType> TypeByModeValue { get; } = new Dictionary<string, VariableType>();
