@@ -1,5 +1,5 @@
 // Stand-in for the IDE's property grid of a diagram element: it shows the element's properties, and the input
-// error that a property's converter kept (IExceptionInterceptor) after each change. Mono's grid finds each
+// error that a property's converter kept (IExceptionInterceptor) after each edit. Mono's grid finds each
 // property again by its name, so properties that share a name (008's parameters) are shown by position.
 using System;
 using System.ComponentModel;
@@ -15,14 +15,30 @@ namespace Host
         {
             var properties = TypeDescriptor.GetProperties(element.Properties).Cast<PropertyDescriptor>();
             SelectedObject = properties.GroupBy(p => p.Name).Any(g => g.Count() > 1) ? new ByPosition(element.Properties) : (object)element.Properties;
-            PropertyValueChanged += (sender, args) =>
+            _messages = messages;
+            PropertyValueChanged += (sender, args) => ShowKeptError(args.ChangedItem);
+            SelectedGridItemChanged += (sender, args) => ShowKeptError(args.OldSelection);
+        }
+
+        private readonly Messages _messages;
+
+        /// <summary>Mono's grid tells no change when the converter gives the old value back: Enter shows its error too.</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.Enter)
             {
-                var error = (args.ChangedItem.PropertyDescriptor?.Converter as IExceptionInterceptor)?.Release();
-                if (error != null)
-                {
-                    messages.Show(error.Message, MessageBoxButtons.OK, this);
-                }
-            };
+                BeginInvoke((Action)(() => ShowKeptError(SelectedGridItem)));
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        private void ShowKeptError(GridItem item)
+        {
+            var error = (item?.PropertyDescriptor?.Converter as IExceptionInterceptor)?.Release();
+            if (error != null)
+            {
+                _messages.Show(error.Message, MessageBoxButtons.OK, this);
+            }
         }
 
         private sealed class ByPosition : CustomTypeDescriptor

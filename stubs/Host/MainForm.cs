@@ -126,12 +126,13 @@ namespace Host
                     _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
                     return;
                 }
-                _view.Controls.Clear();
+                _tree.SelectedNode = null;
                 foreach (var node in old)
                 {
                     ((InputOutputElement)node.Tag).Container?.Content.Dispose();
                     node.Remove();
                 }
+                _view.Controls.Clear();
                 _project.Elements.ForEach(AddNode);
             }
         }

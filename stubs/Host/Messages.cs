@@ -1,5 +1,5 @@
 // Stand-in for the IDE's message box: shows a module's message in a plain message box (the IDE's renders
-// the bold markup, which is dropped here) and keeps each text in Log.
+// the markup: here its line breaks are kept and the bold marks dropped) and keeps each text in Log.
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -25,7 +25,7 @@ namespace Host
 
         public DialogResult Show(string text, MessageBoxButtons buttons, IWin32Window owner = null)
         {
-            text = Regex.Replace(text, "<[^>]*>", string.Empty);
+            text = Regex.Replace(text.Replace("<br/>", Environment.NewLine), "<[^>]*>", string.Empty);
             Log.Add(text);
             return _show(text, buttons, owner);
         }

@@ -55,7 +55,7 @@ namespace ElreVio.Tests.InputOutput
 
             filter.Text = "61";
             Assert.True(Start.Leave(filter));
-            Assert.Equal("The value is out of range.Allowed values are from 0.01 to 60.", _start.Messages.Log.Single());
+            Assert.Equal("The value is out of range." + Environment.NewLine + Environment.NewLine + "Allowed values are from 0.01 to 60.", _start.Messages.Log.Single());
             Assert.Equal((1.5f, "1.5"), (Model.Filter, filter.Text));
         }
 

@@ -36,7 +36,7 @@ namespace ElreVio.Tests.InputOutput
             filter.DataBindings[0].WriteValue();
 
             Assert.Equal(20, ((DiscreteInputModel)input.Model).Filter);
-            Assert.Equal("The value is out of range.Allowed values are from 0 to 255.", _start.Messages.Log.Single());
+            Assert.Equal("The value is out of range." + Environment.NewLine + Environment.NewLine + "Allowed values are from 0 to 255.", _start.Messages.Log.Single());
         }
 
         [Fact]
