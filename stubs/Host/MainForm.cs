@@ -1,9 +1,11 @@
-// The start's window, standing in for the IDE's: the project tree with the parts' nodes and their context
-// commands, the selected node's view (its TopControl above its Content; a node left is checked and told, one
-// shown is told), the IDE's device connection, parameter write and read, the window of the project's
-// variables, and the reopening of the project (the parts joined anew, the host's project data kept).
+// The start's window, standing in for the IDE's: the project tree with the parts' nodes, their context
+// commands and the input/output elements, the selected node's view (its TopControl above its Content, an
+// element's beside its property grid; a node left is checked and told, one shown is told), the IDE's device
+// connection, parameter write and read, the window of the project's variables, the elements' add, save and
+// open, and the reopening of the project (the parts joined anew, the host's project data kept).
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Owen.ExternalInterfaces;
@@ -14,7 +16,7 @@ namespace Host
     public sealed class MainForm : Form
     {
         private Project _project;
-        private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 220, HideSelection = false };
+        private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 280, HideSelection = false };
         private readonly Panel _view = new Panel { Dock = DockStyle.Fill };
         private INodeContainer _shown;
 
@@ -33,6 +35,14 @@ namespace Host
             tools.Items.Add(online);
             tools.Items.Add("Modbus variables", null, (sender, args) => new ModbusVariablesForm(host.Logic, host.Messages).Show(this));
             tools.Items.Add("Reopen project", null, (sender, args) => Reopen());
+            var add = new ToolStripDropDownButton("Add element");
+            foreach (var point in project.Points)
+            {
+                add.DropDownItems.Add(new InputOutputElement(point, device.Description).Text, null, (sender, args) => AddNode(_project.AddElement(point)));
+            }
+            tools.Items.Add(add);
+            tools.Items.Add("Save", null, (sender, args) => Save());
+            tools.Items.Add("Open", null, (sender, args) => Open());
             var notification = new ToolStripStatusLabel();
             host.Notifications.Shown += text => notification.Text = text;
             Controls.Add(_view);
@@ -41,7 +51,17 @@ namespace Host
             Controls.Add(new StatusStrip { Items = { notification } });
 
             FillTree();
-            _tree.AfterSelect += (sender, args) => ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
+            _tree.AfterSelect += (sender, args) =>
+            {
+                if (args.Node.Tag is InputOutputElement element)
+                {
+                    ShowElement(element);
+                }
+                else
+                {
+                    ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
+                }
+            };
             _tree.NodeMouseClick += (sender, args) =>
             {
                 if (args.Button == MouseButtons.Right && args.Node is TreeNodeEx node && node.Commands.Length > 0)
@@ -115,6 +135,7 @@ namespace Host
             {
                 _tree.Nodes.Add(module.Container.GetTreeNode());
             }
+            _project.Elements.ForEach(AddNode);
         }
 
         private void Reopen()
@@ -129,6 +150,67 @@ namespace Host
             }
             _project = new Project(_project.Host, Modules.All);
             FillTree();
+        }
+
+        public void ShowElement(InputOutputElement element)
+        {
+            _view.Controls.Clear();
+            if (element.Container != null)
+            {
+                ShowContainer(element.Container);
+            }
+            var grid = new ElementPropertyGrid(element, _project.Host.Messages) { Dock = element.Container == null ? DockStyle.Fill : DockStyle.Right, Width = 300 };
+            _view.Controls.Add(grid);
+            grid.SendToBack();
+        }
+
+        private void AddNode(InputOutputElement element)
+        {
+            var node = (TreeNode)element.Container?.GetTreeNode() ?? new TreeNode();
+            node.Text = element.Text;
+            node.Tag = element;
+            element.Changed += () => node.Text = element.Text;
+            _tree.Nodes.Add(node);
+        }
+
+        private void Save()
+        {
+            using (var dialog = new SaveFileDialog { Filter = "Project (*.json)|*.json" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    File.WriteAllText(dialog.FileName, _project.SaveElements());
+                }
+            }
+        }
+
+        private void Open()
+        {
+            using (var dialog = new OpenFileDialog { Filter = "Project (*.json)|*.json" })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                var old = _tree.Nodes.Cast<TreeNode>().Where(node => node.Tag is InputOutputElement).ToList();
+                try
+                {
+                    _project.LoadElements(File.ReadAllText(dialog.FileName));
+                }
+                catch (Exception e)
+                {
+                    _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
+                    return;
+                }
+                _tree.SelectedNode = null;
+                foreach (var node in old)
+                {
+                    ((InputOutputElement)node.Tag).Container?.Content.Dispose();
+                    node.Remove();
+                }
+                _view.Controls.Clear();
+                _project.Elements.ForEach(AddNode);
+            }
         }
 
         private void ReadFromDevice()

@@ -1,8 +1,12 @@
 // The plug-in parts that the start (the IDE stand-in) joins, in the order of the project tree: one entry
-// per part. To join a part, reference its project in Host.csproj and add its entry here.
+// per part. To join a part, reference its project in Host.csproj and add its entry here; an input/output
+// element part is found by its MEF exports in the assemblies of InputOutputs.
+using System.Reflection;
+using ElreVio.InputOutputModule;
 using ElreVio.SymbolScreen;
 using MasterModbus.Main;
 using PasswordModule.ApplicationLayer;
+using UniversalInputOutputModule;
 
 namespace Host
 {
@@ -17,6 +21,14 @@ namespace Host
             // 012: the Modbus master, an IModule without an export, whose host is also its command processor
             // and event aggregator: created by type.
             new ModuleEntry(typeof(MasterModule)),
+        };
+
+        public static readonly Assembly[] InputOutputs =
+        {
+            // 003: the analog, discrete, PWM, analog output and container-described input/output modules.
+            typeof(AnaloqueInputModule).Assembly,
+            // 008: the universal input/output (table) module.
+            typeof(UniversalModule).Assembly,
         };
     }
 }

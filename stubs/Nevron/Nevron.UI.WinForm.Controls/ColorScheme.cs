@@ -4,6 +4,8 @@ namespace Nevron.UI.WinForm.Controls
     public enum ColorScheme
     {
         Aluminum,
-        Gray
+        Gray,
+        Lavander,
+        Windows2000
     }
 }

@@ -4,6 +4,7 @@ namespace Nevron.UI
     public enum BlendStyle
     {
         ActiveForm,
-        Solid
+        Solid,
+        Soft
     }
 }

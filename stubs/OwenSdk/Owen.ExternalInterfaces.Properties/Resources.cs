@@ -54,5 +54,11 @@ namespace Owen.ExternalInterfaces.Properties {
                 return global::System.Drawing.SystemIcons.Warning;
             }
         }
+
+        public static string EmptyVariable {
+            get {
+                return ResourceManager.GetString("EmptyVariable", resourceCulture);
+            }
+        }
     }
 }

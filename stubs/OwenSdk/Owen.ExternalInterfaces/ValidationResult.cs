@@ -6,9 +6,17 @@ namespace Owen.ExternalInterfaces
         public static readonly ValidationResult Success = new ValidationResult();
 
         public ValidationResult(string message = null)
+            : this(message == null, message)
         {
+        }
+
+        public ValidationResult(bool isValid, string message)
+        {
+            IsValid = isValid;
             Message = message;
         }
+
+        public bool IsValid { get; }
 
         public string Message { get; }
     }
