@@ -22,7 +22,7 @@ namespace ElreVio.InterfaceRs485
     /// settings panel and its commands (add devices, add devices from template files, save the
     /// settings as the default ones).
     /// </summary>
-    internal sealed class InterfaceRs485Presenter : INodeContainer
+    internal sealed class InterfaceRs485Presenter : INodeContainer, IDisposable
     {
         /// <summary>
         /// Device parameters are numbered device index + 16 * slot, so an interface holds at most
@@ -134,6 +134,12 @@ namespace ElreVio.InterfaceRs485
         public ValidationResult ValidateData()
         {
             return ValidationResult.Success;
+        }
+
+        /// <summary>The page goes, and with its view the presenter stops following the model.</summary>
+        public void Dispose()
+        {
+            _view.Dispose();
         }
 
         /// <summary>

@@ -1,79 +1,102 @@
-// The start's window, standing in for the IDE's: the project tree with the parts' nodes, the selected
-// node's view (its TopControl above its Content), and the IDE's device connection, parameter write and
-// read; for the interface modules the IDE's further interface, project file, build, variable manager and
-// device template library.
+// The start's window, standing in for the IDE's: the project tree with the parts' nodes, their context
+// commands and the input/output elements, the selected node's view (its TopControl above its Content, an
+// element's beside its property grid; a node left is checked and told, one shown is told), the IDE's device
+// connection, parameter write and read, the window of the project's variables, the elements' add, save and
+// open, and the reopening of the project (the parts joined anew, the host's project data kept); for the
+// interface modules the IDE's further interface, interfaces file, build, variable manager and device
+// template library.
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using ElreVio.InterfaceRs485.Adapters;
 using Owen.ExternalInterfaces;
+using Owen.General.Interfaces;
 
 namespace Host
 {
     public sealed class MainForm : Form
     {
-        private readonly Project _project;
-        private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 220, HideSelection = false };
+        private Project _project;
+        private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 280, HideSelection = false };
         private readonly Panel _view = new Panel { Dock = DockStyle.Fill };
+        private INodeContainer _shown;
 
         public MainForm(Project project)
         {
             _project = project;
             Text = "ElreVio";
             ClientSize = new Size(1180, 720);
-            var device = project.Host.Device;
+            var host = project.Host;
+            var device = host.Device;
             var online = new ToolStripButton("Device online") { CheckOnClick = true, Checked = device.IsOnline };
             online.CheckedChanged += (sender, args) => device.IsOnline = online.Checked;
-            var tools = new ToolStrip();
-            tools.Items.Add("Write to device", null, (sender, args) => Run(project.WriteToDevice));
+            var tools = new ToolStrip { LayoutStyle = ToolStripLayoutStyle.Flow };
+            tools.Items.Add("Write to device", null, (sender, args) => Run(_project.WriteToDevice));
             tools.Items.Add("Read from device", null, (sender, args) => Run(ReadFromDevice));
             tools.Items.Add(online);
+            tools.Items.Add("Modbus variables", null, (sender, args) => new ModbusVariablesForm(host.Logic, host.Messages).Show(this));
+            tools.Items.Add("Reopen project", null, (sender, args) => Reopen());
             tools.Items.Add("Add interface", null, (sender, args) => Run(() =>
             {
                 _project.AddInterface();
-                ShowTree();
+                RefillTree();
             }));
-            tools.Items.Add("Save project", null, (sender, args) => Run(() => WithFile(new SaveFileDialog(), _project.Save)));
-            tools.Items.Add("Open project", null, (sender, args) => Run(() => WithFile(new OpenFileDialog(), path =>
+            tools.Items.Add("Save interfaces", null, (sender, args) => Run(() => WithFile(new SaveFileDialog(), _project.Save)));
+            tools.Items.Add("Open interfaces", null, (sender, args) => Run(() => WithFile(new OpenFileDialog(), path =>
             {
                 _project.Open(path);
-                ShowTree();
+                RefillTree();
             })));
             tools.Items.Add("Build", null, (sender, args) => _project.Host.Messages.Show(_project.Build(), MessageBoxButtons.OK, this));
             tools.Items.Add("Variables", null, (sender, args) => new VariablesForm(_project.Host.Variables).ShowDialog(this));
             tools.Items.Add("Device templates", null, (sender, args) => Run(() => WithFile(new OpenFileDialog { Filter = "(*.dvtpe)|*.dvtpe" }, ShowTemplate)));
+            var add = new ToolStripDropDownButton("Add element");
+            foreach (var point in project.Points)
+            {
+                add.DropDownItems.Add(new InputOutputElement(point, device.Description).Text, null, (sender, args) => AddNode(_project.AddElement(point)));
+            }
+            tools.Items.Add(add);
+            tools.Items.Add("Save", null, (sender, args) => Save());
+            tools.Items.Add("Open", null, (sender, args) => Open());
             var notification = new ToolStripStatusLabel();
-            project.Host.Notifications.Shown += text => notification.Text = text;
+            host.Notifications.Shown += text => notification.Text = text;
             Controls.Add(_view);
             Controls.Add(_tree);
             Controls.Add(tools);
             Controls.Add(new StatusStrip { Items = { notification } });
 
-            ShowTree();
-            // Like the IDE, the page shown is checked before another one is shown; a page with errors stays.
-            _tree.BeforeSelect += (sender, args) =>
+            FillTree();
+            _tree.AfterSelect += (sender, args) =>
             {
-                var result = (_tree.SelectedNode as TreeNodeEx)?.ParamsContainer.ValidateData();
-                if (result != null && !result.IsSuccessful)
+                if (args.Node.Tag is InputOutputElement element)
                 {
-                    _project.Host.Messages.Show(result.Message, MessageBoxButtons.OK, this);
-                    args.Cancel = true;
+                    ShowElement(element);
+                }
+                else
+                {
+                    ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
                 }
             };
-            _tree.AfterSelect += (sender, args) => ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
-        }
-
-        public void ShowTree()
-        {
-            _tree.Nodes.Clear();
-            _tree.Nodes.AddRange(_project.Modules.Select(module => (TreeNode)module.Container.GetTreeNode()).ToArray());
+            _tree.NodeMouseClick += (sender, args) =>
+            {
+                if (args.Button == MouseButtons.Right && args.Node is TreeNodeEx node && node.Commands.Length > 0)
+                {
+                    var menu = new ContextMenuStrip();
+                    foreach (var command in node.Commands)
+                    {
+                        menu.Items.Add(command.Properties.Text, null, (s, a) => RunCommand(command.PerformClick, node));
+                    }
+                    menu.Show(_tree, args.Location);
+                }
+            };
         }
 
         public void ShowContainer(INodeContainer container)
         {
+            Leave();
             _view.Controls.Clear();
             var top = container.TopControl;
             if (top != null)
@@ -85,6 +108,135 @@ namespace Host
             content.Dock = DockStyle.Fill;
             _view.Controls.Add(content);
             content.BringToFront();
+            _shown = container;
+            (container as IActivatedView)?.OnActivatedView();
+        }
+
+        /// <summary>Runs a node's context command; its refusal is shown, a node it removed is left.</summary>
+        public void RunCommand(Action command, TreeNode node)
+        {
+            try
+            {
+                command();
+            }
+            catch (InvalidOperationException e)
+            {
+                _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
+            }
+            node.Expand();
+            if (_shown != null && _shown.GetTreeNode()?.TreeView == null)
+            {
+                _shown = null;
+                _tree.SelectedNode = node.TreeView == null ? null : node;
+                _view.Controls.Clear();
+            }
+        }
+
+        /// <summary>The node shown is checked (a failure is shown in the status bar) and told that it is left.</summary>
+        private void Leave()
+        {
+            if (_shown == null || _shown.GetTreeNode()?.TreeView == null)
+            {
+                return;
+            }
+            var result = _shown.ValidateData();
+            if (result != ValidationResult.Success)
+            {
+                _project.Host.Notifications.Show(_shown.GetTreeNode().Text, result.Message);
+            }
+            (_shown as IActivatedView)?.OnDeactivatedView();
+        }
+
+        private void FillTree()
+        {
+            foreach (var module in _project.Modules)
+            {
+                _tree.Nodes.Add(module.Container.GetTreeNode());
+            }
+            _project.Elements.ForEach(AddNode);
+        }
+
+        private void RefillTree()
+        {
+            _shown = null;
+            _view.Controls.Clear();
+            _tree.Nodes.Clear();
+            FillTree();
+        }
+
+        private void Reopen()
+        {
+            Leave();
+            _shown = null;
+            _view.Controls.Clear();
+            _tree.Nodes.Clear();
+            foreach (var container in _project.Modules.Select(m => m.Container).OfType<IDisposable>())
+            {
+                container.Dispose();
+            }
+            _project = new Project(_project.Host, Modules.All);
+            FillTree();
+        }
+
+        public void ShowElement(InputOutputElement element)
+        {
+            _view.Controls.Clear();
+            if (element.Container != null)
+            {
+                ShowContainer(element.Container);
+            }
+            var grid = new ElementPropertyGrid(element, _project.Host.Messages) { Dock = element.Container == null ? DockStyle.Fill : DockStyle.Right, Width = 300 };
+            _view.Controls.Add(grid);
+            grid.SendToBack();
+        }
+
+        private void AddNode(InputOutputElement element)
+        {
+            var node = (TreeNode)element.Container?.GetTreeNode() ?? new TreeNode();
+            node.Text = element.Text;
+            node.Tag = element;
+            element.Changed += () => node.Text = element.Text;
+            _tree.Nodes.Add(node);
+        }
+
+        private void Save()
+        {
+            using (var dialog = new SaveFileDialog { Filter = "Project (*.json)|*.json" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    File.WriteAllText(dialog.FileName, _project.SaveElements());
+                }
+            }
+        }
+
+        private void Open()
+        {
+            using (var dialog = new OpenFileDialog { Filter = "Project (*.json)|*.json" })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                var old = _tree.Nodes.Cast<TreeNode>().Where(node => node.Tag is InputOutputElement).ToList();
+                try
+                {
+                    _project.LoadElements(File.ReadAllText(dialog.FileName));
+                }
+                catch (Exception e)
+                {
+                    _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
+                    return;
+                }
+                _tree.SelectedNode = null;
+                foreach (var node in old)
+                {
+                    ((InputOutputElement)node.Tag).Container?.Content.Dispose();
+                    node.Remove();
+                }
+                _view.Controls.Clear();
+                _project.Elements.ForEach(AddNode);
+            }
         }
 
         private void ReadFromDevice()

@@ -1,7 +1,8 @@
 // How the start, like the IDE, creates one plug-in part and joins it: the module through MEF where its
 // assembly exports it, else by type; then Initialize, CreateModel and CreateNodeContainer. A part that
 // brings only a node container factory gets a host model (FactoryModel) around it. An interface module
-// is made by its factory for the device's first interface, which makes the default interface.
+// is made by its factory for the device's first interface, which makes the default interface of a new
+// project.
 using System;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.ReflectionModel;
@@ -33,8 +34,11 @@ namespace Host
                 var factory = (IInterfaceModuleFactory)Activator.CreateInstance(Type, true);
                 var interfaceModule = factory.CreateInterfaceModule(host.Device.Description.Rs485Interfaces[0], host);
                 interfaceModule.Initialize(host);
-                interfaceModule.CreateDefaultInterface();
-                var interfaceModel = host.Rs485.Models.Last();
+                if (host.Rs485.Models.Count == 0)
+                {
+                    interfaceModule.CreateDefaultInterface();
+                }
+                var interfaceModel = host.Rs485.Models[0];
                 return new JoinedModule(interfaceModule, interfaceModel, interfaceModule.CreateNodeContainer(interfaceModel));
             }
             var module = (IModule)Create(host);

@@ -1,7 +1,8 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device, ProjectVariables, Rs485Interfaces). To answer a new host interface, add it here
-// and delegate to a service.
+// Notifications, Device, LogicContext, Containers, ProjectVariables, Rs485Interfaces). To answer a new host
+// interface, add it here and delegate to a service.
+using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
@@ -10,13 +11,18 @@ using System.Drawing;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using CommandProcessor;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.ContainersVer2.InputOutputDescriptions;
+using Owen.ProgrammableRelay.Types;
 
 namespace Host
 {
-    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, IModuleInterfaceHost
+    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, ICommandProcessor, IEventAggregator, IDeviceDescriptor,
+        IInputOutputParameterHost, IModelDeserializable<IContainerInputOutputParameterDescription>,
+        IModuleInterfaceHost
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
             : this(messages, notifications, device, new ProjectVariables())
@@ -30,6 +36,8 @@ namespace Host
             Device = device;
             Variables = variables;
             Rs485 = new Rs485Interfaces(variables, device.Description);
+            // The SDK's message box shows its messages in the IDE's message window.
+            MessageBoxEx.Presenter = (text, caption, buttons, owner) => messages.Show(text, buttons, owner);
         }
 
         public Messages Messages { get; }
@@ -37,6 +45,8 @@ namespace Host
         public Notifications Notifications { get; }
 
         public Device Device { get; }
+
+        public LogicContext Logic { get; } = new LogicContext();
 
         public DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image, IWin32Window owner = null, IHyperLinkProcessor hyperLinkProcessor = null)
             => Messages.Show(text, buttons, owner);
@@ -47,6 +57,21 @@ namespace Host
 
         public Task SetNewPasswordForDevice(string newPassword, string oldPassword, CancellationToken token)
             => Device.Password.Set(newPassword, oldPassword, token);
+
+        public CommandResult Handle(Command command) => Logic.Handle(command);
+
+        public void Publish(Event @event) => Logic.Receive(@event);
+
+        public IDisposable RegisterHandler(object handler) => Logic.RegisterHandler(handler);
+
+        public Containers Containers { get; } = new Containers();
+
+        public DeviceDescription GetDeviceDescription() => Device.Description;
+
+        public IEnumerable<IContainerInputOutputParameterDescription> GetInOutContainerParameterDescriptions(InputOutputDescription description)
+            => Containers.GetParameterDescriptions(description);
+
+        public IContainerInputOutputParameterDescription Deserialize(string data) => Containers.Deserialize(data);
 
         /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
         internal CompositionBatch Exports()
@@ -66,8 +91,6 @@ namespace Host
         public ProjectVariables Variables { get; }
 
         public Rs485Interfaces Rs485 { get; }
-
-        public DeviceDescription GetDeviceDescription() => Device.Description;
 
         public IVariableCollectionController GetVariableCollectionController() => Rs485;
 

@@ -1,8 +1,13 @@
 // The plug-in parts that the start (the IDE stand-in) joins, in the order of the project tree: one entry
-// per part. To join a part, reference its project in Host.csproj and add its entry here.
+// per part. To join a part, reference its project in Host.csproj and add its entry here; an input/output
+// element part is found by its MEF exports in the assemblies of InputOutputs.
+using System.Reflection;
 using ElreVio.InterfaceRs485;
+using ElreVio.InputOutputModule;
 using ElreVio.SymbolScreen;
+using MasterModbus.Main;
 using PasswordModule.ApplicationLayer;
+using UniversalInputOutputModule;
 
 namespace Host
 {
@@ -14,8 +19,19 @@ namespace Host
             new ModuleEntry(typeof(SymbolScreenModule)),
             // 017: only a node container factory (internal), joined to a host model.
             new ModuleEntry(typeof(PasswordPresenter).Assembly.GetType("PasswordModule.ApplicationLayer.Factories.PasswordNodeContainerFactory")),
+            // 012: the Modbus master, an IModule without an export, whose host is also its command processor
+            // and event aggregator: created by type.
+            new ModuleEntry(typeof(MasterModule)),
             // 004: an interface module factory (internal, no export), known to the IDE by its type name.
             new ModuleEntry(typeof(InterfaceRs485PresenterFactory).Assembly.GetType("ElreVio.InterfaceRs485.Factories.Rs485InterfaceModuleFactory")),
+        };
+
+        public static readonly Assembly[] InputOutputs =
+        {
+            // 003: the analog, discrete, PWM, analog output and container-described input/output modules.
+            typeof(AnaloqueInputModule).Assembly,
+            // 008: the universal input/output (table) module.
+            typeof(UniversalModule).Assembly,
         };
     }
 }

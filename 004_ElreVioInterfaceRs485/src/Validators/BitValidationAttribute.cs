@@ -3,6 +3,7 @@ using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Validators;
 using System;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace ElreVio.InterfaceRs485.Validators
 {

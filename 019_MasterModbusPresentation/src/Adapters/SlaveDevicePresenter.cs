@@ -11,8 +11,8 @@ using MasterModbus.Application.Variables;
 using MasterModbus.Domain;
 using MasterModbus.Domain.Events;
 using MasterModbus.Presentation.Properties;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.General;
+using Owen.ExternalInterfaces;
+using Owen.General;
 using Nevron.UI.WinForm.Controls;
 using MasterModbus.Application.BoundaryDataObjects;
 
@@ -436,7 +436,7 @@ internal sealed class SlaveDevicePresenter
 
     yield return new DataGridViewTextBoxColumn()
     {
-      HeaderText = Jalmenex.ExternalInterfaces.Properties.Resources.String10,
+      HeaderText = Owen.ExternalInterfaces.Properties.Resources.String10,
       Width = 150,
       DefaultCellStyle = new DataGridViewCellStyle { Alignment = DataGridViewContentAlignment.MiddleCenter },
       DataPropertyName = nameof(VariableViewModelOfTable.Comment),
@@ -542,9 +542,9 @@ internal sealed class SlaveDevicePresenter
   {
     var functionValue = functionValues.ElementAtOrDefault(index);
 
-    // First throws if the text at the index matches no function, for example when the index is -1
-    // and functionValue is null.
-    return _modbusFunctionValues.First(item => string.Equals(functionValue, item.Value, StringComparison.CurrentCulture)).Key;
+    // Text at the index that matches no function, for example at index -1, gives None, which the
+    // function stage of the chain refuses.
+    return _modbusFunctionValues.FirstOrDefault(item => string.Equals(functionValue, item.Value, StringComparison.CurrentCulture)).Key;
   }
 
   private VariableViewModel CreateVariableViewModel(VariableModelData variableData, Guid deviceUniqueId)

@@ -1,5 +1,5 @@
-// Stand-in for Nevron's command (a menu or toolbar item): each toolbar or menu that shows it gets an
-// item of its own, which raises Click and follows Enabled.
+// Stand-in for Nevron's command (a menu or toolbar item): its properties and its click; each toolbar or
+// menu that shows it gets an item of its own, which raises Click and follows Enabled.
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -43,5 +43,7 @@ namespace Nevron.UI.WinForm.Controls
             _items.Add(item);
             return item;
         }
+
+        public void PerformClick() => Click?.Invoke(this, new CommandEventArgs(this));
     }
 }

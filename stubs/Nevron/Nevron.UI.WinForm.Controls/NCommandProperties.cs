@@ -1,4 +1,4 @@
-// Stand-in for Nevron's command properties: the text and image of a command.
+// Stand-in for the properties of a Nevron command: the text and image it is shown with.
 namespace Nevron.UI.WinForm.Controls
 {
     public class NCommandProperties

@@ -4,6 +4,8 @@ namespace Nevron.UI
     public enum BlendStyle
     {
         ActiveForm,
+        Solid,
+        Soft,
         Light,
         VS2010_1,
         Office12

@@ -21,6 +21,7 @@ namespace MVP
 
         public string this[string columnName] => _errors.TryGetValue(columnName, out var error) ? error : null;
 
+        [Browsable(false)]
         public string Error => string.Join(Environment.NewLine, _errors.Values.ToArray());
 
         protected bool Validate(object value, string propertyName)

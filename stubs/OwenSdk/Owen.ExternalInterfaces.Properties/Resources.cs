@@ -42,15 +42,28 @@ namespace Owen.ExternalInterfaces.Properties {
             }
         }
 
-        public static string AddressRangeExhaused {
+        public static string String10 {
             get {
-                return ResourceManager.GetString("AddressRangeExhaused", resourceCulture);
+                return ResourceManager.GetString("String10", resourceCulture);
+            }
+        }
+
+        /// <summary>The warning icon of an error provider: the system's own.</summary>
+        public static global::System.Drawing.Icon warning_2099 {
+            get {
+                return global::System.Drawing.SystemIcons.Warning;
             }
         }
 
         public static string EmptyVariable {
             get {
                 return ResourceManager.GetString("EmptyVariable", resourceCulture);
+            }
+        }
+
+        public static string AddressRangeExhaused {
+            get {
+                return ResourceManager.GetString("AddressRangeExhaused", resourceCulture);
             }
         }
 
@@ -78,12 +91,6 @@ namespace Owen.ExternalInterfaces.Properties {
             }
         }
 
-        public static string String10 {
-            get {
-                return ResourceManager.GetString("String10", resourceCulture);
-            }
-        }
-
         public static string VariableDefaultName {
             get {
                 return ResourceManager.GetString("VariableDefaultName", resourceCulture);
@@ -105,12 +112,6 @@ namespace Owen.ExternalInterfaces.Properties {
         public static global::System.Drawing.Bitmap remove_device {
             get {
                 return (global::System.Drawing.Bitmap)ResourceManager.GetObject("remove_device", resourceCulture);
-            }
-        }
-
-        public static global::System.Drawing.Icon warning_2099 {
-            get {
-                return (global::System.Drawing.Icon)ResourceManager.GetObject("warning_2099", resourceCulture);
             }
         }
     }

@@ -1,7 +1,10 @@
-// Stand-in for the vendor library Owen.General: small helpers for property names, enum values and free numbers.
+// Stand-in for the vendor library Owen.General's helpers: a property's name from its lambda, the part of a
+// multilingual text for a culture, the innermost exception, the values of an enum with their
+// descriptions, and a free number.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 
@@ -11,7 +14,25 @@ namespace Owen.General
     {
         public static string GetPropertyName<T>(Expression<Func<T>> property)
         {
-            return ((MemberExpression)property.Body).Member.Name;
+            var body = property.Body is UnaryExpression conversion ? conversion.Operand : property.Body;
+            return ((MemberExpression)body).Member.Name;
+        }
+
+        /// <summary>A multilingual text is "en:Text|ru:Текст": the part for the culture's language, else the first part; other text as it is.</summary>
+        public static string SubString(this string text, CultureInfo culture)
+        {
+            var parts = text.Split('|');
+            var part = parts.FirstOrDefault(item => item.StartsWith(culture.TwoLetterISOLanguageName + ":", StringComparison.Ordinal)) ?? parts[0];
+            return parts.Length > 1 && part.IndexOf(':') == 2 ? part.Substring(3) : part;
+        }
+
+        public static Exception GetBaseInnerException(this Exception exception)
+        {
+            while (exception.InnerException != null)
+            {
+                exception = exception.InnerException;
+            }
+            return exception;
         }
 
         /// <summary>The values of the enum that have a description (Item1), each once.</summary>

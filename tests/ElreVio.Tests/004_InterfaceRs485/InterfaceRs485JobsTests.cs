@@ -134,11 +134,11 @@ namespace ElreVio.Tests.InterfaceRs485
             view.Presenter.NameDevice = "Meter";
             view.Presenter.Address = "248";
             Assert.Equal(16u, Model(view).Address);
-            Assert.False(view.ValidateData().IsSuccessful);
+            Assert.False(view.ValidateData().IsValid);
 
             view.Presenter.Address = "20";
             Assert.Equal(("Meter", 20u), (Model(view).Name, Model(view).Address));
-            Assert.True(view.ValidateData().IsSuccessful);
+            Assert.True(view.ValidateData().IsValid);
             Assert.Equal("Meter, 20", view.GetTreeNode().Text);
         }
 
@@ -197,7 +197,7 @@ namespace ElreVio.Tests.InterfaceRs485
             var grid = Find<DataGridView>(view, "nDataGridView1");
             Assert.Equal("Float", grid.Rows[0].Cells[1].FormattedValue);
             Assert.All(grid.Rows.Cast<DataGridViewRow>(), row => Assert.Equal(System.Drawing.Color.Khaki, row.Cells[0].Style.BackColor));
-            Assert.False(view.ValidateData().IsSuccessful);
+            Assert.False(view.ValidateData().IsValid);
         }
 
         [Fact]

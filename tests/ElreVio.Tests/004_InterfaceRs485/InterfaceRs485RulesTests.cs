@@ -73,7 +73,7 @@ namespace ElreVio.Tests.InterfaceRs485
             Assert.Equal(1u, Variables(view)[1].Bit);
             bit.Text = "0";
             Assert.Equal(1u, Variables(view)[1].Bit);
-            Assert.False(view.ValidateData().IsSuccessful);
+            Assert.False(view.ValidateData().IsValid);
             bit.Text = "5";
             Assert.Equal(5u, Variables(view)[1].Bit);
         }
