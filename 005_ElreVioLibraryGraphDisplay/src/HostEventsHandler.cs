@@ -111,7 +111,7 @@ namespace ElreVio.LibraryGraphDisplay
                 case SimulationMode.Pause:
                     if (_simulationManager.Service != null)
                     {
-                        _simulationManager.Service.IsRunning = true;
+                        _simulationManager.Service.IsRunning = false;
                     }
 
                     break;
@@ -128,7 +128,7 @@ namespace ElreVio.LibraryGraphDisplay
                     }
                     else
                     {
-                        _simulationManager.Service.IsRunning = false;
+                        _simulationManager.Service.IsRunning = true;
                     }
 
                     break;

@@ -1,4 +1,3 @@
-using ElreVio.BinaryVisualizationFormat.DataTypes;
 using CommandProcessor;
 using ElreVio.LibraryGraphDisplay.Classes;
 using ElreVio.LibraryGraphDisplay.Compilation;
@@ -7,14 +6,12 @@ using ElreVio.LibraryGraphDisplay.Editors.Graphic;
 using ElreVio.LibraryGraphDisplay.EditrosConfigurations;
 using ElreVio.LibraryGraphDisplay.ExternalVariables;
 using ElreVio.LibraryGraphDisplay.Factories;
-using ElreVio.LibraryGraphDisplay.GraphicScreensKeys;
 using ElreVio.LibraryGraphDisplay.GraphicStyles;
 using ElreVio.LibraryGraphDisplay;
 using ElreVio.LibraryGraphDisplay.Models;
 using ElreVio.LibraryGraphDisplay.Persistency;
 using ElreVio.LibraryGraphDisplay.Persistency.Converters;
 using ElreVio.LibraryGraphDisplay.Properties;
-using ElreVio.LibraryGraphDisplay.ResourcesAccess;
 using ElreVio.LibraryGraphDisplay.ScreensTransitions;
 using ElreVio.LibraryGraphDisplay.Simulation;
 using ElreVio.LibraryGraphDisplay.Tree;
@@ -187,7 +184,7 @@ namespace ElreVio.LibraryGraphDisplay
             // Local helper used only on the graphic path. It always builds for the graphic display
             // type.
             ISpecialViusalControlsBuilder CreateSpecialBuilder()
-                => new SpecialControlsBuilder(_visualElementFactories, _displayDescriptor, DisplayTypes.Graphic);
+                => new SpecialControlsBuilder(_visualElementFactories, _displayDescriptor, DisplayTypes.GraphicDisplayLowResources);
         }
 
 

@@ -108,7 +108,7 @@ namespace ElreVio.LibraryGraphDisplay
             _adapter.VisualizationTree = _adapter.CreateVisualizationTree(command.EventAggregator, command.Host,
                 new DisplayDescriptorWrapper(command.DisplayDescriptor, command.DevicePackageLocation));
             _adapter.VisualizationTree.Deserialize(command.Data);
-            ITreeNodeDescription tree = InnerTreeToContextTreeConverter.Convert(_adapter.VisualizationTree);
+            TreeDescription tree = InnerTreeToContextTreeConverter.Convert(_adapter.VisualizationTree);
             return new DeserializeResult(tree);
         }
 
@@ -274,7 +274,7 @@ namespace ElreVio.LibraryGraphDisplay
             _adapter.VisualizationTree = _adapter.CreateVisualizationTree(command.EventAggregator, command.Host, new DisplayDescriptorWrapper(command.DisplayDescriptor, command.DevicePackageLocation));
             _adapter.VisualizationTree.LoadDefaultTree();
 
-            ITreeNodeDescription tree = InnerTreeToContextTreeConverter.Convert(_adapter.VisualizationTree);
+            TreeDescription tree = InnerTreeToContextTreeConverter.Convert(_adapter.VisualizationTree);
             return new LoadDefaultTreeResult(tree);
         }
     }

@@ -256,7 +256,7 @@ namespace ElreVio.LibraryGraphDisplay
         }
 
         /// <summary>
-        /// Date maps to the contract's Datatime member. Types without a mapping throw
+        /// Date maps to the contract's Datatime member, Global (a transition's variable) to Bool. Types without a mapping throw
         /// ArgumentException.
         /// </summary>
         public static ProgramRelayFbd.Messages.VariableType ToContract(this VariableType type)
@@ -268,6 +268,7 @@ namespace ElreVio.LibraryGraphDisplay
                 VariableType.String => ProgramRelayFbd.Messages.VariableType.String,
                 VariableType.Date => ProgramRelayFbd.Messages.VariableType.Datatime,
                 VariableType.Dint => ProgramRelayFbd.Messages.VariableType.Dint,
+                VariableType.Global => ProgramRelayFbd.Messages.VariableType.Bool,
                 _ => throw new ArgumentException(type.ToString()),
             };
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using ElreVio.GraphicInterfaces;
-using ElreVio.LibraryGraphDisplay.Message;
 using ElreVio.LibraryGraphDisplay.ScreensTransitions;
 
 namespace ElreVio.LibraryGraphDisplay.Simulation

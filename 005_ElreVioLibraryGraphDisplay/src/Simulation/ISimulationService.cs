@@ -1,6 +1,5 @@
 using System;
 using ElreVio.GraphicInterfaces;
-using ElreVio.LibraryGraphDisplay.ActionType;
 
 namespace ElreVio.LibraryGraphDisplay.Simulation
 {

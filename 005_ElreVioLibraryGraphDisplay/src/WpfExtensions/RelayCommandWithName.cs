@@ -8,7 +8,7 @@ namespace ElreVio.LibraryGraphDisplay.WpfExtensions
     /// Wraps a RelayCommand so it carries a display name. ToString returns that name, so a control
     /// that shows the command as text shows the name.
     /// </summary>
-    public class RelayCommandWithName : ICommand
+    public class RelayCommandWithName : IRelayCommandEx
     {
         private readonly string _name;
         private readonly RelayCommand _command;

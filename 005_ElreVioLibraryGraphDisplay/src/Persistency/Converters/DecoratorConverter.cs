@@ -12,7 +12,7 @@ namespace ElreVio.LibraryGraphDisplay.Persistency.Converters
     {
         private readonly IEnumerable<IPersistenceTypeConverter> _converters;
 
-        public DecoratorConverter(IEnumerable<IPersistenceTypeConverter> converters)
+        public DecoratorConverter(params IPersistenceTypeConverter[] converters)
         {
             _converters = converters ?? throw new ArgumentNullException(nameof(converters));
         }

@@ -1,10 +1,3 @@
-using ElreVio.LibraryGraphDisplay.Screens.Groups;
-using ElreVio.LibraryGraphDisplay.Screens.IconScreens;
-using ElreVio.LibraryGraphDisplay.Screens.InputScreens;
-using ElreVio.LibraryGraphDisplay.Screens.OutputScreens;
-using ElreVio.LibraryGraphDisplay.Screens.Tree;
-using ScreensPersistency = VisualizationContext.Messages.Screens;
-
 namespace ElreVio.LibraryGraphDisplay.Persistency.Converters
 {
     /// <summary>

@@ -69,9 +69,10 @@ namespace ElreVio.LibraryGraphDisplay.ScreensTransitions.Editor
             {
                 try
                 {
-                    // The variable manager signals a missing variable by throwing
-                    // InvalidOperationException, which here marks the transition for removal.
-                    allVariables.GetVariable(transitionByVariable.Variable.Id);
+                    // The variable manager gives the empty variable for a missing one (or throws
+                    // InvalidOperationException), which here marks the transition for removal.
+                    if (allVariables.GetVariable(transitionByVariable.Variable.Id).IsEmpty)
+                        needToRemove.Add(transitionByVariable);
                 }
                 catch (System.InvalidOperationException)
                 {

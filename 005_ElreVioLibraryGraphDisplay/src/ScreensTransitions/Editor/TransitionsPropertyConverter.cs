@@ -31,7 +31,7 @@ namespace ElreVio.LibraryGraphDisplay.ScreensTransitions.Editor
             // Row name is the target screen and row value the variable text, so two transitions to
             // the same target give rows with the same name.
             var properties = transitions.Select(t =>
-                new ReadOnlyTuplePropertyDescriptor(t.Target.ToString(), $"{t.Variable}")).ToArray();
+                new ReadOnlyTuplePropertyDescriptor(t.Target.FullName, $"{t.Variable}")).ToArray();
             return new PropertyDescriptorCollection(properties, true);
         }
 

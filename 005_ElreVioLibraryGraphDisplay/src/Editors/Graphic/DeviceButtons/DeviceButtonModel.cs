@@ -15,7 +15,7 @@ namespace ElreVio.LibraryGraphDisplay.Editors.Graphic.DeviceButtons
 			base("DeviceButtonModel", configuration.Text, CreateDefaultProperties())
 		{
 			IdOnDevice = configuration.Id;
-			ImagePath = configuration.ImagePath;
+			ImagePath = configuration.ImagePath ?? "";
 		}
 
 		public DeviceButtonModel(int id, string title, string imagePath) :

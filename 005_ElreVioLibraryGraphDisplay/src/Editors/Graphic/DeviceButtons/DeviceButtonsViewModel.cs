@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using ElreVio.GraphicInterfaces;
 using ElreVio.LibraryGraphDisplay.Classes;
-using ElreVio.LibraryGraphDisplay.Classes.VisualizationManager;
 using ElreVio.LibraryGraphDisplay.ControlsProperties;
 using ElreVio.LibraryGraphDisplay.ControlsProperties.Editors.ButtonsActions;
 using ElreVio.LibraryGraphDisplay.ControlsProperties.Models;

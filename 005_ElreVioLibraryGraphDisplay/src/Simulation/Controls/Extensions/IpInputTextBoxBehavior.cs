@@ -1,4 +1,3 @@
-using ElreVio.LibraryGraphDisplay.Editors.Graphic.Numeric;
 using System;
 using System.Linq;
 
