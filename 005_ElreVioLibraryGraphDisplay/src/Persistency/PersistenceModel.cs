@@ -73,14 +73,4 @@ namespace ElreVio.LibraryGraphDisplay.Persistency
 
         public object Value { get; set; }
     }
-
-    /// <summary>
-    /// Screens or groups of another display kind were to be pasted.
-    /// </summary>
-    public class ScreenTypeMismatchException : Exception
-    {
-        public ScreenTypeMismatchException(string message) : base(message)
-        {
-        }
-    }
 }

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using ElreVio.GraphicInterfaces;
+using ElreVio.LibraryGraphDisplay.Editors.Slot;
 using ElreVio.LibraryGraphDisplay.EditrosConfigurations;
 using ElreVio.LibraryGraphDisplay.ExternalVariables;
 using ElreVio.LibraryGraphDisplay.Factories;
 
-namespace ElreVio.LibraryGraphDisplay.Editors.Slot
+namespace ElreVio.LibraryGraphDisplay.Editors
 {
     /// <summary>
     /// Makes the screens of a slot display.
