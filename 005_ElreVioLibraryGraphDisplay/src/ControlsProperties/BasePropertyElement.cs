@@ -94,7 +94,7 @@ namespace ElreVio.LibraryGraphDisplay.ControlsProperties
             {
                 if (_defaultValue is Enum && value != null && !(value is Enum))
                     return Enum.ToObject(_defaultValue.GetType(), value);
-                if (FormatterType == FormatterType.Enum)
+                if (FormatterType == FormatterType.Enum || !(value is IConvertible))
                     return value;
                 return TypeProperty switch
                 {

@@ -67,9 +67,16 @@ namespace ElreVio.LibraryGraphDisplay.Tree
             return parent != null && GetNodeById(movingNode)?.CanMoveTo(parent, parent.Children.Count) == true;
         }
 
+        /// <summary>
+        /// Moves the node (renamed "title N" when a node of its new parent has its title).
+        /// </summary>
         public void MoveNode(Guid movingNode, Guid parentNode, int position)
         {
-            GetNodeById(movingNode).MoveTo(GetNodeById(parentNode), position);
+            var node = GetNodeById(movingNode);
+            var parent = GetNodeById(parentNode);
+            if (parent.Children.Any(c => c != node && c.Title == node.Title))
+                node.Title = UniqueTitle(node.Title, parent);
+            node.MoveTo(parent, position);
             _host.NotifyOnVisualizationChanges();
         }
 
