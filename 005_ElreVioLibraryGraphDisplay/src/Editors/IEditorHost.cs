@@ -13,8 +13,6 @@ namespace ElreVio.LibraryGraphDisplay.Editors
 
         void UpdateZoomValue(double scale, Guid screen);
 
-        void ElementTitleChanged(Guid element, string title);
-
         void PathToPropertyChanged(Guid property, string newPath);
     }
 }

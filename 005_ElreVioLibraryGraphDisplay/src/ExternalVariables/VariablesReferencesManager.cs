@@ -2,13 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ElreVio.GraphicInterfaces;
+using ElreVio.LibraryGraphDisplay.Classes;
+using ElreVio.LibraryGraphDisplay.Editors;
+using ElreVio.LibraryGraphDisplay.Messages;
+using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace ElreVio.LibraryGraphDisplay.ExternalVariables
 {
     /// <summary>
     /// Keeps which property is bound to which variable, from the ReferenceToVariable* messages the
-    /// properties, transitions and screens send, and tells the host of each binding made, changed or undone.
+    /// properties, transitions and screens send, and tells the host of each binding made, changed or undone,
+    /// and of the new paths of a renamed control's bound properties.
     /// </summary>
     internal sealed class VariablesReferencesManager : IVariablesReferencesManager
     {
@@ -21,6 +26,7 @@ namespace ElreVio.LibraryGraphDisplay.ExternalVariables
             messenger.Register<ReferenceToVariableAddedMessage>(this, OnAdded);
             messenger.Register<ReferenceToVariableRemovedMessage>(this, OnRemoved);
             messenger.Register<ReferenceToVariableChangedBindingTypeMessage>(this, OnBindingTypeChanged);
+            messenger.Register<ControlUserNameChangedMessage>(this, OnControlRenamed);
         }
 
         public IEnumerable<IVariable> Variables => _references.Values.GroupBy(v => v.Id).Select(g => g.First()).ToList();
@@ -44,6 +50,13 @@ namespace ElreVio.LibraryGraphDisplay.ExternalVariables
         {
             if (_references.Remove((m.PropertyUniqueId, m.VariableUniqueId)))
                 _host.VariableReferenceRemovedFromProperty(m.VariableUniqueId, m.PropertyUniqueId);
+        }
+
+        private void OnControlRenamed(ControlUserNameChangedMessage m)
+        {
+            var control = SimpleIoc.Default.GetInstance<IVisualizationRoot>().GetScreenWithControl(m.ControlId)?.ScreenModel.InteractiveElements.First(c => c.Id == m.ControlId);
+            control?.Properties.OfType<IVariableProperty>().Where(p => p.VariablesIds.Any())
+                .ForEach(p => (_host as IEditorHost)?.PathToPropertyChanged(p.Id, $"{m.Title}.{p.DisplayName}"));
         }
 
         private void OnBindingTypeChanged(ReferenceToVariableChangedBindingTypeMessage m)
