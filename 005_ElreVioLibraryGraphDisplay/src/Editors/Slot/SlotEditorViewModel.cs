@@ -40,8 +40,11 @@ namespace ElreVio.LibraryGraphDisplay.Editors.Slot
 
         public double Height => _model.Slots.Select(s => s.Y + s.Height).DefaultIfEmpty(0).Max();
 
-        public IEnumerable<(int Index, Rect Place, string Title)> Slots
-            => _model.Slots.Select((s, i) => (i, new Rect(s.X, s.Y, s.Width, s.Height), _model.GetSlotControl(i)?.Title ?? string.Empty)).ToList();
+        /// <summary>
+        /// Each slot: its index, place and the title of its control.
+        /// </summary>
+        public IEnumerable<Tuple<int, Rect, string>> Slots
+            => _model.Slots.Select((s, i) => Tuple.Create(i, new Rect(s.X, s.Y, s.Width, s.Height), _model.GetSlotControl(i)?.Title ?? string.Empty)).ToList();
 
         public int SelectedSlot
         {
@@ -63,7 +66,7 @@ namespace ElreVio.LibraryGraphDisplay.Editors.Slot
 
         private void OnDrop(DragEventArgs e)
         {
-            if ((e.OriginalSource as FrameworkElement)?.DataContext is ValueTuple<int, Rect, string> slot
+            if ((e.OriginalSource as FrameworkElement)?.DataContext is Tuple<int, Rect, string> slot
                 && _dropAdapter.UnwrapObjectFromDropData(e.Data) is VisualControlModel control)
             {
                 _model.SetSlotControl(slot.Item1, control);
