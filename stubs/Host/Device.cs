@@ -1,9 +1,12 @@
-// Stand-in for the connected device: its connection, its parameter memory (written and read through the
-// parameters that it hands out as the IDE's IDeviceParameterFactory) and its password.
+// Stand-in for the connected device: its description, its connection, its parameter memory (written and read
+// through the parameters that it hands out as the IDE's IDeviceParameterFactory; a write-only one is not read)
+// and its password.
 using System;
 using System.Collections.Generic;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.BoundaryObjects;
+using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.Series200;
 
 namespace Host
 {
@@ -15,6 +18,8 @@ namespace Host
         }
 
         public DeviceInfo Info { get; } = new DeviceInfo();
+
+        public DeviceDescription Description { get; } = CreateDescription();
 
         public bool IsOnline { get; set; } = true;
 
@@ -43,7 +48,7 @@ namespace Host
             EnsureOnline();
             foreach (DeviceParameter parameter in parameters)
             {
-                if (Memory.TryGetValue(parameter.Address, out var value))
+                if (!parameter.WriteOnly && Memory.TryGetValue(parameter.Address, out var value))
                 {
                     parameter.Value = value;
                 }
@@ -56,6 +61,24 @@ namespace Host
             {
                 throw new DeviceOfflineException();
             }
+        }
+
+        /// <summary>
+        /// What the device is: its inputs and outputs, two RS-485 interfaces (whose models the current
+        /// model factory makes), registers 512 to 767 reachable over the network, Modbus master support,
+        /// floats.
+        /// </summary>
+        private static DeviceDescription CreateDescription()
+        {
+            var description = InputsOutputs.Create();
+            description.CanFloat = true;
+            description.MasterModbus.Supported = true;
+            description.Architecture.StorageDescriptions.Add(new StorageDescription(new[] { new AddressOutside { AddressRegister = "512", Count = 256 } }) { StorageType = StorageType.Network });
+            for (var slot = 0; slot < 2; slot++)
+            {
+                description.Rs485Interfaces.Add(new Rs485InterfaceDescription { ModelFactory = "ElreVio.InterfaceRs485.Factories.InterfaceRs485ModelFactory", CanAdd = true, CanRemove = true });
+            }
+            return description;
         }
     }
 }

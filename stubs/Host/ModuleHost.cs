@@ -1,6 +1,7 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device, LogicContext). To answer a new host interface, add it here and delegate to a service.
+// Notifications, Device, LogicContext, Containers, ProjectVariables, Rs485Interfaces). To answer a new host
+// interface, add it here and delegate to a service.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -13,16 +14,30 @@ using System.Windows.Forms;
 using CommandProcessor;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
+using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.ContainersVer2.InputOutputDescriptions;
+using Owen.ProgrammableRelay.Types;
 
 namespace Host
 {
-    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, ICommandProcessor, IEventAggregator
+    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, ICommandProcessor, IEventAggregator, IDeviceDescriptor,
+        IInputOutputParameterHost, IModelDeserializable<IContainerInputOutputParameterDescription>,
+        IModuleInterfaceHost
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
+            : this(messages, notifications, device, new ProjectVariables())
+        {
+        }
+
+        public ModuleHost(Messages messages, Notifications notifications, Device device, ProjectVariables variables)
         {
             Messages = messages;
             Notifications = notifications;
             Device = device;
+            Variables = variables;
+            Rs485 = new Rs485Interfaces(variables, device.Description);
+            // The SDK's message box shows its messages in the IDE's message window.
+            MessageBoxEx.Presenter = (text, caption, buttons, owner) => messages.Show(text, buttons, owner);
         }
 
         public Messages Messages { get; }
@@ -49,6 +64,15 @@ namespace Host
 
         public IDisposable RegisterHandler(object handler) => Logic.RegisterHandler(handler);
 
+        public Containers Containers { get; } = new Containers();
+
+        public DeviceDescription GetDeviceDescription() => Device.Description;
+
+        public IEnumerable<IContainerInputOutputParameterDescription> GetInOutContainerParameterDescriptions(InputOutputDescription description)
+            => Containers.GetParameterDescriptions(description);
+
+        public IContainerInputOutputParameterDescription Deserialize(string data) => Containers.Deserialize(data);
+
         /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
         internal CompositionBatch Exports()
         {
@@ -63,5 +87,25 @@ namespace Host
             }
             return batch;
         }
+
+        public ProjectVariables Variables { get; }
+
+        public Rs485Interfaces Rs485 { get; }
+
+        public IVariableCollectionController GetVariableCollectionController() => Rs485;
+
+        public uint GetFreeSlotNumber() => Rs485.GetFreeSlotNumber();
+
+        public object GetInterfaceDefaultSettings() => Rs485.DefaultSettings;
+
+        public void SetInterfaceDefaultSettings(object defaultSettings) => Rs485.DefaultSettings = defaultSettings;
+
+        public IVariableFunctionManager GetVariableFunctionManager() => Rs485;
+
+        public bool GetFreeModbusAddress(IRs485DeviceInfo deviceInfo, VariableType variableType, IEnumerable<StorageDescription> storages, out uint register, out uint bit)
+            => Rs485.GetFreeModbusAddress(deviceInfo, variableType, storages, out register, out bit);
+
+        public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor current)
+            => Variables.Select(variableTypes, current);
     }
 }

@@ -3,6 +3,7 @@ using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Validators;
 using System;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace ElreVio.InterfaceRs485.Validators
 {
@@ -35,8 +36,8 @@ namespace ElreVio.InterfaceRs485.Validators
             var valueToValidate = (uint)value;
             var validator = validatorChain.GetVariableValidator() ?? throw new InvalidOperationException();
             // This selects the bit number rule. The register attribute shares the same flow but
-            // uses Address.
-            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.Bit;
+            // uses AddressRegister.
+            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.BitInRegister;
 
             string? error = null;
 

@@ -3,6 +3,7 @@ using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Validators;
 using System;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace ElreVio.InterfaceRs485.Validators
 {
@@ -29,7 +30,7 @@ namespace ElreVio.InterfaceRs485.Validators
             // failing validation.
             var valueToValidate = (uint)value;
             var validator = validatorChain.GetVariableValidator() ?? throw new InvalidOperationException();
-            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.Address;
+            const Rs485ValidatingParameter validatingParameter = Rs485ValidatingParameter.AddressRegister;
 
             string? error = null;
 

@@ -4,6 +4,7 @@ using Owen.ExternalInterfaces.Properties;
 using Owen.ProgrammableRelay;
 using System;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace ElreVio.InterfaceRs485.Validators
 {

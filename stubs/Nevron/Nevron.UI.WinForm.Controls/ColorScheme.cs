@@ -4,6 +4,11 @@ namespace Nevron.UI.WinForm.Controls
     public enum ColorScheme
     {
         Aluminum,
-        Gray
+        Gray,
+        Lavander,
+        Windows2000,
+        WindowsXPSilver,
+        Fog,
+        VS2010 = 29
     }
 }

@@ -4,6 +4,7 @@ namespace Nevron.UI.WinForm.Controls
     public enum FillStyle
     {
         Solid,
-        Flat
+        Flat,
+        Gradient
     }
 }

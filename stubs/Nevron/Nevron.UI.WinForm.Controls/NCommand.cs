@@ -1,11 +1,16 @@
-// Stand-in for Nevron's command (a menu or toolbar item): its properties and its click, which the menu or
-// toolbar that shows it raises through PerformClick.
+// Stand-in for Nevron's command (a menu or toolbar item): its properties and its click; each toolbar or
+// menu that shows it gets an item of its own, which raises Click and follows Enabled.
+using System.Collections.Generic;
+using System.Windows.Forms;
+
 namespace Nevron.UI.WinForm.Controls
 {
     public class NCommand
     {
-        public NCommand()
-            : this(new NCommandProperties())
+        private readonly List<ToolStripItem> _items = new List<ToolStripItem>();
+        private bool _enabled = true;
+
+        public NCommand() : this(new NCommandProperties())
         {
         }
 
@@ -15,13 +20,6 @@ namespace Nevron.UI.WinForm.Controls
         }
 
         public NCommandProperties Properties { get; }
-
-        public event CommandEventHandler Click;
-
-        public void PerformClick() => Click?.Invoke(this, new CommandEventArgs(this));
-
-        private readonly System.Collections.Generic.List<System.Windows.Forms.ToolStripItem> _items = new System.Collections.Generic.List<System.Windows.Forms.ToolStripItem>();
-        private bool _enabled = true;
 
         public bool Enabled
         {
@@ -33,17 +31,20 @@ namespace Nevron.UI.WinForm.Controls
             }
         }
 
-        /// <summary>An item of its own for each toolbar or menu that shows it, raising Click and following Enabled.</summary>
-        internal System.Windows.Forms.ToolStripItem CreateItem()
+        public event CommandEventHandler Click;
+
+        internal ToolStripItem CreateItem()
         {
-            var item = new System.Windows.Forms.ToolStripButton(Properties.Text, Properties.ImageInfo.Image, (sender, args) => PerformClick())
+            var item = new ToolStripButton(Properties.Text, Properties.ImageInfo.Image, (sender, args) => Click?.Invoke(this, new CommandEventArgs(this)))
             {
                 Enabled = _enabled,
-                DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.ImageAndText
+                DisplayStyle = ToolStripItemDisplayStyle.ImageAndText
             };
             _items.Add(item);
             return item;
         }
+
+        public void PerformClick() => Click?.Invoke(this, new CommandEventArgs(this));
 
         private bool _checked;
 

@@ -1,53 +1,49 @@
-// Stand-in for Nevron's context menu: a Windows Forms context menu strip showing its commands.
+// Stand-in for Nevron's context menu: a Windows Forms context menu strip showing its commands, one item each,
+// at a point of the screen.
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
 {
-    public class NContextMenu
+    public class NContextMenu : ContextMenuStrip
     {
-        private readonly ContextMenuStrip _menu = new ContextMenuStrip();
+        public List<NCommand> Commands { get; } = new List<NCommand>();
 
-        public NContextMenu()
+        public new void Show(Control owner, Point screenPosition)
         {
-            Commands = new NCommandCollection(_menu.Items);
-        }
-
-        public NCommandCollection Commands { get; }
-
-        public void Show(Control control, Point screenPosition)
-        {
-            var cancel = new System.ComponentModel.CancelEventArgs();
-            Showing?.Invoke(this, cancel);
-            if (!cancel.Cancel)
+            Items.Clear();
+            foreach (var command in Commands)
             {
-                _menu.Show(control, control.PointToClient(screenPosition));
+                var item = new ToolStripMenuItem(command.Properties.Text);
+                item.Click += (sender, args) => command.PerformClick();
+                Items.Add(item);
             }
+            base.Show(owner, owner.PointToClient(screenPosition));
         }
 
+        /// <summary>Raised before the menu shows (a handler may cancel it, or set its commands' state).</summary>
         public event System.ComponentModel.CancelEventHandler Showing;
 
-        public event System.EventHandler Closed;
-
-        /// <summary>Shows the menu at a screen point (when its showing is not cancelled).</summary>
-        public void Show(Point screenPosition)
+        /// <summary>Shows the commands at a point of the screen.</summary>
+        public new void Show(Point screenPosition)
         {
-            var cancel = new System.ComponentModel.CancelEventArgs();
-            Showing?.Invoke(this, cancel);
-            if (cancel.Cancel)
+            var showing = new System.ComponentModel.CancelEventArgs();
+            Showing?.Invoke(this, showing);
+            if (showing.Cancel)
             {
                 return;
             }
-            if (!_closedHooked)
+            Items.Clear();
+            foreach (var command in Commands)
             {
-                _menu.Closed += (sender, args) => Closed?.Invoke(this, System.EventArgs.Empty);
-                _closedHooked = true;
+                var item = new ToolStripMenuItem(command.Properties.Text, command.Properties.ImageInfo.Image, (sender, args) => command.PerformClick())
+                {
+                    Enabled = command.Enabled
+                };
+                Items.Add(item);
             }
-            _menu.Show(screenPosition);
+            base.Show(screenPosition);
         }
-
-        private bool _closedHooked;
-
-        public void Dispose() => _menu.Dispose();
     }
 }

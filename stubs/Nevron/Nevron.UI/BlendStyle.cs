@@ -4,6 +4,10 @@ namespace Nevron.UI
     public enum BlendStyle
     {
         ActiveForm,
-        Solid
+        Solid,
+        Soft,
+        Light,
+        VS2010_1,
+        Office12
     }
 }

@@ -1,9 +1,10 @@
-// Stand-in for the vendor library MVP: the base of the view models, raising PropertyChanged for a
-// property named by text or by an expression, then for the view model as a whole (an empty name), as a
-// BindingSource under Mono refreshes its bound controls on that one only.
+// Stand-in for the vendor library MVP's view model base: property change notice by a property's name or
+// lambda, then for the view model as a whole (an empty name), as a BindingSource under Mono refreshes its
+// bound controls on that one only.
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
+using Owen.General;
 
 namespace MVP
 {
@@ -13,7 +14,7 @@ namespace MVP
 
         public static string GetPropertyName<T>(Expression<Func<T>> property)
         {
-            return ((MemberExpression)property.Body).Member.Name;
+            return ExtensionMethods.GetPropertyName(property);
         }
 
         protected void OnPropertyChanged<T>(Expression<Func<T>> property)

@@ -1,4 +1,4 @@
-// Stand-in for the vendor library Owen.General: event arguments carrying a value, which a handler may cancel.
+// Stand-in for the vendor library Owen.General's arguments of a coming change, which a handler may cancel.
 using System;
 
 namespace Owen.General

@@ -1,4 +1,5 @@
-// Stand-in for the IDE SDK's description of the device the project is made for.
+// Stand-in for the vendor library's description of a device: its name, whether its inputs filter, its
+// inputs and outputs, its memory architecture, Modbus master support, floats and RS-485 interfaces.
 using System.Collections.Generic;
 using Owen.ProgrammableRelay.Series200;
 
@@ -6,6 +7,14 @@ namespace Owen.ProgrammableRelay
 {
     public class DeviceDescription
     {
+        public string Name { get; set; }
+
+        public bool CanFilterInput { get; set; }
+
+        public List<InOutDescription> InputDescriptions { get; } = new List<InOutDescription>();
+
+        public List<InOutDescription> OutputDescriptions { get; } = new List<InOutDescription>();
+
         public ArchitectureDescription Architecture { get; } = new ArchitectureDescription();
 
         public MasterModbusDescription MasterModbus { get; } = new MasterModbusDescription();
@@ -14,5 +23,8 @@ namespace Owen.ProgrammableRelay
 
         /// <summary>The device's RS-485 interfaces, one per slot.</summary>
         public List<Rs485InterfaceDescription> Rs485Interfaces { get; } = new List<Rs485InterfaceDescription>();
+
+        /// <summary>The device family: its display and the version of its containers.</summary>
+        public DeviceFamily DeviceFamily { get; set; }
     }
 }

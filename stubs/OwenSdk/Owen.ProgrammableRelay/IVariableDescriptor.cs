@@ -2,8 +2,6 @@
 using System;
 using System.Collections.Generic;
 
-using Owen.General.Interfaces;
-
 namespace Owen.ProgrammableRelay
 {
     public interface IVariableDescriptor
@@ -28,7 +26,7 @@ namespace Owen.ProgrammableRelay
         Guid OwnerUniqueId { get; }
 
         /// <summary>The variable as the compiled program holds it (its simulated value).</summary>
-        IRealVariable GetVariable(ProgramCode program);
+        Owen.General.Interfaces.IRealVariable GetVariable(ProgramCode program);
 
         /// <summary>Drops every reference of the target to this variable.</summary>
         void RemoveAllVariableReferences(object target);

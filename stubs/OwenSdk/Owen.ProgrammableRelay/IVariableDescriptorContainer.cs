@@ -1,4 +1,4 @@
-// Stand-in for the IDE SDK's model that holds variables under property names.
+// Stand-in for the IDE SDK's holder of links to project variables under property names, which the host can read and replace.
 using System.Collections.Generic;
 
 namespace Owen.ProgrammableRelay

@@ -1,6 +1,6 @@
-// Stand-in for the IDE SDK's variable types. The SDK names one type in several families (program
-// variables TYPE_*, outputs, Modbus registers); the names of one type share its value. Types listed for
-// the user carry a description.
+// Stand-in for the IDE SDK's variable types (also the type of a diagram element's port). The SDK names one
+// type in several families (program variables TYPE_*, outputs, Modbus registers); the names of one type
+// share its value. Types listed for the user carry a description.
 using System.ComponentModel;
 
 namespace Owen.ProgrammableRelay
@@ -17,6 +17,10 @@ namespace Owen.ProgrammableRelay
         AnalogShortInteger = 3,
         AnalogUnsignedShortInteger = 4,
         UINT32 = 5,
+        Analog,
+        DiscretDataGram,
+        Discret,
+        PwmOutput,
         DiscreteOutput = TYPE_BOOL,
         BinaryDiscrete = TYPE_BOOL,
         AnalogOutput = TYPE_DI32,
@@ -33,11 +37,11 @@ namespace Owen.ProgrammableRelay
         RP_TYPE_REAL = Float,
         UInt16 = AnalogUnsignedShortInteger,
         Unsigned16 = AnalogUnsignedShortInteger,
-        String = 6,
-        TSTRING_ARRAY = 7,
-        Unsigned8 = 8,
-        Hidden = 9,
-        NonResolvedType = 10,
-        Undefined = 11
+        String = 10,
+        TSTRING_ARRAY = 11,
+        Unsigned8 = 12,
+        Hidden = 13,
+        NonResolvedType = 14,
+        Undefined = 15
     }
 }
