@@ -28,6 +28,9 @@ namespace ElreVio.Visualization
         [NonSerialized]
         private BaseElementDecorator decorators;
 
+        internal const float SymbolWidth = 40f;
+        internal const float SymbolHeight = 60f;
+
         protected NSizeF _desireSize;
         protected string _groupName;
         protected string _title;

@@ -33,7 +33,7 @@ namespace ElreVio.Visualization
         internal Nevron.GraphicsCore.NRectangleF Bounds => CellGrid.GetBounds(_cells);
 
         /// <summary>The elements whose centre lies on the line.</summary>
-        internal abstract IEnumerable<INNode> GetChildNodes();
+        internal abstract IEnumerable<NDiagramElement> GetChildNodes();
 
         internal abstract IEnumerable<NCommand> GetCommands();
 

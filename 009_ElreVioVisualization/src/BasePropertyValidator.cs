@@ -336,7 +336,7 @@ internal sealed class ValidatorIntFloatMaxValue : BasePropertyValidator
         // pass without a check.
         if (!(parent is ElementIntFloatInput parentFloatInput))
             return;
-        if (variableType == BindingVariableType.Int)
+        if (variableType == BindingVariableType.Integer)
         {
             var maxValue = parentFloatInput.GetIntegerMaximumValue();
             var minVal = Convert.ToUInt32(minValue.Value);
@@ -372,7 +372,7 @@ internal sealed class ValidatorIntFloatMinValue : BasePropertyValidator
     {
         var maxValue = parent.GetProperty("MaxValue");
         var variableType = (BindingVariableType)Convert.ToInt32(parent.GetProperty("VariableType").Value);
-        if (variableType == BindingVariableType.Int)
+        if (variableType == BindingVariableType.Integer)
         {
             var maxVal = Convert.ToUInt32(maxValue.Value);
             // The integer minimum is parsed as unsigned, so negative minimums are rejected.

@@ -19,6 +19,8 @@ namespace ElreVio.Visualization
     [Serializable]
     internal sealed class ElementBooleanInput : ControlElement, IVariableDescriptorContainer
     {
+        internal const string TypeName = nameof(ElementBooleanInput);
+
         /// <summary>
         /// Holds the bound program variable; the same key doubles as the value the device list
         /// index is bound to when compiled.

@@ -6,6 +6,8 @@ using Owen.ProgrammableRelay.Interfaces;
 using Owen.ProgrammableRelay.VisualStructures;
 using System;
 using System.Collections.Generic;
+using System.Text;
+using Owen.Compiling;
 
 namespace ElreVio.Visualization
 {
@@ -15,6 +17,8 @@ namespace ElreVio.Visualization
     [Serializable]
     internal sealed class ElementButton : ControlElement
     {
+        internal const string TypeName = nameof(ElementButton);
+
         /// <summary>
         /// Name of the property holding the pressed state; it is stored in the state stack and
         /// redraws the element on change.
@@ -148,6 +152,41 @@ namespace ElreVio.Visualization
             // Pops in reverse of GetState order.
             GetProperty(PropertyPressed).Value = stack.Pop();
             base.SetState(stack);
+        }
+        #endregion
+
+        #region IUpdatedElement
+
+        /// <summary>The device's two-state list: the texts for off and on, chosen by the pressed value (editable).</summary>
+        internal override IEnumerable<VisualBaseProperty> GetVisualObject(ISeries200BuilderFacade buildingFacade)
+        {
+            var encoding = Encoding.GetEncoding(_display.DisplayDescriptor.CodePage);
+            yield return new ComboBoxVisualObject(new VisualBaseProperty[]
+            {
+                new ConstantProperty((uint)VisualBaseProperty.BindingId.Editable, 1, VariableType.TUINT32),
+                GetProperty(PropertyCoordinateX).GetBinding((uint)VisualBaseProperty.BindingId.CoordinateX, buildingFacade),
+                GetProperty(PropertyCoordinateY).GetBinding((uint)VisualBaseProperty.BindingId.CoordinateY, buildingFacade),
+                BasePropertyElement.GetBinding((uint)VisualBaseProperty.BindingId.TextList,
+                    NativeMethods.StringsToBytes(new[] { GetProperty(PropertyTextFalse).Value.ToString(), GetProperty(PropertyTextTrue).Value.ToString() }, encoding),
+                    VariableType.TSTRING_ARRAY, buildingFacade),
+                GetProperty(PropertyPressed).GetBinding((uint)VisualBaseProperty.BindingId.ListIndex, buildingFacade)
+            });
+        }
+
+        /// <summary>The pressed variable's simulated value; true when it changed.</summary>
+        protected override bool UpdateFromVariable(IEnumerable<ProgramItem> programItems)
+        {
+            var pressed = GetProperty(PropertyPressed);
+            if (!(pressed.Value is IVariableDescriptor descriptor))
+                return false;
+
+            var program = programItems.Single(item => item.OwnerDocumentId == descriptor.OwnerUniqueId).Program;
+            var bytes = descriptor.GetVariable(program).ValueSimulator;
+            if (pressed.ValueSimulator.SequenceEqual(bytes))
+                return false;
+
+            pressed.ValueSimulator = bytes;
+            return true;
         }
         #endregion
     }

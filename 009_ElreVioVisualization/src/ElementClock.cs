@@ -3,10 +3,11 @@ using Nevron.Diagram;
 using Nevron.GraphicsCore;
 using Owen.ProgrammableRelay;
 using Owen.ProgrammableRelay.Interfaces;
-using Owen.ProgrammableRelay.Log;
 using Owen.ProgrammableRelay.VisualStructures;
 using System;
 using System.Collections.Generic;
+using System.Text;
+using Owen.Compiling;
 
 namespace ElreVio.Visualization
 {
@@ -16,6 +17,8 @@ namespace ElreVio.Visualization
     [Serializable]
     internal sealed class ElementClock : ControlElement
     {
+        internal const string TypeName = nameof(ElementClock);
+
         /// <summary>
         /// The date property is stored under the shared key "Variable".
         /// </summary>
@@ -159,6 +162,38 @@ namespace ElreVio.Visualization
         {
             GetProperty(PropertyDateTime).Value = stack.Pop();
             base.SetState(stack);
+        }
+        #endregion
+
+        #region IUpdatedElement
+
+        /// <summary>A label of the date or time in the chosen format, bound to the clock's variable where there is one.</summary>
+        internal override IEnumerable<VisualBaseProperty> GetVisualObject(ISeries200BuilderFacade buildingFacade)
+        {
+            var clock = (_PropertyDateTime)GetProperty(PropertyDateTime);
+            var encoding = Encoding.GetEncoding(_display.DisplayDescriptor.CodePage);
+            yield return new LabelVisualObject(
+                BasePropertyElement.GetBinding(VisualVariableID.LabelString, encoding.GetBytes(clock.DisplayFormat), VariableType.String, buildingFacade),
+                GetProperty(PropertyCoordinateX).GetBinding(VisualVariableID.CoordinateX, buildingFacade),
+                GetProperty(PropertyCoordinateY).GetBinding(VisualVariableID.CoordinateY, buildingFacade),
+                clock.GetBinding(VisualVariableID.ValueVariable, buildingFacade));
+        }
+
+        /// <summary>The clock's variable's simulated value (seconds from 2000-01-01) shown as its time; true when it changed.</summary>
+        protected override bool UpdateFromVariable(IEnumerable<ProgramItem> programItems)
+        {
+            var clock = (_PropertyDateTime)GetProperty(PropertyDateTime);
+            if (!(clock.Value is IVariableDescriptor descriptor))
+                return false;
+
+            var program = programItems.Single(item => item.OwnerDocumentId == descriptor.OwnerUniqueId).Program;
+            var bytes = descriptor.GetVariable(program).ValueSimulator;
+            if (clock.ValueSimulator.SequenceEqual(bytes))
+                return false;
+
+            clock.ValueSimulator = bytes;
+            clock.DateTime = new DateTime(2000, 1, 1).AddSeconds(BitConverter.ToUInt32(bytes, 0));
+            return true;
         }
         #endregion
     }

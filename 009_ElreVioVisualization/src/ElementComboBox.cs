@@ -12,7 +12,6 @@ using Owen.ProgrammableRelay.VisualStructures;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Owen.ProgrammableRelay.Log;
 
 namespace ElreVio.Visualization
 {
@@ -23,6 +22,8 @@ namespace ElreVio.Visualization
     [Serializable]
     internal sealed class ElementComboBox : ControlElement, IVariableDescriptorContainer
     {
+        internal const string TypeName = nameof(ElementComboBox);
+
         /// <summary>
         /// The list index property is stored under the shared key "Variable" and is cast to a
         /// string list when compiling.

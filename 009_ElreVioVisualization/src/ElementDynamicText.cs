@@ -22,6 +22,8 @@ namespace ElreVio.Visualization
     [Serializable]
     internal sealed class ElementDynamicText : ControlElement, IVariableDescriptorContainer
     {
+        internal const string TypeName = nameof(ElementDynamicText);
+
         /// <summary>
         /// The index property uses the shared key "Variable" and is cast to a string list when
         /// compiling.

@@ -10,7 +10,6 @@ using Owen.ProgrammableRelay;
 using Owen.ProgrammableRelay.Exceptions;
 using Owen.ProgrammableRelay.Interfaces;
 using Owen.ProgrammableRelay.VisualStructures;
-using Owen.ProgrammableRelay.Visualization;
 using ElreVio.Visualization.Elements.ElementProperties;
 using ElreVio.Visualization.Enums;
 using ElreVio.Visualization.Factories;
@@ -22,6 +21,8 @@ namespace ElreVio.Visualization
     [Serializable]
     internal sealed class ElementIntFloatInput : ControlElement, IVariableDescriptorContainer
     {
+        internal const string TypeName = nameof(ElementIntFloatInput);
+
         internal const int MinIntegerValue = 0;
 
         internal const string PropertyVariable = "Variable";

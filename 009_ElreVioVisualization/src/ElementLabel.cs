@@ -8,7 +8,6 @@ using Owen.ExternalInterfaces;
 using Owen.ProgrammableRelay;
 using Owen.ProgrammableRelay.Interfaces;
 using Owen.ProgrammableRelay.VisualStructures;
-using Owen.ProgrammableRelay.Visualization;
 using ElreVio.Visualization.Factories;
 using ElreVio.Visualization.Properties;
 using Resources = ElreVio.Visualization.Properties.Resources;
@@ -18,6 +17,8 @@ namespace ElreVio.Visualization
     [Serializable]
     public sealed class ElementLabel : ControlElement
     {
+        internal const string TypeName = nameof(ElementLabel);
+
         internal const string PropertyText = "Text";
 
         public ElementLabel() { } //For correct deserialization

@@ -71,7 +71,7 @@ namespace ElreVio.Visualization
         {
             if (string.IsNullOrEmpty((string)value))
             {
-                return type != BindingVariableType.Int
+                return type != BindingVariableType.Integer
                 ? new string(' ', digitCount + 2)
                 : new string (' ', digitCount);
             }
@@ -80,7 +80,7 @@ namespace ElreVio.Visualization
             // machine settings.
             double number = Convert.ToDouble(value);
 
-            if (type == BindingVariableType.Int)
+            if (type == BindingVariableType.Integer)
             {
                 // Truncates toward zero and pads with zeros, e.g. 42 with digitCount 4 gives
                 // "0042".

@@ -130,7 +130,7 @@ namespace ElreVio.Visualization
         {
             var id = new PropertyValue(string.Empty, VariableType.UInt32);
             // The event choice list maps each TypeEvents value, as a UInt16, to its name.
-            var events = new PropertyListString(ExtensionMethods.GetValuesFromEnum<TypeEvents>()
+            var events = new PropertyListString(Owen.General.ExtensionMethods.GetValuesFromEnum<TypeEvents>()
                                                     .ToDictionary(item => Convert.ToUInt16(item.Item2), item => item.Item1), 
                                                 VariableType.UInt16);
             

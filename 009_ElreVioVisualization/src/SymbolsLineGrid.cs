@@ -29,7 +29,7 @@ namespace ElreVio.Visualization
 
         internal int Row { get; }
 
-        internal override IEnumerable<INNode> GetChildNodes()
+        internal override IEnumerable<Nevron.Diagram.NDiagramElement> GetChildNodes()
         {
             var bounds = Bounds;
             return _document.ActiveLayer.Nodes.OfType<ControlElement>()

@@ -1,3 +1,4 @@
+using ElreVio.Visualization.Elements.Elements.Transitions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

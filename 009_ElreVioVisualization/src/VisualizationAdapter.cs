@@ -12,7 +12,6 @@ using System.Text.Json.Serialization;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Owen.Compiling.Errors;
 using ProgramRelayFbd.Messages;
 using VisualizationContext.Messages;
 using ElreVio.Visualization.ApplicationLayer;

@@ -43,9 +43,9 @@ namespace ElreVio.Visualization.Elements
                                    Number = item.Key,
                                    Value = item.Value
                                }
-                           ))),
+                           )),
                        controlElement.Display,
-                       Convert.ToUInt16(controlElement.GetProperty("ElementLength").Value)))
+                       Convert.ToUInt16(controlElement.GetProperty("ElementLength").Value))))
             {
                 // Blocks until the drop-down closes. The list is disposed when the using block
                 // ends.

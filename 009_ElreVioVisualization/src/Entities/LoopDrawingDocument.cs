@@ -11,7 +11,6 @@ using ElreVio.Visualization.Elements.Transitions;
 using ElreVio.Visualization.Factories;
 using System.Windows.Forms;
 using Nevron.Collections;
-using Owen.ProgrammableRelay.Messages;
 using Owen.ExternalInterfaces;
 
 

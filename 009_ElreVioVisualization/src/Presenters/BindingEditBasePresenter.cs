@@ -1,3 +1,4 @@
+using Owen.ExternalInterfaces.Interfaces;
 using System.Collections.Generic;
 using Owen.ExternalInterfaces;
 using Owen.ProgrammableRelay;

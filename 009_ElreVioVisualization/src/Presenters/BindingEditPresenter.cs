@@ -1,4 +1,3 @@
-using Owen.ExternalInterfaces.Interfaces.Views.Bindings;
 using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Presenters

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using MVP;
-using Owen.ExternalInterfaces.Interfaces.Views;
 
 
 namespace ElreVio.Visualization.Presenters

@@ -351,11 +351,11 @@ namespace ElreVio.Visualization.Presenters
 
             switch(e.TransitionActions)
             {
-                case TransitionActions.Added:
+                case TransitionActions.AddTransition:
                     _managerScreenShapes.AddConnector(shape, e.Transition);
                     break;
-                case TransitionActions.Removed:
-                case TransitionActions.Cleared:
+                case TransitionActions.RemoveTransition:
+                case TransitionActions.RemoveConnector:
                     var drawingViews = _loop.Document.Views.
                         Cast<NDrawingView>().
                         ToList();

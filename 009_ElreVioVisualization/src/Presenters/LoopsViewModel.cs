@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using ElreVio.Visualization.Commands;
 using ElreVio.Visualization.Domain;
 using ElreVio.Visualization.Presenters;
 using ElreVio.Visualization.Properties;

@@ -1,3 +1,4 @@
+using Owen.ExternalInterfaces.Interfaces;
 using System.Linq;
 using System.Windows.Forms;
 using MVP;

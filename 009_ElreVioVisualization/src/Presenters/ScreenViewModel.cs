@@ -37,7 +37,7 @@ namespace ElreVio.Visualization.Presenters
 				_screenViewModel.DefaultCommand = command;
 				return this;
 			}
-			public ScreenViewModelBuilder AddContextMenuCommands(IEnumerable<ICommandDescription> commandDescriptions)
+			public ScreenViewModelBuilder AddContextMenuCommands(params ICommandDescription[] commandDescriptions)
 			{
 				_screenViewModel.ContextMenuCommands.AddRange(commandDescriptions);
 				return this;

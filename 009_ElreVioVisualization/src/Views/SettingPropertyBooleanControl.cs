@@ -46,7 +46,7 @@ namespace ElreVio.Visualization.Views
         /// <param name="editorService">Параметры редактора интерфейса (UITypeEditor).</param>
         /// <param name="filterVariables">Фильтр переменных.</param>
         internal SettingPropertyBooleanControl(
-                                                BindingEditBasePresenter<object> presenter,
+                                                BindingEditPresenter presenter,
                                                 System.Windows.Forms.Design.IWindowsFormsEditorService editorService,
                                                 Func<IVariableDescriptor, Boolean> filterVariables) :
             this()

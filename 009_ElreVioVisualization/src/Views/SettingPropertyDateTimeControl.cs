@@ -81,7 +81,7 @@ namespace ElreVio.Visualization.Views
         /// <param name="editorService">Служба, управляющая интерфейсом редактора.</param>
         /// <param name="filterVariables">Фильтр переменных.</param>
         internal SettingPropertyDateTimeControl(
-                                                 BindingEditBasePresenter<Object> presenter,
+                                                 BindingEditPresenter presenter,
                                                  System.Windows.Forms.Design.IWindowsFormsEditorService editorService,
                                                  Func<IVariableDescriptor, Boolean> filterVariables)
             : this()

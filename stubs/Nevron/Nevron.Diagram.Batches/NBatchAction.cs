@@ -28,5 +28,7 @@ namespace Nevron.Diagram.Batches
             }
             return new NBatchResult(true);
         }
+
+        public bool CanChangeProtection() => Nodes.All(node => node is NModel);
     }
 }

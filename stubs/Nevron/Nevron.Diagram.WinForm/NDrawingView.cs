@@ -174,7 +174,7 @@ namespace Nevron.Diagram.WinForm
             var tool = Controller.ActiveTool;
             Controller.ActiveTool = null;
             tool?.OnMouseUp(e);
-            HitTest(point)?.OnMouseUp(new NMouseEventArgs(this, e.Button, point));
+            HitTest(point)?.RaiseMouseUp(new NMouseEventArgs(this, e.Button, point));
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)

@@ -63,7 +63,7 @@ namespace Nevron.Diagram
             }
         }
 
-        public INNode GetChildByName(string name) => _children.FirstOrDefault(child => child.Name == name);
+        public INDiagramElement GetChildByName(string name) => _children.FirstOrDefault(child => child.Name == name);
 
         internal override void Attach(INNode parent, NDrawingDocument drawing)
         {

@@ -140,5 +140,7 @@ namespace Nevron.Diagram
             _eventSinkService = new NDocumentEventSinkService();
             _historyService = new NHistoryService();
         }
+
+        public void SmartRefreshAllViews() => RefreshAllViews();
     }
 }

@@ -8,5 +8,7 @@ namespace Nevron.Diagram
         public NDocumentInfo Info { get; } = new NDocumentInfo();
 
         public List<NMaster> Masters { get; } = new List<NMaster>();
+
+        public void AddChild(NMaster master) => Masters.Add(master);
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for Nevron's library master: a named prototype shape; each shape taken from it is a copy.
+// Stand-in for Nevron's library master: a named prototype shape (each shape taken from it is a copy), with its
+// images, prompt and the object its owner keeps with it.
 using System;
+using System.Drawing;
 using Nevron.Dom;
 using Nevron.GraphicsCore;
 
@@ -10,17 +12,27 @@ namespace Nevron.Diagram
     {
         private readonly NDiagramElement _prototype;
 
+        public NMaster()
+        {
+        }
+
         public NMaster(NDiagramElement prototype, NGraphicsUnit unit, string name, string description)
         {
             _prototype = prototype;
             Name = name;
-            Description = description;
+            Prompt = description;
         }
 
-        public string Name { get; }
+        public string Name { get; set; }
 
-        public string Description { get; }
+        public string Prompt { get; set; }
 
-        public INNode GetChildAt(int index) => (INNode)_prototype.Clone();
+        public Image IconImage { get; set; }
+
+        public Image ThumbnailImage { get; set; }
+
+        public object Tag { get; set; }
+
+        public INNode GetChildAt(int index) => (INNode)_prototype?.Clone();
     }
 }

@@ -54,5 +54,15 @@ namespace Nevron.Diagram
             Ports = (NPortCollection)Ports?.Clone();
             Ports?.Attach(this, null);
         }
+
+        /// <summary>Raised when a mouse button is released over the shape (after OnMouseUp).</summary>
+        [field: NonSerialized]
+        public event Action<NMouseEventArgs> MouseUp;
+
+        internal void RaiseMouseUp(NMouseEventArgs e)
+        {
+            OnMouseUp(e);
+            MouseUp?.Invoke(e);
+        }
     }
 }

@@ -50,5 +50,11 @@ namespace Nevron.Diagram
             StartPlug = new NPlug();
             EndPlug = new NPlug();
         }
+
+        /// <summary>The shape the start plug is connected to.</summary>
+        public NShape FromShape => StartPlug.InwardPort?.Shape as NShape;
+
+        /// <summary>The shape the end plug is connected to.</summary>
+        public NShape ToShape => EndPlug.InwardPort?.Shape as NShape;
     }
 }

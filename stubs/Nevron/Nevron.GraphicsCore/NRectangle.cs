@@ -18,5 +18,9 @@ namespace Nevron.GraphicsCore
         public int Width { get; set; }
 
         public int Height { get; set; }
+
+        public int Right => X + Width;
+
+        public int Bottom => Y + Height;
     }
 }

@@ -27,5 +27,11 @@ namespace Nevron.GraphicsCore
         public override bool Equals(object obj) => obj is NSizeF other && this == other;
 
         public override int GetHashCode() => Width.GetHashCode() ^ (Height.GetHashCode() * 397);
+
+        public NSizeF(System.Drawing.SizeF size) : this(size.Width, size.Height)
+        {
+        }
+
+        public System.Drawing.SizeF ToSizeF() => new System.Drawing.SizeF(Width, Height);
     }
 }

@@ -9,6 +9,7 @@ namespace Nevron.UI.WinForm.Controls
         Windows2000,
         WindowsXPSilver,
         Fog,
-        VS2010 = 29
+        VS2010 = 29,
+        Office2016Gray
     }
 }

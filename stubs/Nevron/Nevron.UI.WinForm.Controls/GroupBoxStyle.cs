@@ -3,6 +3,7 @@ namespace Nevron.UI.WinForm.Controls
 {
     public enum GroupBoxStyle
     {
-        Standard
+        Standard,
+        MicrosoftOffice2003
     }
 }

@@ -5,5 +5,7 @@ namespace Nevron.UI.WinForm.Controls
     public interface NLightUIItem
     {
         NLightUIItem Parent { get; }
+
+        string Text { get; }
     }
 }

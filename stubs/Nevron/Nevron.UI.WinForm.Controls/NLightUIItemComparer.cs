@@ -6,5 +6,8 @@ namespace Nevron.UI.WinForm.Controls
     public abstract class NLightUIItemComparer : IComparer
     {
         public abstract int Compare(object o1, object o2);
+
+        /// <summary>Compares two items (the comparer's own order of them).</summary>
+        protected virtual int CompareCore(NLightUIItem item1, NLightUIItem item2) => 0;
     }
 }

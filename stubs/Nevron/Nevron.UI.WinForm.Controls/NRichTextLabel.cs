@@ -73,13 +73,19 @@ namespace Nevron.UI.WinForm.Controls
             }
         }
 
-        public class NRichTextItem
+        public class NRichTextItem : NImageAndTextItem
         {
             private readonly Label _owner;
 
             public NRichTextItem(Label owner)
             {
                 _owner = owner;
+            }
+
+            public override Image Image
+            {
+                get { return _owner.Image; }
+                set { _owner.Image = value; }
             }
 
             public ContentAlignment ContentAlign
@@ -110,6 +116,16 @@ namespace Nevron.UI.WinForm.Controls
         public class NShadowInfo
         {
             public bool Draw { get; set; }
+        }
+
+        private NTooltipInfo _tooltipInfo;
+
+        public NTooltipInfo TooltipInfo => _tooltipInfo ?? (_tooltipInfo = new NTooltipInfo(this));
+
+        public bool SizeToContent
+        {
+            get { return AutoSize; }
+            set { AutoSize = value; }
         }
     }
 }

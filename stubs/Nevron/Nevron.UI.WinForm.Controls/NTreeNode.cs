@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
 {
-    public class NTreeNode : TreeNode, IDisposable, NLightUIItem
+    public class NTreeNode : TreeNode, IDisposable, NLightUIItem, NLightUIObject
     {
         public void Dispose()
         {
@@ -39,5 +39,8 @@ namespace Nevron.UI.WinForm.Controls
                 (TreeView as NTreeViewEx)?.SetSelected(this, value);
             }
         }
+
+        /// <summary>The collection the node is in: its parent's nodes, or its tree's.</summary>
+        public NLightUIItemCollection OwnerCollection => (Parent as NTreeNode)?.Nodes ?? (TreeView as NTreeViewEx)?.Nodes;
     }
 }

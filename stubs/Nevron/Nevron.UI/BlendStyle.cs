@@ -8,6 +8,7 @@ namespace Nevron.UI
         Soft,
         Light,
         VS2010_1,
-        Office12
+        Office12,
+        Lighten
     }
 }

@@ -56,5 +56,15 @@ namespace MVP
         {
             _errors.Clear();
         }
+
+        /// <summary>Checks the value with the property's validator; a failure is kept and thrown (the value is not taken).</summary>
+        protected ValidationResult ValidateWithResult(object value, string propertyName)
+        {
+            if (!Validate(value, propertyName))
+            {
+                throw new ArgumentException(this[propertyName]);
+            }
+            return ValidationResult.Success;
+        }
     }
 }

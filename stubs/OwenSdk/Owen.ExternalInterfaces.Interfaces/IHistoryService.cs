@@ -3,9 +3,9 @@ namespace Owen.ExternalInterfaces.Interfaces
 {
     public interface IHistoryService
     {
-        bool CanUndo { get; }
+        bool CanUndo();
 
-        bool CanRedo { get; }
+        bool CanRedo();
 
         void Undo();
 

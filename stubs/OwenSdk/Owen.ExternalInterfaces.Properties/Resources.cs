@@ -114,5 +114,47 @@ namespace Owen.ExternalInterfaces.Properties {
                 return (global::System.Drawing.Bitmap)ResourceManager.GetObject("remove_device", resourceCulture);
             }
         }
+
+        public static string NewLine {
+            get {
+                return ResourceManager.GetString("NewLine", resourceCulture);
+            }
+        }
+
+        public static string Yes {
+            get {
+                return ResourceManager.GetString("Yes", resourceCulture);
+            }
+        }
+
+        public static string No {
+            get {
+                return ResourceManager.GetString("No", resourceCulture);
+            }
+        }
+
+        public static string InterfaceNotImplement {
+            get {
+                return ResourceManager.GetString("InterfaceNotImplement", resourceCulture);
+            }
+        }
+
+        public static string ServiceNotFound {
+            get {
+                return ResourceManager.GetString("ServiceNotFound", resourceCulture);
+            }
+        }
+
+        public static global::System.Drawing.Bitmap Copy_16 {
+            get {
+                return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Copy_16", resourceCulture);
+            }
+        }
+
+        public static global::System.Drawing.Bitmap Paste_16 {
+            get {
+                return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Paste_16", resourceCulture);
+            }
+        }
     }
 }

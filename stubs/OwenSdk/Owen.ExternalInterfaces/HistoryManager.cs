@@ -8,7 +8,7 @@ using Owen.ExternalInterfaces.History;
 
 namespace Owen.ExternalInterfaces
 {
-    public class HistoryManager : INService
+    public class HistoryManager : INService, Owen.ExternalInterfaces.Interfaces.IHistoryService
     {
         private readonly Stack<HistoryAction> _undo = new Stack<HistoryAction>();
         private readonly Stack<HistoryAction> _redo = new Stack<HistoryAction>();
@@ -24,9 +24,9 @@ namespace Owen.ExternalInterfaces
 
         public bool StartedGroup => _group != null;
 
-        public bool CanUndo => _undo.Count > 0 || (_group != null && _group.Actions.Count > 0);
+        public bool CanUndo() => _undo.Count > 0 || (_group != null && _group.Actions.Count > 0);
 
-        public bool CanRedo => _redo.Count > 0;
+        public bool CanRedo() => _redo.Count > 0;
 
         public void Start() => Resume();
 
@@ -36,7 +36,7 @@ namespace Owen.ExternalInterfaces
 
         public void Resume() => _pauses = Math.Max(0, _pauses - 1);
 
-        public void Pause(Action action)
+        public void Pause(System.Windows.Forms.MethodInvoker action)
         {
             Pause();
             try
@@ -93,7 +93,7 @@ namespace Owen.ExternalInterfaces
             _group = null;
             if (group != null)
             {
-                Pause(group.Undo);
+                Pause(new System.Windows.Forms.MethodInvoker(group.Undo));
             }
         }
 
@@ -105,7 +105,7 @@ namespace Owen.ExternalInterfaces
                 return;
             }
             var action = _undo.Pop();
-            Pause(action.Undo);
+            Pause(new System.Windows.Forms.MethodInvoker(action.Undo));
             _redo.Push(action);
             Changed?.Invoke(this, EventArgs.Empty);
         }
@@ -117,7 +117,7 @@ namespace Owen.ExternalInterfaces
                 return;
             }
             var action = _redo.Pop();
-            Pause(action.Redo);
+            Pause(new System.Windows.Forms.MethodInvoker(action.Redo));
             _undo.Push(action);
             Changed?.Invoke(this, EventArgs.Empty);
         }

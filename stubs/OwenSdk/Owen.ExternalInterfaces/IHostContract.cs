@@ -37,7 +37,7 @@ namespace Owen.ExternalInterfaces
 
         IEventHandler GetVariableEventHandler();
 
-        ICommandProcessor CreateLogicCommandProcessor(ICommandProcessor visualizationContext);
+        BaseCommandProcessor CreateLogicCommandProcessor(ICommandProcessor visualizationContext);
 
         IEnumerable<NUIDocument> GetDocumentTabs();
 

@@ -14,12 +14,6 @@ namespace Owen.ExternalInterfaces
             _method = handler.Method;
         }
 
-        public WeakEventHandler(Action<object, T> handler)
-        {
-            _target = new WeakReference(handler.Target);
-            _method = handler.Method;
-        }
-
         public void Handler(object sender, T e)
         {
             var target = _target.Target;

@@ -44,7 +44,7 @@ namespace Owen.General
         }
 
         /// <summary>The smallest number from min to max that is not in the list; false when all are taken.</summary>
-        public static bool GetFreeIndex(this List<uint> indexes, out uint freeIndex, uint max, uint min)
+        public static bool GetFreeIndex(this IEnumerable<uint> indexes, out uint freeIndex, uint max, uint min)
         {
             var taken = new HashSet<uint>(indexes);
             for (freeIndex = min; freeIndex <= max; freeIndex++)

@@ -15,5 +15,10 @@ namespace Owen.ProgrammableRelay.Exceptions
         public BaseReferenceToVariableDescriptor Reference { get; }
 
         public IVariableDescriptor VariableDescriptor { get; }
+
+        /// <summary>The error told again with where it happened.</summary>
+        public InvalidReferenceException(string message) : base(message)
+        {
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Owen.ProgrammableRelay.VisualStructures
         {
         }
 
-        public GroupVisualObject(VisualBaseProperty x, VisualBaseProperty y, VisualObject child) : base(new[] { x, y }, new[] { child })
+        public GroupVisualObject(VisualBaseProperty x, VisualBaseProperty y, VisualBaseProperty child) : base(new[] { x, y }, new[] { child })
         {
         }
     }

@@ -6,12 +6,12 @@ namespace Owen.ProgrammableRelay.VisualStructures
 {
     public class MarkerDecoratorVisualObject : VisualObject
     {
-        public MarkerDecoratorVisualObject(uint marker, IEnumerable<VisualObject> children) : base(null, children)
+        public MarkerDecoratorVisualObject(uint marker, IEnumerable<VisualBaseProperty> children) : base(null, children)
         {
             Marker = marker;
         }
 
-        public MarkerDecoratorVisualObject(uint marker, VisualObject before, VisualObject inside, VisualObject after)
+        public MarkerDecoratorVisualObject(uint marker, VisualBaseProperty before, VisualBaseProperty inside, VisualBaseProperty after)
             : this(marker, new[] { before, inside, after }.Where(child => child != null))
         {
         }

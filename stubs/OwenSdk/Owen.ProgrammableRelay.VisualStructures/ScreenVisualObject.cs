@@ -6,8 +6,8 @@ namespace Owen.ProgrammableRelay.VisualStructures
 {
     public class ScreenVisualObject : VisualObject
     {
-        public ScreenVisualObject(IEnumerable<TransitionVisualObject> transitions, IEnumerable<VisualObject> elements, VisualBaseProperty property)
-            : base(new[] { property }, transitions.Cast<VisualObject>().Concat(elements))
+        public ScreenVisualObject(IEnumerable<TransitionVisualObject> transitions, IEnumerable<VisualBaseProperty> elements, VisualBaseProperty property)
+            : base(new[] { property }, transitions.Cast<VisualBaseProperty>().Concat(elements))
         {
             Transitions = transitions.ToList();
         }

@@ -5,11 +5,11 @@ namespace Owen.ProgrammableRelay.VisualStructures
 {
     public class TextBoxVisualObject : VisualObject
     {
-        public TextBoxVisualObject(uint id, IEnumerable<VisualBaseProperty> properties) : base(properties)
+        public TextBoxVisualObject(int id, IEnumerable<VisualBaseProperty> properties) : base(properties)
         {
             TextBoxId = id;
         }
 
-        public uint TextBoxId { get; }
+        public int TextBoxId { get; }
     }
 }

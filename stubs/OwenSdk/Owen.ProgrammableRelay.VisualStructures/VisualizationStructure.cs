@@ -7,9 +7,9 @@ namespace Owen.ProgrammableRelay.VisualStructures
 {
     public class VisualizationStructure : IVisualObject
     {
-        public VisualizationStructure(IEnumerable<ScreenVisualObject> screens, BaseDisplayDescriptor display)
+        public VisualizationStructure(IEnumerable<VisualBaseProperty> screens, BaseDisplayDescriptor display)
         {
-            Screens = screens.ToList();
+            Screens = screens.OfType<ScreenVisualObject>().ToList();
             Display = display;
         }
 

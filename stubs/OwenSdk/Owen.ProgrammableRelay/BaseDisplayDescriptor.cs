@@ -1,5 +1,6 @@
 // Stand-in for the IDE SDK's description of a device's display.
 using System;
+using System.Collections.Generic;
 
 namespace Owen.ProgrammableRelay
 {
@@ -12,8 +13,8 @@ namespace Owen.ProgrammableRelay
 
         public int CodePage { get; set; }
 
-        /// <summary>The device's own characters beyond the code page.</summary>
-        public string SpecialSymbols { get; set; } = string.Empty;
+        /// <summary>The device's own characters beyond the code page, with their codes.</summary>
+        public IDictionary<char, int> SpecialSymbols { get; set; } = new Dictionary<char, int>();
 
         /// <summary>The editor module of this display (a library and a class), empty when the part edits it itself.</summary>
         public string VisualizationModuleLibrary { get; set; }

@@ -6,15 +6,19 @@ namespace Owen.ProgrammableRelay
     [Serializable]
     public class ButtonEvent
     {
-        public ButtonEvent(uint id, string name)
+        public ButtonEvent()
+        {
+        }
+
+        public ButtonEvent(int id, string name)
         {
             Id = id;
             Name = name;
         }
 
-        public uint Id { get; }
+        public int Id { get; set; }
 
-        public string Name { get; }
+        public string Name { get; set; }
 
         public override bool Equals(object obj) => obj is ButtonEvent other && other.Id == Id;
 

@@ -6,6 +6,8 @@ namespace Owen.ProgrammableRelay
         ReadingVariable,
         ChangingVariable,
         ReadWrite,
-        ReadOnly
+        ReadOnly,
+        Read,
+        Modified
     }
 }

@@ -4,6 +4,8 @@ namespace Owen.ProgrammableRelay
     public enum ReferenceToDocumentType
     {
         Document,
-        ExternalInterfaces
+        ExternalInterfaces,
+        ControlElement,
+        Loop
     }
 }

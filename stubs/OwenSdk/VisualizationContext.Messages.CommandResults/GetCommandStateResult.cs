@@ -11,5 +11,8 @@ namespace VisualizationContext.Messages.CommandResults
         }
 
         public bool CanExecute { get; }
+
+        /// <summary>The command's state as the screens manager reads it (whether it can run).</summary>
+        public bool Enabled => CanExecute;
     }
 }

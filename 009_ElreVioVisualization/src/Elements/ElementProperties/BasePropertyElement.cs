@@ -215,6 +215,17 @@ public abstract class BasePropertyElement : IElementProperty
         return new ConstantProperty(id, value, type);
     }
 
+    /// <summary>The bound variable's value in the simulation (the device's bytes).</summary>
+    [Browsable(false)]
+    public byte[] ValueSimulator
+    {
+        get => _valueSimulator ??= new byte[4];
+        set => _valueSimulator = value;
+    }
+
+    [NonSerialized]
+    private byte[] _valueSimulator;
+
     public override string ToString() => Convert.ToString(_value) ?? string.Empty;
 
     private object ParseDefault(string text)

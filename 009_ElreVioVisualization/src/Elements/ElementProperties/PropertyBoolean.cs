@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using ElreVio.Visualization.Helper;
 using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Elements.ElementProperties;

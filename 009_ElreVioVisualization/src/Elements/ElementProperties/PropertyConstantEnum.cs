@@ -1,6 +1,5 @@
 using System.ComponentModel;
 
-using ElreVio.Language.LanguageResources;
 using ElreVio.Visualization.Helper;
 
 using Owen.ProgrammableRelay;

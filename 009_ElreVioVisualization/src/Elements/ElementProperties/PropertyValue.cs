@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 
-using ElreVio.Language.LanguageResources;
 using ElreVio.Visualization.Domain.Events;
 using ElreVio.Visualization.Helper;
 

@@ -1,4 +1,3 @@
-using ElreVio.Visualization.Forms;
 
 using System;
 using System.ComponentModel;

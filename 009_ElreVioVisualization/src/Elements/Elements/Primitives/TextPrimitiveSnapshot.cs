@@ -1,4 +1,3 @@
-using ElreVio.Visualization.Elements.Elements.Snapshots;
 
 namespace ElreVio.Visualization.Elements.Elements.Primitives;
 

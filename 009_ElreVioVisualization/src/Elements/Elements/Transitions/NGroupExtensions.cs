@@ -12,7 +12,7 @@ namespace ElreVio.Visualization.Elements.Elements.Transitions
         /// Rebuilds the locked group, the connector and an image centred at the X of the second
         /// point and at the pin point's Y. The snapshot needs at least two points.
         /// </summary>
-        internal static NGroup FromSnapshot(ConnectorSnapshot snapshot)
+        internal static NGroup FromSnapshot(this ConnectorSnapshot snapshot)
         {
             var newGroup = new NGroup
             {

@@ -1,3 +1,4 @@
+using Owen.ExternalInterfaces;
 using ElreVio.Visualization.ApplicationLayer;
 using ElreVio.Visualization.ApplicationLayer.CopyPaste;
 using ElreVio.Visualization.Domain;

@@ -186,7 +186,7 @@ internal class ClipboardTool : IClipboardTool
         // Elements are rendered for the current device's display.
         var displayRendering = DisplayRenderingFactory.Create(_host.GetDeviceDescription().DeviceFamily.Display);
 
-        var controlElements = clipboardObject.ControlElements.Select(item =>
+        var controlElements = clipboardObject.ControlElements.Select<BaseElementStoreModel, ControlElement>(item =>
         {
             var elementSnapshot = ScreenDocumentTranslator.From(item);
             // Only these element types can be pasted; any other type name throws

@@ -1,5 +1,4 @@
 using System;
-using ElreVio.Visualization.Elements.LoopAggregate;
 using ElreVio.Visualization.Infrastructure.Adapters.Series200.Serialization.StoreModels.LoopAggregate;
 
 namespace ElreVio.Visualization.Infrastructure.Details.Serialization.StoreModels.LoopAggregate
