@@ -12,7 +12,7 @@ using Owen.ProgrammableRelay.Interfaces;
 
 namespace Host
 {
-    public sealed class Builder : ISeries200BuilderFacade
+    public sealed class Builder : ISeries200BuilderFacade, IBuilderFacade
     {
         private readonly ProjectVariables _variables;
 
@@ -47,5 +47,14 @@ namespace Host
         }
 
         private static string Name(IRealVariable variable) => variable?.ToString() ?? "-";
+
+        /// <summary>The RAM blocks reserved by the modules (the system's and the visualization's).</summary>
+        public int SystemRam { get; private set; }
+
+        public int VisualizationRam { get; private set; }
+
+        public void ReserveSystemRamMemoryBlock(int size) => SystemRam += size;
+
+        public void ReserveVisualizationRamMemoryBlock(int size) => VisualizationRam += size;
     }
 }

@@ -78,6 +78,8 @@ namespace Host
             {
                 description.Rs485Interfaces.Add(new Rs485InterfaceDescription { ModelFactory = "ElreVio.InterfaceRs485.Factories.InterfaceRs485ModelFactory", CanAdd = true, CanRemove = true });
             }
+            // A series 200 relay: its symbol display (16 characters, 4 lines, code page 1251), edited by the screens manager.
+            description.DeviceFamily = new DeviceFamily { VersionContainers = 1, Display = new SymbolsDisplay { Width = 16, Height = 4, CodePage = 1251 } };
             return description;
         }
     }

@@ -22,7 +22,7 @@ namespace Host
 {
     public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, ICommandProcessor, IEventAggregator, IDeviceDescriptor,
         IInputOutputParameterHost, IModelDeserializable<IContainerInputOutputParameterDescription>,
-        IModuleInterfaceHost
+        IModuleInterfaceHost, IHostContract, ILibraryController, IProjectModifier
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
             : this(messages, notifications, device, new ProjectVariables())
@@ -107,5 +107,61 @@ namespace Host
 
         public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor current)
             => Variables.Select(variableTypes, current);
+
+        /// <summary>The IDE's side of the visualization module (the screens manager).</summary>
+        public VisualizationHost Visualization => _visualization ?? (_visualization = new VisualizationHost(this));
+
+        private VisualizationHost _visualization;
+
+        public string DevicePackageLocation => AppDomain.CurrentDomain.BaseDirectory;
+
+        public IVariableDescriptor EmptyVariableDescriptor => EmptyVariable.Instance;
+
+        public object GetSourceData() => Visualization.SourceData;
+
+        public CommandManager GetCommandManager() => Visualization.CommandManager;
+
+        public IVariableSource GetVariableSource() => Variables;
+
+        public IVariableDescriptor GetVariableDescriptor(Guid uniqueId) => Variables.Find(uniqueId);
+
+        public IVariableDescriptor AddVariable(IVariableDescriptor variable) => Visualization.AddVariable(variable);
+
+        public string PackVariablesToString(IEnumerable<IVariableDescriptor> variables) => Visualization.PackVariables(variables);
+
+        public Task<IEnumerable<IVariableDescriptor>> UnpackVariablesFromString(string packed) => Task.FromResult(Visualization.UnpackVariables(packed));
+
+        public IModifiedEventHandler GetModifiedEventHandler() => new ProjectModified(Visualization);
+
+        /// <summary>The logic's events that a visualization takes (none here).</summary>
+        public IEventHandler GetVariableEventHandler() => new ProjectModified(Visualization);
+
+        public BaseCommandProcessor CreateLogicCommandProcessor(ICommandProcessor visualizationContext) => new LogicCommandProcessor(this);
+
+        public IEnumerable<Nevron.UI.WinForm.Controls.NUIDocument> GetDocumentTabs() => Visualization.Documents;
+
+        public Nevron.UI.WinForm.Controls.NUIDocument AddContainer(Control container, string title) => Visualization.AddContainer(container, title);
+
+        public void ActivateContainer(Nevron.UI.WinForm.Controls.NUIDocument document) => Visualization.ActivateContainer(document);
+
+        public void RemoveContainer(Nevron.UI.WinForm.Controls.NUIDocument document) => Visualization.RemoveContainer(document);
+
+        public void OnNameScreenChanged(string title, Nevron.UI.WinForm.Controls.NUIDocument document) => Visualization.OnNameScreenChanged(title, document);
+
+        public void SelectPropertyElement(object element) => Visualization.SelectPropertyElement(element);
+
+        public void SetTooltipElement(Control control, string text, string footer) => Visualization.SetTooltip(text);
+
+        public void ResetTooltipElement() => Visualization.SetTooltip(null);
+
+        public void SetModifiedProject() => Visualization.SetModified();
+
+        public void UpdateUserProgram() => Visualization.SetModified();
+
+        public void ShowWarningToUser(string text) => Messages.Show(text, MessageBoxButtons.OK);
+
+        public void ShowErrorMessageWithDetails(Exception exception, IWin32Window owner = null) => Messages.Show(exception.Message, MessageBoxButtons.OK, owner);
+
+        public LibraryBrowser LibraryBrowser => Visualization.LibraryBrowser;
     }
 }

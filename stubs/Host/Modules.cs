@@ -1,6 +1,7 @@
 // The plug-in parts that the start (the IDE stand-in) joins, in the order of the project tree: one entry
 // per part. To join a part, reference its project in Host.csproj and add its entry here; an input/output
 // element part is found by its MEF exports in the assemblies of InputOutputs.
+using System;
 using System.Reflection;
 using ElreVio.InterfaceRs485;
 using ElreVio.InputOutputModule;
@@ -25,6 +26,9 @@ namespace Host
             // 004: an interface module factory (internal, no export), known to the IDE by its type name.
             new ModuleEntry(typeof(InterfaceRs485PresenterFactory).Assembly.GetType("ElreVio.InterfaceRs485.Factories.Rs485InterfaceModuleFactory")),
         };
+
+        /// <summary>009: the visualization module the IDE makes for a device with a display.</summary>
+        public static readonly Type Visualization = typeof(ElreVio.Visualization.VisualizationAdapter);
 
         public static readonly Assembly[] InputOutputs =
         {

@@ -24,6 +24,8 @@ namespace Host
             Modules = entries.Select(entry => entry.Join(host)).ToList();
             InputOutputs = new InputOutputModules(host, global::Host.Modules.InputOutputs);
             JoinInterfaces(false);
+            // 009: the visualization module (the screens manager), made and initialized as the IDE does.
+            host.Visualization.Join(global::Host.Modules.Visualization);
         }
 
         public ModuleHost Host { get; }

@@ -8,7 +8,7 @@ using Owen.ProgrammableRelay;
 
 namespace Host
 {
-    public sealed class ProjectVariables
+    public sealed class ProjectVariables : IVariableSource
     {
         private readonly Func<IList<VariableDescriptor>, VariableDescriptor> _choose;
 
@@ -59,5 +59,9 @@ namespace Host
 
         /// <summary>The unique id of the project's program, which owns its variables.</summary>
         public static readonly Guid ProgramUniqueId = Guid.NewGuid();
+
+        public IVariableDescriptor GetVariableDescriptor(Guid uniqueId) => Find(uniqueId);
+
+        public IEnumerable<IVariableDescriptor> GetVariableDescriptors() => All;
     }
 }

@@ -9,6 +9,12 @@ namespace Nevron.Diagram
     [Serializable]
     public class NShape : NModel
     {
+        public NShape()
+        {
+            CreateShapeElements(ShapeElementsMask.Labels);
+            Labels.AddChild(new NLabel());
+        }
+
         public NLabelCollection Labels { get; private set; }
 
         public NPortCollection Ports { get; private set; }

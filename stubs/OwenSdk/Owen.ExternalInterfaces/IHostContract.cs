@@ -59,16 +59,10 @@ namespace Owen.ExternalInterfaces
 
         void UpdateUserProgram();
 
-        DialogResult ShowMessage(string text);
-
-        DialogResult ShowMessage(string text, MessageBoxButtons buttons, System.Drawing.Image image);
-
-        DialogResult ShowMessage(string text, MessageBoxButtons buttons, System.Drawing.Image image, IWin32Window owner, IHyperLinkProcessor hyperLinkProcessor);
+        DialogResult ShowMessage(string text, MessageBoxButtons buttons = MessageBoxButtons.OK, System.Drawing.Image image = null, IWin32Window owner = null, IHyperLinkProcessor hyperLinkProcessor = null);
 
         void ShowWarningToUser(string text);
 
-        void ShowErrorMessageWithDetails(Exception exception);
-
-        void ShowErrorMessageWithDetails(Exception exception, IWin32Window owner);
+        void ShowErrorMessageWithDetails(Exception exception, IWin32Window owner = null);
     }
 }

@@ -28,8 +28,8 @@ internal  sealed class PropertyConstantEnum<T> : BasePropertyElement
     [TypeConverter(typeof(PropertyGridEnumConverter))]
     public T VariableType
     {
-        get { return _variableType; }
-        set { _variableType = value; }
+        get { return _value == null ? _variableType : (T)Enum.ToObject(typeof(T), Convert.ToInt32(_value)); }
+        set { Value = value; }
     }
 
     /// <summary>

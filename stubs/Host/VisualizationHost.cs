@@ -1,0 +1,206 @@
+// Stand-in for the IDE's hosting of the visualization module (009): it makes the module, hands it the window
+// (IMainFrameFacade: the docked panels), the device's visualization data (the element catalogue and the
+// buttons' events), the document tabs of its editors, the library browser, the property panel's element, the
+// command manager and the project's modified state; and it saves, opens and builds the screens for the project.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Nevron.UI.WinForm.Controls;
+using Owen.ExternalInterfaces;
+using Owen.General.Interfaces;
+using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.VisualStructures;
+
+namespace Host
+{
+    public sealed class VisualizationHost : IMainFrameFacade
+    {
+        private readonly ModuleHost _host;
+
+        public VisualizationHost(ModuleHost host)
+        {
+            _host = host;
+            var data = new VisualizationSourceData
+            {
+                ElementsDescription = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device", "visualization.xml"))
+            };
+            var keys = new[] { "F1", "F2", "F3", "F4", "Up", "Down", "Enter", "Esc" };
+            data.ButtonEvents.AddRange(keys.Select((key, index) => new ButtonEvent(index + 1, key)));
+            SourceData = data;
+        }
+
+        public ModuleHost Host => _host;
+
+        /// <summary>The module (made when the project joins it), its type is 009's VisualizationAdapter.</summary>
+        public IModuleVisualization Module { get; private set; }
+
+        public VisualizationSourceData SourceData { get; }
+
+        public CommandManager CommandManager { get; } = new CommandManager();
+
+        public LibraryBrowser LibraryBrowser { get; } = new LibraryBrowser();
+
+        public List<Control> DockPanels { get; } = new List<Control>();
+
+        public List<NUIDocument> Documents { get; } = new List<NUIDocument>();
+
+        /// <summary>The element the property panel shows.</summary>
+        public object SelectedElement { get; private set; }
+
+        public bool IsModified { get; set; }
+
+        public event Action Changed;
+
+        public event Action<NUIDocument> DocumentActivated;
+
+        public event Action<string> Tooltip;
+
+        /// <summary>Makes the module for the device and joins it (Initialize), with the default screens.</summary>
+        public void Join(Type moduleType)
+        {
+            Leave();
+            Module = (IModuleVisualization)Activator.CreateInstance(moduleType);
+            Module.Initialize(this, _host, _host);
+            Module.InitializeScreensManager();
+            IsModified = false;
+        }
+
+        public void Leave()
+        {
+            (Module as IDisposable)?.Dispose();
+            Module = null;
+            Documents.ToList().ForEach(RemoveContainer);
+        }
+
+        public void AddDockPanel(Control panel, DockStyle dockStyle)
+        {
+            panel.Dock = dockStyle;
+            panel.Visible = true;
+            if (!DockPanels.Contains(panel))
+            {
+                DockPanels.Add(panel);
+            }
+            Changed?.Invoke();
+        }
+
+        public void UnregisterDockPanel(Control panel)
+        {
+            DockPanels.Remove(panel);
+            Changed?.Invoke();
+        }
+
+        public NUIDocument AddContainer(Control container, string title)
+        {
+            var document = new NUIDocument(title, container);
+            Documents.Add(document);
+            ActivateContainer(document);
+            return document;
+        }
+
+        public void ActivateContainer(NUIDocument document) => DocumentActivated?.Invoke(document);
+
+        public void RemoveContainer(NUIDocument document)
+        {
+            Documents.Remove(document);
+            Changed?.Invoke();
+        }
+
+        public void OnNameScreenChanged(string title, NUIDocument document)
+        {
+            document.Text = title;
+            Changed?.Invoke();
+        }
+
+        public void SelectPropertyElement(object element)
+        {
+            SelectedElement = element;
+            Changed?.Invoke();
+        }
+
+        public void SetTooltip(string text) => Tooltip?.Invoke(text);
+
+        public void SetModified()
+        {
+            IsModified = true;
+            Changed?.Invoke();
+        }
+
+        /// <summary>The variables by their ids (one line).</summary>
+        public string PackVariables(IEnumerable<IVariableDescriptor> variables) => string.Join(";", variables.Select(variable => variable.UniqueId));
+
+        public IEnumerable<IVariableDescriptor> UnpackVariables(string packed) =>
+            (packed ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(id => (IVariableDescriptor)_host.Variables.Find(Guid.Parse(id)) ?? EmptyVariable.Instance).ToList();
+
+        /// <summary>A pasted variable: the project's own one of that id (it must be there).</summary>
+        public IVariableDescriptor AddVariable(IVariableDescriptor variable) =>
+            _host.Variables.Find(variable.UniqueId) ?? throw new ArgumentException("The variable " + variable.NameVariable + " is not in the project.");
+
+        public void Save(string path, bool json) => File.WriteAllBytes(path, (json ? Module.SerializeToJson() : Module.Serialize()).ToArray());
+
+        public void Open(string path, bool json)
+        {
+            var data = File.ReadAllBytes(path);
+            Documents.ToList().ForEach(RemoveContainer);
+            if (json)
+            {
+                Module.DeserializeFromJson(data);
+            }
+            else
+            {
+                Module.Deserialize(data);
+            }
+            IsModified = false;
+            Changed?.Invoke();
+        }
+
+        /// <summary>
+        /// Builds the screens as the IDE's builder does: the compiled screens are packed (each object its kind
+        /// and properties; constant values apart) and the module tells the room they take in the device.
+        /// </summary>
+        public string Build()
+        {
+            var compiled = (VisualizationStructure)Module.Compiling(new Builder(_host.Variables));
+            var visualization = new List<byte>();
+            var constants = new List<byte>();
+            foreach (var screen in compiled.Screens)
+            {
+                Pack(screen, visualization, constants);
+            }
+            var size = Module.GetAllocatedSize(visualization, constants);
+            var text = new StringBuilder();
+            text.AppendLine($"{compiled.Screens.Count} screens, {visualization.Count} bytes of visualization, {constants.Count} bytes of constants: {size} bytes in the device.");
+            foreach (var screen in compiled.Screens)
+            {
+                text.AppendLine(screen.ToString());
+            }
+            return text.ToString();
+        }
+
+        private static void Pack(VisualBaseProperty property, List<byte> visualization, List<byte> constants)
+        {
+            visualization.AddRange(BitConverter.GetBytes(property.Id));
+            switch (property)
+            {
+                case VisualObject visualObject:
+                    visualization.Add((byte)visualObject.Children.Count);
+                    foreach (var child in visualObject.Properties.Concat(visualObject.Children))
+                    {
+                        Pack(child, visualization, constants);
+                    }
+                    break;
+                case ConstantProperty constant:
+                    visualization.AddRange(BitConverter.GetBytes(constants.Count));
+                    constants.AddRange(constant.Value is byte[] bytes ? bytes : Encoding.UTF8.GetBytes(Convert.ToString(constant.Value) ?? string.Empty));
+                    break;
+                case VariableProperty variable:
+                    visualization.AddRange(((VariableDescriptor)variable.Variable)?.UniqueId.ToByteArray() ?? new byte[16]);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,143 @@
+// The start window's part for the visualization module (the IDE's docking and document tabs, here plain
+// Windows Forms): the module's docked panels (the screens manager), its editors as document tabs beside the
+// project's page, the library browser (the elements to drag onto a screen) above the property panel of the
+// element selected, and the project's Screens menu (save and open, binary or JSON; build; check the variable
+// references).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Nevron.Diagram;
+using Nevron.UI.WinForm.Controls;
+using Owen.ProgrammableRelay;
+
+namespace Host
+{
+    public sealed class VisualizationWindow
+    {
+        private readonly Form _form;
+        private readonly VisualizationHost _visualization;
+        private readonly TabControl _documents;
+        private readonly ListView _library = new ListView { Dock = DockStyle.Top, Height = 220, View = View.List };
+        private readonly PropertyGrid _properties = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
+        private readonly Panel _right = new Panel { Dock = DockStyle.Right, Width = 260 };
+        private readonly ToolStripStatusLabel _status;
+        private readonly List<Control> _docked = new List<Control>();
+
+        public VisualizationWindow(Form form, VisualizationHost visualization, TabControl documents, ToolStrip tools, ToolStripStatusLabel status)
+        {
+            _form = form;
+            _visualization = visualization;
+            _documents = documents;
+            _status = status;
+            _right.Controls.Add(_properties);
+            _right.Controls.Add(_library);
+            form.Controls.Add(_right);
+            _library.ItemDrag += (sender, args) => _library.DoDragDrop(new DataObject(NLibraryDataObject.FormatName, new NLibraryDataObject((NMaster)((ListViewItem)args.Item).Tag)), DragDropEffects.Copy);
+            visualization.LibraryBrowser.TabsChanged += (sender, args) => FillLibrary();
+            visualization.Changed += Refresh;
+            visualization.DocumentActivated += Activate;
+            visualization.Tooltip += text => status.Text = text ?? string.Empty;
+            _documents.Selected += (sender, args) => visualization.CommandManager.UpdateCommands();
+            var menu = new ToolStripDropDownButton("Screens");
+            menu.DropDownItems.Add("Save (binary)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => visualization.Save(path, false)));
+            menu.DropDownItems.Add("Save (JSON)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.json)|*.json" }, path => visualization.Save(path, true)));
+            menu.DropDownItems.Add("Open (binary)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => visualization.Open(path, false)));
+            menu.DropDownItems.Add("Open (JSON)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.json)|*.json" }, path => visualization.Open(path, true)));
+            menu.DropDownItems.Add("Build", null, (sender, args) => Show(visualization.Build));
+            menu.DropDownItems.Add("Check variable references", null, (sender, args) => Show(() => CheckReferences(visualization)));
+            tools.Items.Add(menu);
+            Refresh();
+        }
+
+        /// <summary>The variables' references from the screens that no longer hold (each by its place).</summary>
+        public static string CheckReferences(VisualizationHost visualization)
+        {
+            var references = visualization.Host.Variables.All.SelectMany(variable => variable.GetReferences()).ToList();
+            var invalid = visualization.Module.CheckVariableReferences(references, CancellationToken.None).Result?.ToList() ?? new List<BaseReferenceToVariableDescriptor>();
+            return invalid.Count == 0 ? "All references of the screens hold." : string.Join(Environment.NewLine, invalid.Select(reference => "Invalid: " + reference.GetPath()));
+        }
+
+        private void Refresh()
+        {
+            foreach (var panel in _docked.Except(_visualization.DockPanels).ToList())
+            {
+                _form.Controls.Remove(panel);
+                _docked.Remove(panel);
+            }
+            foreach (var panel in _visualization.DockPanels.Except(_docked).ToList())
+            {
+                panel.Width = 300;
+                _form.Controls.Add(panel);
+                panel.SendToBack();
+                _docked.Add(panel);
+            }
+            foreach (var page in _documents.TabPages.Cast<TabPage>().Where(page => page.Tag is NUIDocument document && !_visualization.Documents.Contains(document)).ToList())
+            {
+                _documents.TabPages.Remove(page);
+                page.Controls.Clear();
+                ((NUIDocument)page.Tag).Client.Dispose();
+            }
+            foreach (var page in _documents.TabPages.Cast<TabPage>().Where(page => page.Tag is NUIDocument))
+            {
+                page.Text = ((NUIDocument)page.Tag).Text;
+            }
+            if (!ReferenceEquals(_properties.SelectedObject, _visualization.SelectedElement))
+            {
+                _properties.SelectedObject = _visualization.SelectedElement;
+            }
+        }
+
+        private void Activate(NUIDocument document)
+        {
+            var page = _documents.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == document);
+            if (page == null)
+            {
+                page = new TabPage(document.Text) { Tag = document };
+                document.Client.Dock = DockStyle.Fill;
+                page.Controls.Add(document.Client);
+                _documents.TabPages.Add(page);
+            }
+            _documents.SelectedTab = page;
+        }
+
+        private void FillLibrary()
+        {
+            _library.Items.Clear();
+            foreach (var master in _visualization.LibraryBrowser.Tabs.SelectMany(tab => tab.Document.Masters))
+            {
+                _library.Items.Add(new ListViewItem(master.Name) { Tag = master, ToolTipText = master.Prompt });
+            }
+        }
+
+        private void Show(Func<string> action)
+        {
+            try
+            {
+                _visualization.Host.Messages.Show(action(), MessageBoxButtons.OK, _form);
+            }
+            catch (Exception e) when (!(e is OutOfMemoryException))
+            {
+                _visualization.Host.Messages.Show(e.GetBaseException().Message, MessageBoxButtons.OK, _form);
+            }
+        }
+
+        private void WithFile(FileDialog dialog, Action<string> action)
+        {
+            using (dialog)
+            {
+                if (dialog.ShowDialog(_form) == DialogResult.OK)
+                {
+                    Show(() =>
+                    {
+                        action(dialog.FileName);
+                        return dialog.FileName;
+                    });
+                }
+            }
+        }
+    }
+}
