@@ -28,7 +28,7 @@ namespace Host
         {
             _project = project;
             Text = "ElreVio";
-            ClientSize = new Size(1500, 760);
+            ClientSize = new Size(1180, 720);
             var host = project.Host;
             var device = host.Device;
             var online = new ToolStripButton("Device online") { CheckOnClick = true, Checked = device.IsOnline };
@@ -63,10 +63,8 @@ namespace Host
             tools.Items.Add("Open", null, (sender, args) => Open());
             var notification = new ToolStripStatusLabel();
             host.Notifications.Shown += text => notification.Text = text;
-            var documents = new TabControl { Dock = DockStyle.Fill };
-            documents.TabPages.Add(new TabPage("Project") { Controls = { _view } });
-            Controls.Add(documents);
-            new VisualizationWindow(this, host.Visualization, documents, tools, notification);
+            Controls.Add(_view);
+            new VisualizationWindow(this, host.Visualization, tools, notification);
             Controls.Add(_tree);
             Controls.Add(tools);
             Controls.Add(new StatusStrip { Items = { notification } });

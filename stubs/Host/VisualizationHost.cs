@@ -63,9 +63,13 @@ namespace Host
         public void Join(Type moduleType)
         {
             Leave();
+            // The module's controls would install the window's synchronization context on this thread; the
+            // program's message loop installs its own, so the caller's is kept.
+            var context = System.Threading.SynchronizationContext.Current;
             Module = (IModuleVisualization)Activator.CreateInstance(moduleType);
             Module.Initialize(this, _host, _host);
             Module.InitializeScreensManager();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             IsModified = false;
         }
 

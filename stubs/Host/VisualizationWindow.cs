@@ -1,7 +1,7 @@
-// The start window's part for the visualization module (the IDE's docking and document tabs, here plain
-// Windows Forms): the module's docked panels (the screens manager), its editors as document tabs beside the
-// project's page, the library browser (the elements to drag onto a screen) above the property panel of the
-// element selected, and the project's Screens menu (save and open, binary or JSON; build; check the variable
+// The start's window of the visualization module (the IDE's docking and document tabs, here plain Windows
+// Forms, in a window beside the project's): the module's docked panels (the screens manager), its editors as
+// document tabs, the library browser (the elements to drag onto a screen) above the property panel of the
+// element selected; and the project window's Screens menu (save and open, binary or JSON; build; check the variable
 // references).
 using System;
 using System.Collections.Generic;
@@ -20,22 +20,31 @@ namespace Host
     {
         private readonly Form _form;
         private readonly VisualizationHost _visualization;
-        private readonly TabControl _documents;
+        private readonly Form _documentsWindow = new Form { Text = "Screens", ClientSize = new Size(1280, 720), ShowInTaskbar = false, StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) };
+        private readonly TabControl _documents = new TabControl { Dock = DockStyle.Fill };
         private readonly ListView _library = new ListView { Dock = DockStyle.Top, Height = 220, View = View.List };
         private readonly PropertyGrid _properties = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
         private readonly Panel _right = new Panel { Dock = DockStyle.Right, Width = 260 };
         private readonly ToolStripStatusLabel _status;
         private readonly List<Control> _docked = new List<Control>();
 
-        public VisualizationWindow(Form form, VisualizationHost visualization, TabControl documents, ToolStrip tools, ToolStripStatusLabel status)
+        public VisualizationWindow(Form form, VisualizationHost visualization, ToolStrip tools, ToolStripStatusLabel status)
         {
             _form = form;
             _visualization = visualization;
-            _documents = documents;
             _status = status;
             _right.Controls.Add(_properties);
             _right.Controls.Add(_library);
-            form.Controls.Add(_right);
+            _documentsWindow.Controls.Add(_documents);
+            _documentsWindow.Controls.Add(_right);
+            // Closing the window hides it; its documents stay open.
+            _documentsWindow.FormClosing += (sender, args) =>
+            {
+                args.Cancel = args.CloseReason == CloseReason.UserClosing;
+                _documentsWindow.Hide();
+            };
+            form.FormClosed += (sender, args) => _documentsWindow.Dispose();
+            form.Shown += (sender, args) => _documentsWindow.Show(form);
             _library.ItemDrag += (sender, args) => _library.DoDragDrop(new DataObject(NLibraryDataObject.FormatName, new NLibraryDataObject((NMaster)((ListViewItem)args.Item).Tag)), DragDropEffects.Copy);
             visualization.LibraryBrowser.TabsChanged += (sender, args) => FillLibrary();
             visualization.Changed += Refresh;
@@ -43,6 +52,7 @@ namespace Host
             visualization.Tooltip += text => status.Text = text ?? string.Empty;
             _documents.Selected += (sender, args) => visualization.CommandManager.UpdateCommands();
             var menu = new ToolStripDropDownButton("Screens");
+            menu.DropDownItems.Add("Screens manager", null, (sender, args) => _documentsWindow.Show(form));
             menu.DropDownItems.Add("Save (binary)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => visualization.Save(path, false)));
             menu.DropDownItems.Add("Save (JSON)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.json)|*.json" }, path => visualization.Save(path, true)));
             menu.DropDownItems.Add("Open (binary)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => visualization.Open(path, false)));
@@ -65,13 +75,13 @@ namespace Host
         {
             foreach (var panel in _docked.Except(_visualization.DockPanels).ToList())
             {
-                _form.Controls.Remove(panel);
+                _documentsWindow.Controls.Remove(panel);
                 _docked.Remove(panel);
             }
             foreach (var panel in _visualization.DockPanels.Except(_docked).ToList())
             {
                 panel.Width = 300;
-                _form.Controls.Add(panel);
+                _documentsWindow.Controls.Add(panel);
                 panel.SendToBack();
                 _docked.Add(panel);
             }
@@ -102,6 +112,11 @@ namespace Host
                 _documents.TabPages.Add(page);
             }
             _documents.SelectedTab = page;
+            if (_form.Visible)
+            {
+                _documentsWindow.Show(_form);
+                _documentsWindow.Activate();
+            }
         }
 
         private void FillLibrary()
