@@ -160,7 +160,11 @@ namespace Host
 
         public void ShowWarningToUser(string text) => Messages.Show(text, MessageBoxButtons.OK);
 
-        public void ShowErrorMessageWithDetails(Exception exception, IWin32Window owner = null) => Messages.Show(exception.Message, MessageBoxButtons.OK, owner);
+        public void ShowErrorMessageWithDetails(Exception exception, IWin32Window owner = null)
+        {
+            Console.Error.WriteLine(exception);
+            Messages.Show(exception.Message, MessageBoxButtons.OK, owner);
+        }
 
         public LibraryBrowser LibraryBrowser => Visualization.LibraryBrowser;
     }

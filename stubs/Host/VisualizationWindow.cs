@@ -26,6 +26,7 @@ namespace Host
         private readonly PropertyGrid _properties = new PropertyGrid { Dock = DockStyle.Fill, ToolbarVisible = false };
         private readonly Panel _right = new Panel { Dock = DockStyle.Right, Width = 260 };
         private readonly ToolStripStatusLabel _status;
+        private readonly ToolStripStatusLabel _ownStatus = new ToolStripStatusLabel();
         private readonly List<Control> _docked = new List<Control>();
 
         public VisualizationWindow(Form form, VisualizationHost visualization, ToolStrip tools, ToolStripStatusLabel status)
@@ -49,17 +50,15 @@ namespace Host
             visualization.LibraryBrowser.TabsChanged += (sender, args) => FillLibrary();
             visualization.Changed += Refresh;
             visualization.DocumentActivated += Activate;
-            visualization.Tooltip += text => status.Text = text ?? string.Empty;
+            visualization.Tooltip += text => status.Text = _ownStatus.Text = text ?? string.Empty;
             _documents.Selected += (sender, args) => visualization.CommandManager.UpdateCommands();
-            var menu = new ToolStripDropDownButton("Screens");
-            menu.DropDownItems.Add("Screens manager", null, (sender, args) => _documentsWindow.Show(form));
-            menu.DropDownItems.Add("Save (binary)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => visualization.Save(path, false)));
-            menu.DropDownItems.Add("Save (JSON)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.json)|*.json" }, path => visualization.Save(path, true)));
-            menu.DropDownItems.Add("Open (binary)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => visualization.Open(path, false)));
-            menu.DropDownItems.Add("Open (JSON)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.json)|*.json" }, path => visualization.Open(path, true)));
-            menu.DropDownItems.Add("Build", null, (sender, args) => Show(visualization.Build));
-            menu.DropDownItems.Add("Check variable references", null, (sender, args) => Show(() => CheckReferences(visualization)));
-            tools.Items.Add(menu);
+            tools.Items.Add(Menu());
+            var ownTools = new ToolStrip();
+            ownTools.Items.Add(Menu());
+            var ownStatus = new StatusStrip();
+            ownStatus.Items.Add(_ownStatus);
+            _documentsWindow.Controls.Add(ownTools);
+            _documentsWindow.Controls.Add(ownStatus);
             Refresh();
         }
 
@@ -69,6 +68,20 @@ namespace Host
             var references = visualization.Host.Variables.All.SelectMany(variable => variable.GetReferences()).ToList();
             var invalid = visualization.Module.CheckVariableReferences(references, CancellationToken.None).Result?.ToList() ?? new List<BaseReferenceToVariableDescriptor>();
             return invalid.Count == 0 ? "All references of the screens hold." : string.Join(Environment.NewLine, invalid.Select(reference => "Invalid: " + reference.GetPath()));
+        }
+
+        /// <summary>The Screens menu (the project window's and the screens window's own).</summary>
+        private ToolStripDropDownButton Menu()
+        {
+            var menu = new ToolStripDropDownButton("Screens");
+            menu.DropDownItems.Add("Screens manager", null, (sender, args) => _documentsWindow.Show(_form));
+            menu.DropDownItems.Add("Save (binary)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => _visualization.Save(path, false)));
+            menu.DropDownItems.Add("Save (JSON)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.json)|*.json" }, path => _visualization.Save(path, true)));
+            menu.DropDownItems.Add("Open (binary)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => _visualization.Open(path, false)));
+            menu.DropDownItems.Add("Open (JSON)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.json)|*.json" }, path => _visualization.Open(path, true)));
+            menu.DropDownItems.Add("Build", null, (sender, args) => Show(_visualization.Build));
+            menu.DropDownItems.Add("Check variable references", null, (sender, args) => Show(() => CheckReferences(_visualization)));
+            return menu;
         }
 
         private void Refresh()
@@ -95,9 +108,9 @@ namespace Host
             {
                 page.Text = ((NUIDocument)page.Tag).Text;
             }
-            if (!ReferenceEquals(_properties.SelectedObject, _visualization.SelectedElement))
+            if (!ReferenceEquals((_properties.SelectedObject as PropertyPanelObject)?.Target, _visualization.SelectedElement))
             {
-                _properties.SelectedObject = _visualization.SelectedElement;
+                _properties.SelectedObject = _visualization.SelectedElement == null ? null : new PropertyPanelObject(_visualization.SelectedElement, text => _status.Text = _ownStatus.Text = text);
             }
         }
 
