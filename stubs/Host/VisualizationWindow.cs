@@ -51,7 +51,10 @@ namespace Host
             visualization.Changed += Refresh;
             visualization.DocumentActivated += Activate;
             visualization.Tooltip += text => status.Text = _ownStatus.Text = text ?? string.Empty;
-            _documents.Selected += (sender, args) => visualization.CommandManager.UpdateCommands();
+            // The IDE refreshes its commands' state when idle (the screens manager's buttons follow the selection).
+            EventHandler idle = (sender, args) => visualization.CommandManager.UpdateCommands();
+            Application.Idle += idle;
+            form.FormClosed += (sender, args) => Application.Idle -= idle;
             tools.Items.Add(Menu());
             var ownTools = new ToolStrip();
             ownTools.Items.Add(Menu());

@@ -68,6 +68,8 @@ namespace ElreVio.Visualization.Entities
             _pasteCommandScreen = new TreeNodeCommand(PasteScreensToGroupWithScreenSource);
 
             _commandDescriptions = CreateCommandDescriptions();
+            // The screens manager's toolbar: a group is added to the root selected, a screen to a group.
+            ToolbarCommands.AddRange(new[] { _commandDescriptions[_addLoopCommand], _commandDescriptions[_addScreenCommand] });
             _treeNodeDescriptions = new BindingList<ITreeNodeDescription>();
             _screenShapeFactory = new ScreenshotShapeFactory(_visualizationFacade);
             _screenDeviceFactory = new ScreenDeviceFactory(_host);

@@ -7,7 +7,8 @@ namespace Nevron.Diagram
     [Serializable]
     public class NBackgroundStyle
     {
-        public NFillStyle FillStyle { get; set; }
+        // Nevron fills a document's background white unless told otherwise.
+        public NFillStyle FillStyle { get; set; } = new NColorFillStyle(System.Drawing.Color.White);
 
         public NFrameStyle FrameStyle { get; } = new NFrameStyle();
     }
