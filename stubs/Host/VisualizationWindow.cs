@@ -152,6 +152,7 @@ namespace Host
             }
             catch (Exception e) when (!(e is OutOfMemoryException))
             {
+                Console.Error.WriteLine(e);
                 _visualization.Host.Messages.Show(e.GetBaseException().Message, MessageBoxButtons.OK, _form);
             }
         }

@@ -23,7 +23,14 @@ namespace Owen.ExternalInterfaces
 
         public void Start() => Resume();
 
-        public void Stop() => Pause();
+        // Stopping a service already paused leaves it as it is (whoever stops it starts it again only if it ran).
+        public void Stop()
+        {
+            if (IsStarted)
+            {
+                Pause();
+            }
+        }
 
         public void Pause() => _pauses++;
 
@@ -49,13 +56,8 @@ namespace Owen.ExternalInterfaces
             return status;
         }
 
-        public void ResumeEx(ServiceStatus status)
-        {
-            if (status.WasStarted)
-            {
-                _pauses = 0;
-            }
-        }
+        /// <summary>Undoes its PauseEx: the service is back in the state it was in (paused still if it was).</summary>
+        public void ResumeEx(ServiceStatus status) => Resume();
 
         public void Signal()
         {

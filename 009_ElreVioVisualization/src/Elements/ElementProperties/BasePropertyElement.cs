@@ -234,6 +234,10 @@ public abstract class BasePropertyElement : IElementProperty
         {
             return number;
         }
+        if (bool.TryParse(text, out var logic))
+        {
+            return logic;
+        }
         return int.TryParse(text, out var integer) ? integer : text;
     }
 }
