@@ -59,8 +59,11 @@ namespace Host
 
         public event Action<string> Tooltip;
 
-        /// <summary>Makes the module for the device and joins it (Initialize), with the default screens.</summary>
-        public void Join(Type moduleType)
+        /// <summary>
+        /// Makes the module for the device and joins it (Initialize), then gives it its screens as the IDE does:
+        /// the default screens for a new project, else the project's saved ones (load).
+        /// </summary>
+        public void Join(Type moduleType, Action<IModuleVisualization> load = null)
         {
             Leave();
             // The module's controls would install the window's synchronization context on this thread; the
@@ -68,16 +71,29 @@ namespace Host
             var context = System.Threading.SynchronizationContext.Current;
             Module = (IModuleVisualization)Activator.CreateInstance(moduleType);
             Module.Initialize(this, _host, _host);
-            Module.InitializeScreensManager();
             System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            if (load == null)
+            {
+                Module.InitializeScreensManager();
+            }
+            else
+            {
+                load(Module);
+            }
             IsModified = false;
+            Changed?.Invoke();
         }
 
         public void Leave()
         {
+            Documents.ToList().ForEach(RemoveContainer);
             (Module as IDisposable)?.Dispose();
             Module = null;
-            Documents.ToList().ForEach(RemoveContainer);
+            // The module's panels go with it (the IDE's docking forgets a disposed panel).
+            DockPanels.RemoveAll(panel => panel.IsDisposed || panel.Controls.Cast<Control>().Any(child => child.IsDisposed));
+            LibraryBrowser.Tabs.Clear();
+            SelectedElement = null;
+            Changed?.Invoke();
         }
 
         public void AddDockPanel(Control panel, DockStyle dockStyle)
@@ -146,20 +162,21 @@ namespace Host
 
         public void Save(string path, bool json) => File.WriteAllBytes(path, (json ? Module.SerializeToJson() : Module.Serialize()).ToArray());
 
+        /// <summary>Opens the project's screens: the module is joined anew and loads them (binary or JSON).</summary>
         public void Open(string path, bool json)
         {
             var data = File.ReadAllBytes(path);
-            Documents.ToList().ForEach(RemoveContainer);
-            if (json)
+            Join(Module.GetType(), module =>
             {
-                Module.DeserializeFromJson(data);
-            }
-            else
-            {
-                Module.Deserialize(data);
-            }
-            IsModified = false;
-            Changed?.Invoke();
+                if (json)
+                {
+                    module.DeserializeFromJson(data);
+                }
+                else
+                {
+                    module.Deserialize(data);
+                }
+            });
         }
 
         /// <summary>

@@ -89,6 +89,10 @@ namespace Host
 
         private void Refresh()
         {
+            if (_library.Items.Count != _visualization.LibraryBrowser.Tabs.Sum(tab => tab.Document.Masters.Count()))
+            {
+                FillLibrary();
+            }
             foreach (var panel in _docked.Except(_visualization.DockPanels).ToList())
             {
                 _documentsWindow.Controls.Remove(panel);

@@ -36,7 +36,8 @@ namespace ElreVio.Visualization.Managers
 
         public void ShowDefaultPage() => _presenter.ShowDefaultPage();
 
-        public IEnumerable<ITreeNodeDescription> GetTreeNodeDescriptions() => _presenter.GetTreeNodeDescriptions();
+        /// <summary>Every node placed in the tree (groups and screens at any depth), as the references look them up.</summary>
+        public IEnumerable<ITreeNodeDescription> GetTreeNodeDescriptions() => _presenter.GetTreeNodeDescriptions().GetAllTreeNodeDescriptions();
 
         public IEnumerable<byte> Serialize(ISerializeCommandProcessor commandProcessor) => _presenter.Serialize(commandProcessor);
 

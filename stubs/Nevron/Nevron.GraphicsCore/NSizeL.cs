@@ -1,6 +1,7 @@
 // Stand-in for Nevron's size of lengths.
 namespace Nevron.GraphicsCore
 {
+    [System.Serializable]
     public struct NSizeL
     {
         public NSizeL(float width, float height)

@@ -49,7 +49,7 @@ namespace ElreVio.Tests.Visualization
         /// <summary>The tree's node by its path of texts ("Screens", "Group 1", "Screen 1").</summary>
         protected ITreeNodeDescription Node(params string[] path)
         {
-            IEnumerable<ITreeNodeDescription> level = Screens.Module is VisualizationAdapter adapter ? adapter.GetTreeNodeDescriptions() : null;
+            IEnumerable<ITreeNodeDescription> level = Screens.Module is VisualizationAdapter adapter ? adapter.GetTreeNodeDescriptions().Where(item => item.Parent == null) : null;
             ITreeNodeDescription node = null;
             foreach (var text in path)
             {
