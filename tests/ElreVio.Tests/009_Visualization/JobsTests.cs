@@ -51,7 +51,7 @@ namespace ElreVio.Tests.Visualization
             Property("X").SetValue(null, "2");
 
             Assert.Equal(("Hello", 6), (label.GetProperty("Text").Value, (int)label.GetProperty("ElementLength").Value));
-            Assert.Equal((2, 1), ((int)label.GetProperty("CoordinateX").Value, (int)label.GetProperty("CoordinateY").Value));
+            Assert.Equal((2, 1), (System.Convert.ToInt32(label.GetProperty("CoordinateX").Value), System.Convert.ToInt32(label.GetProperty("CoordinateY").Value)));
             Assert.True(Screens.IsModified);
         }
 

@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ElreVio.Visualization.Presenters;
+using Host;
+using Owen.ProgrammableRelay;
+using Xunit;
+
+namespace ElreVio.Tests.Visualization
+{
+    // The rules and error paths the visualization's jobs rest on.
+    [Collection("Host")]
+    public class RulesTests : ScreensWindow
+    {
+        [Theory]
+        [InlineData("0", "The element's length must not be zero.")]
+        [InlineData("17", "The element does not fit on the screen.")]
+        public void Validators_RefuseALengthTheDisplayCannotShow(string length, string why)
+        {
+            var label = Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Text", 2, 1);
+
+            var refused = Assert.Throws<ArgumentException>(() => Property("Length").SetValue(null, length));
+
+            Assert.Equal(why, refused.Message);
+            Assert.Equal(5, label.GetProperty("ElementLength").Value);
+        }
+
+        [Fact]
+        public void Validators_ALongerElementNearTheEdgeMovesLeft()
+        {
+            var label = Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Text", 2, 1);
+            Property("X").SetValue(null, "10");
+
+            Property("Length").SetValue(null, "8");
+
+            Assert.Equal((8, 8), (Convert.ToInt32(label.GetProperty("CoordinateX").Value), Convert.ToInt32(label.GetProperty("ElementLength").Value)));
+        }
+
+        [Fact]
+        public void GroupNames_AreUnique()
+        {
+            Select(Node("Screens"));
+            Click("Add group of screens");
+            var group = (LoopViewModel)Node("Screens", "Group 2");
+
+            group.Name = "Group 1";
+
+            Assert.Equal("The name \"Group 1\" is already taken.", Shown.Single());
+            Assert.Equal(new[] { "Group 1", "Group 2" }, Texts(Node("Screens")));
+        }
+
+        [Fact]
+        public void Paste_WithoutScreensOnTheClipboard_TellsWhyAndAddsNothing()
+        {
+            Clipboard.SetText("not screens");
+
+            Run(Node("Screens", "Group 1"), "Paste");
+
+            Assert.Equal("The clipboard holds no visualization data.", Shown.Single());
+            Assert.Equal(new[] { "Screen 1" }, Texts(Node("Screens", "Group 1")));
+        }
+
+        [Fact]
+        public void CheckReferences_TellsAReferenceThatNoLongerResolves()
+        {
+            var path = Path.GetTempFileName();
+            try
+            {
+                Screens.Save(path, true);
+                var logic = Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Logic value", 2, 1);
+                var variable = Project.Host.Variables.All.First(item => item.NameVariable == "ExchangeStatus");
+                ((IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", variable);
+
+                // The screens saved before the element was placed: the variable's reference points at nothing now.
+                Screens.Open(path, true);
+
+                Assert.Equal("Invalid: Screen \"Screen 1\" -> Element \"Logic value 1\"", VisualizationWindow.CheckReferences(Screens).Trim());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
