@@ -82,5 +82,22 @@ namespace Host
             description.DeviceFamily = new DeviceFamily { VersionContainers = 1, Display = new SymbolsDisplay { Width = 16, Height = 4, CodePage = 1251 } };
             return description;
         }
+
+        /// <summary>
+        /// A graphic display device's family (containers version 2): the screens manager hands its screens to the
+        /// graphic editor (005), whose module the visualization loads from this library and class as a command
+        /// processor. 005 is WPF: the start keeps the symbol display device, this family is for the join alone.
+        /// </summary>
+        public static DeviceFamily GraphicDisplayFamily() => new DeviceFamily
+        {
+            VersionContainers = 2,
+            Display = new GraphicsDisplay
+            {
+                Width = 480,
+                Height = 272,
+                VisualizationModuleLibrary = "ElreVio.LibraryGraphDisplay.dll",
+                VisualizationModuleClass = "ElreVio.LibraryGraphDisplay.VisualizationAdapter",
+            },
+        };
     }
 }

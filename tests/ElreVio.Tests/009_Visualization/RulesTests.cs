@@ -82,5 +82,19 @@ namespace ElreVio.Tests.Visualization
                 File.Delete(path);
             }
         }
+    
+        [Fact]
+        public void GraphicDisplay_TheModuleProxyFindsTheGraphicEditorsCommandProcessor()
+        {
+            // v2 (containers version 2): the screens go to 005's module; it is WPF and is not made here.
+            var description = new DeviceDescription { DeviceFamily = Device.GraphicDisplayFamily() };
+            var display = description.DeviceFamily.Display;
+
+            Assert.False(new ElreVio.Visualization.Proxies.VisualizationModuleProxy(description).IsEmpty());
+            var type = System.Reflection.Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, display.VisualizationModuleLibrary))
+                .GetType(display.VisualizationModuleClass, true);
+            Assert.Same(typeof(ElreVio.LibraryGraphDisplay.VisualizationAdapter), type);
+            Assert.True(typeof(CommandProcessor.ICommandProcessor).IsAssignableFrom(type));
+        }
     }
 }
