@@ -3,6 +3,8 @@ namespace Nevron.UI.WinForm.Controls
 {
     public enum ColorScheme
     {
-        Aluminum
+        Aluminum,
+        Office2010Silver,
+        OpenXP
     }
 }

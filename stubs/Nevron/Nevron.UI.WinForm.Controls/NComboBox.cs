@@ -11,5 +11,7 @@ namespace Nevron.UI.WinForm.Controls
         }
 
         public NPalette Palette { get; }
+
+        public NListProperties ListProperties { get; } = new NListProperties();
     }
 }

@@ -23,5 +23,8 @@ namespace Nevron.UI.WinForm.Controls
             get { return _owner.BackColor; }
             set { _owner.BackColor = value; }
         }
+
+        /// <summary>The colour of a control's face.</summary>
+        public Color Control { get; set; } = SystemColors.Control;
     }
 }

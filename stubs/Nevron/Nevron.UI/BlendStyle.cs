@@ -3,6 +3,8 @@ namespace Nevron.UI
 {
     public enum BlendStyle
     {
-        ActiveForm
+        ActiveForm,
+        Office2010_Scheme,
+        Depth
     }
 }

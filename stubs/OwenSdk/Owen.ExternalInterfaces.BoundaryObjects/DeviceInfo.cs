@@ -3,5 +3,7 @@ namespace Owen.ExternalInterfaces.BoundaryObjects
 {
     public class DeviceInfo
     {
+        /// <summary>The slot of an extension module.</summary>
+        public int SlotNumber { get; set; }
     }
 }

@@ -41,5 +41,53 @@ namespace Owen.ExternalInterfaces.Properties {
                 return ResourceManager.GetString("WriteToParameterError", resourceCulture);
             }
         }
+
+        public static string ModuleDescriptionNotFound {
+            get {
+                return ResourceManager.GetString("ModuleDescriptionNotFound", resourceCulture);
+            }
+        }
+
+        public static string InterfaceNotImplement {
+            get {
+                return ResourceManager.GetString("InterfaceNotImplement", resourceCulture);
+            }
+        }
+
+        public static string TitleSlotTemplate {
+            get {
+                return ResourceManager.GetString("TitleSlotTemplate", resourceCulture);
+            }
+        }
+
+        public static string RangeError {
+            get {
+                return ResourceManager.GetString("RangeError", resourceCulture);
+            }
+        }
+
+        public static string EmptyVariable {
+            get {
+                return ResourceManager.GetString("EmptyVariable", resourceCulture);
+            }
+        }
+
+        public static string Device {
+            get {
+                return ResourceManager.GetString("Device", resourceCulture);
+            }
+        }
+
+        public static System.Drawing.Bitmap remove_device {
+            get {
+                return (System.Drawing.Bitmap)ResourceManager.GetObject("remove_device", resourceCulture);
+            }
+        }
+
+        public static System.Drawing.Icon warning_2099 {
+            get {
+                return (System.Drawing.Icon)ResourceManager.GetObject("warning_2099", resourceCulture);
+            }
+        }
     }
 }

@@ -4,5 +4,9 @@ namespace Owen.ExternalInterfaces
     public interface IParameter
     {
         string Value { get; set; }
+
+        string Name { get; }
+
+        int Index { get; }
     }
 }

@@ -16,5 +16,10 @@ namespace Owen.ExternalInterfaces
         public INodeContainer ParamsContainer { get; }
 
         public NCommand[] Commands { get; }
+
+        /// <summary>The commands of the node's context menu.</summary>
+        public List<NCommand> ContextCommands => _contextCommands ?? (_contextCommands = new List<NCommand>(Commands));
+
+        private List<NCommand> _contextCommands;
     }
 }

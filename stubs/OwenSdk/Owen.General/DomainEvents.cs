@@ -46,5 +46,14 @@ namespace Owen.General
                 _remove = null;
             }
         }
+
+        /// <summary>Creates the event only when a handler of its type is registered.</summary>
+        public static void RaiseWithDeferredCreation<T>(Func<T> createEvent) where T : DomainEvent
+        {
+            if ((Handlers.Value ?? new Delegate[0]).OfType<Action<T>>().Any())
+            {
+                Raise(createEvent());
+            }
+        }
     }
 }

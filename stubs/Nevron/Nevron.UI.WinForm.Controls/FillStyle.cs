@@ -1,0 +1,9 @@
+// Stand-in for Nevron's fill styles.
+namespace Nevron.UI.WinForm.Controls
+{
+    public enum FillStyle
+    {
+        Color,
+        VerticalGradient
+    }
+}

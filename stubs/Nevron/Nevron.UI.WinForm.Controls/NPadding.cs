@@ -1,0 +1,13 @@
+// Stand-in for Nevron's padding: the same space on every side.
+namespace Nevron.UI.WinForm.Controls
+{
+    public struct NPadding
+    {
+        public NPadding(int all)
+        {
+            All = all;
+        }
+
+        public int All { get; }
+    }
+}

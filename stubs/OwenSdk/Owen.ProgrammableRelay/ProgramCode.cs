@@ -1,0 +1,7 @@
+// Stand-in for the IDE SDK's compiled user program that a variable is resolved in.
+namespace Owen.ProgrammableRelay
+{
+    public class ProgramCode
+    {
+    }
+}
