@@ -14,7 +14,7 @@ namespace Host
             Password = new DevicePassword(this);
         }
 
-        public DeviceInfo Info { get; } = new DeviceInfo();
+        public DeviceInstanceInfo Info { get; } = new DeviceInstanceInfo { DeviceUniqueId = Guid.NewGuid() };
 
         public bool IsOnline { get; set; } = true;
 

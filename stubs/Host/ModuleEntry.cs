@@ -1,11 +1,14 @@
 // How the start, like the IDE, creates one plug-in part and joins it: the module through MEF where its
-// assembly exports it, else by type; then Initialize, CreateModel and CreateNodeContainer. A part that
-// brings only a node container factory gets a host model (FactoryModel) around it.
+// assembly exports it, else by type; then Initialize, CreateModel and CreateNodeContainer, and the node
+// containers of the model's children under its node. A part that brings only a node container factory
+// gets a host model (FactoryModel) around it; an extension module is made by the factory that the device
+// package names for its hardware identifier and goes under the device's modules node, in the next slot.
 using System;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.ReflectionModel;
 using System.Linq;
 using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.BoundaryObjects;
 using Owen.ExternalInterfaces.Interfaces;
 
 namespace Host
@@ -17,11 +20,23 @@ namespace Host
             Type = type;
         }
 
+        /// <summary>An extension module of the device package's type with this hardware identifier.</summary>
+        public ModuleEntry(string hardwareDev)
+        {
+            HardwareDev = hardwareDev;
+        }
+
         /// <summary>The module type, or the node container factory type.</summary>
         public Type Type { get; }
 
+        public string HardwareDev { get; }
+
         public JoinedModule Join(ModuleHost host)
         {
+            if (HardwareDev != null)
+            {
+                return JoinDeviceModule(host);
+            }
             if (typeof(INodeContainerFactory).IsAssignableFrom(Type))
             {
                 var factoryModel = new FactoryModel((INodeContainerFactory)Activator.CreateInstance(Type, true));
@@ -32,10 +47,33 @@ namespace Host
             if (module is IModelFactory modelFactory)
             {
                 var model = modelFactory.CreateModel(host.Device.Info);
-                return new JoinedModule(module, model, model.CreateNodeContainer(host));
+                var modelContainer = model.CreateNodeContainer(host);
+                JoinChildren(model, modelContainer, host);
+                return new JoinedModule(module, model, modelContainer);
             }
             var container = module.CreateNodeContainer(null);
             return new JoinedModule(module, container.GetModelInfo(), container);
+        }
+
+        private JoinedModule JoinDeviceModule(ModuleHost host)
+        {
+            var factory = (IDeviceModuleFactory)Activator.CreateInstance(host.DeviceModules.Find(HardwareDev).ModuleFactory, true);
+            var module = factory.CreateDeviceModule(HardwareDev, host);
+            module.Initialize(host);
+            var model = ((IModelFactory)module).CreateModel(new DeviceInfo { SlotNumber = host.DeviceModules.Models.Count });
+            var container = module.CreateNodeContainer(model);
+            host.DeviceModules.Node.GetTreeNode().Nodes.Add(container.GetTreeNode());
+            return new JoinedModule(module, model, container);
+        }
+
+        private static void JoinChildren(IModelInfo model, INodeContainer container, ModuleHost host)
+        {
+            foreach (var child in model.GetModelChildren())
+            {
+                var childContainer = child.CreateNodeContainer(host);
+                container.GetTreeNode().Nodes.Add(childContainer.GetTreeNode());
+                JoinChildren(child, childContainer, host);
+            }
         }
 
         private object Create(ModuleHost host)

@@ -1,8 +1,11 @@
-// The start's project: the joined parts, and the IDE's write of their device parameters to the device
-// and read back into the models.
+// The start's project: the joined parts, the IDE's write of their device parameters to the device and
+// read back into the models, its save (each node container commits its user changes, children first) and
+// its build of the device's extension modules.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Nevron.UI.WinForm.Controls;
+using Owen.ExternalInterfaces;
 
 namespace Host
 {
@@ -35,6 +38,26 @@ namespace Host
                 errors.Append(error);
             }
             return errors.ToString();
+        }
+
+        public void Save()
+        {
+            foreach (var module in Modules)
+            {
+                Commit(module.Container.GetTreeNode());
+            }
+        }
+
+        /// <summary>The build log: one line per extension module.</summary>
+        public List<string> Build() => new Builder(Host).Build();
+
+        private static void Commit(NTreeNode node)
+        {
+            foreach (NTreeNode child in node.Nodes)
+            {
+                Commit(child);
+            }
+            ((((TreeNodeEx)node).ParamsContainer) as ICommitUserChanges)?.Commit();
         }
     }
 }

@@ -92,10 +92,11 @@ namespace ElreVio.ContainersVer2Module.Entities
 
                 // A null entry means a value in the range has no text defined.
                 if (listStrings.Any(item => item == null))
-                    throw new InvalidOperationException(string.Format(Properties.Resources.EnumParameterValueNotDefined, enumParameter));
+                    throw new InvalidOperationException(string.Format(Properties.Resources.EnumParameterValueNotDefined, enumParameter, min + listStrings.IndexOf(null)));
                 // Two values sharing the same text could not be told apart when chosen by text.
-                if (listStrings.GroupBy(item => item).Any(item => item.Count() > 1))
-                    throw new InvalidOperationException(string.Format(Properties.Resources.EnumParameterHasTheSameValues, enumParameter));
+                var sameText = listStrings.GroupBy(item => item).FirstOrDefault(item => item.Count() > 1);
+                if (sameText != null)
+                    throw new InvalidOperationException(string.Format(Properties.Resources.EnumParameterHasTheSameValues, enumParameter, min + listStrings.IndexOf(sameText.Key), min + listStrings.LastIndexOf(sameText.Key)));
             }
 
         }

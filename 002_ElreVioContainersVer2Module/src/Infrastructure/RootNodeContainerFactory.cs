@@ -72,7 +72,7 @@ namespace ElreVio.ContainersVer2Module.Infrastructure
 			// selection; Union drops duplicate locations.
 			var parameterLocations = deviceDescription.InputDescriptions.Union(deviceDescription.OutputDescriptions).Select(item => new ParameterLocation(item.ContainerName, item.ParameterId));
 
-			var selectHiddenParametersService = new SelectHiddenParametersService(containerHiddenParametersIndexesRepository, new FindNodeIndexService(), containerNodesRepository);
+			var selectHiddenParametersService = new SelectHiddenParametersService(containerHiddenParametersIndexesRepository, new DomainLayer.Services.FindNodeIndexService(), containerNodesRepository);
 			selectHiddenParametersService.Select(linkerDescriptionItems, parameterLocations);
 
 			var storeModels = paramsHost.LoadStoreModels(_deviceInstanceUId).OfType<IContainerModel>().ToList();
@@ -126,7 +126,7 @@ namespace ElreVio.ContainersVer2Module.Infrastructure
 					}
 					var factory = new ParametersListViewFactory(containerName, programRelayContextAdapter, paramsHost);
 
-					foreach (var item in CreateModels(parameterCatalogCollection, enumValueProvider, factory, host,
+					foreach (var item in CreateModels(parameterCatalogCollection, enumValueProvider, factory, paramsHost,
 						model))
 					{
 						modelChildren.Add(item);
@@ -165,18 +165,18 @@ namespace ElreVio.ContainersVer2Module.Infrastructure
 		private IEnumerable<IModelInfo> CreateModels(IEnumerable<ParametersCatalog> catalogs,
 			IEnumValueProvider enumValueProvider,
 			INodeContainerFactory nodeContainerFactory,
-			IModuleHost host,
+			IParametersContainerModuleHost paramsHost,
 			IModelInfo parent)
 		{
 			foreach (var item in catalogs)
 			{
-				var parametersCatalogModel = new ParametersCatalogModel(enumValueProvider, nodeContainerFactory, host, _deviceInstanceUId, parent)
+				var parametersCatalogModel = new ParametersCatalogModel(enumValueProvider, nodeContainerFactory, paramsHost, _deviceInstanceUId, parent)
 				{
 					Catalog = item
 				};
 				var readOnlyCollection = parametersCatalogModel.GetModelChildren();
 
-				foreach (var child in CreateModels(item.GetNestedCatalogs(), enumValueProvider, nodeContainerFactory, host, parametersCatalogModel))
+				foreach (var child in CreateModels(item.GetNestedCatalogs(), enumValueProvider, nodeContainerFactory, paramsHost, parametersCatalogModel))
 				{
 					readOnlyCollection.Add(child);
 				}

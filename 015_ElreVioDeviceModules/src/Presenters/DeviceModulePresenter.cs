@@ -250,7 +250,7 @@ namespace ElreVio.DeviceModules.Presenters
                 {
                     // A node without a model stops renumbering; the removed node is still detached
                     // and disposed below.
-                    return;
+                    break;
                 }
                 --model.SlotNumber;
                 ((TreeNodeEx)nodeCollection[i]).ParamsContainer.UpdateTreeNodeText();
@@ -343,9 +343,8 @@ namespace ElreVio.DeviceModules.Presenters
             }
 
             _model.StatusVariableDescriptor = async;
-            // The property name raised here is StatusVariableDescriptor, not StatusVariableName,
-            // which is what the presenter exposes.
-            base.OnPropertyChanged("StatusVariableDescriptor");
+            // The view binds the variable's name, so that is the property raised.
+            base.OnPropertyChanged("StatusVariableName");
         }
 
         public void Dispose()

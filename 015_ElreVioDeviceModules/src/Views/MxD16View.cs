@@ -123,6 +123,14 @@ namespace ElreVio.DeviceModules.Views
 		{
 			return ValidationResult.Success;
 		}
+
+		/// <summary>
+		/// The model has no device parameters (GetDeviceParameters yields none), so nothing is read.
+		/// </summary>
+		public void UpdateModelFromParameters( out string errorString )
+		{
+			errorString = string.Empty;
+		}
 		#endregion
 
 		#region Fields

@@ -1,5 +1,4 @@
 using Owen.ExternalInterfaces.Properties;
-using Owen.General.Entities;
 using Owen.General.Interfaces;
 using Owen.ProgrammableRelay;
 using System;

@@ -4,8 +4,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using Owen.ProgrammableRelay.Helper;
 
-namespace Owen.ProgrammableRelay.Helper
+namespace Owen.ProgrammableRelay
 {
     public static class Bingo
     {

@@ -1,0 +1,156 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using ElreVio.DeviceModules.Models;
+using Host;
+using Nevron.UI.WinForm.Controls;
+using Owen.ExternalInterfaces;
+using Xunit;
+
+namespace ElreVio.Tests.DeviceModules
+{
+    // Two MxD16 extension modules as the start adds them to its device: their tab, commands, status
+    // variable and the build of their configuration blocks.
+    [Collection("Host")]
+    public class DeviceModulesTests : IDisposable
+    {
+        private readonly ModuleHost _host = new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device());
+        private readonly Project _project;
+        private readonly MainForm _form;
+
+        public DeviceModulesTests()
+        {
+            _project = new Project(_host, Modules.All);
+            _form = new MainForm(_project);
+            _form.Show();
+        }
+
+        public void Dispose() => _form.Dispose();
+
+        private NTreeNodeCollection ModuleNodes => _host.DeviceModules.Node.GetTreeNode().Nodes;
+
+        private TreeNodeEx Node(string dev) => ModuleNodes.OfType<TreeNodeEx>().Single(node => Model(node)?.HardwareDev == dev);
+
+        private static DeviceModuleModel Model(TreeNodeEx node) => (DeviceModuleModel)node.ParamsContainer.GetModelInfo();
+
+        private T Find<T>(TreeNodeEx node, string name) where T : Control
+        {
+            _form.ShowContainer(node.ParamsContainer);
+            return (T)node.ParamsContainer.Content.Controls.Find(name, true).Single();
+        }
+
+        private static void Run(TreeNodeEx node, string command) => node.ContextCommands.Single(item => item.Properties.Text == command).PerformClick();
+
+        private string[] Titles => ModuleNodes.OfType<TreeNodeEx>().Select(node => node.Text).ToArray();
+
+        [Fact]
+        public void Join_AddsTheModulesInTheirSlots()
+        {
+            Assert.Equal(new[] { "M220.D16 (slot 1)", "M24.D16 (slot 2)" }, Titles);
+            var tab = Node("M16DDC");
+            Assert.Equal(new[] { "Move up", "Move down", "Remove module" }, tab.ContextCommands.Select(command => command.Properties.Text));
+            var slot = Find<NComboBox>(tab, "slotNumCombobox");
+            Assert.Equal(new[] { "1", "2" }, slot.Items.Cast<object>().Select(item => item.ToString()));
+            Assert.Equal(1, slot.SelectedIndex);
+            Assert.Equal("Slot", Find<Label>(tab, "slotNumLabel").Text);
+            Assert.Contains("Q8 (slot 2)", _host.DeviceModules.Elements.Select(element => element.Title));
+        }
+
+        [Fact]
+        public void MoveDownAndUp_SwapTheSlotsAndRetitleTheElements()
+        {
+            Run(Node("M16DAC"), "Move down");
+
+            Assert.Equal(new[] { "M24.D16 (slot 1)", "M220.D16 (slot 2)" }, Titles);
+            var moved = Model(Node("M16DAC"));
+            Assert.Equal(1u, moved.SlotNumber);
+            Assert.Equal("I1 (slot 2)", _host.DeviceModules.GetElement<DiagramElement>(moved.InputIdentificators[0]).Title);
+            Assert.Equal(1, Find<NComboBox>(Node("M16DAC"), "slotNumCombobox").SelectedIndex);
+
+            Run(Node("M16DAC"), "Move up");
+            Run(Node("M16DAC"), "Move up");
+
+            Assert.Equal(new[] { "M220.D16 (slot 1)", "M24.D16 (slot 2)" }, Titles);
+        }
+
+        [Fact]
+        public void ChoosingATakenSlot_SwapsWithItsModule()
+        {
+            Find<NComboBox>(Node("M16DDC"), "slotNumCombobox").SelectedIndex = 0;
+
+            Assert.Equal((0u, 1u), (Model(Node("M16DDC")).SlotNumber, Model(Node("M16DAC")).SlotNumber));
+            Assert.Equal(new[] { "M24.D16 (slot 1)", "M220.D16 (slot 2)" }, Titles);
+        }
+
+        [Fact]
+        public void Remove_RenumbersTheFollowingModulesAndDropsTheNode()
+        {
+            var removed = Node("M16DAC");
+            Run(removed, "Remove module");
+
+            Assert.Equal(new[] { "M24.D16 (slot 1)" }, Titles);
+            Assert.Null(removed.Parent);
+            Assert.Equal(new[] { "M16DDC" }, _host.DeviceModules.Models.Cast<DeviceModuleModel>().Select(model => model.HardwareDev));
+            Assert.Equal(16, _host.DeviceModules.Elements.Count);
+            Assert.Equal(new[] { "1" }, Find<NComboBox>(Node("M16DDC"), "slotNumCombobox").Items.Cast<object>().Select(item => item.ToString()));
+        }
+
+        [Fact]
+        public void Remove_StopsRenumberingAtANodeWithoutAModelButStillDropsTheNode()
+        {
+            var removed = Node("M16DAC");
+            ModuleNodes.Add(new DeviceModulesNode(_host.DeviceModules).GetTreeNode());
+
+            Run(removed, "Remove module");
+
+            Assert.Null(removed.Parent);
+            Assert.Equal(2, ModuleNodes.Count);
+            Assert.Equal(0u, Model(Node("M16DDC")).SlotNumber);
+        }
+
+        [Fact]
+        public void StatusVariable_IsChosenShownAndBuilt()
+        {
+            var tab = Node("M16DAC");
+            _host.Variables.Picker = candidates => candidates.Single(variable => variable.NameVariable == "ModuleState1");
+
+            // The text box's binding follows its source's change of the property it binds.
+            var binding = Find<NTextBox>(tab, "statusVarTextBox").DataBindings["Text"];
+            string changed = null;
+            ((BindingSource)binding.DataSource).ListChanged += (sender, args) => changed = args.PropertyDescriptor?.Name;
+
+            Find<NButton>(tab, "statusButton").PerformClick();
+
+            var variable = _host.Variables.All.Single(item => item.NameVariable == "ModuleState1");
+            Assert.Same(variable, Model(tab).StatusVariableDescriptor);
+            Assert.Equal(binding.BindingMemberInfo.BindingField, changed);
+            Assert.Equal("M220.D16: status variable", variable.GetReferences().Single().GetPath());
+            Assert.StartsWith("M220.D16 (slot 1): status ModuleState1 at 0x100, block 00 00 00 00 00 00 00 00", _project.Build()[0]);
+        }
+
+        [Fact]
+        public void Build_MakesTheConfigurationBlocksOfTheFourModuleTypes()
+        {
+            Assert.Equal(new[]
+            {
+                "M220.D16 (slot 1): status none, block 00 00 00 00 00 00 00 00",
+                "M24.D16 (slot 2): status none, block 05 05 05 05 05 05 05 05 01 01 01 01 01 01 01 01",
+                // Arm: each value aligned to its size; the fields in their declared order.
+                "M6AAC: block 03 00 00 00 00 00 00 40 00 00 80 3F 00 00 00 00 00 00 C8 42 03 00 00 00 00 00 00 40 00 00 80 3F 00 00 00 00 00 00 C8 42 00 00 80 40 01 00 00 00 00 00 80 40 01",
+                "M8ADAC: block 01 02 01 03 00 00 80 3F 00 00 00 00 00 00 48 42 00 00 80 40 00 00 A0 41 01 02 01 03 00 00 80 3F 00 00 00 00 00 00 48 42 00 00 80 40 00 00 A0 41 00 00",
+            }, _project.Build());
+        }
+
+        [Fact]
+        public void Build_ReportsAStatusVariableThatIsNotDiscreteAndAMissingParameter()
+        {
+            Model(Node("M16DAC")).StatusVariableDescriptor = _host.Variables.All.Single(item => item.NameVariable == "Counter");
+            _host.DeviceModules.Find("M8ADAC").InputParameters.RemoveAll(parameter => parameter.Name == "F.Cnt");
+
+            var log = _project.Build();
+
+            Assert.Equal("error: Counter: M220.D16: status variable", log[0]);
+            Assert.Equal("error: F.Cnt", log[3]);
+        }
+    }
+}
