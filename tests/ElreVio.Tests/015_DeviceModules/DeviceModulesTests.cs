@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using ElreVio.DeviceModules;
 using ElreVio.DeviceModules.Models;
 using Host;
 using Nevron.UI.WinForm.Controls;
@@ -151,6 +152,20 @@ namespace ElreVio.Tests.DeviceModules
 
             Assert.Equal("error: Counter: M220.D16: status variable", log[0]);
             Assert.Equal("error: F.Cnt", log[3]);
+        }
+
+        [Fact]
+        public void Validators_CheckTheNameLengthAndTheFilterRange()
+        {
+            var validators = new ValidatorChainProxy().GetModuleValidators();
+            var model = Model(Node("M16DAC"));
+            string error = null;
+
+            Assert.False(validators.IsValid("Seventeen letters", model, new DeviceModuleRequest(DeviceModuleValidatingParameter.ModuleName), text => error = text));
+            Assert.Equal("The name must not be longer than 16 characters.", error);
+            Assert.False(validators.IsValid("256", model, new DeviceModuleRequest(DeviceModuleValidatingParameter.TimeFilter), text => error = text));
+            Assert.Equal("The value must be from 0 to 255.", error);
+            Assert.True(validators.IsValid("255", model, new DeviceModuleRequest(DeviceModuleValidatingParameter.TimeFilter), null));
         }
     }
 }
