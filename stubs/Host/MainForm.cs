@@ -30,12 +30,12 @@ namespace Host
             tools.Items.Add(online);
             tools.Items.Add("Save", null, (sender, args) => project.Save());
             tools.Items.Add("Build", null, (sender, args) => project.Host.Messages.Show(string.Join(Environment.NewLine, project.Build()), MessageBoxButtons.OK, this));
-            var startRegister = new ToolStripTextBox { Text = project.Host.Containers.StartRegister.ToString(), ToolTipText = "Modbus start register (Enter)" };
+            var startRegister = new ToolStripTextBox { Text = project.Host.ParameterContainers.StartRegister.ToString(), ToolTipText = "Modbus start register (Enter)", Width = 60 };
             startRegister.KeyDown += (sender, args) =>
             {
                 if (args.KeyCode == Keys.Enter && int.TryParse(startRegister.Text, out var register))
                 {
-                    project.Host.Containers.ChangeStartRegister(register);
+                    project.Host.ParameterContainers.ChangeStartRegister(register);
                 }
             };
             tools.Items.Add(new ToolStripLabel("Modbus start"));

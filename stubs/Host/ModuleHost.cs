@@ -1,7 +1,7 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device, Events, Variables, DeviceModules, Containers). To answer a new host interface,
-// add it here and delegate to a service.
+// Notifications, Device, Events, ProjectVariables, DeviceModules, ParameterContainers). To answer a new
+// host interface, add it here and delegate to a service.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -26,12 +26,18 @@ namespace Host
         IVariableSource, IParametersContainerModuleHost
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
+            : this(messages, notifications, device, new ProjectVariables())
+        {
+        }
+
+        public ModuleHost(Messages messages, Notifications notifications, Device device, ProjectVariables variables)
         {
             Messages = messages;
             Notifications = notifications;
             Device = device;
+            Variables = variables;
             DeviceModules = new DeviceModules(device);
-            Containers = new Containers(device, Events);
+            ParameterContainers = new ParameterContainers(device, Events);
         }
 
         public Messages Messages { get; }
@@ -42,11 +48,11 @@ namespace Host
 
         public Events Events { get; } = new Events();
 
-        public Variables Variables { get; } = new Variables();
+        public ProjectVariables Variables { get; }
 
         public DeviceModules DeviceModules { get; }
 
-        public Containers Containers { get; }
+        public ParameterContainers ParameterContainers { get; }
 
         public DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image, IWin32Window owner = null, IHyperLinkProcessor hyperLinkProcessor = null)
             => Messages.Show(text, buttons, owner);
@@ -77,30 +83,30 @@ namespace Host
         public IDisposable CreateWaitCursor() => DeviceModules.CreateWaitCursor();
 
         public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor initialValue)
-            => Variables.Select(variableTypes);
+            => Variables.Select(variableTypes, initialValue);
 
         public IVariableDescriptor GetVariableDescriptor(Guid uniqueId) => Variables.Find(uniqueId);
 
         public IEnumerable<IVariableDescriptor> GetVariableDescriptors() => Variables.All;
 
-        public DeviceDescription GetDeviceDescription() => Containers.Description;
+        public DeviceDescription GetDeviceDescription() => ParameterContainers.Description;
 
-        public DeviceDescription GetDeviceDescription(Guid deviceInstanceUId) => Containers.Description;
+        public DeviceDescription GetDeviceDescription(Guid deviceInstanceUId) => ParameterContainers.Description;
 
-        public string GetLinkFileName() => Containers.GetLinkFileName();
+        public string GetLinkFileName() => ParameterContainers.GetLinkFileName();
 
-        public IEnumerable<string> GetSupportedContainerDescriptorFileNames(Guid deviceInstanceUId) => Containers.GetDescriptorFileNames();
+        public IEnumerable<string> GetSupportedContainerDescriptorFileNames(Guid deviceInstanceUId) => ParameterContainers.GetDescriptorFileNames();
 
-        public IEnumerable<IModelInfo> LoadStoreModels(Guid deviceInstanceUId) => Containers.StoreModels.ToList();
+        public IEnumerable<IModelInfo> LoadStoreModels(Guid deviceInstanceUId) => ParameterContainers.StoreModels.ToList();
 
-        public int CalculateStartModbusRegister(AutoParamData autoParamData, Guid deviceInstanceUId) => Containers.CalculateStartModbusRegister(autoParamData);
+        public int CalculateStartModbusRegister(AutoParamData autoParamData, Guid deviceInstanceUId) => ParameterContainers.CalculateStartModbusRegister(autoParamData);
 
         public IEnumerable<IModelInfo> CreateStoreModels(IEnumerable<DescriptionNodeValueData> values, string containerName, IEnumerable<string> originallyModifiedContainerNames, Guid deviceInstanceUId)
-            => Containers.CreateStoreModels(values, containerName);
+            => ParameterContainers.CreateStoreModels(values, containerName);
 
-        public void SaveContainerStoreModels(IEnumerable<IModelInfo> storeModels, Guid deviceInstanceUId) => Containers.Save(storeModels);
+        public void SaveContainerStoreModels(IEnumerable<IModelInfo> storeModels, Guid deviceInstanceUId) => ParameterContainers.Save(storeModels);
 
-        public void OnParameterChanged(string containerName, Parameter parameter) => Containers.IsModified = true;
+        public void OnParameterChanged(string containerName, Parameter parameter) => ParameterContainers.IsModified = true;
 
         /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
         internal CompositionBatch Exports()

@@ -49,7 +49,7 @@ namespace Host
         }
 
         /// <summary>The build log: one line per extension module.</summary>
-        public List<string> Build() => new Builder(Host).Build();
+        public List<string> Build() => new ModulesBuilder(Host).Build();
 
         private static void Commit(NTreeNode node)
         {

@@ -1,4 +1,6 @@
-// Stand-in for the vendor library MVP: a view model that tells bound views of its property changes.
+// Stand-in for the vendor library MVP: the base of the view models, raising PropertyChanged for a
+// property named by text or by an expression, then for the view model as a whole (an empty name), as a
+// BindingSource under Mono refreshes its bound controls on that one only.
 using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
@@ -11,8 +13,7 @@ namespace MVP
 
         public static string GetPropertyName<T>(Expression<Func<T>> property)
         {
-            var body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;
-            return ((MemberExpression)body).Member.Name;
+            return ((MemberExpression)property.Body).Member.Name;
         }
 
         protected void OnPropertyChanged<T>(Expression<Func<T>> property)
@@ -20,9 +21,15 @@ namespace MVP
             OnPropertyChanged(GetPropertyName(property));
         }
 
-        protected void OnPropertyChanged(string propertyName)
+        /// <summary>Raises the change of the property and of a second one where given.</summary>
+        protected void OnPropertyChanged(string propertyName, string otherPropertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            if (otherPropertyName != null)
+            {
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(otherPropertyName));
+            }
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(string.Empty));
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the IDE SDK's variable picker: the user chooses a variable of the given types (null: cancelled); stubs/Host implements it.
+// Stand-in for the IDE SDK's variable selection dialog; the host implements it.
 using System.Collections.Generic;
 using Owen.ProgrammableRelay;
 
@@ -6,6 +6,7 @@ namespace Owen.ExternalInterfaces.Interfaces
 {
     public interface ISelectVariableDescriptor
     {
-        IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor initialValue);
+        /// <summary>Returns the chosen variable of one of the types, or null when the user cancels.</summary>
+        IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor current);
     }
 }

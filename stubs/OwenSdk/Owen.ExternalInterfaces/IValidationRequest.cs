@@ -1,4 +1,4 @@
-// Stand-in for the IDE SDK's request that tells a validator chain which check to run.
+// Stand-in for the IDE SDK's validation request: which value a validator chain is asked to check.
 namespace Owen.ExternalInterfaces
 {
     public interface IValidationRequest

@@ -1,4 +1,4 @@
-// Stand-in for the vendor library Owen.General: a variable as the code generator places it in the program.
+// Stand-in for the vendor library Owen.General: a variable of the built program.
 namespace Owen.General.Interfaces
 {
     public interface IRealVariable

@@ -1,6 +1,7 @@
-// Stand-in for the vendor library Owen.General: a components container for a control that, when
-// disposed, first clears the data bindings of the control and its children, then disposes its components.
+// Stand-in for the vendor library Owen.General: a component container that clears the data bindings of
+// its control and the control's children before it disposes its components.
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Owen.General
@@ -26,7 +27,7 @@ namespace Owen.General
         private static void ClearBindings(Control control)
         {
             control.DataBindings.Clear();
-            foreach (Control child in control.Controls)
+            foreach (var child in control.Controls.Cast<Control>())
             {
                 ClearBindings(child);
             }

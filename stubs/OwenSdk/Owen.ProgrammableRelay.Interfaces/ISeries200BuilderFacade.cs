@@ -1,4 +1,4 @@
-// Stand-in for the IDE SDK's code generator as a module model sees it; stubs/Host implements it.
+// Stand-in for the IDE SDK's program builder as a module sees it: the built variable of a descriptor.
 using System;
 using Owen.General.Interfaces;
 
@@ -6,6 +6,6 @@ namespace Owen.ProgrammableRelay.Interfaces
 {
     public interface ISeries200BuilderFacade
     {
-        IRealVariable GetVariable(Guid variableUniqueId);
+        IRealVariable GetVariable(Guid variableUId);
     }
 }

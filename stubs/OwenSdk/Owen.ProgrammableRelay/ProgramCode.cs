@@ -1,4 +1,4 @@
-// Stand-in for the IDE SDK's compiled user program that a variable is resolved in.
+// Stand-in for the IDE SDK's compiled program.
 namespace Owen.ProgrammableRelay
 {
     public class ProgramCode

@@ -1,10 +1,12 @@
-// Stand-in for the IDE SDK's kinds of a reference to a variable: what the referring side does with it.
+// Stand-in for the IDE SDK's kinds of use of a referenced variable.
 namespace Owen.ProgrammableRelay
 {
     public enum ReferenceAction
     {
-        Change,
         ReadingVariable,
-        ChangingVariable
+        ChangingVariable,
+        ReadWrite,
+        ReadOnly,
+        Change
     }
 }

@@ -1,9 +1,10 @@
-// Stand-in for the IDE SDK's kinds of document that a reference to a variable comes from.
+// Stand-in for the IDE SDK's kinds of places that refer to a variable.
 namespace Owen.ProgrammableRelay
 {
     public enum ReferenceToDocumentType
     {
-        VariableDescriptor,
-        ExternalInterfaces
+        Document,
+        ExternalInterfaces,
+        VariableDescriptor
     }
 }

@@ -1,10 +1,27 @@
-// Stand-in for the IDE SDK's types of a program variable.
+// Stand-in for the IDE SDK's variable types. The SDK names one type in several families (program
+// variables TYPE_*, outputs, Modbus registers); the names of one type share its value. Types listed for
+// the user carry a description.
+using System.ComponentModel;
+
 namespace Owen.ProgrammableRelay
 {
     public enum VariableType
     {
-        Discrete,
-        Integer,
-        Float
+        Unknown = -1,
+        [Description("Boolean")]
+        TYPE_BOOL = 0,
+        [Description("Integer")]
+        TYPE_DI32 = 1,
+        [Description("Float")]
+        Float = 2,
+        AnalogShortInteger = 3,
+        AnalogUnsignedShortInteger = 4,
+        UINT32 = 5,
+        DiscreteOutput = TYPE_BOOL,
+        BinaryDiscrete = TYPE_BOOL,
+        AnalogOutput = TYPE_DI32,
+        AnalogString = TYPE_DI32,
+        AnalogFloat = Float,
+        Discrete = TYPE_BOOL
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -25,12 +26,15 @@ namespace ElreVio.Tests.ContainersVer2Module
     public class ContainerParametersTests : IDisposable
     {
         private readonly CultureInfo _culture = CultureInfo.CurrentCulture;
-        private readonly ModuleHost _host = new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device());
+        private readonly ModuleHost _host;
+        private Func<IList<VariableDescriptor>, VariableDescriptor> _choose;
         private Project _project;
         private MainForm _form;
 
         public ContainerParametersTests()
         {
+            _host = new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device(),
+                new ProjectVariables(candidates => _choose(candidates)));
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Open();
         }
@@ -106,11 +110,11 @@ namespace ElreVio.Tests.ContainersVer2Module
             Edit(network, "Parity", "Value", editor => editor.Text = "Even");
 
             Assert.Equal(new[] { "17", "9600", "Even" }, Column(network, "Value").Take(3));
-            Assert.True(_host.Containers.IsModified);
+            Assert.True(_host.ParameterContainers.IsModified);
 
             _project.Save();
 
-            var stored = (DescriptionItemStoreModel)_host.Containers.StoreModels.Single();
+            var stored = (DescriptionItemStoreModel)_host.ParameterContainers.StoreModels.Single();
             Assert.Equal("settings", stored.ContainerName);
             Assert.Equal(new[] { new DescriptionNodeValue(1, "DATA", "17"), new DescriptionNodeValue(3, "DATA", "1") }, stored.GetValues());
             Open();
@@ -126,7 +130,7 @@ namespace ElreVio.Tests.ContainersVer2Module
             Assert.Equal("Scale", viewModel.SelectedParameterName);
             Assert.Equal("Modbus register: 103\r\nMinimum value: 0\r\nMaximum value: 10".Replace("\r\n", Environment.NewLine), viewModel.AttributesValueText);
 
-            _host.Containers.ChangeStartRegister(512);
+            _host.ParameterContainers.ChangeStartRegister(512);
 
             Assert.StartsWith("Modbus register: 615", viewModel.AttributesValueText);
         }
@@ -134,7 +138,7 @@ namespace ElreVio.Tests.ContainersVer2Module
         [Fact]
         public void Link_ChoosesAVariableOfTheParametersKind()
         {
-            _host.Variables.Picker = candidates =>
+            _choose = candidates =>
             {
                 Assert.Equal(new[] { "Counter", "Mode" }, candidates.Select(variable => variable.NameVariable));
                 return candidates[0];
@@ -196,18 +200,18 @@ namespace ElreVio.Tests.ContainersVer2Module
         {
             var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(folder);
-            foreach (var file in Directory.GetFiles(_host.Containers.Folder))
+            foreach (var file in Directory.GetFiles(_host.ParameterContainers.Folder))
             {
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             }
             var io = Path.Combine(folder, "io.desc");
             File.WriteAllText(io, File.ReadAllText(io).Replace("[NODE]\nVALUE=FILTER\nPROPERTY=U16\nDESCRIPTOR=D_FILTER\n[/NODE]\n", string.Empty));
-            _host.Containers.Folder = folder;
+            _host.ParameterContainers.Folder = folder;
 
             var error = Assert.Throws<InvalidOperationException>(() => new Project(_host, Modules.All));
             Assert.Equal("No node of type D_FILTER was found in the container \"io\".", error.Message);
 
-            _host.Containers.Description.InputDescriptions[0].ParameterId = 999;
+            _host.ParameterContainers.Description.InputDescriptions[0].ParameterId = 999;
             error = Assert.Throws<InvalidOperationException>(() => new Project(_host, Modules.All));
             Assert.Equal("The parameter with id 999 was not found in the container \"io\".", error.Message);
             Directory.Delete(folder, true);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ElreVio.DeviceModules;
@@ -15,12 +16,15 @@ namespace ElreVio.Tests.DeviceModules
     [Collection("Host")]
     public class DeviceModulesTests : IDisposable
     {
-        private readonly ModuleHost _host = new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device());
+        private readonly ModuleHost _host;
+        private Func<IList<VariableDescriptor>, VariableDescriptor> _choose;
         private readonly Project _project;
         private readonly MainForm _form;
 
         public DeviceModulesTests()
         {
+            _host = new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device(),
+                new ProjectVariables(candidates => _choose(candidates)));
             _project = new Project(_host, Modules.All);
             _form = new MainForm(_project);
             _form.Show();
@@ -113,20 +117,20 @@ namespace ElreVio.Tests.DeviceModules
         public void StatusVariable_IsChosenShownAndBuilt()
         {
             var tab = Node("M16DAC");
-            _host.Variables.Picker = candidates => candidates.Single(variable => variable.NameVariable == "ModuleState1");
+            _choose = candidates => candidates.Single(variable => variable.NameVariable == "ModuleState1");
 
             // The text box's binding follows its source's change of the property it binds.
             var binding = Find<NTextBox>(tab, "statusVarTextBox").DataBindings["Text"];
-            string changed = null;
-            ((BindingSource)binding.DataSource).ListChanged += (sender, args) => changed = args.PropertyDescriptor?.Name;
+            var changed = new List<string>();
+            ((BindingSource)binding.DataSource).ListChanged += (sender, args) => changed.Add(args.PropertyDescriptor?.Name);
 
             Find<NButton>(tab, "statusButton").PerformClick();
 
             var variable = _host.Variables.All.Single(item => item.NameVariable == "ModuleState1");
             Assert.Same(variable, Model(tab).StatusVariableDescriptor);
-            Assert.Equal(binding.BindingMemberInfo.BindingField, changed);
+            Assert.Contains(binding.BindingMemberInfo.BindingField, changed);
             Assert.Equal("M220.D16: status variable", variable.GetReferences().Single().GetPath());
-            Assert.StartsWith("M220.D16 (slot 1): status ModuleState1 at 0x100, block 00 00 00 00 00 00 00 00", _project.Build()[0]);
+            Assert.StartsWith("M220.D16 (slot 1): status ModuleState1, block 00 00 00 00 00 00 00 00", _project.Build()[0]);
         }
 
         [Fact]

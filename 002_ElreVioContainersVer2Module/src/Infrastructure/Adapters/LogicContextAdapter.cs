@@ -29,10 +29,7 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Adapters
 
         public void RemoveVariableReference(Guid variableUniqueId, int parameterUniqueId)
         {
-            var variable = Variables.GetVariableDescriptor(variableUniqueId);
-            var reference = variable?.FindReferenceByTarget((_deviceInstanceUId, parameterUniqueId));
-            if (reference != null)
-                variable.RemoveVariableReference(reference);
+            Variables.GetVariableDescriptor(variableUniqueId)?.RemoveExternalReference((_deviceInstanceUId, parameterUniqueId));
         }
 
         public void AddWritingReferenceToVariable(Guid variableUniqueId, string path, string containerName, Parameter parameter)

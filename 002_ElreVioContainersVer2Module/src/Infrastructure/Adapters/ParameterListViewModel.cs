@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using ElreVio.ContainersVer2Module.ApplicationLayer;
@@ -24,12 +23,12 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Adapters
         {
             _catalogModel = catalogModel;
             _programRelayContextAdapter = programRelayContextAdapter;
-            ParameterViewModels = new BindingList<ParameterViewModel>(catalogModel.GetParameters()
+            ParameterViewModels = catalogModel.GetParameters()
                 .Select(parameter => new ParameterViewModel(parameter, catalogModel, containerName, programRelayContextAdapter, parameterUpdater))
-                .ToList());
+                .ToList();
         }
 
-        public BindingList<ParameterViewModel> ParameterViewModels { get; }
+        public List<ParameterViewModel> ParameterViewModels { get; }
 
         public string CatalogName => _catalogModel.Catalog.Name;
 

@@ -120,7 +120,7 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Adapters
                     case TypeCode.Int16:
                     case TypeCode.UInt32:
                     case TypeCode.Int32:
-                        return VariableType.Integer;
+                        return VariableType.TYPE_DI32;
                     default:
                         return null;
                 }

@@ -11,11 +11,11 @@ using Owen.ProgrammableRelay.Interfaces;
 
 namespace Host
 {
-    public sealed class Builder : IGeneratorFacade, ISeries200BuilderFacade
+    public sealed class ModulesBuilder : IGeneratorFacade, ISeries200BuilderFacade
     {
         private readonly ModuleHost _host;
 
-        public Builder(ModuleHost host)
+        public ModulesBuilder(ModuleHost host)
         {
             _host = host;
         }
@@ -33,9 +33,8 @@ namespace Host
                 var type = modules.Find(model.HardwareDev);
                 log.Add(Run(() =>
                 {
-                    var status = (Variable)((IDeviceModuleModel)model).GetStatusRealVariable(this);
-                    var statusText = status == null ? "none" : $"{status.NameVariable} at 0x{status.Address:X}";
-                    return $"{type.Description.Name} (slot {model.SlotNumber + 1}): status {statusText}, block {Block(type)}";
+                    var status = ((IDeviceModuleModel)model).GetStatusRealVariable(this);
+                    return $"{type.Description.Name} (slot {model.SlotNumber + 1}): status {status?.ToString() ?? "none"}, block {Block(type)}";
                 }));
             }
             foreach (var type in modules.Types.Where(type => type.ModuleFactory == null))

@@ -15,12 +15,12 @@ using ProgramRelayFbd.Messages.Events;
 
 namespace Host
 {
-    public sealed class Containers
+    public sealed class ParameterContainers
     {
         private readonly Device _device;
         private readonly Events _events;
 
-        public Containers(Device device, Events events)
+        public ParameterContainers(Device device, Events events)
         {
             _device = device;
             _events = events;

@@ -1,5 +1,5 @@
-// Stand-in for a variable of the IDE's project: its name, type and the references of the modules that
-// use it; the code generator places it at its address.
+// Stand-in for the IDE's descriptor of a project variable: its name, type and the references of the
+// modules that use it; it stands for its variable in the built program.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,22 +8,19 @@ using Owen.ProgrammableRelay;
 
 namespace Host
 {
-    public sealed class Variable : IVariableDescriptor, IRealVariable
+    public sealed class VariableDescriptor : IVariableDescriptor, IRealVariable
     {
         private readonly List<BaseReferenceToVariableDescriptor> _references = new List<BaseReferenceToVariableDescriptor>();
 
-        public Variable(string name, VariableType type, int address)
+        public VariableDescriptor(string name, VariableType type)
         {
             NameVariable = name;
             TypeVariable = type;
-            Address = address;
         }
 
         public string NameVariable { get; }
 
         public VariableType TypeVariable { get; }
-
-        public int Address { get; }
 
         public bool IsEmpty => false;
 

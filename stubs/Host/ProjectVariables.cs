@@ -1,0 +1,53 @@
+// Stand-in for the IDE's project variables and its dialog that picks one of given types (Cancel: none).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Owen.ProgrammableRelay;
+
+namespace Host
+{
+    public sealed class ProjectVariables
+    {
+        private readonly Func<IList<VariableDescriptor>, VariableDescriptor> _choose;
+
+        public ProjectVariables() : this(Choose)
+        {
+        }
+
+        /// <param name="choose">Shows the variables offered and returns the one chosen, or null.</param>
+        public ProjectVariables(Func<IList<VariableDescriptor>, VariableDescriptor> choose)
+        {
+            _choose = choose;
+        }
+
+        public List<VariableDescriptor> All { get; } = new List<VariableDescriptor>
+        {
+            new VariableDescriptor("ModuleState1", VariableType.TYPE_BOOL),
+            new VariableDescriptor("ModuleState2", VariableType.TYPE_BOOL),
+            new VariableDescriptor("Counter", VariableType.TYPE_DI32),
+            new VariableDescriptor("Mode", VariableType.TYPE_DI32),
+            new VariableDescriptor("Temperature", VariableType.Float),
+        };
+
+        public VariableDescriptor Find(Guid uniqueId) => All.FirstOrDefault(variable => variable.UniqueId == uniqueId);
+
+        public IVariableDescriptor Select(IEnumerable<VariableType> types, IVariableDescriptor current)
+        {
+            return _choose(All.Where(variable => types.Contains(variable.TypeVariable)).ToList());
+        }
+
+        private static VariableDescriptor Choose(IList<VariableDescriptor> variables)
+        {
+            using (var form = new Form { Text = "Select variable", ClientSize = new System.Drawing.Size(260, 220), StartPosition = FormStartPosition.CenterParent })
+            {
+                var list = new ListBox { Dock = DockStyle.Fill, DataSource = variables };
+                var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+                form.Controls.Add(list);
+                form.Controls.Add(ok);
+                form.AcceptButton = ok;
+                return form.ShowDialog() == DialogResult.OK ? (VariableDescriptor)list.SelectedItem : null;
+            }
+        }
+    }
+}
