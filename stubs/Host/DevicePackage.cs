@@ -33,13 +33,9 @@ namespace Host
         private static ModuleType Create(string dev, string name, Type moduleFactory, string parametersFactory, IDeviceParameterFactory parameters,
             int inputs, string[] inputSettings, int outputs, string[] outputSettings)
         {
-            var description = new DeviceDescription
-            {
-                Name = name,
-                Dev = dev,
-                InputDescriptions = Enumerable.Range(0, inputs).Select(index => new InOutDescription { VariableIndex = index, Title = "I" + (index + 1) }).ToArray(),
-                OutputDescriptions = Enumerable.Range(0, outputs).Select(index => new InOutDescription { VariableIndex = index, Title = "Q" + (index + 1) }).ToArray()
-            };
+            var description = new DeviceDescription { Name = name, Dev = dev };
+            description.InputDescriptions.AddRange(Enumerable.Range(0, inputs).Select(index => new InOutDescription { VariableIndex = index, Title = "I" + (index + 1) }));
+            description.OutputDescriptions.AddRange(Enumerable.Range(0, outputs).Select(index => new InOutDescription { VariableIndex = index, Title = "Q" + (index + 1) }));
             var type = new ModuleType(description, moduleFactory, DeviceModulesPart.GetType(parametersFactory));
             type.InputParameters.AddRange(CreateParameters(parameters, inputs, inputSettings));
             type.OutputParameters.AddRange(CreateParameters(parameters, outputs, outputSettings));

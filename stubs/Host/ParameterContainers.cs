@@ -32,7 +32,7 @@ namespace Host
         {
             Name = "Relay",
             CodePage = 1251,
-            InputDescriptions = new[] { new InOutDescription { VariableIndex = 0, Title = "I1", ContainerName = "io", ParameterId = 101 } }
+            InputDescriptions = { new InOutDescription { VariableIndex = 0, Title = "I1", ContainerName = "io", ParameterId = 101 } }
         };
 
         /// <summary>The stored user values, one model per changed container.</summary>

@@ -4,6 +4,12 @@ namespace Nevron.UI.WinForm.Controls
     public enum ColorScheme
     {
         Aluminum,
+        Gray,
+        Lavander,
+        Windows2000,
+        WindowsXPSilver,
+        Fog,
+        VS2010 = 29,
         Office2010Silver,
         OpenXP
     }

@@ -3,6 +3,9 @@ namespace Nevron.UI.WinForm.Controls
 {
     public enum FillStyle
     {
+        Solid,
+        Flat,
+        Gradient,
         Color,
         VerticalGradient
     }

@@ -1,5 +1,5 @@
-// Stand-in for Nevron's combo box: a Windows Forms combo box with a palette and list settings, which does
-// not take an index past its items.
+// Stand-in for Nevron's combo box: a Windows Forms combo box with a palette; an index past its items
+// (a binding may set the index before the items) selects nothing.
 using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
@@ -15,17 +15,10 @@ namespace Nevron.UI.WinForm.Controls
 
         public NListProperties ListProperties { get; } = new NListProperties();
 
-        /// <summary>An index past the items is not taken (a bound index may come before the items).</summary>
-        public override int SelectedIndex
+        public new int SelectedIndex
         {
             get { return base.SelectedIndex; }
-            set
-            {
-                if (value < Items.Count)
-                {
-                    base.SelectedIndex = value;
-                }
-            }
+            set { base.SelectedIndex = value < Items.Count ? value : -1; }
         }
     }
 }

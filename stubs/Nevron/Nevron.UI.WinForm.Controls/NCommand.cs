@@ -1,10 +1,15 @@
-// Stand-in for Nevron's command (a menu or toolbar item).
-using System;
+// Stand-in for Nevron's command (a menu or toolbar item): its properties and its click; each toolbar or
+// menu that shows it gets an item of its own, which raises Click and follows Enabled.
+using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
 {
     public class NCommand
     {
+        private readonly List<ToolStripItem> _items = new List<ToolStripItem>();
+        private bool _enabled = true;
+
         public NCommand() : this(new NCommandProperties())
         {
         }
@@ -16,9 +21,29 @@ namespace Nevron.UI.WinForm.Controls
 
         public NCommandProperties Properties { get; }
 
-        public event EventHandler Click;
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                _enabled = value;
+                _items.ForEach(item => item.Enabled = value);
+            }
+        }
 
-        /// <summary>Runs the command as a click of its menu item does.</summary>
-        public void PerformClick() => Click?.Invoke(this, EventArgs.Empty);
+        public event CommandEventHandler Click;
+
+        internal ToolStripItem CreateItem()
+        {
+            var item = new ToolStripButton(Properties.Text, Properties.ImageInfo.Image, (sender, args) => Click?.Invoke(this, new CommandEventArgs(this)))
+            {
+                Enabled = _enabled,
+                DisplayStyle = ToolStripItemDisplayStyle.ImageAndText
+            };
+            _items.Add(item);
+            return item;
+        }
+
+        public void PerformClick() => Click?.Invoke(this, new CommandEventArgs(this));
     }
 }

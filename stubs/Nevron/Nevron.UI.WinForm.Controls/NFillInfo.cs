@@ -1,4 +1,4 @@
-// Stand-in for Nevron's fill of a control: its colour is the control's back colour.
+// Stand-in for Nevron's fill settings: a drawn fill colours the control's background.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -13,12 +13,14 @@ namespace Nevron.UI.WinForm.Controls
             _owner = owner;
         }
 
-        public FillStyle FillStyle { get; set; }
-
         public Color Color
         {
             get { return _owner.BackColor; }
             set { _owner.BackColor = value; }
         }
+
+        public FillStyle FillStyle { get; set; }
+
+        public bool Draw { get; set; } = true;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the image of a Nevron command.
+// Stand-in for Nevron's image settings of a command.
 using System.Drawing;
 
 namespace Nevron.UI.WinForm.Controls

@@ -8,5 +8,14 @@ namespace Nevron.UI.WinForm.Controls
         public object Tag { get; set; }
 
         public override string ToString() => Text;
+
+        public NListBoxItem()
+        {
+        }
+
+        public NListBoxItem(object text)
+        {
+            Text = text?.ToString();
+        }
     }
 }

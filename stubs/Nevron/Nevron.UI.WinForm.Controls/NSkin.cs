@@ -1,8 +1,8 @@
-// Stand-in for Nevron's skin: its palette.
+// Stand-in for a Nevron skin: its palette of colours.
 namespace Nevron.UI.WinForm.Controls
 {
-    public class NSkin
+    public sealed class NSkin
     {
-        public NPalette Palette { get; } = new NPalette(null);
+        public NSkinPalette Palette { get; } = new NSkinPalette();
     }
 }

@@ -1,7 +1,7 @@
-// Stand-in for Nevron's skin manager: the current skin is the system's colours.
+// Stand-in for Nevron's skin manager: the one skin in use, whose palette has the system colours.
 namespace Nevron.UI.WinForm.Controls
 {
-    public class NSkinManager
+    public sealed class NSkinManager
     {
         public static NSkinManager Instance { get; } = new NSkinManager();
 

@@ -1,4 +1,4 @@
-// Stand-in for Nevron's text box: a Windows Forms text box with a palette.
+// Stand-in for Nevron's text box: a Windows Forms text box with a palette and an input mode.
 using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
@@ -11,5 +11,7 @@ namespace Nevron.UI.WinForm.Controls
         }
 
         public NPalette Palette { get; }
+
+        public TextBoxInputMode InputMode { get; set; }
     }
 }

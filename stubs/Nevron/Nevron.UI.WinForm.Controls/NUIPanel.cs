@@ -1,4 +1,4 @@
-// Stand-in for Nevron's panel: a Windows Forms panel with a fill and a palette.
+// Stand-in for Nevron's panel: a Windows Forms panel with a palette, fill and border settings.
 using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
@@ -7,15 +7,16 @@ namespace Nevron.UI.WinForm.Controls
     {
         public NUIPanel()
         {
-            FillInfo = new NFillInfo(this);
-            HScroll = new NScrollBarInfo(HorizontalScroll);
             Palette = new NPalette(this);
+            FillInfo = new NFillInfo(this);
         }
+
+        public NPalette Palette { get; }
 
         public NFillInfo FillInfo { get; }
 
-        public new NScrollBarInfo HScroll { get; }
+        public NBorder Border { get; } = new NBorder();
 
-        public NPalette Palette { get; }
+        public new NScrollBarInfo HScroll => new NScrollBarInfo(HorizontalScroll);
     }
 }

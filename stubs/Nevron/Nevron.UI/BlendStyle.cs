@@ -4,6 +4,11 @@ namespace Nevron.UI
     public enum BlendStyle
     {
         ActiveForm,
+        Solid,
+        Soft,
+        Light,
+        VS2010_1,
+        Office12,
         Office2010_Scheme,
         Depth
     }

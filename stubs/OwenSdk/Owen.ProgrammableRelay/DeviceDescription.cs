@@ -1,16 +1,20 @@
-// Stand-in for the IDE SDK's description of a device or an extension module (from the device package).
+// Stand-in for the vendor library's description of a device: its name, whether its inputs filter, its inputs and outputs.
+using System.Collections.Generic;
+
 namespace Owen.ProgrammableRelay
 {
     public class DeviceDescription
     {
         public string Name { get; set; }
 
-        /// <summary>The hardware identifier.</summary>
+        public bool CanFilterInput { get; set; }
+
+        public List<InOutDescription> InputDescriptions { get; } = new List<InOutDescription>();
+
+        public List<InOutDescription> OutputDescriptions { get; } = new List<InOutDescription>();
+
+        /// <summary>An extension module's hardware identifier.</summary>
         public string Dev { get; set; }
-
-        public InOutDescription[] InputDescriptions { get; set; } = new InOutDescription[0];
-
-        public InOutDescription[] OutputDescriptions { get; set; } = new InOutDescription[0];
 
         public int CodePage { get; set; }
     }

@@ -64,13 +64,15 @@ namespace ElreVio.Tests.DeviceModules
         [Fact]
         public void MoveDownAndUp_SwapTheSlotsAndRetitleTheElements()
         {
+            var slot = Find<NComboBox>(Node("M16DAC"), "slotNumCombobox");
+
             Run(Node("M16DAC"), "Move down");
 
             Assert.Equal(new[] { "M24.D16 (slot 1)", "M220.D16 (slot 2)" }, Titles);
             var moved = Model(Node("M16DAC"));
             Assert.Equal(1u, moved.SlotNumber);
             Assert.Equal("I1 (slot 2)", _host.DeviceModules.GetElement<DiagramElement>(moved.InputIdentificators[0]).Title);
-            Assert.Equal(1, Find<NComboBox>(Node("M16DAC"), "slotNumCombobox").SelectedIndex);
+            Assert.Equal(1, slot.SelectedIndex);
 
             Run(Node("M16DAC"), "Move up");
             Run(Node("M16DAC"), "Move up");

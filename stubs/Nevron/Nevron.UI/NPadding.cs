@@ -1,5 +1,5 @@
 // Stand-in for Nevron's padding: the same space on every side.
-namespace Nevron.UI.WinForm.Controls
+namespace Nevron.UI
 {
     public struct NPadding
     {

@@ -1,0 +1,8 @@
+// Stand-in for Nevron's group box styles.
+namespace Nevron.UI.WinForm.Controls
+{
+    public enum GroupBoxStyle
+    {
+        Standard
+    }
+}
