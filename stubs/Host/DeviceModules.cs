@@ -28,7 +28,7 @@ namespace Host
 
         public NDrawingDocument Drawing { get; } = new NDrawingDocument();
 
-        public List<DiagramElement> Elements { get; } = new List<DiagramElement>();
+        public List<InputOutputElement> Elements { get; } = new List<InputOutputElement>();
 
         public DeviceModulesNode Node { get; }
 
@@ -45,8 +45,8 @@ namespace Host
             var module = (IDeviceModuleModelInfo)model;
             var description = Find(module.HardwareDev).Description;
             var slot = string.Format(Resources.TitleSlotTemplate, module.SlotNumber + 1);
-            module.InputIdentificators.AddRange(description.InputDescriptions.Select(input => AddElement(input, slot)));
-            module.OutputIdentificators.AddRange(description.OutputDescriptions.Select(output => AddElement(output, slot)));
+            module.InputIdentificators.AddRange(description.InputDescriptions.Select(input => AddElement(input, description, slot)));
+            module.OutputIdentificators.AddRange(description.OutputDescriptions.Select(output => AddElement(output, description, slot)));
             Drawing.SmartRefreshAllViews();
         }
 
@@ -73,9 +73,9 @@ namespace Host
             return new Disposable(() => Cursor.Current = cursor);
         }
 
-        private Guid AddElement(InOutDescription description, string slot)
+        private Guid AddElement(InOutDescription description, DeviceDescription module, string slot)
         {
-            var element = new DiagramElement(description.VariableIndex, description.Title + slot, Drawing);
+            var element = new InputOutputElement(description, module) { Title = description.Title + slot, Drawing = Drawing };
             Elements.Add(element);
             return element.UniqueId;
         }

@@ -1,69 +1,117 @@
-// The start's window, standing in for the IDE's: the project tree with the parts' nodes and their context
-// menus, the selected node's view (its TopControl above its Content), and the IDE's device connection,
-// parameter write and read, project save, build of the extension modules and the device's Modbus start register.
+// The start's window, standing in for the IDE's: the project tree with the parts' nodes, their context
+// commands and the input/output elements, the selected node's view (its TopControl above its Content, an
+// element's beside its property grid; a node left is checked and told, one shown is told), the IDE's device
+// connection, parameter write and read, the window of the project's variables, the elements' add, save and
+// open (the save also commits each node's user changes), the device's Modbus start register, and the
+// reopening of the project (the parts joined anew, the host's project data kept); for the interface modules
+// the IDE's further interface, interfaces file, variable manager and device template library; the build of
+// the interfaces' devices and the extension modules.
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
-using Nevron.UI.WinForm.Controls;
+using ElreVio.InterfaceRs485.Adapters;
 using Owen.ExternalInterfaces;
+using Owen.General.Interfaces;
 
 namespace Host
 {
     public sealed class MainForm : Form
     {
-        private readonly Project _project;
-        private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 220, HideSelection = false };
+        private Project _project;
+        private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 280, HideSelection = false };
         private readonly Panel _view = new Panel { Dock = DockStyle.Fill };
+        private INodeContainer _shown;
 
         public MainForm(Project project)
         {
             _project = project;
             Text = "ElreVio";
-            ClientSize = new Size(760, 420);
-            var device = project.Host.Device;
+            ClientSize = new Size(1180, 720);
+            var host = project.Host;
+            var device = host.Device;
             var online = new ToolStripButton("Device online") { CheckOnClick = true, Checked = device.IsOnline };
             online.CheckedChanged += (sender, args) => device.IsOnline = online.Checked;
-            var tools = new ToolStrip();
-            tools.Items.Add("Write to device", null, (sender, args) => Run(project.WriteToDevice));
+            var tools = new ToolStrip { LayoutStyle = ToolStripLayoutStyle.Flow };
+            tools.Items.Add("Write to device", null, (sender, args) => Run(_project.WriteToDevice));
             tools.Items.Add("Read from device", null, (sender, args) => Run(ReadFromDevice));
             tools.Items.Add(online);
-            tools.Items.Add("Save", null, (sender, args) => project.Save());
-            tools.Items.Add("Build", null, (sender, args) => project.Host.Messages.Show(string.Join(Environment.NewLine, project.Build()), MessageBoxButtons.OK, this));
-            var startRegister = new ToolStripTextBox { Text = project.Host.ParameterContainers.StartRegister.ToString(), ToolTipText = "Modbus start register (Enter)", Width = 60 };
+            tools.Items.Add("Modbus variables", null, (sender, args) => new ModbusVariablesForm(host.Logic, host.Messages).Show(this));
+            tools.Items.Add("Reopen project", null, (sender, args) => Reopen());
+            tools.Items.Add("Add interface", null, (sender, args) => Run(() =>
+            {
+                _project.AddInterface();
+                RefillTree();
+            }));
+            tools.Items.Add("Save interfaces", null, (sender, args) => Run(() => WithFile(new SaveFileDialog(), _project.Save)));
+            tools.Items.Add("Open interfaces", null, (sender, args) => Run(() => WithFile(new OpenFileDialog(), path =>
+            {
+                _project.Open(path);
+                RefillTree();
+            })));
+            tools.Items.Add("Build", null, (sender, args) => _project.Host.Messages.Show(_project.Build(), MessageBoxButtons.OK, this));
+            tools.Items.Add("Variables", null, (sender, args) => new VariablesForm(_project.Host.Variables).ShowDialog(this));
+            tools.Items.Add("Device templates", null, (sender, args) => Run(() => WithFile(new OpenFileDialog { Filter = "(*.dvtpe)|*.dvtpe" }, ShowTemplate)));
+            var add = new ToolStripDropDownButton("Add element");
+            foreach (var point in project.Points)
+            {
+                add.DropDownItems.Add(new InputOutputElement(point, device.Description).Text, null, (sender, args) => AddNode(_project.AddElement(point)));
+            }
+            tools.Items.Add(add);
+            tools.Items.Add("Save", null, (sender, args) => Save());
+            tools.Items.Add("Open", null, (sender, args) => Open());
+            var startRegister = new ToolStripTextBox { Text = host.ParameterContainers.StartRegister.ToString(), ToolTipText = "Modbus start register (Enter)", Width = 60 };
             startRegister.KeyDown += (sender, args) =>
             {
                 if (args.KeyCode == Keys.Enter && int.TryParse(startRegister.Text, out var register))
                 {
-                    project.Host.ParameterContainers.ChangeStartRegister(register);
+                    host.ParameterContainers.ChangeStartRegister(register);
                 }
             };
             tools.Items.Add(new ToolStripLabel("Modbus start"));
             tools.Items.Add(startRegister);
             var notification = new ToolStripStatusLabel();
-            project.Host.Notifications.Shown += text => notification.Text = text;
+            host.Notifications.Shown += text => notification.Text = text;
             Controls.Add(_view);
             Controls.Add(_tree);
             Controls.Add(tools);
             Controls.Add(new StatusStrip { Items = { notification } });
 
-            foreach (var node in project.Modules.Select(module => Root(module.Container.GetTreeNode())).Distinct())
+            FillTree();
+            _tree.AfterSelect += (sender, args) =>
             {
-                _tree.Nodes.Add(node);
-            }
-            _tree.AfterSelect += (sender, args) => ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
+                if (args.Node.Tag is InputOutputElement element)
+                {
+                    ShowElement(element);
+                }
+                else
+                {
+                    ShowContainer(((TreeNodeEx)args.Node).ParamsContainer);
+                }
+            };
             _tree.NodeMouseClick += (sender, args) =>
             {
-                if (args.Button == MouseButtons.Right)
+                if (args.Button == MouseButtons.Right && args.Node is TreeNodeEx node && node.ContextCommands.Count > 0)
                 {
-                    _tree.SelectedNode = args.Node;
-                    ShowContextMenu((TreeNodeEx)args.Node, args.Location);
+                    var menu = new ContextMenuStrip();
+                    foreach (var command in node.ContextCommands)
+                    {
+                        if (command.Properties.BeginGroup && menu.Items.Count > 0)
+                        {
+                            menu.Items.Add(new ToolStripSeparator());
+                        }
+                        menu.Items.Add(command.Properties.Text, command.Properties.ImageInfo.Image, (s, a) => RunCommand(command.PerformClick, node));
+                    }
+                    menu.Show(_tree, args.Location);
                 }
             };
         }
 
         public void ShowContainer(INodeContainer container)
         {
+            Leave();
             _view.Controls.Clear();
             var top = container.TopControl;
             if (top != null)
@@ -78,26 +126,141 @@ namespace Host
                 _view.Controls.Add(content);
                 content.BringToFront();
             }
+            _shown = container;
+            (container as IActivatedView)?.OnActivatedView();
         }
 
-        private void ShowContextMenu(TreeNodeEx node, Point location)
+        /// <summary>Runs a node's context command; its refusal is shown, a node it removed is left.</summary>
+        public void RunCommand(Action command, TreeNode node)
         {
-            var menu = new ContextMenuStrip();
-            foreach (var command in node.ContextCommands)
+            try
             {
-                if (command.Properties.BeginGroup && menu.Items.Count > 0)
-                {
-                    menu.Items.Add(new ToolStripSeparator());
-                }
-                menu.Items.Add(command.Properties.Text, command.Properties.ImageInfo.Image, (sender, args) => command.PerformClick());
+                command();
             }
-            if (menu.Items.Count > 0)
+            catch (InvalidOperationException e)
             {
-                menu.Show(_tree, location);
+                _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
             }
+            node.Expand();
+            if (_shown != null && _shown.GetTreeNode()?.TreeView == null)
+            {
+                _shown = null;
+                _tree.SelectedNode = node.TreeView == null ? null : node;
+                _view.Controls.Clear();
+            }
+        }
+
+        /// <summary>The node shown is checked (a failure is shown in the status bar) and told that it is left.</summary>
+        private void Leave()
+        {
+            if (_shown == null || _shown.GetTreeNode()?.TreeView == null)
+            {
+                return;
+            }
+            var result = _shown.ValidateData();
+            if (result != ValidationResult.Success)
+            {
+                _project.Host.Notifications.Show(_shown.GetTreeNode().Text, result.Message);
+            }
+            (_shown as IActivatedView)?.OnDeactivatedView();
+        }
+
+        private void FillTree()
+        {
+            // An extension module's node sits under the device's modules node, which goes in once.
+            foreach (var node in _project.Modules.Select(module => Root(module.Container.GetTreeNode())).Distinct())
+            {
+                _tree.Nodes.Add(node);
+            }
+            _project.Elements.ForEach(AddNode);
         }
 
         private static TreeNode Root(TreeNode node) => node.Parent == null ? node : Root(node.Parent);
+
+        private void RefillTree()
+        {
+            _shown = null;
+            _view.Controls.Clear();
+            _tree.Nodes.Clear();
+            FillTree();
+        }
+
+        private void Reopen()
+        {
+            Leave();
+            _shown = null;
+            _view.Controls.Clear();
+            _tree.Nodes.Clear();
+            foreach (var container in _project.Modules.Select(m => m.Container).OfType<IDisposable>())
+            {
+                container.Dispose();
+            }
+            _project = new Project(_project.Host, Modules.All);
+            FillTree();
+        }
+
+        public void ShowElement(InputOutputElement element)
+        {
+            _view.Controls.Clear();
+            if (element.Container != null)
+            {
+                ShowContainer(element.Container);
+            }
+            var grid = new ElementPropertyGrid(element, _project.Host.Messages) { Dock = element.Container == null ? DockStyle.Fill : DockStyle.Right, Width = 300 };
+            _view.Controls.Add(grid);
+            grid.SendToBack();
+        }
+
+        private void AddNode(InputOutputElement element)
+        {
+            var node = (TreeNode)element.Container?.GetTreeNode() ?? new TreeNode();
+            node.Text = element.Text;
+            node.Tag = element;
+            element.Changed += () => node.Text = element.Text;
+            _tree.Nodes.Add(node);
+        }
+
+        /// <summary>The IDE's project save: the nodes commit their user changes, then the elements go to the project file.</summary>
+        private void Save()
+        {
+            _project.Save();
+            using (var dialog = new SaveFileDialog { Filter = "Project (*.json)|*.json" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    File.WriteAllText(dialog.FileName, _project.SaveElements());
+                }
+            }
+        }
+
+        private void Open()
+        {
+            using (var dialog = new OpenFileDialog { Filter = "Project (*.json)|*.json" })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                var old = _tree.Nodes.Cast<TreeNode>().Where(node => node.Tag is InputOutputElement).ToList();
+                try
+                {
+                    _project.LoadElements(File.ReadAllText(dialog.FileName));
+                }
+                catch (Exception e)
+                {
+                    _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
+                    return;
+                }
+                _tree.SelectedNode = null;
+                foreach (var node in old)
+                {
+                    ((InputOutputElement)node.Tag).Container?.Content.Dispose();
+                    node.Remove();
+                }
+                _view.Controls.Clear();
+                _project.Elements.ForEach(AddNode);
+            }
+        }
 
         private void ReadFromDevice()
         {
@@ -114,9 +277,32 @@ namespace Host
             {
                 action();
             }
-            catch (DeviceOfflineException e)
+            catch (Exception e) when (e is DeviceOfflineException || e is InvalidOperationException || e is IOException || e is SerializationException)
             {
                 _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
+            }
+        }
+
+        private void WithFile(FileDialog dialog, Action<string> action)
+        {
+            using (dialog)
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    action(dialog.FileName);
+                }
+            }
+        }
+
+        /// <summary>Shows the descriptive data of a device template file.</summary>
+        private async void ShowTemplate(string path)
+        {
+            using (var file = File.OpenRead(path))
+            using (var form = new Form { Text = Path.GetFileName(path), ClientSize = new Size(480, 200) })
+            {
+                form.Controls.Add((await new DeviceMetaDataReader().ReadFromZipStreamAsync(file)).CreateMetaDataView());
+                form.Controls.Add(new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK });
+                form.ShowDialog(this);
             }
         }
     }

@@ -2,7 +2,9 @@
 // assembly exports it, else by type; then Initialize, CreateModel and CreateNodeContainer, and the node
 // containers of the model's children under its node. A part that brings only a node container factory
 // gets a host model (FactoryModel) around it; an extension module is made by the factory that the device
-// package names for its hardware identifier and goes under the device's modules node, in the next slot.
+// package names for its hardware identifier and goes under the device's modules node, in the next slot. An
+// interface module is made by its factory for the device's first interface, which makes the default
+// interface of a new project.
 using System;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.ReflectionModel;
@@ -26,7 +28,7 @@ namespace Host
             HardwareDev = hardwareDev;
         }
 
-        /// <summary>The module type, or the node container factory type.</summary>
+        /// <summary>The module type, or the node container factory or interface module factory type.</summary>
         public Type Type { get; }
 
         public string HardwareDev { get; }
@@ -41,6 +43,18 @@ namespace Host
             {
                 var factoryModel = new FactoryModel((INodeContainerFactory)Activator.CreateInstance(Type, true));
                 return new JoinedModule(null, factoryModel, factoryModel.CreateNodeContainer(host));
+            }
+            if (typeof(IInterfaceModuleFactory).IsAssignableFrom(Type))
+            {
+                var factory = (IInterfaceModuleFactory)Activator.CreateInstance(Type, true);
+                var interfaceModule = factory.CreateInterfaceModule(host.Device.Description.Rs485Interfaces[0], host);
+                interfaceModule.Initialize(host);
+                if (host.Rs485.Models.Count == 0)
+                {
+                    interfaceModule.CreateDefaultInterface();
+                }
+                var interfaceModel = host.Rs485.Models[0];
+                return new JoinedModule(interfaceModule, interfaceModel, interfaceModule.CreateNodeContainer(interfaceModel));
             }
             var module = (IModule)Create(host);
             module.Initialize(host);
@@ -60,9 +74,13 @@ namespace Host
             var factory = (IDeviceModuleFactory)Activator.CreateInstance(host.DeviceModules.Find(HardwareDev).ModuleFactory, true);
             var module = factory.CreateDeviceModule(HardwareDev, host);
             module.Initialize(host);
-            var model = ((IModelFactory)module).CreateModel(new DeviceInfo { SlotNumber = host.DeviceModules.Models.Count });
+            var node = host.DeviceModules.Node.GetTreeNode();
+            var joined = node.Nodes.OfType<TreeNodeEx>().Select(child => child.ParamsContainer.GetModelInfo()).ToList();
+            // A module that the project keeps (a reopened project) keeps its model.
+            var model = host.DeviceModules.Models.FirstOrDefault(kept => ((IDeviceModuleModelInfo)kept).HardwareDev == HardwareDev && !joined.Contains(kept))
+                ?? ((IModelFactory)module).CreateModel(new DeviceInfo { SlotNumber = host.DeviceModules.Models.Count });
             var container = module.CreateNodeContainer(model);
-            host.DeviceModules.Node.GetTreeNode().Nodes.Add(container.GetTreeNode());
+            node.Nodes.Add(container.GetTreeNode());
             return new JoinedModule(module, model, container);
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device, Events, ProjectVariables, DeviceModules, ParameterContainers). To answer a new
-// host interface, add it here and delegate to a service.
+// Notifications, Device, Events, LogicContext, Containers, ProjectVariables, Rs485Interfaces, DeviceModules,
+// ParameterContainers). To answer a new host interface, add it here and delegate to a service.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -19,11 +19,14 @@ using Owen.DeviceContainersVer2.Entities;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.ContainersVer2.InputOutputDescriptions;
+using Owen.ProgrammableRelay.Types;
 
 namespace Host
 {
-    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, IEventAggregator, IDeviceModuleHost, ISelectVariableDescriptor,
-        IVariableSource, IParametersContainerModuleHost
+    public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, ICommandProcessor, IEventAggregator, IDeviceDescriptor,
+        IInputOutputParameterHost, IModelDeserializable<IContainerInputOutputParameterDescription>,
+        IModuleInterfaceHost, IDeviceModuleHost, ISelectVariableDescriptor, IVariableSource, IParametersContainerModuleHost
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
             : this(messages, notifications, device, new ProjectVariables())
@@ -36,8 +39,12 @@ namespace Host
             Notifications = notifications;
             Device = device;
             Variables = variables;
+            Logic = new LogicContext(Events);
+            Rs485 = new Rs485Interfaces(variables, device.Description);
             DeviceModules = new DeviceModules(device);
             ParameterContainers = new ParameterContainers(device, Events);
+            // The SDK's message box shows its messages in the IDE's message window.
+            MessageBoxEx.Presenter = (text, caption, buttons, owner) => messages.Show(text, buttons, owner);
         }
 
         public Messages Messages { get; }
@@ -48,11 +55,7 @@ namespace Host
 
         public Events Events { get; } = new Events();
 
-        public ProjectVariables Variables { get; }
-
-        public DeviceModules DeviceModules { get; }
-
-        public ParameterContainers ParameterContainers { get; }
+        public LogicContext Logic { get; }
 
         public DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image, IWin32Window owner = null, IHyperLinkProcessor hyperLinkProcessor = null)
             => Messages.Show(text, buttons, owner);
@@ -64,9 +67,61 @@ namespace Host
         public Task SetNewPasswordForDevice(string newPassword, string oldPassword, CancellationToken token)
             => Device.Password.Set(newPassword, oldPassword, token);
 
-        public void Publish(Event @event) => Events.Publish(@event);
+        public CommandResult Handle(Command command) => Logic.Handle(command);
 
+        /// <summary>A module's event goes to the project's logic context.</summary>
+        public void Publish(Event @event) => Logic.Receive(@event);
+
+        /// <summary>A module's handler gets the events that the host's services publish.</summary>
         public IDisposable RegisterHandler(object handler) => Events.RegisterHandler(handler);
+
+        public Containers Containers { get; } = new Containers();
+
+        public DeviceDescription GetDeviceDescription() => Device.Description;
+
+        public IEnumerable<IContainerInputOutputParameterDescription> GetInOutContainerParameterDescriptions(InputOutputDescription description)
+            => Containers.GetParameterDescriptions(description);
+
+        public IContainerInputOutputParameterDescription Deserialize(string data) => Containers.Deserialize(data);
+
+        /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
+        internal CompositionBatch Exports()
+        {
+            var batch = new CompositionBatch();
+            foreach (var type in GetType().GetInterfaces())
+            {
+                var metadata = new Dictionary<string, object>
+                {
+                    { CompositionConstants.ExportTypeIdentityMetadataName, AttributedModelServices.GetTypeIdentity(type) }
+                };
+                batch.AddExport(new Export(AttributedModelServices.GetContractName(type), metadata, () => this));
+            }
+            return batch;
+        }
+
+        public ProjectVariables Variables { get; }
+
+        public Rs485Interfaces Rs485 { get; }
+
+        public IVariableCollectionController GetVariableCollectionController() => Rs485;
+
+        public uint GetFreeSlotNumber() => Rs485.GetFreeSlotNumber();
+
+        public object GetInterfaceDefaultSettings() => Rs485.DefaultSettings;
+
+        public void SetInterfaceDefaultSettings(object defaultSettings) => Rs485.DefaultSettings = defaultSettings;
+
+        public IVariableFunctionManager GetVariableFunctionManager() => Rs485;
+
+        public bool GetFreeModbusAddress(IRs485DeviceInfo deviceInfo, VariableType variableType, IEnumerable<StorageDescription> storages, out uint register, out uint bit)
+            => Rs485.GetFreeModbusAddress(deviceInfo, variableType, storages, out register, out bit);
+
+        public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor current)
+            => Variables.Select(variableTypes, current);
+
+        public DeviceModules DeviceModules { get; }
+
+        public ParameterContainers ParameterContainers { get; }
 
         public DeviceDescription[] GetModuleDescriptions() => DeviceModules.Types.Select(type => type.Description).ToArray();
 
@@ -82,15 +137,11 @@ namespace Host
 
         public IDisposable CreateWaitCursor() => DeviceModules.CreateWaitCursor();
 
-        public IVariableDescriptor SelectVariableDescriptor(IEnumerable<VariableType> variableTypes, IVariableDescriptor initialValue)
-            => Variables.Select(variableTypes, initialValue);
-
         public IVariableDescriptor GetVariableDescriptor(Guid uniqueId) => Variables.Find(uniqueId);
 
         public IEnumerable<IVariableDescriptor> GetVariableDescriptors() => Variables.All;
 
-        public DeviceDescription GetDeviceDescription() => ParameterContainers.Description;
-
+        /// <summary>The device instance as its parameter containers describe it (where its inputs' parameters lie).</summary>
         public DeviceDescription GetDeviceDescription(Guid deviceInstanceUId) => ParameterContainers.Description;
 
         public string GetLinkFileName() => ParameterContainers.GetLinkFileName();
@@ -107,20 +158,5 @@ namespace Host
         public void SaveContainerStoreModels(IEnumerable<IModelInfo> storeModels, Guid deviceInstanceUId) => ParameterContainers.Save(storeModels);
 
         public void OnParameterChanged(string containerName, Parameter parameter) => ParameterContainers.IsModified = true;
-
-        /// <summary>This host under each of its interfaces, for the modules' MEF imports.</summary>
-        internal CompositionBatch Exports()
-        {
-            var batch = new CompositionBatch();
-            foreach (var type in GetType().GetInterfaces())
-            {
-                var metadata = new Dictionary<string, object>
-                {
-                    { CompositionConstants.ExportTypeIdentityMetadataName, AttributedModelServices.GetTypeIdentity(type) }
-                };
-                batch.AddExport(new Export(AttributedModelServices.GetContractName(type), metadata, () => this));
-            }
-            return batch;
-        }
     }
 }

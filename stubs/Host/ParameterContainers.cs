@@ -24,16 +24,18 @@ namespace Host
         {
             _device = device;
             _events = events;
+            Description = new DeviceDescription
+            {
+                Name = device.Description.Name,
+                CodePage = device.Description.CodePage,
+                InputDescriptions = { new InOutDescription { VariableIndex = 0, Title = "I1", ContainerName = "io", ParameterId = 101 } }
+            };
         }
 
         public string Folder { get; set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Device");
 
-        public DeviceDescription Description { get; } = new DeviceDescription
-        {
-            Name = "Relay",
-            CodePage = 1251,
-            InputDescriptions = { new InOutDescription { VariableIndex = 0, Title = "I1", ContainerName = "io", ParameterId = 101 } }
-        };
+        /// <summary>The device as its containers describe it: where its inputs' and outputs' parameters lie.</summary>
+        public DeviceDescription Description { get; }
 
         /// <summary>The stored user values, one model per changed container.</summary>
         public List<IModelInfo> StoreModels { get; } = new List<IModelInfo>();

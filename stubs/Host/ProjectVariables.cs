@@ -1,4 +1,5 @@
-// Stand-in for the IDE's project variables and its dialog that picks one of given types (Cancel: none).
+// Stand-in for the IDE's project variables: a few program variables of its own and the variables of the
+// RS-485 devices, and the IDE's dialog that picks one of given types (Cancel: none).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,22 +20,33 @@ namespace Host
         public ProjectVariables(Func<IList<VariableDescriptor>, VariableDescriptor> choose)
         {
             _choose = choose;
+            All = new List<VariableDescriptor>
+            {
+                new VariableDescriptor("Status", VariableType.UINT32),
+                new VariableDescriptor("EnablePolling", VariableType.UINT32),
+                new VariableDescriptor("StartRead", VariableType.TYPE_BOOL),
+                new VariableDescriptor("StartWrite", VariableType.TYPE_BOOL),
+                new VariableDescriptor("ExchangeStatus", VariableType.TYPE_DI32),
+                new VariableDescriptor("ModuleState1", VariableType.TYPE_BOOL),
+                new VariableDescriptor("ModuleState2", VariableType.TYPE_BOOL),
+                new VariableDescriptor("Counter", VariableType.TYPE_DI32),
+                new VariableDescriptor("Mode", VariableType.TYPE_DI32),
+                new VariableDescriptor("Temperature", VariableType.Float),
+            };
         }
 
-        public List<VariableDescriptor> All { get; } = new List<VariableDescriptor>
-        {
-            new VariableDescriptor("ModuleState1", VariableType.TYPE_BOOL),
-            new VariableDescriptor("ModuleState2", VariableType.TYPE_BOOL),
-            new VariableDescriptor("Counter", VariableType.TYPE_DI32),
-            new VariableDescriptor("Mode", VariableType.TYPE_DI32),
-            new VariableDescriptor("Temperature", VariableType.Float),
-        };
+        public List<VariableDescriptor> All { get; private set; }
 
         public VariableDescriptor Find(Guid uniqueId) => All.FirstOrDefault(variable => variable.UniqueId == uniqueId);
 
         public IVariableDescriptor Select(IEnumerable<VariableType> types, IVariableDescriptor current)
         {
             return _choose(All.Where(variable => types.Contains(variable.TypeVariable)).ToList());
+        }
+
+        internal void Replace(List<VariableDescriptor> variables)
+        {
+            All = variables;
         }
 
         private static VariableDescriptor Choose(IList<VariableDescriptor> variables)

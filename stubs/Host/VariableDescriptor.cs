@@ -1,30 +1,45 @@
-// Stand-in for the IDE's descriptor of a project variable: its name, type and the references of the
-// modules that use it; it stands for its variable in the built program.
+// Stand-in for the IDE's descriptor of a project variable: a program variable of its own, or the
+// variable of an RS-485 device (name and type read from it); it keeps the references to it and stands
+// for its variable in the built program.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Owen.ExternalInterfaces.Interfaces;
 using Owen.General.Interfaces;
 using Owen.ProgrammableRelay;
 
 namespace Host
 {
-    public sealed class VariableDescriptor : IVariableDescriptor, IRealVariable
+    [Serializable]
+    public sealed class VariableDescriptor : IVariableDescriptor, IVariableStorage, IRealVariable
     {
+        private readonly string _name;
+        private readonly VariableType _type;
         private readonly List<BaseReferenceToVariableDescriptor> _references = new List<BaseReferenceToVariableDescriptor>();
 
         public VariableDescriptor(string name, VariableType type)
         {
-            NameVariable = name;
-            TypeVariable = type;
+            _name = name;
+            _type = type;
+            UniqueId = Guid.NewGuid();
         }
 
-        public string NameVariable { get; }
+        public VariableDescriptor(IRs485VariableInfo variable)
+        {
+            Variable = variable;
+            UniqueId = variable.VariableId;
+        }
 
-        public VariableType TypeVariable { get; }
+        /// <summary>The device variable described, null for a program variable.</summary>
+        public IRs485VariableInfo Variable { get; }
+
+        public string NameVariable => Variable?.Name ?? _name;
+
+        public Guid UniqueId { get; }
+
+        public VariableType TypeVariable => Variable?.Type ?? _type;
 
         public bool IsEmpty => false;
-
-        public Guid UniqueId { get; } = Guid.NewGuid();
 
         public Guid OwnerUniqueId => Guid.Empty;
 
@@ -32,7 +47,14 @@ namespace Host
 
         public IRealVariable GetVariable(ProgramCode program) => this;
 
-        public void AddVariableReference(BaseReferenceToVariableDescriptor referenceToVariableDescriptor) => _references.Add(referenceToVariableDescriptor);
+        /// <summary>An equal reference is kept once (a loaded device adds its references again).</summary>
+        public void AddVariableReference(BaseReferenceToVariableDescriptor referenceToVariableDescriptor)
+        {
+            if (!_references.Contains(referenceToVariableDescriptor))
+            {
+                _references.Add(referenceToVariableDescriptor);
+            }
+        }
 
         public int RemoveExternalReference(object target) => _references.RemoveAll(reference => reference.EqualsTarget(target));
 

@@ -21,6 +21,11 @@ namespace Nevron.UI.WinForm.Controls
 
         public FillStyle FillStyle { get; set; }
 
+        public Color Gradient2
+        {
+            set { _owner.BackColor = value; }
+        }
+
         public bool Draw { get; set; } = true;
     }
 }

@@ -50,29 +50,6 @@ namespace Nevron.UI.WinForm.Controls
                 ForeColor, TextFormatFlags.WordBreak);
         }
 
-        public class NFillInfo
-        {
-            private readonly Control _owner;
-
-            public NFillInfo(Control owner)
-            {
-                _owner = owner;
-            }
-
-            public FillStyle FillStyle { get; set; }
-
-            public Color Gradient2
-            {
-                set { _owner.BackColor = value; }
-            }
-
-            public Color Color
-            {
-                get { return _owner.BackColor; }
-                set { _owner.BackColor = value; }
-            }
-        }
-
         public class NRichTextItem
         {
             private readonly Label _owner;

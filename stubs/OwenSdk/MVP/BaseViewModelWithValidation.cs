@@ -15,6 +15,7 @@ namespace MVP
 
         public string this[string columnName] => _errors.TryGetValue(columnName, out var error) ? error : null;
 
+        [Browsable(false)]
         public string Error => string.Join(Environment.NewLine, _errors.Values.ToArray());
 
         protected void AddValidator(string propertyName, Func<object, ValidationResult> validator)
@@ -30,7 +31,7 @@ namespace MVP
                 return true;
             }
             var result = validator(value);
-            if (result.IsSuccessful)
+            if (result.IsValid)
             {
                 RemoveError(propertyName);
             }
@@ -38,7 +39,7 @@ namespace MVP
             {
                 SetError(propertyName, result.Message);
             }
-            return result.IsSuccessful;
+            return result.IsValid;
         }
 
         protected void SetError(string propertyName, string error)

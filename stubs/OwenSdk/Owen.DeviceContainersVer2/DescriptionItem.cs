@@ -24,13 +24,12 @@ namespace Owen.DeviceContainersVer2
 
         public IList<DescriptionItem> Children { get; }
 
-        internal IEnumerable<KeyValuePair<string, string>> Properties => _properties;
+        public IEnumerable<KeyValuePair<string, string>> Properties => _properties;
 
-        /// <summary>The property's value (the name in any case), or null when the item has none.</summary>
         public string GetPropertyValue(string name)
         {
-            var index = IndexOf(name);
-            return index < 0 ? null : _properties[index].Value;
+            return _properties.Where(p => string.Equals(p.Key, name, StringComparison.OrdinalIgnoreCase))
+                .Select(p => p.Value).FirstOrDefault();
         }
 
         public DescriptionItem SetPropertyValue(string name, string value)

@@ -4,7 +4,7 @@
 // MAX, STRING, READONLY), AUTOPARAM (START, EXP_OFFSET) and NODE_KAT catalogs of NODE items (VALUE,
 // PROPERTY, DESCRIPTOR) and nested catalogs. A .link file holds CONTAINERS (alias=container name) and
 // LINKS: LINK items with SOURCE and DESTINATION ("alias:node index or node value"), KIND, and modifiers
-// (any other property) that the destination's descriptor takes.
+// (any other property) that the destination's descriptor takes. FindPropertyNode finds a matching PROPERTY item.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -154,6 +154,17 @@ namespace Owen.DeviceContainersVer2
         {
             var colon = linkEnd.IndexOf(':');
             return (linkEnd.Substring(0, colon).Trim(), linkEnd.Substring(colon + 1).Trim());
+        }
+
+        public static DescriptionItem FindPropertyNode(this IList<DescriptionItem> items, bool read, bool write,
+            bool operative, bool komplexTypes, string type, int size)
+        {
+            string YesNo(bool value) => value ? "YES" : "NO";
+            return items.GetNodes("PROPERTY").FirstOrDefault(p =>
+                p.GetPropertyValue("READ") == YesNo(read) && p.GetPropertyValue("WRITE") == YesNo(write)
+                && p.GetPropertyValue("OPERATIVE") == YesNo(operative)
+                && p.GetPropertyValue("KOMPLEX_TYPES") == YesNo(komplexTypes)
+                && p.GetPropertyValue("TYPE") == type && p.GetPropertyValue("SIZE") == size.ToString());
         }
     }
 }

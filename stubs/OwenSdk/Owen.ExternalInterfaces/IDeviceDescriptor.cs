@@ -1,4 +1,4 @@
-// Stand-in for the IDE SDK's host interface that describes the current device; stubs/Host implements it.
+// Stand-in for the IDE SDK's giver of the project's device description (the host, or an element).
 using Owen.ProgrammableRelay;
 
 namespace Owen.ExternalInterfaces

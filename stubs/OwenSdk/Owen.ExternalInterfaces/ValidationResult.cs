@@ -1,22 +1,26 @@
-// Stand-in for the IDE SDK's result of a node container's data check.
+// Stand-in for the IDE SDK's result of a node container's data check: Success, or the message of what is wrong.
 namespace Owen.ExternalInterfaces
 {
-    public sealed class ValidationResult
+    public class ValidationResult
     {
         public static readonly ValidationResult Success = new ValidationResult();
 
-        public ValidationResult() : this(true, null)
+        public ValidationResult(string message = null)
+            : this(message == null, message)
         {
         }
 
-        public ValidationResult(bool isSuccessful, string message)
+        public ValidationResult(bool isValid, string message)
         {
-            IsSuccessful = isSuccessful;
+            IsValid = isValid;
             Message = message;
         }
 
-        public bool IsSuccessful { get; }
+        public bool IsValid { get; }
 
         public string Message { get; }
+
+        /// <summary>The valid flag under the name 002's grid reads.</summary>
+        public bool IsSuccessful => IsValid;
     }
 }

@@ -47,13 +47,14 @@ namespace Owen.General
             }
         }
 
-        /// <summary>Creates the event only when a handler of its type is registered.</summary>
+        /// <summary>Creates the event and raises it only when a handler for it is registered.</summary>
         public static void RaiseWithDeferredCreation<T>(Func<T> createEvent) where T : DomainEvent
         {
-            if ((Handlers.Value ?? new Delegate[0]).OfType<Action<T>>().Any())
+            if ((Handlers.Value ?? new Delegate[0]).Any(handler => handler is Action<T>))
             {
                 Raise(createEvent());
             }
         }
     }
 }
+

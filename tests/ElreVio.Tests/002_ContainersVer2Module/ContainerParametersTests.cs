@@ -140,8 +140,8 @@ namespace ElreVio.Tests.ContainersVer2Module
         {
             _choose = candidates =>
             {
-                Assert.Equal(new[] { "Counter", "Mode" }, candidates.Select(variable => variable.NameVariable));
-                return candidates[0];
+                Assert.Equal(new[] { "ExchangeStatus", "Counter", "Mode" }, candidates.Select(variable => variable.NameVariable));
+                return candidates[1];
             };
             var grid = Grid("Network");
             var row = Row(grid, "Slave address");
@@ -149,7 +149,7 @@ namespace ElreVio.Tests.ContainersVer2Module
             // the grid instead, so the grid's commit of the editor's value is done here.
             var editor = new LabelButtonEditingControl();
             ((VariableDescriptorColumn)grid.Columns["BindingVariable"]).InitializeEditingControl(editor, row);
-            Assert.Equal("(no variable)", editor.Controls.OfType<Label>().Single().Text);
+            Assert.Equal("(not set)", editor.Controls.OfType<Label>().Single().Text);
             editor.Controls.OfType<Button>().Single().PerformClick();
             row.BindingVariable = (IVariableDescriptor)editor.EditingControlFormattedValue;
 
@@ -205,7 +205,7 @@ namespace ElreVio.Tests.ContainersVer2Module
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             }
             var io = Path.Combine(folder, "io.desc");
-            File.WriteAllText(io, File.ReadAllText(io).Replace("[NODE]\nVALUE=FILTER\nPROPERTY=U16\nDESCRIPTOR=D_FILTER\n[/NODE]\n", string.Empty));
+            File.WriteAllText(io, File.ReadAllText(io).Replace("<NODE>\nVALUE=FILTER\nPROPERTY=U16\nDESCRIPTOR=D_FILTER\n</NODE>\n", string.Empty));
             _host.ParameterContainers.Folder = folder;
 
             var error = Assert.Throws<InvalidOperationException>(() => new Project(_host, Modules.All));

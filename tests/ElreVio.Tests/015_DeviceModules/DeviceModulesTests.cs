@@ -46,6 +46,13 @@ namespace ElreVio.Tests.DeviceModules
 
         private static void Run(TreeNodeEx node, string command) => node.ContextCommands.Single(item => item.Properties.Text == command).PerformClick();
 
+        // The build's last four lines, the extension modules' (the RS-485 devices' come first).
+        private string[] BuildModules()
+        {
+            var lines = _project.Build().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            return lines.Skip(lines.Length - 4).ToArray();
+        }
+
         private string[] Titles => ModuleNodes.OfType<TreeNodeEx>().Select(node => node.Text).ToArray();
 
         [Fact]
@@ -71,7 +78,7 @@ namespace ElreVio.Tests.DeviceModules
             Assert.Equal(new[] { "M24.D16 (slot 1)", "M220.D16 (slot 2)" }, Titles);
             var moved = Model(Node("M16DAC"));
             Assert.Equal(1u, moved.SlotNumber);
-            Assert.Equal("I1 (slot 2)", _host.DeviceModules.GetElement<DiagramElement>(moved.InputIdentificators[0]).Title);
+            Assert.Equal("I1 (slot 2)", _host.DeviceModules.GetElement<InputOutputElement>(moved.InputIdentificators[0]).Title);
             Assert.Equal(1, slot.SelectedIndex);
 
             Run(Node("M16DAC"), "Move up");
@@ -132,7 +139,7 @@ namespace ElreVio.Tests.DeviceModules
             Assert.Same(variable, Model(tab).StatusVariableDescriptor);
             Assert.Contains(binding.BindingMemberInfo.BindingField, changed);
             Assert.Equal("M220.D16: status variable", variable.GetReferences().Single().GetPath());
-            Assert.StartsWith("M220.D16 (slot 1): status ModuleState1, block 00 00 00 00 00 00 00 00", _project.Build()[0]);
+            Assert.StartsWith("M220.D16 (slot 1): status ModuleState1, block 00 00 00 00 00 00 00 00", BuildModules()[0]);
         }
 
         [Fact]
@@ -145,7 +152,7 @@ namespace ElreVio.Tests.DeviceModules
                 // Arm: each value aligned to its size; the fields in their declared order.
                 "M6AAC: block 03 00 00 00 00 00 00 40 00 00 80 3F 00 00 00 00 00 00 C8 42 03 00 00 00 00 00 00 40 00 00 80 3F 00 00 00 00 00 00 C8 42 00 00 80 40 01 00 00 00 00 00 80 40 01",
                 "M8ADAC: block 01 02 01 03 00 00 80 3F 00 00 00 00 00 00 48 42 00 00 80 40 00 00 A0 41 01 02 01 03 00 00 80 3F 00 00 00 00 00 00 48 42 00 00 80 40 00 00 A0 41 00 00",
-            }, _project.Build());
+            }, BuildModules());
         }
 
         [Fact]
@@ -154,9 +161,9 @@ namespace ElreVio.Tests.DeviceModules
             Model(Node("M16DAC")).StatusVariableDescriptor = _host.Variables.All.Single(item => item.NameVariable == "Counter");
             _host.DeviceModules.Find("M8ADAC").InputParameters.RemoveAll(parameter => parameter.Name == "F.Cnt");
 
-            var log = _project.Build();
+            var log = BuildModules();
 
-            Assert.Equal("error: Counter: M220.D16: status variable", log[0]);
+            Assert.Equal("error: The variable Counter of type Integer does not fit M220.D16: status variable.", log[0]);
             Assert.Equal("error: F.Cnt", log[3]);
         }
 

@@ -61,7 +61,7 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Adapters
             set
             {
                 var validationResult = ValidateValue(value);
-                if (!validationResult.IsSuccessful)
+                if (!validationResult.IsValid)
                     throw new ArgumentException(validationResult.Message);
                 _parameter.Value = ConvertFromText(value);
                 _parameterUpdater.OnParameterChanged(_containerName, _parameter);

@@ -6,9 +6,8 @@ using System.Windows.Forms;
 using MasterModbus.Application.BoundaryDataObjects;
 using MasterModbus.Presentation.Adapters;
 using Nevron.UI.WinForm.Controls;
-using Nevron.UI.WinForm.Docking;
-using Jalmenex.ExternalInterfaces;
-using Jalmenex.ExternalInterfaces.Properties;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Properties;
 
 namespace MasterModbus.Presentation.Details.Views
 {
@@ -115,6 +114,7 @@ namespace MasterModbus.Presentation.Details.Views
             // The error provider reads its warnings from the view model through the shared
             // BindingSource.
             errorProvider1.DataSource = _bindingSource;
+            _bindingSource.FollowViewModel(errorProvider1, this);
         }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

@@ -1,0 +1,99 @@
+// Stand-in for the IDE's program builder and code generator as far as the modules go: it asks each RS-485
+// device for its Modbus data and its status and enable-polling variables, and builds each extension
+// module's status variable and configuration block (from its parameters); the project variables stand for
+// the built ones. The log: one line per device and per variable, then one line per extension module.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
+using Owen.General.Interfaces;
+using Owen.ProgrammableRelay.Exceptions;
+using Owen.ProgrammableRelay.Helper;
+using Owen.ProgrammableRelay.Interfaces;
+
+namespace Host
+{
+    public sealed class Builder : IGeneratorFacade, ISeries200BuilderFacade
+    {
+        private readonly ModuleHost _host;
+
+        public Builder(ModuleHost host)
+        {
+            _host = host;
+        }
+
+        public Architecture Architecture { get; set; } = Architecture.Arm;
+
+        public IRealVariable GetVariable(Guid variableUId) => _host.Variables.Find(variableUId);
+
+        public string Build()
+        {
+            var text = new StringBuilder();
+            BuildDevices(_host.Rs485.Models, text);
+            BuildModules(text);
+            return text.ToString();
+        }
+
+        /// <summary>One line per device and per variable; a device whose links do not fit gives its error.</summary>
+        private void BuildDevices(IEnumerable<IModelInfo> interfaces, StringBuilder text)
+        {
+            foreach (var device in interfaces.SelectMany(model => model.GetModelChildren()).OfType<IModbusDeviceInfo>())
+            {
+                var info = (IRs485DeviceInfo)device;
+                try
+                {
+                    text.AppendLine($"{info.Name}, address {info.Address}: status {Name(device.GetStatusRealVariable(this))}, enable polling {Name(device.GetEnablePollingRealVariable(this))}");
+                    foreach (var variable in device.GetModbusVariables())
+                    {
+                        text.AppendLine($"  read {variable.GetReadFunction()}, write {variable.GetWriteFunction()}, register {variable.GetRegisterNumber()}, registers {variable.GetRegisterCount()}");
+                    }
+                }
+                catch (InvalidReferenceException exception)
+                {
+                    text.AppendLine($"{info.Name}: {exception.Message}");
+                }
+            }
+        }
+
+        /// <summary>One line per extension module: its status variable and block, or the error.</summary>
+        private void BuildModules(StringBuilder text)
+        {
+            var modules = _host.DeviceModules;
+            foreach (var model in modules.Models.OfType<IDeviceModuleModelInfo>())
+            {
+                var type = modules.Find(model.HardwareDev);
+                text.AppendLine(Run(() =>
+                {
+                    var status = ((IDeviceModuleModel)model).GetStatusRealVariable(this);
+                    return $"{type.Description.Name} (slot {model.SlotNumber + 1}): status {status?.ToString() ?? "none"}, block {Block(type)}";
+                }));
+            }
+            foreach (var type in modules.Types.Where(type => type.ModuleFactory == null))
+            {
+                text.AppendLine(Run(() => $"{type.Description.Name}: block {Block(type)}"));
+            }
+        }
+
+        private string Block(ModuleType type)
+        {
+            var block = type.ParametersFactory.CreateModuleParameters(type.InputParameters, type.OutputParameters, this).ToArray();
+            return BitConverter.ToString(block).Replace('-', ' ');
+        }
+
+        private static string Run(Func<string> build)
+        {
+            try
+            {
+                return build();
+            }
+            catch (Exception e) when (e is InvalidReferenceException || e is InvalidOperationException || e is FormatException || e is OverflowException)
+            {
+                return "error: " + e.Message;
+            }
+        }
+
+        private static string Name(IRealVariable variable) => variable?.ToString() ?? "-";
+    }
+}
