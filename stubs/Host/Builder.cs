@@ -1,5 +1,7 @@
-// Stand-in for the IDE's program builder as far as the RS-485 devices go: it asks each device for its
-// Modbus data and its status and enable-polling variables (the project variables stand for the built ones).
+// Stand-in for the IDE's program builder and code generator as far as the modules go: it asks each RS-485
+// device for its Modbus data and its status and enable-polling variables, and builds each extension
+// module's status variable and configuration block (from its parameters); the project variables stand for
+// the built ones. The log: one line per device and per variable, then one line per extension module.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,25 +10,35 @@ using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.General.Interfaces;
 using Owen.ProgrammableRelay.Exceptions;
+using Owen.ProgrammableRelay.Helper;
 using Owen.ProgrammableRelay.Interfaces;
 
 namespace Host
 {
-    public sealed class Builder : ISeries200BuilderFacade, IBuilderFacade
+    public sealed class Builder : IGeneratorFacade, ISeries200BuilderFacade, IBuilderFacade
     {
-        private readonly ProjectVariables _variables;
+        private readonly ModuleHost _host;
 
-        public Builder(ProjectVariables variables)
+        public Builder(ModuleHost host)
         {
-            _variables = variables;
+            _host = host;
         }
 
-        public IRealVariable GetVariable(Guid variableUId) => _variables.Find(variableUId);
+        public Architecture Architecture { get; set; } = Architecture.Arm;
 
-        /// <summary>One line per device and per variable; a device whose links do not fit gives its error.</summary>
-        public string Build(IEnumerable<IModelInfo> interfaces)
+        public IRealVariable GetVariable(Guid variableUId) => _host.Variables.Find(variableUId);
+
+        public string Build()
         {
             var text = new StringBuilder();
+            BuildDevices(_host.Rs485.Models, text);
+            BuildModules(text);
+            return text.ToString();
+        }
+
+        /// <summary>One line per device and per variable; a device whose links do not fit gives its error.</summary>
+        private void BuildDevices(IEnumerable<IModelInfo> interfaces, StringBuilder text)
+        {
             foreach (var device in interfaces.SelectMany(model => model.GetModelChildren()).OfType<IModbusDeviceInfo>())
             {
                 var info = (IRs485DeviceInfo)device;
@@ -43,7 +55,43 @@ namespace Host
                     text.AppendLine($"{info.Name}: {exception.Message}");
                 }
             }
-            return text.ToString();
+        }
+
+        /// <summary>One line per extension module: its status variable and block, or the error.</summary>
+        private void BuildModules(StringBuilder text)
+        {
+            var modules = _host.DeviceModules;
+            foreach (var model in modules.Models.OfType<IDeviceModuleModelInfo>())
+            {
+                var type = modules.Find(model.HardwareDev);
+                text.AppendLine(Run(() =>
+                {
+                    var status = ((IDeviceModuleModel)model).GetStatusRealVariable(this);
+                    return $"{type.Description.Name} (slot {model.SlotNumber + 1}): status {status?.ToString() ?? "none"}, block {Block(type)}";
+                }));
+            }
+            foreach (var type in modules.Types.Where(type => type.ModuleFactory == null))
+            {
+                text.AppendLine(Run(() => $"{type.Description.Name}: block {Block(type)}"));
+            }
+        }
+
+        private string Block(ModuleType type)
+        {
+            var block = type.ParametersFactory.CreateModuleParameters(type.InputParameters, type.OutputParameters, this).ToArray();
+            return BitConverter.ToString(block).Replace('-', ' ');
+        }
+
+        private static string Run(Func<string> build)
+        {
+            try
+            {
+                return build();
+            }
+            catch (Exception e) when (e is InvalidReferenceException || e is InvalidOperationException || e is FormatException || e is OverflowException)
+            {
+                return "error: " + e.Message;
+            }
         }
 
         private static string Name(IRealVariable variable) => variable?.ToString() ?? "-";

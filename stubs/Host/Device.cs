@@ -17,7 +17,7 @@ namespace Host
             Password = new DevicePassword(this);
         }
 
-        public DeviceInfo Info { get; } = new DeviceInfo();
+        public DeviceInstanceInfo Info { get; } = new DeviceInstanceInfo { DeviceUniqueId = Guid.NewGuid() };
 
         public DeviceDescription Description { get; } = CreateDescription();
 
@@ -66,12 +66,13 @@ namespace Host
         /// <summary>
         /// What the device is: its inputs and outputs, two RS-485 interfaces (whose models the current
         /// model factory makes), registers 512 to 767 reachable over the network, Modbus master support,
-        /// floats.
+        /// floats, texts in code page 1251.
         /// </summary>
         private static DeviceDescription CreateDescription()
         {
             var description = InputsOutputs.Create();
             description.CanFloat = true;
+            description.CodePage = 1251;
             description.MasterModbus.Supported = true;
             description.Architecture.StorageDescriptions.Add(new StorageDescription(new[] { new AddressOutside { AddressRegister = "512", Count = 256 } }) { StorageType = StorageType.Network });
             for (var slot = 0; slot < 2; slot++)

@@ -1,15 +1,17 @@
-// Stand-in for the IDE's diagram element of one input or output of the device: its port type (set by its
-// properties) and, as joined by its module, its model, properties and node container.
+// Stand-in for the IDE's diagram element of one input or output of the device or of an extension module: its
+// port type (set by its properties), its title, and, as joined by its module, its model, properties and node
+// container.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Nevron.Diagram;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.ProgrammableRelay;
 
 namespace Host
 {
-    public sealed class InputOutputElement : IDynamicElement, IDeviceDescriptor
+    public sealed class InputOutputElement : NDiagramElement, IDynamicElement, IDeviceDescriptor
     {
         private readonly DeviceDescription _device;
 
@@ -20,6 +22,12 @@ namespace Host
         }
 
         public InOutDescription Description { get; }
+
+        public Guid UniqueId { get; } = Guid.NewGuid();
+
+        public int Index => Description.VariableIndex;
+
+        public string Title { get; set; }
 
         public IInputOutputModule Module { get; private set; }
 

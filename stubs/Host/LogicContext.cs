@@ -1,7 +1,8 @@
 // Stand-in for the IDE's logic context, the project's side of the Modbus master: it keeps the slave devices
 // and variables that the master tells it of (its commands and events), answers the master's questions from
 // them (the device description, a variable, the variable picker, register overlaps, the stored devices), and
-// sends the master the edits made to its variables in the project (to the handlers the master registered).
+// sends the master the edits made to its variables in the project (published to the handlers the master
+// registered with the host).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,7 +17,12 @@ namespace Host
 {
     public sealed class LogicContext
     {
-        private readonly List<IEventHandler> _handlers = new List<IEventHandler>();
+        private readonly Events _events;
+
+        public LogicContext(Events events)
+        {
+            _events = events;
+        }
 
         /// <summary>The device's description: its links (interfaces) that slave devices go on.</summary>
         public string DeviceDescription { get; set; } = "{\"DeviceFamily\":{\"DeviceInterfaces\":["
@@ -104,13 +110,6 @@ namespace Host
             Variables.ResetBindings();
         }
 
-        public IDisposable RegisterHandler(object handler)
-        {
-            var eventHandler = (IEventHandler)handler;
-            _handlers.Add(eventHandler);
-            return new Registration(() => _handlers.Remove(eventHandler));
-        }
-
         /// <summary>
         /// Sends the master a name or layout edited in the project (property: the one edited); the master's
         /// refusal (InvalidOperationException) comes back to the caller.
@@ -123,13 +122,7 @@ namespace Host
                     variable.Function, variable.UniqueId, variable.DeviceUniqueId));
         }
 
-        private void Send(Event @event)
-        {
-            foreach (var handler in _handlers.ToList())
-            {
-                handler.Handle(@event);
-            }
-        }
+        private void Send(Event @event) => _events.Publish(@event);
 
         private ModbusVariable Find(Guid variableUniqueId) => Variables.FirstOrDefault(v => v.UniqueId == variableUniqueId);
 
@@ -189,19 +182,6 @@ namespace Host
                     return (4, register, register + count - 1L);
                 default:
                     return (3, register, register + count - 1L);
-            }
-        }
-
-        private sealed class Registration : IDisposable
-        {
-            private Action _remove;
-
-            public Registration(Action remove) => _remove = remove;
-
-            public void Dispose()
-            {
-                _remove?.Invoke();
-                _remove = null;
             }
         }
     }

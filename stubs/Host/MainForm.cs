@@ -2,9 +2,10 @@
 // commands and the input/output elements, the selected node's view (its TopControl above its Content, an
 // element's beside its property grid; a node left is checked and told, one shown is told), the IDE's device
 // connection, parameter write and read, the window of the project's variables, the elements' add, save and
-// open, and the reopening of the project (the parts joined anew, the host's project data kept); for the
-// interface modules the IDE's further interface, interfaces file, build, variable manager and device
-// template library.
+// open (the save also commits each node's user changes), the device's Modbus start register, and the
+// reopening of the project (the parts joined anew, the host's project data kept); for the interface modules
+// the IDE's further interface, interfaces file, variable manager and device template library; the build of
+// the interfaces' devices and the extension modules.
 using System;
 using System.Drawing;
 using System.IO;
@@ -61,6 +62,16 @@ namespace Host
             tools.Items.Add(add);
             tools.Items.Add("Save", null, (sender, args) => Save());
             tools.Items.Add("Open", null, (sender, args) => Open());
+            var startRegister = new ToolStripTextBox { Text = host.ParameterContainers.StartRegister.ToString(), ToolTipText = "Modbus start register (Enter)", Width = 60 };
+            startRegister.KeyDown += (sender, args) =>
+            {
+                if (args.KeyCode == Keys.Enter && int.TryParse(startRegister.Text, out var register))
+                {
+                    host.ParameterContainers.ChangeStartRegister(register);
+                }
+            };
+            tools.Items.Add(new ToolStripLabel("Modbus start"));
+            tools.Items.Add(startRegister);
             var notification = new ToolStripStatusLabel();
             host.Notifications.Shown += text => notification.Text = text;
             Controls.Add(_view);
@@ -83,12 +94,16 @@ namespace Host
             };
             _tree.NodeMouseClick += (sender, args) =>
             {
-                if (args.Button == MouseButtons.Right && args.Node is TreeNodeEx node && node.Commands.Length > 0)
+                if (args.Button == MouseButtons.Right && args.Node is TreeNodeEx node && node.ContextCommands.Count > 0)
                 {
                     var menu = new ContextMenuStrip();
-                    foreach (var command in node.Commands)
+                    foreach (var command in node.ContextCommands)
                     {
-                        menu.Items.Add(command.Properties.Text, null, (s, a) => RunCommand(command.PerformClick, node));
+                        if (command.Properties.BeginGroup && menu.Items.Count > 0)
+                        {
+                            menu.Items.Add(new ToolStripSeparator());
+                        }
+                        menu.Items.Add(command.Properties.Text, command.Properties.ImageInfo.Image, (s, a) => RunCommand(command.PerformClick, node));
                     }
                     menu.Show(_tree, args.Location);
                 }
@@ -106,9 +121,12 @@ namespace Host
                 _view.Controls.Add(top);
             }
             var content = container.Content;
-            content.Dock = DockStyle.Fill;
-            _view.Controls.Add(content);
-            content.BringToFront();
+            if (content != null)
+            {
+                content.Dock = DockStyle.Fill;
+                _view.Controls.Add(content);
+                content.BringToFront();
+            }
             _shown = container;
             (container as IActivatedView)?.OnActivatedView();
         }
@@ -150,12 +168,15 @@ namespace Host
 
         private void FillTree()
         {
-            foreach (var module in _project.Modules)
+            // An extension module's node sits under the device's modules node, which goes in once.
+            foreach (var node in _project.Modules.Select(module => Root(module.Container.GetTreeNode())).Distinct())
             {
-                _tree.Nodes.Add(module.Container.GetTreeNode());
+                _tree.Nodes.Add(node);
             }
             _project.Elements.ForEach(AddNode);
         }
+
+        private static TreeNode Root(TreeNode node) => node.Parent == null ? node : Root(node.Parent);
 
         private void RefillTree()
         {
@@ -200,8 +221,10 @@ namespace Host
             _tree.Nodes.Add(node);
         }
 
+        /// <summary>The IDE's project save: the nodes commit their user changes, then the elements go to the project file.</summary>
         private void Save()
         {
+            _project.Save();
             using (var dialog = new SaveFileDialog { Filter = "Project (*.json)|*.json" })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)

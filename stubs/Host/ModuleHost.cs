@@ -1,17 +1,21 @@
 // Stand-in for the IDE's host object that every module gets: it implements the host interfaces that the
 // modules cast their host to, each answered by one of the small services beside it (Messages,
-// Notifications, Device, LogicContext, Containers, ProjectVariables, Rs485Interfaces). To answer a new host
-// interface, add it here and delegate to a service.
+// Notifications, Device, Events, LogicContext, Containers, ProjectVariables, Rs485Interfaces, DeviceModules,
+// ParameterContainers). To answer a new host interface, add it here and delegate to a service.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using CommandProcessor;
+using Nevron.UI.WinForm.Controls;
+using Owen.DeviceContainersVer2;
+using Owen.DeviceContainersVer2.Entities;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.ProgrammableRelay;
@@ -22,7 +26,8 @@ namespace Host
 {
     public sealed class ModuleHost : IModuleHost, IPasswordConteinerHost, ICommandProcessor, IEventAggregator, IDeviceDescriptor,
         IInputOutputParameterHost, IModelDeserializable<IContainerInputOutputParameterDescription>,
-        IModuleInterfaceHost, IHostContract, ILibraryController, IProjectModifier
+        IModuleInterfaceHost, IHostContract, ILibraryController, IProjectModifier,
+        IDeviceModuleHost, ISelectVariableDescriptor, IVariableSource, IParametersContainerModuleHost
     {
         public ModuleHost(Messages messages, Notifications notifications, Device device)
             : this(messages, notifications, device, new ProjectVariables())
@@ -35,7 +40,10 @@ namespace Host
             Notifications = notifications;
             Device = device;
             Variables = variables;
+            Logic = new LogicContext(Events);
             Rs485 = new Rs485Interfaces(variables, device.Description);
+            DeviceModules = new DeviceModules(device);
+            ParameterContainers = new ParameterContainers(device, Events);
             // The SDK's message box shows its messages in the IDE's message window.
             MessageBoxEx.Presenter = (text, caption, buttons, owner) => messages.Show(text, buttons, owner);
         }
@@ -46,7 +54,9 @@ namespace Host
 
         public Device Device { get; }
 
-        public LogicContext Logic { get; } = new LogicContext();
+        public Events Events { get; } = new Events();
+
+        public LogicContext Logic { get; }
 
         public DialogResult ShowMessage(string text, MessageBoxButtons buttons, Image image, IWin32Window owner = null, IHyperLinkProcessor hyperLinkProcessor = null)
             => Messages.Show(text, buttons, owner);
@@ -60,9 +70,11 @@ namespace Host
 
         public CommandResult Handle(Command command) => Logic.Handle(command);
 
+        /// <summary>A module's event goes to the project's logic context.</summary>
         public void Publish(Event @event) => Logic.Receive(@event);
 
-        public IDisposable RegisterHandler(object handler) => Logic.RegisterHandler(handler);
+        /// <summary>A module's handler gets the events that the host's services publish.</summary>
+        public IDisposable RegisterHandler(object handler) => Events.RegisterHandler(handler);
 
         public Containers Containers { get; } = new Containers();
 
@@ -115,7 +127,7 @@ namespace Host
 
         public string DevicePackageLocation => AppDomain.CurrentDomain.BaseDirectory;
 
-        public IVariableDescriptor EmptyVariableDescriptor => EmptyVariable.Instance;
+        public IVariableDescriptor EmptyVariableDescriptor => UnsetVariable.Instance;
 
         public object GetSourceData() => Visualization.SourceData;
 
@@ -167,5 +179,43 @@ namespace Host
         }
 
         public LibraryBrowser LibraryBrowser => Visualization.LibraryBrowser;
+
+        public DeviceModules DeviceModules { get; }
+
+        public ParameterContainers ParameterContainers { get; }
+
+        public DeviceDescription[] GetModuleDescriptions() => DeviceModules.Types.Select(type => type.Description).ToArray();
+
+        public void AddDeviceModule(IModelInfo model) => DeviceModules.Add(model);
+
+        public void RemoveDeviceModule(IModelInfo model) => DeviceModules.Remove(model);
+
+        public INodeContainer GetDeviceModuleContainer() => DeviceModules.Node;
+
+        public void Sort(NTreeNodeCollection nodes) => DeviceModules.Sort(nodes);
+
+        public T GetElement<T>(Guid elementId) where T : class => DeviceModules.GetElement<T>(elementId);
+
+        public IDisposable CreateWaitCursor() => DeviceModules.CreateWaitCursor();
+
+        public IEnumerable<IVariableDescriptor> GetVariableDescriptors() => Variables.All;
+
+        /// <summary>The device instance as its parameter containers describe it (where its inputs' parameters lie).</summary>
+        public DeviceDescription GetDeviceDescription(Guid deviceInstanceUId) => ParameterContainers.Description;
+
+        public string GetLinkFileName() => ParameterContainers.GetLinkFileName();
+
+        public IEnumerable<string> GetSupportedContainerDescriptorFileNames(Guid deviceInstanceUId) => ParameterContainers.GetDescriptorFileNames();
+
+        public IEnumerable<IModelInfo> LoadStoreModels(Guid deviceInstanceUId) => ParameterContainers.StoreModels.ToList();
+
+        public int CalculateStartModbusRegister(AutoParamData autoParamData, Guid deviceInstanceUId) => ParameterContainers.CalculateStartModbusRegister(autoParamData);
+
+        public IEnumerable<IModelInfo> CreateStoreModels(IEnumerable<DescriptionNodeValueData> values, string containerName, IEnumerable<string> originallyModifiedContainerNames, Guid deviceInstanceUId)
+            => ParameterContainers.CreateStoreModels(values, containerName);
+
+        public void SaveContainerStoreModels(IEnumerable<IModelInfo> storeModels, Guid deviceInstanceUId) => ParameterContainers.Save(storeModels);
+
+        public void OnParameterChanged(string containerName, Parameter parameter) => ParameterContainers.IsModified = true;
     }
 }

@@ -3,6 +3,7 @@
 // element part is found by its MEF exports in the assemblies of InputOutputs.
 using System;
 using System.Reflection;
+using ElreVio.ContainersVer2Module;
 using ElreVio.InterfaceRs485;
 using ElreVio.InputOutputModule;
 using ElreVio.SymbolScreen;
@@ -25,6 +26,11 @@ namespace Host
             new ModuleEntry(typeof(MasterModule)),
             // 004: an interface module factory (internal, no export), known to the IDE by its type name.
             new ModuleEntry(typeof(InterfaceRs485PresenterFactory).Assembly.GetType("ElreVio.InterfaceRs485.Factories.Rs485InterfaceModuleFactory")),
+            // 002: exported through MEF; its catalogs come from the device's descriptor and .link files.
+            new ModuleEntry(typeof(ContainerParametersModule)),
+            // 015: two extension modules that the device package hands to the MxD16 module factory.
+            new ModuleEntry("M16DAC"),
+            new ModuleEntry("M16DDC"),
         };
 
         /// <summary>009: the visualization module the IDE makes for a device with a display.</summary>

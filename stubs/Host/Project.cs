@@ -1,14 +1,16 @@
 // The start's project: the joined parts and the input/output elements; the IDE's write of their device
-// parameters to the device and read back into the models (over every node of the project tree); the elements
-// saved to and loaded from the project file (each as its module, parameter index and saved model); for the
-// interface modules the IDE's further interfaces, project file (the interfaces and project variables, binary
-// serialized) and build of the devices' Modbus data.
+// parameters to the device and read back into the models (over every node of the project tree); its save
+// (each node container commits its user changes, children first) and the elements saved to and loaded from
+// the project file (each as its module, parameter index and saved model); for the interface modules the IDE's
+// further interfaces and project file (the interfaces and project variables, binary serialized); the build
+// of the devices' Modbus data and of the device's extension modules.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Text.Json;
+using Nevron.UI.WinForm.Controls;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.BoundaryObjects;
 using Owen.ExternalInterfaces.Interfaces;
@@ -21,6 +23,12 @@ namespace Host
         public Project(ModuleHost host, IEnumerable<ModuleEntry> entries)
         {
             Host = host;
+            // The extension modules' nodes are made anew under the device's modules node.
+            var modulesNode = host.DeviceModules.Node.GetTreeNode();
+            foreach (var node in modulesNode.Nodes.Cast<NTreeNode>().ToList())
+            {
+                modulesNode.Nodes.Remove(node);
+            }
             Modules = entries.Select(entry => entry.Join(host)).ToList();
             InputOutputs = new InputOutputModules(host, global::Host.Modules.InputOutputs);
             JoinInterfaces(false);
@@ -71,6 +79,15 @@ namespace Host
                 errors.Append(error);
             }
             return errors.ToString();
+        }
+
+        /// <summary>Each node container commits its user changes, children first.</summary>
+        public void Save()
+        {
+            foreach (var module in Modules)
+            {
+                Commit(module.Container.GetTreeNode());
+            }
         }
 
         public string SaveElements()
@@ -124,7 +141,7 @@ namespace Host
             JoinInterfaces(true);
         }
 
-        public string Build() => new Builder(Host.Variables).Build(Host.Rs485.Models);
+        public string Build() => new Builder(Host).Build();
 
         /// <summary>
         /// One node per interface of the project, after the interface module's first one; anew: each
@@ -151,6 +168,15 @@ namespace Host
                 .OfType<TreeNodeEx>()
                 .Select(node => node.ParamsContainer)
                 .ToList();
+        }
+
+        private static void Commit(NTreeNode node)
+        {
+            foreach (NTreeNode child in node.Nodes)
+            {
+                Commit(child);
+            }
+            ((((TreeNodeEx)node).ParamsContainer) as ICommitUserChanges)?.Commit();
         }
 
         private sealed class SavedElement

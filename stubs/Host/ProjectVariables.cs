@@ -1,5 +1,5 @@
 // Stand-in for the IDE's project variables: a few program variables of its own and the variables of the
-// RS-485 devices, and the IDE's dialog that picks one of given types.
+// RS-485 devices, and the IDE's dialog that picks one of given types (Cancel: none).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +27,11 @@ namespace Host
                 new VariableDescriptor("StartRead", VariableType.TYPE_BOOL),
                 new VariableDescriptor("StartWrite", VariableType.TYPE_BOOL),
                 new VariableDescriptor("ExchangeStatus", VariableType.TYPE_DI32),
+                new VariableDescriptor("ModuleState1", VariableType.TYPE_BOOL),
+                new VariableDescriptor("ModuleState2", VariableType.TYPE_BOOL),
+                new VariableDescriptor("Counter", VariableType.TYPE_DI32),
+                new VariableDescriptor("Mode", VariableType.TYPE_DI32),
+                new VariableDescriptor("Temperature", VariableType.Float),
             };
         }
 

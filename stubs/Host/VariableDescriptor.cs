@@ -41,6 +41,13 @@ namespace Host
 
         public bool IsEmpty => false;
 
+        /// <summary>The project's program (the host's one logic document).</summary>
+        public Guid OwnerUniqueId => ProjectVariables.ProgramUniqueId;
+
+        public bool IsUsedInProject => _references.Count > 0;
+
+        public IRealVariable GetVariable(ProgramCode program) => this;
+
         /// <summary>An equal reference is kept once (a loaded device adds its references again).</summary>
         public void AddVariableReference(BaseReferenceToVariableDescriptor referenceToVariableDescriptor)
         {
@@ -52,20 +59,18 @@ namespace Host
 
         public int RemoveExternalReference(object target) => _references.RemoveAll(reference => reference.EqualsTarget(target));
 
+        public void RemoveAllVariableReferences(object target) => RemoveExternalReference(target);
+
+        public void RemoveVariableReference(BaseReferenceToVariableDescriptor reference) => _references.Remove(reference);
+
         public IEnumerable<BaseReferenceToVariableDescriptor> GetReferences() => _references.ToList();
 
         public BaseReferenceToVariableDescriptor FindReferenceByTarget(object target) => _references.FirstOrDefault(reference => reference.EqualsTarget(target));
 
         public override string ToString() => NameVariable;
 
-        /// <summary>The project's program (the host's one logic document).</summary>
-        public Guid OwnerUniqueId => ProjectVariables.ProgramUniqueId;
-
         /// <summary>The variable's value in the simulation (little-endian bytes).</summary>
         public byte[] ValueSimulator { get; set; } = new byte[4];
 
-        public IRealVariable GetVariable(ProgramCode program) => this;
-
-        public void RemoveAllVariableReferences(object target) => RemoveExternalReference(target);
     }
 }

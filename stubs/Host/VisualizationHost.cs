@@ -154,7 +154,7 @@ namespace Host
 
         public IEnumerable<IVariableDescriptor> UnpackVariables(string packed) =>
             (packed ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(id => (IVariableDescriptor)_host.Variables.Find(Guid.Parse(id)) ?? EmptyVariable.Instance).ToList();
+                .Select(id => (IVariableDescriptor)_host.Variables.Find(Guid.Parse(id)) ?? UnsetVariable.Instance).ToList();
 
         /// <summary>A pasted variable: the project's own one of that id (it must be there).</summary>
         public IVariableDescriptor AddVariable(IVariableDescriptor variable) =>
@@ -185,7 +185,7 @@ namespace Host
         /// </summary>
         public string Build()
         {
-            var compiled = (VisualizationStructure)Module.Compiling(new Builder(_host.Variables));
+            var compiled = (VisualizationStructure)Module.Compiling(new Builder(_host));
             var visualization = new List<byte>();
             var constants = new List<byte>();
             foreach (var screen in compiled.Screens)

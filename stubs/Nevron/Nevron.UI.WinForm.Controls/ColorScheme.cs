@@ -10,6 +10,8 @@ namespace Nevron.UI.WinForm.Controls
         WindowsXPSilver,
         Fog,
         VS2010 = 29,
-        Office2016Gray
+        Office2016Gray,
+        Office2010Silver,
+        OpenXP
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for the item collection of Nevron's combo box, which takes any sequence of items at once.
+// Stand-in for the item collection of Nevron's combo box, which takes any sequence of items at once,
+// adding each item as the sequence yields it.
 using System.Collections;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace Nevron.UI.WinForm.Controls
@@ -9,7 +9,10 @@ namespace Nevron.UI.WinForm.Controls
     {
         public static void AddRange(this ComboBox.ObjectCollection items, IEnumerable values)
         {
-            items.AddRange(values.Cast<object>().ToArray());
+            foreach (var value in values)
+            {
+                items.Add(value);
+            }
         }
     }
 }

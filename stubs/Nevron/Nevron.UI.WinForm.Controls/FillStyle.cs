@@ -5,6 +5,8 @@ namespace Nevron.UI.WinForm.Controls
     {
         Solid,
         Flat,
-        Gradient
+        Gradient,
+        Color,
+        VerticalGradient
     }
 }

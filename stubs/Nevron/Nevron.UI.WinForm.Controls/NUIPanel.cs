@@ -16,5 +16,7 @@ namespace Nevron.UI.WinForm.Controls
         public NFillInfo FillInfo { get; }
 
         public NBorder Border { get; } = new NBorder();
+
+        public new NScrollBarInfo HScroll => new NScrollBarInfo(HorizontalScroll);
     }
 }

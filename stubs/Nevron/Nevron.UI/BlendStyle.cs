@@ -9,6 +9,8 @@ namespace Nevron.UI
         Light,
         VS2010_1,
         Office12,
-        Lighten
+        Lighten,
+        Office2010_Scheme,
+        Depth
     }
 }

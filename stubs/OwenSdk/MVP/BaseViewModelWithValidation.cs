@@ -66,5 +66,11 @@ namespace MVP
             }
             return ValidationResult.Success;
         }
+
+        /// <summary>The property's validator, or null when it has none.</summary>
+        public Func<object, ValidationResult> GetValidator(string propertyName)
+        {
+            return _validators.TryGetValue(propertyName, out var validator) ? validator : null;
+        }
     }
 }

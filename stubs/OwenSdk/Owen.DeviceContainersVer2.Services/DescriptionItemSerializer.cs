@@ -1,6 +1,6 @@
 // Stand-in for the vendor library Owen.DeviceContainersVer2: reads and writes descriptor data as UTF-8
 // text, one entry a line: "<TAG opening attributes>" opens an item, "</TAG>" closes it, "NAME=VALUE"
-// is a property of the open item.
+// is a property of the open item; blank lines and lines starting with ';' are skipped.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -20,6 +20,10 @@ namespace Owen.DeviceContainersVer2.Services
                 while ((line = reader.ReadLine()) != null)
                 {
                     line = line.Trim();
+                    if (line.StartsWith(";"))
+                    {
+                        continue;
+                    }
                     if (line.StartsWith("</"))
                     {
                         open.Pop();
@@ -27,7 +31,7 @@ namespace Owen.DeviceContainersVer2.Services
                     else if (line.StartsWith("<") && line.EndsWith(">"))
                     {
                         var parts = line.Substring(1, line.Length - 2).Split(new[] { ' ' }, 2);
-                        var item = new DescriptionItem(parts[0], parts.Length > 1 ? parts[1].Trim() : null, null);
+                        var item = new DescriptionItem(parts[0], null, null) { OpeningAttributes = parts.Length > 1 ? parts[1].Trim() : null };
                         (open.Count > 0 ? open.Peek().Children : items).Add(item);
                         open.Push(item);
                     }

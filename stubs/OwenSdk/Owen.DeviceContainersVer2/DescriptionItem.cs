@@ -1,5 +1,6 @@
-// Stand-in for the vendor library Owen.DeviceContainersVer2: one item of a container's descriptor data,
-// a tag with its opening attributes, named property values (in order) and child items.
+// Stand-in for the vendor library Owen.DeviceContainersVer2: one item of a container's description (a
+// descriptor or .link file): a tag with its opening attributes (the item's name), named properties in
+// their order and child items.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,13 +9,13 @@ namespace Owen.DeviceContainersVer2
 {
     public class DescriptionItem
     {
-        private readonly List<KeyValuePair<string, string>> _properties = new List<KeyValuePair<string, string>>();
+        private readonly List<KeyValuePair<string, string>> _properties;
 
-        public DescriptionItem(string tag, string openingAttributes, IEnumerable<DescriptionItem> children)
+        public DescriptionItem(string tag, IEnumerable<KeyValuePair<string, string>> properties, IEnumerable<DescriptionItem> children)
         {
             Tag = tag;
-            OpeningAttributes = openingAttributes;
-            Children = new List<DescriptionItem>(children ?? Enumerable.Empty<DescriptionItem>());
+            _properties = properties?.ToList() ?? new List<KeyValuePair<string, string>>();
+            Children = children?.ToList() ?? new List<DescriptionItem>();
         }
 
         public string Tag { get; }
@@ -33,12 +34,20 @@ namespace Owen.DeviceContainersVer2
 
         public DescriptionItem SetPropertyValue(string name, string value)
         {
-            var index = _properties.FindIndex(p => string.Equals(p.Key, name, StringComparison.OrdinalIgnoreCase));
+            var index = IndexOf(name);
             if (index < 0)
+            {
                 _properties.Add(new KeyValuePair<string, string>(name, value));
+            }
             else
+            {
                 _properties[index] = new KeyValuePair<string, string>(_properties[index].Key, value);
+            }
             return this;
         }
+
+        public override string ToString() => OpeningAttributes == null ? Tag : Tag + " " + OpeningAttributes;
+
+        private int IndexOf(string name) => _properties.FindIndex(item => string.Equals(item.Key, name, StringComparison.OrdinalIgnoreCase));
     }
 }

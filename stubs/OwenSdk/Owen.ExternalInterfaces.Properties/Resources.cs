@@ -42,6 +42,30 @@ namespace Owen.ExternalInterfaces.Properties {
             }
         }
 
+        public static string ModuleDescriptionNotFound {
+            get {
+                return ResourceManager.GetString("ModuleDescriptionNotFound", resourceCulture);
+            }
+        }
+
+        public static string InterfaceNotImplement {
+            get {
+                return ResourceManager.GetString("InterfaceNotImplement", resourceCulture);
+            }
+        }
+
+        public static string TitleSlotTemplate {
+            get {
+                return ResourceManager.GetString("TitleSlotTemplate", resourceCulture);
+            }
+        }
+
+        public static string RangeError {
+            get {
+                return ResourceManager.GetString("RangeError", resourceCulture);
+            }
+        }
+
         public static string String10 {
             get {
                 return ResourceManager.GetString("String10", resourceCulture);
@@ -58,6 +82,12 @@ namespace Owen.ExternalInterfaces.Properties {
         public static string EmptyVariable {
             get {
                 return ResourceManager.GetString("EmptyVariable", resourceCulture);
+            }
+        }
+
+        public static string Device {
+            get {
+                return ResourceManager.GetString("Device", resourceCulture);
             }
         }
 
@@ -130,12 +160,6 @@ namespace Owen.ExternalInterfaces.Properties {
         public static string No {
             get {
                 return ResourceManager.GetString("No", resourceCulture);
-            }
-        }
-
-        public static string InterfaceNotImplement {
-            get {
-                return ResourceManager.GetString("InterfaceNotImplement", resourceCulture);
             }
         }
 

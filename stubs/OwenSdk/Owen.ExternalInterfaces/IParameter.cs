@@ -16,5 +16,7 @@ namespace Owen.ExternalInterfaces
 
         /// <summary>Raised when the host sets the value (a read from the device).</summary>
         event EventHandler ValueChanged;
+
+        int Index { get; }
     }
 }

@@ -19,5 +19,8 @@ namespace Owen.ExternalInterfaces
         public bool IsValid { get; }
 
         public string Message { get; }
+
+        /// <summary>The valid flag under the name 002's grid reads.</summary>
+        public bool IsSuccessful => IsValid;
     }
 }

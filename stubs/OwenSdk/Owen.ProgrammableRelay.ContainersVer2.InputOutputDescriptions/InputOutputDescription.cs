@@ -7,11 +7,7 @@ namespace Owen.ProgrammableRelay.ContainersVer2.InputOutputDescriptions
     [Serializable]
     public class InputOutputDescription : InOutDescription
     {
-        public int VariableIndex { get; set; }
-
         public int ModeParamId { get; set; }
-
-        public string ContainerName { get; set; }
 
         public VariableType PinType { get; set; }
 

@@ -1,5 +1,5 @@
-// Stand-in for the IDE SDK's reference from a document or module to a variable: where it is used
-// (GetPath), what uses it, and how to drop it.
+// Stand-in for the IDE SDK's base of a reference from a project object to a variable: the variable keeps
+// its references (IVariableStorage) and asks each for its path and its target.
 using System;
 
 namespace Owen.ProgrammableRelay
@@ -17,10 +17,12 @@ namespace Owen.ProgrammableRelay
 
         public ReferenceAction ReferenceAction { get; }
 
+        /// <summary>Unlinks the variable from the referring object.</summary>
+        public abstract void ClearReference();
+
+        /// <summary>Where the variable is used, as shown to the user.</summary>
         public abstract string GetPath();
 
         public abstract bool EqualsTarget(object target);
-
-        public abstract void ClearReference();
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the vendor library's description of a device: its name, whether its inputs filter, its
-// inputs and outputs, its memory architecture, Modbus master support, floats and RS-485 interfaces.
+// inputs and outputs, its memory architecture, Modbus master support, floats and RS-485 interfaces; an
+// extension module's hardware identifier and the code page.
 using System.Collections.Generic;
 using Owen.ProgrammableRelay.Series200;
 
@@ -14,6 +15,11 @@ namespace Owen.ProgrammableRelay
         public List<InOutDescription> InputDescriptions { get; } = new List<InOutDescription>();
 
         public List<InOutDescription> OutputDescriptions { get; } = new List<InOutDescription>();
+
+        /// <summary>An extension module's hardware identifier.</summary>
+        public string Dev { get; set; }
+
+        public int CodePage { get; set; }
 
         public ArchitectureDescription Architecture { get; } = new ArchitectureDescription();
 

@@ -37,5 +37,11 @@ namespace Owen.ProgrammableRelay
         public BaseReferenceToVariableDescriptor FindReferenceByTarget(object target) => null;
 
         public IRealVariable GetVariable(ProgramCode program) => null;
+
+        public bool IsUsedInProject => false;
+
+        public void RemoveVariableReference(BaseReferenceToVariableDescriptor reference)
+        {
+        }
     }
 }

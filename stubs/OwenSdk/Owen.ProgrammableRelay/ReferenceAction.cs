@@ -8,6 +8,7 @@ namespace Owen.ProgrammableRelay
         ReadWrite,
         ReadOnly,
         Read,
-        Modified
+        Modified,
+        Change
     }
 }

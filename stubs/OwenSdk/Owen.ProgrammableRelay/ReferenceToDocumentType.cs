@@ -6,6 +6,7 @@ namespace Owen.ProgrammableRelay
         Document,
         ExternalInterfaces,
         ControlElement,
-        Loop
+        Loop,
+        VariableDescriptor
     }
 }

@@ -42,6 +42,7 @@ namespace Owen.ProgrammableRelay
         Unsigned8 = 12,
         Hidden = 13,
         NonResolvedType = 14,
-        Undefined = 15
+        Undefined = 15,
+        Discrete = TYPE_BOOL
     }
 }

@@ -176,7 +176,7 @@ namespace ElreVio.Tests.InterfaceRs485
             Click(view, "Remove variable");
             Assert.Equal(new[] { "Variable1", "Variable2", "Copy2", "Copy3" }, Variables(view).Select(v => v.Name));
             Assert.Equal(4, Find<DataGridView>(view, "nDataGridView1").Rows.Count);
-            Assert.Equal(new[] { "Variable1", "Variable2", "Copy2", "Copy3" }, Host.Variables.All.Skip(5).Select(v => v.NameVariable));
+            Assert.Equal(new[] { "Variable1", "Variable2", "Copy2", "Copy3" }, Host.Variables.All.Skip(ProgramVariables).Select(v => v.NameVariable));
         }
 
         [Fact]
@@ -211,7 +211,7 @@ namespace ElreVio.Tests.InterfaceRs485
 
             Assert.Empty(Interface.GetModelChildren());
             Assert.Empty(Page.GetTreeNode().Nodes);
-            Assert.Equal(5, Host.Variables.All.Count);
+            Assert.Equal(ProgramVariables, Host.Variables.All.Count);
         }
 
         [Fact]
@@ -248,7 +248,7 @@ namespace ElreVio.Tests.InterfaceRs485
                 Assert.NotEqual(Model(view).UniqueId, added.UniqueId);
                 var variable = (Rs485VariableModel)added.GetDeviceVariables().Single();
                 Assert.Equal(("Variable1", added.UniqueId), (variable.Name, variable.DeviceUniqueId));
-                Assert.Equal(7, Host.Variables.All.Count);
+                Assert.Equal(ProgramVariables + 2, Host.Variables.All.Count);
             }
             finally
             {

@@ -118,7 +118,8 @@ namespace ElreVio.Tests.InterfaceRs485
 
             device.SetVariableDescriptor("StatusVariableDescriptor", Host.Variables.All.Single(variable => variable.NameVariable == "StartRead"));
 
-            Assert.Equal("Device 1: The variable StartRead of type Boolean does not fit RS-485 interface 1, device Device 1.", Project.Build().Trim());
+            Assert.Equal("Device 1: The variable StartRead of type Boolean does not fit RS-485 interface 1, device Device 1.",
+                Project.Build().Split(new[] { Environment.NewLine }, StringSplitOptions.None)[0]);
         }
 
         [Fact]

@@ -24,12 +24,16 @@ namespace ElreVio.Tests.InterfaceRs485
                 Offered = offered;
                 return offered.FirstOrDefault(variable => variable.NameVariable == Choice);
             });
+            ProgramVariables = variables.All.Count;
             Project = new Project(new ModuleHost(new Messages((text, buttons, owner) => Answer), new Notifications(), Device, variables), Modules.All);
             Form = new MainForm(Project);
             Form.Show();
         }
 
         protected Device Device { get; } = new Device();
+
+        /// <summary>The project's own program variables, before the devices' variables.</summary>
+        protected int ProgramVariables { get; }
 
         protected Project Project { get; }
 

@@ -9,11 +9,11 @@ using Owen.ProgrammableRelay;
 namespace Host
 {
     [Serializable]
-    public sealed class EmptyVariable : IVariableDescriptor, IObjectReference
+    public sealed class UnsetVariable : IVariableDescriptor, IObjectReference
     {
-        public static readonly EmptyVariable Instance = new EmptyVariable();
+        public static readonly UnsetVariable Instance = new UnsetVariable();
 
-        private EmptyVariable()
+        private UnsetVariable()
         {
         }
 
@@ -42,6 +42,12 @@ namespace Host
         public BaseReferenceToVariableDescriptor FindReferenceByTarget(object target) => null;
 
         public IRealVariable GetVariable(ProgramCode program) => null;
+
+        public bool IsUsedInProject => false;
+
+        public void RemoveVariableReference(BaseReferenceToVariableDescriptor reference)
+        {
+        }
 
         public override string ToString() => NameVariable;
 
