@@ -5,6 +5,8 @@ namespace Owen.ExternalInterfaces
 {
     public static class EditorPaletteUIStyle
     {
-        public const AbilitiesMask AbilityMask = AbilitiesMask.AllExceptAttachmentsAndVertices;
+        // The protection bits 009 gives its other text elements (0x508: resizing, attachments and vertices
+        // protected; selecting and moving allowed).
+        public const AbilitiesMask AbilityMask = (AbilitiesMask)1288;
     }
 }
