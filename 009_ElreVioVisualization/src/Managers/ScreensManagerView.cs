@@ -19,7 +19,7 @@ namespace ElreVio.Visualization.Managers
         {
             _presenter = presenter;
             var split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 250 };
-            var toolbar = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
+            var toolbar = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, LayoutStyle = ToolStripLayoutStyle.Flow, CanOverflow = false };
             presenter.FillInToolbar(new NCommandCollection(toolbar.Items));
             toolbar.Visible = toolbar.Items.Count > 0;
             foreach (var control in presenter.VisualizationItemView)
