@@ -23,8 +23,6 @@ namespace Nevron.Diagram
 
         public NPointF StartPoint => ModelStartPoint;
 
-        public NPointF EndPoint => ModelEndPoint;
-
         public override NRectangleF Bounds
         {
             get

@@ -12,10 +12,5 @@ namespace Nevron.Diagram
         {
             InwardPort = (NPort)port;
         }
-
-        public void Disconnect()
-        {
-            InwardPort = null;
-        }
     }
 }

@@ -57,8 +57,6 @@ namespace Nevron.GraphicsCore
 
         public NPointF LeftBottom => new NPointF(X, Bottom);
 
-        public NPointF RightBottom => new NPointF(Right, Bottom);
-
         public bool Contains(NPointF point) => point.X >= X && point.X <= Right && point.Y >= Y && point.Y <= Bottom;
 
         public bool Contains(NLineSegmentF segment) => Contains(segment.Start) && Contains(segment.End);
@@ -81,14 +79,6 @@ namespace Nevron.GraphicsCore
         {
             X += dx;
             Y += dy;
-        }
-
-        public void Inflate(float dx, float dy)
-        {
-            X -= dx;
-            Y -= dy;
-            Width += 2 * dx;
-            Height += 2 * dy;
         }
 
         public bool EqualsWithTolerance(NRectangleF other, float tolerance) =>

@@ -3,7 +3,6 @@ namespace Nevron.UI.WinForm.Controls
 {
     public enum GroupBoxStyle
     {
-        Standard,
         MicrosoftOffice2003
     }
 }
