@@ -50,6 +50,19 @@ namespace Host
             Drawing.SmartRefreshAllViews();
         }
 
+        /// <summary>The modules of an opened project, each with its diagram elements made anew.</summary>
+        public void Replace(List<IModelInfo> models)
+        {
+            Models.Clear();
+            Elements.Clear();
+            foreach (var model in models)
+            {
+                ((IDeviceModuleModelInfo)model).InputIdentificators.Clear();
+                ((IDeviceModuleModelInfo)model).OutputIdentificators.Clear();
+                Add(model);
+            }
+        }
+
         public void Remove(IModelInfo model)
         {
             Models.Remove(model);

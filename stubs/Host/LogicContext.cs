@@ -2,11 +2,12 @@
 // and variables that the master tells it of (its commands and events), answers the master's questions from
 // them (the device description, a variable, the variable picker, register overlaps, the stored devices), and
 // sends the master the edits made to its variables in the project (published to the handlers the master
-// registered with the host).
+// registered with the host); the project file keeps its devices and variables.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Net;
 using CommandProcessor;
 using MasterModbus.Messages;
 using MasterModbus.Messages.CommandResults;
@@ -83,6 +84,25 @@ namespace Host
                     return Relayout(change.VariableUniqueId, change.Type, change.Register, change.RegisterCount, change.Bit, change.Function);
             }
             return null;
+        }
+
+        /// <summary>The devices (each by its constructor's arguments) and variables as the project file keeps them.</summary>
+        public object[] Save() => new object[]
+        {
+            Devices.Select(d => new object[] { d.UniqueId, d.Name, d.InterfaceType, d.Protocol, d.Address, d.InterfaceName, d.AttemptCount,
+                d.ResponseTimeout, d.IpAddress?.ToString(), d.Port, d.Comment, d.IsElderRegisterForward, d.IsElderByteForward, d.Variables }).ToList(),
+            Variables.ToList()
+        };
+
+        /// <summary>Replaces the devices and variables by those a project file keeps.</summary>
+        public void Load(object[] saved)
+        {
+            Devices.Clear();
+            Devices.AddRange(((List<object[]>)saved[0]).Select(d => new SlaveDeviceData((Guid)d[0], (string)d[1], (int)d[2],
+                (ModbusProtocol)d[3], (int)d[4], (string)d[5], (int)d[6], (int)d[7], d[8] == null ? null : IPAddress.Parse((string)d[8]),
+                (uint)d[9], (string)d[10], (bool)d[11], (bool)d[12], (Guid[])d[13])));
+            Variables.Clear();
+            ((List<ModbusVariable>)saved[1]).ForEach(Variables.Add);
         }
 
         /// <summary>An event a module published.</summary>

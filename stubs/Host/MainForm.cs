@@ -1,11 +1,10 @@
 // The start's window, standing in for the IDE's: the project tree with the parts' nodes, their context
 // commands and the input/output elements, the selected node's view (its TopControl above its Content, an
 // element's beside its property grid; a node left is checked and told, one shown is told), the IDE's device
-// connection, parameter write and read, the window of the project's variables, the elements' add, save and
-// open (the save also commits each node's user changes), the device's Modbus start register, and the
-// reopening of the project (the parts joined anew, the host's project data kept); for the interface modules
-// the IDE's further interface, interfaces file, variable manager and device template library; the build of
-// the interfaces' devices and the extension modules.
+// connection, parameter write and read, project save and open (the parts joined anew), the elements' add,
+// the device's Modbus start register, the windows of the project's variables and of the Modbus master's;
+// for the interface modules the IDE's further interface and device template library; the build of the
+// interfaces' devices and the extension modules.
 using System;
 using System.Drawing;
 using System.IO;
@@ -38,30 +37,23 @@ namespace Host
             tools.Items.Add("Write to device", null, (sender, args) => Run(_project.WriteToDevice));
             tools.Items.Add("Read from device", null, (sender, args) => Run(ReadFromDevice));
             tools.Items.Add(online);
-            tools.Items.Add("Modbus variables", null, (sender, args) => new ModbusVariablesForm(host.Logic, host.Messages).Show(this));
-            tools.Items.Add("Reopen project", null, (sender, args) => Reopen());
+            tools.Items.Add("Save project", null, (sender, args) => Run(() => WithFile(new SaveFileDialog { Filter = "Project (*.evp)|*.evp|Project, screens as JSON (*.evpj)|*.evpj" }, _project.Save)));
+            tools.Items.Add("Open project", null, (sender, args) => Run(() => WithFile(new OpenFileDialog { Filter = "Project (*.evp, *.evpj)|*.evp;*.evpj" }, Open)));
             tools.Items.Add("Add interface", null, (sender, args) => Run(() =>
             {
                 _project.AddInterface();
                 RefillTree();
             }));
-            tools.Items.Add("Save interfaces", null, (sender, args) => Run(() => WithFile(new SaveFileDialog(), _project.Save)));
-            tools.Items.Add("Open interfaces", null, (sender, args) => Run(() => WithFile(new OpenFileDialog(), path =>
-            {
-                _project.Open(path);
-                RefillTree();
-            })));
-            tools.Items.Add("Build", null, (sender, args) => _project.Host.Messages.Show(_project.Build(), MessageBoxButtons.OK, this));
-            tools.Items.Add("Variables", null, (sender, args) => new VariablesForm(_project.Host.Variables).ShowDialog(this));
-            tools.Items.Add("Device templates", null, (sender, args) => Run(() => WithFile(new OpenFileDialog { Filter = "(*.dvtpe)|*.dvtpe" }, ShowTemplate)));
             var add = new ToolStripDropDownButton("Add element");
             foreach (var point in project.Points)
             {
                 add.DropDownItems.Add(new InputOutputElement(point, device.Description).Text, null, (sender, args) => AddNode(_project.AddElement(point)));
             }
             tools.Items.Add(add);
-            tools.Items.Add("Save", null, (sender, args) => Save());
-            tools.Items.Add("Open", null, (sender, args) => Open());
+            tools.Items.Add("Build", null, (sender, args) => _project.Host.Messages.Show(_project.Build(), MessageBoxButtons.OK, this));
+            tools.Items.Add("Variables", null, (sender, args) => new VariablesForm(_project.Host.Variables).ShowDialog(this));
+            tools.Items.Add("Modbus variables", null, (sender, args) => new ModbusVariablesForm(host.Logic, host.Messages).Show(this));
+            tools.Items.Add("Device templates", null, (sender, args) => Run(() => WithFile(new OpenFileDialog { Filter = "(*.dvtpe)|*.dvtpe" }, ShowTemplate)));
             var startRegister = new ToolStripTextBox { Text = host.ParameterContainers.StartRegister.ToString(), ToolTipText = "Modbus start register (Enter)", Width = 60 };
             startRegister.KeyDown += (sender, args) =>
             {
@@ -186,18 +178,20 @@ namespace Host
             FillTree();
         }
 
-        private void Reopen()
+        /// <summary>The IDE's project open: the parts are joined anew with the file's project.</summary>
+        private void Open(string path)
         {
             Leave();
-            _shown = null;
-            _view.Controls.Clear();
+            // The old project's nodes leave the tree before their containers go.
             _tree.Nodes.Clear();
-            foreach (var container in _project.Modules.Select(m => m.Container).OfType<IDisposable>())
+            try
             {
-                container.Dispose();
+                _project = _project.Open(path);
             }
-            _project = new Project(_project.Host, Modules.All);
-            FillTree();
+            finally
+            {
+                RefillTree();
+            }
         }
 
         public void ShowElement(InputOutputElement element)
@@ -219,48 +213,6 @@ namespace Host
             node.Tag = element;
             element.Changed += () => node.Text = element.Text;
             _tree.Nodes.Add(node);
-        }
-
-        /// <summary>The IDE's project save: the nodes commit their user changes, then the elements go to the project file.</summary>
-        private void Save()
-        {
-            _project.Save();
-            using (var dialog = new SaveFileDialog { Filter = "Project (*.json)|*.json" })
-            {
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    File.WriteAllText(dialog.FileName, _project.SaveElements());
-                }
-            }
-        }
-
-        private void Open()
-        {
-            using (var dialog = new OpenFileDialog { Filter = "Project (*.json)|*.json" })
-            {
-                if (dialog.ShowDialog(this) != DialogResult.OK)
-                {
-                    return;
-                }
-                var old = _tree.Nodes.Cast<TreeNode>().Where(node => node.Tag is InputOutputElement).ToList();
-                try
-                {
-                    _project.LoadElements(File.ReadAllText(dialog.FileName));
-                }
-                catch (Exception e)
-                {
-                    _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
-                    return;
-                }
-                _tree.SelectedNode = null;
-                foreach (var node in old)
-                {
-                    ((InputOutputElement)node.Tag).Container?.Content.Dispose();
-                    node.Remove();
-                }
-                _view.Controls.Clear();
-                _project.Elements.ForEach(AddNode);
-            }
         }
 
         private void ReadFromDevice()

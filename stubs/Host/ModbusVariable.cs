@@ -6,6 +6,7 @@ using MasterModbus.Messages.Commands;
 
 namespace Host
 {
+    [Serializable]
     public sealed class ModbusVariable
     {
         public ModbusVariable(AddVariableCommand added)

@@ -1,15 +1,13 @@
 // The start's project: the joined parts and the input/output elements; the IDE's write of their device
-// parameters to the device and read back into the models (over every node of the project tree); its save
-// (each node container commits its user changes, children first) and the elements saved to and loaded from
-// the project file (each as its module, parameter index and saved model); for the interface modules the IDE's
-// further interfaces and project file (the interfaces and project variables, binary serialized); the build
-// of the devices' Modbus data and of the device's extension modules.
+// parameters to the device and read back into the models (over every node of the project tree); its project
+// file, saved and opened (the parts joined anew); for the interface modules the IDE's further interfaces;
+// the build of the devices' Modbus data and of the device's extension modules.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
-using System.Text.Json;
 using Nevron.UI.WinForm.Controls;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.BoundaryObjects;
@@ -20,7 +18,8 @@ namespace Host
 {
     public sealed class Project
     {
-        public Project(ModuleHost host, IEnumerable<ModuleEntry> entries)
+        /// <param name="screens">Loads the visualization module's screens (an opened project), null for its default ones.</param>
+        public Project(ModuleHost host, IEnumerable<ModuleEntry> entries, Action<IModuleVisualization> screens = null)
         {
             Host = host;
             // The extension modules' nodes are made anew under the device's modules node.
@@ -31,9 +30,9 @@ namespace Host
             }
             Modules = entries.Select(entry => entry.Join(host)).ToList();
             InputOutputs = new InputOutputModules(host, global::Host.Modules.InputOutputs);
-            JoinInterfaces(false);
+            JoinInterfaces();
             // 009: the visualization module (the screens manager), made and initialized as the IDE does.
-            host.Visualization.Join(global::Host.Modules.Visualization);
+            host.Visualization.Join(global::Host.Modules.Visualization, screens);
         }
 
         public ModuleHost Host { get; }
@@ -90,24 +89,56 @@ namespace Host
             }
         }
 
-        public string SaveElements()
+        /// <summary>
+        /// The IDE's project save: the nodes commit their user changes, then the project file takes what the
+        /// parts handed the host, binary serialized as one graph: the interfaces and project variables, the
+        /// elements (each as its module, parameter index and saved model), the screens (009's JSON in a .evpj
+        /// file, else its binary), the Modbus master's devices and variables, the containers' stored values
+        /// and the extension modules.
+        /// </summary>
+        public void Save(string path)
         {
-            return JsonSerializer.Serialize(Elements.Select(e => new SavedElement
+            Save();
+            var json = Path.GetExtension(path) == ".evpj";
+            var screens = Host.Visualization.Module;
+            var saved = new object[]
             {
-                Module = e.Description.ModuleName,
-                ParameterId = e.Description.ParameterId,
-                Data = e.Serialize()
-            }).ToList());
+                Host.Rs485.Models, Host.Variables.All, Host.Rs485.DefaultSettings,
+                Elements.Select(e => new SavedElement { Module = e.Description.ModuleName, ParameterId = e.Description.ParameterId, Data = e.Serialize() }).ToList(),
+                json, (json ? screens.SerializeToJson() : screens.Serialize()).ToArray(),
+                Host.Logic.Save(), Host.ParameterContainers.StoreModels, Host.DeviceModules.Models
+            };
+            using (var file = File.Create(path))
+            {
+                new BinaryFormatter().Serialize(file, saved);
+            }
         }
 
-        /// <summary>Replaces the elements with the saved ones.</summary>
-        public void LoadElements(string text)
+        /// <summary>
+        /// The IDE's project open: the host takes the file's data, then the parts are joined anew (they load
+        /// what the host keeps, the visualization its screens) and the elements are joined to their modules.
+        /// </summary>
+        public Project Open(string path)
         {
-            var saved = JsonSerializer.Deserialize<List<SavedElement>>(text);
-            var elements = saved.Select(item => InputOutputs.Join(
-                Points.Single(point => point.ModuleName == item.Module && point.ParameterId == item.ParameterId), item.Data)).ToList();
-            Elements.Clear();
-            Elements.AddRange(elements);
+            object[] saved;
+            using (var file = File.OpenRead(path))
+            {
+                saved = (object[])new BinaryFormatter().Deserialize(file);
+            }
+            foreach (var container in Modules.Select(m => m.Container).OfType<IDisposable>())
+            {
+                container.Dispose();
+            }
+            Host.Variables.Replace((List<VariableDescriptor>)saved[1]);
+            Host.Rs485.Replace((List<IModelInfo>)saved[0], saved[2]);
+            Host.Logic.Load((object[])saved[6]);
+            Host.ParameterContainers.Save((List<IModelInfo>)saved[7]);
+            Host.DeviceModules.Replace((List<IModelInfo>)saved[8]);
+            var project = new Project(Host, global::Host.Modules.All,
+                module => ((bool)saved[4] ? (Action<IEnumerable<byte>>)module.DeserializeFromJson : module.Deserialize)((byte[])saved[5]));
+            project.Elements.AddRange(((List<SavedElement>)saved[3]).Select(item => project.InputOutputs.Join(
+                project.Points.Single(point => point.ModuleName == item.Module && point.ParameterId == item.ParameterId), item.Data)));
+            return project;
         }
 
         /// <summary>An interface in the next free slot, made by the interface module for that slot.</summary>
@@ -120,45 +151,17 @@ namespace Host
             return joined;
         }
 
-        public void Save(string path)
-        {
-            using (var file = File.Create(path))
-            {
-                new BinaryFormatter().Serialize(file, new object[] { Host.Rs485.Models, Host.Variables.All, Host.Rs485.DefaultSettings });
-            }
-        }
-
-        /// <summary>Replaces the interfaces and project variables by those of the file, each interface with a new page.</summary>
-        public void Open(string path)
-        {
-            object[] state;
-            using (var file = File.OpenRead(path))
-            {
-                state = (object[])new BinaryFormatter().Deserialize(file);
-            }
-            Host.Variables.Replace((List<VariableDescriptor>)state[1]);
-            Host.Rs485.Replace((List<IModelInfo>)state[0], state[2]);
-            JoinInterfaces(true);
-        }
-
         public string Build() => new Builder(Host).Build();
 
-        /// <summary>
-        /// One node per interface of the project, after the interface module's first one; anew: each
-        /// with a new page.
-        /// </summary>
-        private void JoinInterfaces(bool anew)
+        /// <summary>A node for each further interface of the project, after the interface module's first one.</summary>
+        private void JoinInterfaces()
         {
             var index = Modules.FindIndex(joined => joined.Module is IInterfaceModule);
-            if (index < 0)
+            if (index >= 0)
             {
-                return;
+                var module = (IInterfaceModule)Modules[index].Module;
+                Modules.InsertRange(index + 1, Host.Rs485.Models.Skip(1).Select(model => new JoinedModule(module, model, module.CreateNodeContainer(model))));
             }
-            var module = (IInterfaceModule)Modules[index].Module;
-            var kept = anew ? new List<JoinedModule>() : Modules.Where(joined => joined.Module is IInterfaceModule).ToList();
-            Modules.RemoveAll(joined => joined.Module is IInterfaceModule);
-            Modules.InsertRange(index, Host.Rs485.Models.ToList().Select(model =>
-                kept.FirstOrDefault(joined => joined.Model == model) ?? new JoinedModule(module, model, module.CreateNodeContainer(model))));
         }
 
         /// <summary>The node containers of the project tree, each part's and those below it.</summary>
@@ -179,6 +182,7 @@ namespace Host
             ((((TreeNodeEx)node).ParamsContainer) as ICommitUserChanges)?.Commit();
         }
 
+        [Serializable]
         private sealed class SavedElement
         {
             public string Module { get; set; }

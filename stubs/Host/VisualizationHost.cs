@@ -1,7 +1,7 @@
 // Stand-in for the IDE's hosting of the visualization module (009): it makes the module, hands it the window
 // (IMainFrameFacade: the docked panels), the device's visualization data (the element catalogue and the
 // buttons' events), the document tabs of its editors, the library browser, the property panel's element, the
-// command manager and the project's modified state; and it saves, opens and builds the screens for the project.
+// command manager and the project's modified state; and it builds the screens for the project.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -159,25 +159,6 @@ namespace Host
         /// <summary>A pasted variable: the project's own one of that id (it must be there).</summary>
         public IVariableDescriptor AddVariable(IVariableDescriptor variable) =>
             _host.Variables.Find(variable.UniqueId) ?? throw new ArgumentException("The variable " + variable.NameVariable + " is not in the project.");
-
-        public void Save(string path, bool json) => File.WriteAllBytes(path, (json ? Module.SerializeToJson() : Module.Serialize()).ToArray());
-
-        /// <summary>Opens the project's screens: the module is joined anew and loads them (binary or JSON).</summary>
-        public void Open(string path, bool json)
-        {
-            var data = File.ReadAllBytes(path);
-            Join(Module.GetType(), module =>
-            {
-                if (json)
-                {
-                    module.DeserializeFromJson(data);
-                }
-                else
-                {
-                    module.Deserialize(data);
-                }
-            });
-        }
 
         /// <summary>
         /// Builds the screens as the IDE's builder does: the compiled screens are packed (each object its kind

@@ -1,12 +1,11 @@
 // The start's window of the visualization module (the IDE's docking and document tabs, here plain Windows
 // Forms, in a window beside the project's): the module's docked panels (the screens manager), its editors as
 // document tabs, the library browser (the elements to drag onto a screen) above the property panel of the
-// element selected; and the project window's Screens menu (save and open, binary or JSON; build; check the variable
-// references).
+// element selected; and the Screens menu (on the project window too: the screens window; build; check the
+// variable references).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -78,10 +77,6 @@ namespace Host
         {
             var menu = new ToolStripDropDownButton("Screens");
             menu.DropDownItems.Add("Screens manager", null, (sender, args) => _documentsWindow.Show(_form));
-            menu.DropDownItems.Add("Save (binary)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => _visualization.Save(path, false)));
-            menu.DropDownItems.Add("Save (JSON)...", null, (sender, args) => WithFile(new SaveFileDialog { Filter = "Screens (*.json)|*.json" }, path => _visualization.Save(path, true)));
-            menu.DropDownItems.Add("Open (binary)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.vis)|*.vis" }, path => _visualization.Open(path, false)));
-            menu.DropDownItems.Add("Open (JSON)...", null, (sender, args) => WithFile(new OpenFileDialog { Filter = "Screens (*.json)|*.json" }, path => _visualization.Open(path, true)));
             menu.DropDownItems.Add("Build", null, (sender, args) => Show(_visualization.Build));
             menu.DropDownItems.Add("Check variable references", null, (sender, args) => Show(() => CheckReferences(_visualization)));
             return menu;
@@ -158,21 +153,6 @@ namespace Host
             {
                 Console.Error.WriteLine(e);
                 _visualization.Host.Messages.Show(e.GetBaseException().Message, MessageBoxButtons.OK, _form);
-            }
-        }
-
-        private void WithFile(FileDialog dialog, Action<string> action)
-        {
-            using (dialog)
-            {
-                if (dialog.ShowDialog(_form) == DialogResult.OK)
-                {
-                    Show(() =>
-                    {
-                        action(dialog.FileName);
-                        return dialog.FileName;
-                    });
-                }
             }
         }
     }

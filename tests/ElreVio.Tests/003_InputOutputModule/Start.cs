@@ -34,11 +34,13 @@ namespace ElreVio.Tests.InputOutput
             return element;
         }
 
-        /// <summary>Saves the elements and opens them in a new start.</summary>
+        /// <summary>Saves the project and opens it in a new start.</summary>
         public Project Reopen()
         {
-            var project = new Project(new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device()), Modules.All);
-            project.LoadElements(Project.SaveElements());
+            var path = System.IO.Path.GetTempFileName();
+            Project.Save(path);
+            var project = new Project(new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device()), Modules.All).Open(path);
+            System.IO.File.Delete(path);
             return project;
         }
 

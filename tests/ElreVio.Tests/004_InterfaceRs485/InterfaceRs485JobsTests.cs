@@ -327,7 +327,7 @@ namespace ElreVio.Tests.InterfaceRs485
         {
             public Opened(string path)
             {
-                Project.Open(path);
+                Project = Project.Open(path);
             }
 
             public new ModuleHost Host => base.Host;

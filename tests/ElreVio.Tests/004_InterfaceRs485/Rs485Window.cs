@@ -35,7 +35,7 @@ namespace ElreVio.Tests.InterfaceRs485
         /// <summary>The project's own program variables, before the devices' variables.</summary>
         protected int ProgramVariables { get; }
 
-        protected Project Project { get; }
+        protected Project Project { get; set; }
 
         protected MainForm Form { get; }
 

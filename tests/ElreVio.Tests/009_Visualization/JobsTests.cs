@@ -97,14 +97,14 @@ namespace ElreVio.Tests.Visualization
             Drop(view, "Text", 2, 1);
             Property("Text").SetValue(null, "Hello");
             Run(Node("Screens", "Group 1"), "Add screen");
-            var path = System.IO.Path.GetTempFileName();
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + (json ? ".evpj" : ".evp"));
             try
             {
-                Screens.Save(path, json);
+                Project.Save(path);
                 Project.Host.Visualization.Join(global::Host.Modules.Visualization);
                 Assert.Equal(new[] { "Screen 1" }, Texts(Node("Screens", "Group 1")));
 
-                Screens.Open(path, json);
+                Project.Open(path);
 
                 Assert.Equal(new[] { "Screen 1", "Screen 2" }, Texts(Node("Screens", "Group 1")));
                 var element = ((ScreenViewModel)Node("Screens", "Group 1", "Screen 1")).ScreenDevice.ScreenDocument.ActiveLayer.Children().OfType<ControlElement>().Single();

@@ -64,23 +64,14 @@ namespace ElreVio.Tests.Visualization
         [Fact]
         public void CheckReferences_TellsAReferenceThatNoLongerResolves()
         {
-            var path = Path.GetTempFileName();
-            try
-            {
-                Screens.Save(path, true);
-                var logic = Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Logic value", 2, 1);
-                var variable = Project.Host.Variables.All.First(item => item.NameVariable == "ExchangeStatus");
-                ((IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", variable);
+            var logic = Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Logic value", 2, 1);
+            var variable = Project.Host.Variables.All.First(item => item.NameVariable == "ExchangeStatus");
+            ((IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", variable);
 
-                // The screens saved before the element was placed: the variable's reference points at nothing now.
-                Screens.Open(path, true);
+            // The module joined anew has its default screens: the variable's reference points at nothing now.
+            Screens.Join(global::Host.Modules.Visualization);
 
-                Assert.Equal("Invalid: Screen \"Screen 1\" -> Element \"Logic value 1\"", VisualizationWindow.CheckReferences(Screens).Trim());
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            Assert.Equal("Invalid: Screen \"Screen 1\" -> Element \"Logic value 1\"", VisualizationWindow.CheckReferences(Screens).Trim());
         }
     
         [Fact]
