@@ -414,7 +414,7 @@ internal class Compiler
 		var envs = environments.FunctionEnvironment;
 		var jumpOutOps = new List<PostfixOperation>(caseOfStatement.Cases.Count);
 		CompileExpressionTree(caseOfStatement.Condition, environments, networkOperations, StType.Int);
-		// The selector value stays on the stack for the whole CASE; this delta lets each label
+		// The selector value stays on the stack for the label tests; this delta lets each label
 		// find it again however much has been pushed since.
 		var deltaOfConditionValue = networkOperations.StackDelta;
 		PostfixOperation CompileCaseConditions(CaseStatement stm)
@@ -464,23 +464,27 @@ internal class Compiler
 		foreach (var c in caseOfStatement.Cases)
 		{
 			var jumpToCase = CompileCaseConditions(c);
+			// A matched case drops the selector before its body, so EXIT, CONTINUE and RETURN in
+			// the body leave the stack as their loop or the function expects it.
+			networkOperations.Add(new Operation(OpCode.Drop, -1, c.Line));
 			CompileBlocksBody(c, environments, networkOperations);
-			//Jump out of case of scope
-			var jumpOutOfCase = new PostfixOperation(OpCode.Goto, uint.MaxValue, 0, c.Line);
+			//Jump out of case of scope; the next label test is reached with the selector still on
+			// the stack, so the jump counts it back.
+			var jumpOutOfCase = new PostfixOperation(OpCode.Goto, uint.MaxValue, 1, c.Line);
 			jumpOutOps.Add(jumpOutOfCase);
 			networkOperations.Add(jumpOutOfCase);
 			// A non-matching case jumps past its own out-jump to the next label test, or to the
-			// ELSE block after the last case.
+			// selector's Drop before the ELSE block after the last case.
 			jumpToCase.Patch(new OpLabelData(envs.NetworkNumber, networkOperations.LastOpOffset).ToArgument);
 		}
 
+		// Removes the selector value that stayed on the stack when no label matched.
+		networkOperations.Add(new Operation(OpCode.Drop, -1, caseOfStatement.Line));
 		if (caseOfStatement.Else != null)
 			CompileBlocksBody(caseOfStatement.Else, environments, networkOperations);
 		uint postionAfterCaseStatement = new OpLabelData(envs.NetworkNumber, networkOperations.LastOpOffset).ToArgument;
-		// Matched cases jump to the Drop, so the selector is removed on every path.
+		// Matched cases dropped the selector already, so they jump past the ELSE block.
 		jumpOutOps.ForEach(op => op.Patch(postionAfterCaseStatement));
-		// Removes the selector value that stayed on the stack for all the label comparisons.
-		networkOperations.Add(new Operation(OpCode.Drop, -1, caseOfStatement.Line));
 		return networkOperations;
 	}
 

@@ -98,8 +98,9 @@ namespace ElreVio.STLanguage.SourceModel
 
                 bool IsUnitOrDependenciesWithoutErrors(ICompilationUnit unit)
                 {
-                    // This recursion has no guard against cycles in the dependencies, so it relies
-                    // on the dependency graph being acyclic.
+                    // This recursion has no guard against cycles in the dependencies: every unit
+                    // is checked for recursion when it is made, so a cycle holds a unit with errors
+                    // and the walk stops there.
                     var dependentSource = _dependencyService.UnitsDependencySources(unit.SourceFile).Select(s => _unitsRepository.GetUnit(s));
                     return !unit.Errors.Any() && dependentSource.All(IsUnitOrDependenciesWithoutErrors);
                 }
@@ -122,6 +123,7 @@ namespace ElreVio.STLanguage.SourceModel
             // resolve to the new unit.
             var tree = _programBuilder.Parse(source, sourceFile);
             var unit = CreateCompilationUnit(tree);
+            unit.AddErrors(_recursionDetectionAnalizer.Analize(CurrentUnits, unit));
             AddUnit(unit);
             _dependencyService.UpdateDependenciesOfUnit(unit);
             UpdatedDepenentUnits(unit);
@@ -182,6 +184,7 @@ namespace ElreVio.STLanguage.SourceModel
             foreach (AbstractSyntaxTree tree in trees)
             {
                 var unit = CreateCompilationUnit(tree);
+                unit.AddErrors(_recursionDetectionAnalizer.Analize(CurrentUnits, unit));
                 _dependencyService.UpdateDependenciesOfUnit(unit);
                 AddUnit(unit);
                 RaiseUnitUpdated(unit, unit, false);

@@ -37,6 +37,8 @@ namespace ElreVio.Tests.STLanguage
         [InlineData("VAR x : UDINT := TRUE; END_VAR", "The default value must be a literal of type UDINT")]
         [InlineData("FUNCTION f : UDINT VAR_INPUT END_VAR f := 1; END_FUNCTION", "At least one input variable must be declared")]
         [InlineData("f := a + 1.5;", "The types of the operands do not match")]
+        [InlineData("f := a ** 2;", "The expression a ** 2 does not support operands of type UDINT")]
+        [InlineData("f := 2 ** 3;", "Cannot assign an expression of type REAL to a target of type UDINT")]
         [InlineData("f := -5;", "An integer literal can only be positive")]
         [InlineData("", "A file must contain a function")]
         [InlineData(G + G, "A file can contain only one function or program")]
@@ -73,6 +75,32 @@ namespace ElreVio.Tests.STLanguage
                                                   "t := s; f := t[0] * 100 + t[1] * 10 + c[0] + c[1];")));
 
             Assert.Equal(145u, Simulate(module, "f.st", 0));
+        }
+
+        [Theory]
+        [InlineData("CASE a OF 7: f := 77; 8: f := 88; RETURN; ELSE f := 5; END_CASE;", 88u)]
+        [InlineData("VAR i, t : UDINT; END_VAR t := 1000; FOR i := 1 TO 10 DO CASE i OF 4: EXIT; END_CASE; t := t + i; END_FOR; f := t + a;", 1014u)]
+        [InlineData("VAR i, t : UDINT; END_VAR t := 1000; FOR i := 1 TO 10 DO CASE i OF 4: CONTINUE; END_CASE; t := t + i; END_FOR; f := t + a;", 1059u)]
+        public void ReturnExitAndContinueInACaseBranchLeaveTheStackAsItWas(string body, uint expected)
+        {
+            var module = Module(("f.st", Function(body)));
+
+            Assert.Equal(expected, Simulate(module, "f.st", 8));
+        }
+
+        [Fact]
+        public void RecursionIsAnErrorWhenFilesAreLoaded()
+        {
+            const string selfRec = "FUNCTION SelfRec : UDINT VAR_INPUT x : UDINT; END_VAR IF x > 1 THEN SelfRec := x * SelfRec(x - 1); ELSE SelfRec := 1; END_IF; END_FUNCTION";
+            var added = Module(("s.st", selfRec));
+            var loaded = CompilationModuleFactory.CreateModule();
+            loaded.UpdateSources(new[] { new SourceDocument("FUNCTION a : UDINT VAR_INPUT x : UDINT; END_VAR a := b(x); END_FUNCTION", "a.st"),
+                                         new SourceDocument("FUNCTION b : UDINT VAR_INPUT x : UDINT; END_VAR b := a(x); END_FUNCTION", "b.st") });
+
+            Assert.Contains("Function SelfRec calls itself (recursion)", added.Errors.Select(e => e.Message));
+            Assert.Contains(loaded.Errors, e => e.Message.EndsWith("calls itself (recursion)"));
+            Assert.Empty(added.CompileProgram().Networks);
+            Assert.Empty(loaded.CompileProgram().Networks);
         }
 
         [Fact]

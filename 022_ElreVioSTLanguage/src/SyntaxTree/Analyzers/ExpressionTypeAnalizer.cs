@@ -264,6 +264,10 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
 
 				yield return new ProgramError(node.InnerNode, text, environment.SourceFile);
 			}
+
+			// A power is REAL, also of two literals, as the compiler computes it in REAL.
+			if (b is PowerOfExpression)
+				node.Type = StType.Real;
 		}
 
 		private IEnumerable<ProgramError> AnalizeFunctionExpression(SyntaxNode node, FunctionInvocationExpression f, ProgramEnvironment environment)

@@ -121,8 +121,14 @@ public class ModuloExpression(int offset, int length, int line, int column, IExp
     public override string Operation => "mod";
 }
 
+/// <summary>
+/// Computed in REAL, as the pow function: takes REAL operands only.
+/// </summary>
 public class PowerOfExpression(int offset, int length, int line, int column, IExpression left, IExpression right) : NumberBinaryExpression(offset, length, line, column, left, right)
 {
+    private static readonly IEnumerable<StType> _types = new[] { StType.Real };
+
+    public override IEnumerable<StType> SupportedTypes => _types;
     public override string Operation => "**";
 }
 
