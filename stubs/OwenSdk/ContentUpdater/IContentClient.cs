@@ -1,6 +1,6 @@
 // Stand-in for the host's ContentUpdater library: the add-on package client the host hands to the
-// add-on manager (014). Declared only; the host implements it. Calls to the server throw
-// HttpRequestException when offline.
+// add-on manager (014); FolderContentClient implements it over two local folders. Calls to the server
+// throw HttpRequestException when offline.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
