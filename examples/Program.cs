@@ -17,8 +17,11 @@ namespace Examples
             { "st-compile", StLanguageExample.Compile },
             { "st-simulate", StLanguageExample.Simulate },
             { "vizu-build", BinaryVisualizationExample.Run },
+            { "addons", AddonsExample.Run },
+            { "message", MessageExample.Run },
         };
 
+        [STAThread]
         private static int Main(string[] args)
         {
             if (args.Length == 0 || !Examples.TryGetValue(args[0], out var example))
