@@ -1,7 +1,7 @@
 // Stand-in for the IDE's program builder and code generator as far as the modules go: it asks each RS-485
 // device for its Modbus data and its status and enable-polling variables, and builds each extension
-// module's status variable and configuration block (from its parameters); the project variables stand for
-// the built ones. The log: one line per device and per variable, then one line per extension module.
+// module's status variable and configuration block (from its elements' parameters); the project variables
+// stand for the built ones. The log: one line per device and per variable, then one line per extension module.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,7 +57,7 @@ namespace Host
             }
         }
 
-        /// <summary>One line per extension module: its status variable and block, or the error.</summary>
+        /// <summary>One line per extension module of the project: its status variable and block, or the error.</summary>
         private void BuildModules(StringBuilder text)
         {
             var modules = _host.DeviceModules;
@@ -67,19 +67,28 @@ namespace Host
                 text.AppendLine(Run(() =>
                 {
                     var status = ((IDeviceModuleModel)model).GetStatusRealVariable(this);
-                    return $"{type.Description.Name} (slot {model.SlotNumber + 1}): status {status?.ToString() ?? "none"}, block {Block(type)}";
+                    return $"{type.Description.Name} (slot {model.SlotNumber + 1}): status {status?.ToString() ?? "none"}, block {Block(type, model)}";
                 }));
-            }
-            foreach (var type in modules.Types.Where(type => type.ModuleFactory == null))
-            {
-                text.AppendLine(Run(() => $"{type.Description.Name}: block {Block(type)}"));
             }
         }
 
-        private string Block(ModuleType type)
+        /// <summary>The module type's parameters factory builds the block from the module's inputs' and outputs' parameters.</summary>
+        private string Block(ModuleType type, IDeviceModuleModelInfo model)
         {
-            var block = type.ParametersFactory.CreateModuleParameters(type.InputParameters, type.OutputParameters, this).ToArray();
+            var block = type.ParametersFactory.CreateModuleParameters(Parameters(model.InputIdentificators, type.InputParameters),
+                Parameters(model.OutputIdentificators, type.OutputParameters), this).ToArray();
             return BitConverter.ToString(block).Replace('-', ' ');
+        }
+
+        /// <summary>Each element's device parameters, by channel; a name that no element gives keeps the device package's value.</summary>
+        private List<IParameter> Parameters(IEnumerable<Guid> elements, List<IParameter> package)
+        {
+            return elements.Select(_host.DeviceModules.GetElement<InputOutputElement>).SelectMany(element =>
+            {
+                var given = element.GetDeviceParameters(_host.Device).ToList();
+                return given.Concat(package.Where(parameter => parameter.Index == element.Index
+                    && !given.Any(item => string.Equals(item.Name, parameter.Name, StringComparison.OrdinalIgnoreCase))));
+            }).ToList();
         }
 
         private static string Run(Func<string> build)

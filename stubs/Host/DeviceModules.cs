@@ -1,6 +1,6 @@
 // Stand-in for the IDE's extension modules of the device: the module types of the device package, the
 // modules added to the project (their models), the project tree node that holds their nodes, and the
-// program diagram's elements of their inputs and outputs.
+// program diagram's elements of their inputs and outputs, joined to the input/output modules.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,36 +32,41 @@ namespace Host
 
         public DeviceModulesNode Node { get; }
 
+        /// <summary>The project's input/output modules, which join the elements.</summary>
+        public InputOutputModules InputOutputs { get; set; }
+
         public ModuleType Find(string hardwareDev) => Types.First(type => string.Equals(type.Description.Dev, hardwareDev, StringComparison.OrdinalIgnoreCase));
 
-        /// <summary>Adds the module and, the first time, the diagram elements of its inputs and outputs.</summary>
+        /// <summary>Adds the module and, the first time, the diagram elements of its inputs and outputs (a kept module's with their saved models).</summary>
         public void Add(IModelInfo model)
         {
-            if (Models.Contains(model))
+            var module = (IDeviceModuleModelInfo)model;
+            if (!Models.Contains(model))
+            {
+                Models.Add(model);
+            }
+            else if (Elements.Any(element => module.InputIdentificators.Contains(element.UniqueId)))
             {
                 return;
             }
-            Models.Add(model);
-            var module = (IDeviceModuleModelInfo)model;
             var description = Find(module.HardwareDev).Description;
             var slot = string.Format(Resources.TitleSlotTemplate, module.SlotNumber + 1);
-            module.InputIdentificators.AddRange(description.InputDescriptions.Select(input => AddElement(input, description, slot)));
-            module.OutputIdentificators.AddRange(description.OutputDescriptions.Select(output => AddElement(output, description, slot)));
+            AddElements(module.InputIdentificators, description.InputDescriptions, description, slot);
+            AddElements(module.OutputIdentificators, description.OutputDescriptions, description, slot);
             Drawing.SmartRefreshAllViews();
         }
 
-        /// <summary>The modules of an opened project, each with its diagram elements made anew.</summary>
-        public void Replace(List<IModelInfo> models)
+        /// <summary>The modules of an opened project and their elements' saved models (by the elements' ids that the modules keep); the elements are made anew as the modules are joined.</summary>
+        public void Replace(List<IModelInfo> models, Dictionary<Guid, string> elements)
         {
             Models.Clear();
             Elements.Clear();
-            foreach (var model in models)
-            {
-                ((IDeviceModuleModelInfo)model).InputIdentificators.Clear();
-                ((IDeviceModuleModelInfo)model).OutputIdentificators.Clear();
-                Add(model);
-            }
+            Models.AddRange(models);
+            _saved = elements;
         }
+
+        /// <summary>The elements' saved models, by their ids.</summary>
+        public Dictionary<Guid, string> Save() => Elements.ToDictionary(element => element.UniqueId, element => element.Serialize());
 
         public void Remove(IModelInfo model)
         {
@@ -86,12 +91,24 @@ namespace Host
             return new Disposable(() => Cursor.Current = cursor);
         }
 
-        private Guid AddElement(InOutDescription description, DeviceDescription module, string slot)
+        private void AddElements(List<Guid> elements, List<InOutDescription> points, DeviceDescription module, string slot)
         {
-            var element = new InputOutputElement(description, module) { Title = description.Title + slot, Drawing = Drawing };
+            var saved = elements.ToList();
+            elements.Clear();
+            elements.AddRange(points.Select((point, channel) => AddElement(point, module, slot, saved.ElementAtOrDefault(channel))));
+        }
+
+        private Guid AddElement(InOutDescription description, DeviceDescription module, string slot, Guid saved)
+        {
+            _saved.TryGetValue(saved, out var data);
+            var element = InputOutputs.Join(description, data, module);
+            element.Title = description.Title + slot;
+            element.Drawing = Drawing;
             Elements.Add(element);
             return element.UniqueId;
         }
+
+        private Dictionary<Guid, string> _saved = new Dictionary<Guid, string>();
 
         private static uint Slot(object node) => ((IDeviceModuleModelInfo)((TreeNodeEx)node).ParamsContainer.GetModelInfo()).SlotNumber;
     }

@@ -27,7 +27,18 @@ namespace Host
 
         public int Index => Description.VariableIndex;
 
-        public string Title { get; set; }
+        /// <summary>An extension module's input or output: its title (its slot's), null for the device's own.</summary>
+        public string Title
+        {
+            get => _title;
+            set
+            {
+                _title = value;
+                Changed?.Invoke();
+            }
+        }
+
+        private string _title;
 
         public IInputOutputModule Module { get; private set; }
 
@@ -39,10 +50,10 @@ namespace Host
 
         public VariableType? PortType { get; private set; }
 
-        /// <summary>Raised when a property changes the element's port type.</summary>
+        /// <summary>Raised when a property changes the element's port type, and when its title changes.</summary>
         public event Action Changed;
 
-        public string Text => (_device.InputDescriptions.Contains(Description) ? "Input " : "Output ") + (Description.ParameterId + 1)
+        public string Text => (Title ?? (_device.InputDescriptions.Contains(Description) ? "Input " : "Output ") + (Description.ParameterId + 1))
             + " (" + Description.ModuleName + ")" + (PortType == null ? string.Empty : " [" + PortType + "]");
 
         public void Join(IInputOutputModule module, IModelInfo model, IDynamicElementProperties properties, INodeContainer container)

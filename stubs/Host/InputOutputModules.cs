@@ -1,6 +1,7 @@
 // How the start, like the IDE, finds the input/output modules (the MEF exports of IInputOutputModule in the
 // parts' assemblies, each known by its ModuleName metadata, initialized once with the host) and joins an
-// element to its module: its model (new, or read from the project), properties and node container.
+// element (of the device's or an extension module's input or output) to its module: its model (new, or read
+// from the project), properties and node container.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
@@ -35,10 +36,11 @@ namespace Host
         public IInputOutputModule this[string moduleName] => _modules[moduleName];
 
         /// <param name="data">The saved model, or null for a new element.</param>
-        public InputOutputElement Join(InOutDescription description, string data)
+        /// <param name="owner">The extension module whose input or output it is, null for the device's own.</param>
+        public InputOutputElement Join(InOutDescription description, string data, DeviceDescription owner = null)
         {
             var module = _modules[description.ModuleName];
-            var device = _host.GetDeviceDescription();
+            var device = owner ?? _host.GetDeviceDescription();
             var element = new InputOutputElement(description, device);
             var model = data == null ? module.CreateModel(description) : module.Deserialize(data);
             var properties = module.CreateElementProperties(element, model);

@@ -13,6 +13,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using ElreVio.InterfaceRs485.Adapters;
 using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.Interfaces;
 using Owen.General.Interfaces;
 
 namespace Host
@@ -123,9 +124,11 @@ namespace Host
             (container as IActivatedView)?.OnActivatedView();
         }
 
-        /// <summary>Runs a node's context command; its refusal is shown, a node it removed is left.</summary>
+        /// <summary>Runs a node's context command; its refusal is shown, a node it removed is left (its parent selected, where it was selected).</summary>
         public void RunCommand(Action command, TreeNode node)
         {
+            var selected = _tree.SelectedNode;
+            var parent = node.Parent;
             try
             {
                 command();
@@ -135,6 +138,10 @@ namespace Host
                 _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
             }
             node.Expand();
+            if (selected != null && selected.TreeView == null && parent?.TreeView != null)
+            {
+                _tree.SelectedNode = parent;
+            }
             if (_shown != null && _shown.GetTreeNode()?.TreeView == null)
             {
                 _shown = null;
@@ -165,7 +172,16 @@ namespace Host
             {
                 _tree.Nodes.Add(node);
             }
-            _project.Elements.ForEach(AddNode);
+            _project.Elements.ForEach(element => AddNode(element));
+            // An extension module's elements go under its node.
+            foreach (var node in _project.Host.DeviceModules.Node.GetTreeNode().Nodes.OfType<TreeNodeEx>())
+            {
+                var module = (IDeviceModuleModelInfo)node.ParamsContainer.GetModelInfo();
+                foreach (var element in module.InputIdentificators.Concat(module.OutputIdentificators))
+                {
+                    AddNode(_project.Host.DeviceModules.GetElement<InputOutputElement>(element), node);
+                }
+            }
         }
 
         private static TreeNode Root(TreeNode node) => node.Parent == null ? node : Root(node.Parent);
@@ -206,13 +222,13 @@ namespace Host
             grid.SendToBack();
         }
 
-        private void AddNode(InputOutputElement element)
+        private void AddNode(InputOutputElement element, TreeNode parent = null)
         {
             var node = (TreeNode)element.Container?.GetTreeNode() ?? new TreeNode();
             node.Text = element.Text;
             node.Tag = element;
             element.Changed += () => node.Text = element.Text;
-            _tree.Nodes.Add(node);
+            (parent?.Nodes ?? _tree.Nodes).Add(node);
         }
 
         private void ReadFromDevice()

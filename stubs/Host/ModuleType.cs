@@ -1,6 +1,6 @@
 // Stand-in for an extension module type of the device package: its description, the part's factories
-// that the package names (the module's handler, its configuration block) and the parameters of its
-// inputs and outputs as the project's I/O elements give them.
+// that the package names (the module's handler, its configuration block) and the package's values of its
+// inputs' and outputs' parameters, for the names that no element gives.
 using System;
 using System.Collections.Generic;
 using Owen.ExternalInterfaces;

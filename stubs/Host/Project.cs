@@ -28,8 +28,10 @@ namespace Host
             {
                 modulesNode.Nodes.Remove(node);
             }
-            Modules = entries.Select(entry => entry.Join(host)).ToList();
+            // The extension modules' elements are joined to the input/output modules as the modules are joined.
             InputOutputs = new InputOutputModules(host, global::Host.Modules.InputOutputs);
+            host.DeviceModules.InputOutputs = InputOutputs;
+            Modules = entries.Select(entry => entry.Join(host)).ToList();
             JoinInterfaces();
             // 009: the visualization module (the screens manager), made and initialized as the IDE does.
             host.Visualization.Join(global::Host.Modules.Visualization, screens);
@@ -94,7 +96,7 @@ namespace Host
         /// parts handed the host, binary serialized as one graph: the interfaces and project variables, the
         /// elements (each as its module, parameter index and saved model), the screens (009's JSON in a .evpj
         /// file, else its binary), the Modbus master's devices and variables, the containers' stored values
-        /// and the extension modules.
+        /// and the extension modules with their elements' saved models.
         /// </summary>
         public void Save(string path)
         {
@@ -106,7 +108,8 @@ namespace Host
                 Host.Rs485.Models, Host.Variables.All, Host.Rs485.DefaultSettings,
                 Elements.Select(e => new SavedElement { Module = e.Description.ModuleName, ParameterId = e.Description.ParameterId, Data = e.Serialize() }).ToList(),
                 json, (json ? screens.SerializeToJson() : screens.Serialize()).ToArray(),
-                Host.Logic.Save(), Host.ParameterContainers.StoreModels, Host.DeviceModules.Models
+                Host.Logic.Save(), Host.ParameterContainers.StoreModels, Host.DeviceModules.Models,
+                Host.DeviceModules.Save()
             };
             using (var file = File.Create(path))
             {
@@ -133,7 +136,7 @@ namespace Host
             Host.Rs485.Replace((List<IModelInfo>)saved[0], saved[2]);
             Host.Logic.Load((object[])saved[6]);
             Host.ParameterContainers.Save((List<IModelInfo>)saved[7]);
-            Host.DeviceModules.Replace((List<IModelInfo>)saved[8]);
+            Host.DeviceModules.Replace((List<IModelInfo>)saved[8], (Dictionary<Guid, string>)saved[9]);
             var project = new Project(Host, global::Host.Modules.All,
                 module => ((bool)saved[4] ? (Action<IEnumerable<byte>>)module.DeserializeFromJson : module.Deserialize)((byte[])saved[5]));
             project.Elements.AddRange(((List<SavedElement>)saved[3]).Select(item => project.InputOutputs.Join(
@@ -164,11 +167,12 @@ namespace Host
             }
         }
 
-        /// <summary>The node containers of the project tree, each part's and those below it.</summary>
+        /// <summary>The node containers of the project tree, each part's and those below it (an extension module's elements go to its block, not to the device).</summary>
         private IEnumerable<INodeContainer> Containers()
         {
             return Modules.SelectMany(joined => new[] { joined.Container.GetTreeNode() }.Concat(joined.Container.GetTreeNode().GetAllChildTreeNodes()))
                 .OfType<TreeNodeEx>()
+                .Where(node => !(node.Tag is InputOutputElement))
                 .Select(node => node.ParamsContainer)
                 .ToList();
         }

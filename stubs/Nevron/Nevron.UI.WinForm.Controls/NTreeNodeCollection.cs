@@ -1,5 +1,5 @@
 // Stand-in for the child nodes of a Nevron tree node: the Windows Forms node's children, with a change
-// event and a sort.
+// event and a sort (that keeps the tree's selection).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,8 +40,23 @@ namespace Nevron.UI.WinForm.Controls
         public void Sort(IComparer comparer, bool recursive)
         {
             var sorted = _nodes.Cast<NTreeNode>().OrderBy(node => node, Comparer<NTreeNode>.Create((x, y) => comparer.Compare(x, y))).ToArray();
-            _nodes.Clear();
-            _nodes.AddRange(sorted);
+            // The node that is or holds the selected one stays in the tree (a removed selected node moves the selection); the others go around it.
+            var kept = sorted.FirstOrDefault()?.TreeView?.SelectedNode;
+            while (kept != null && !sorted.Contains(kept as NTreeNode))
+            {
+                kept = kept.Parent;
+            }
+            foreach (var node in sorted.Where(node => node != kept))
+            {
+                _nodes.Remove(node);
+            }
+            for (var index = 0; index < sorted.Length; index++)
+            {
+                if (sorted[index] != kept)
+                {
+                    _nodes.Insert(index, sorted[index]);
+                }
+            }
             if (recursive)
             {
                 foreach (var node in sorted)

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ElreVio.DeviceModules;
+using ElreVio.DeviceModules.Factories;
 using ElreVio.DeviceModules.Models;
+using ElreVio.InputOutputModule.Models;
 using Host;
 using Nevron.UI.WinForm.Controls;
 using Owen.ExternalInterfaces;
@@ -12,7 +14,7 @@ using Xunit;
 namespace ElreVio.Tests.DeviceModules
 {
     // Two MxD16 extension modules as the start adds them to its device: their tab, commands, status
-    // variable and the build of their configuration blocks.
+    // variable, the elements of their inputs and outputs and the build of their configuration blocks.
     [Collection("Host")]
     public class DeviceModulesTests : IDisposable
     {
@@ -46,12 +48,14 @@ namespace ElreVio.Tests.DeviceModules
 
         private static void Run(TreeNodeEx node, string command) => node.ContextCommands.Single(item => item.Properties.Text == command).PerformClick();
 
-        // The build's last four lines, the extension modules' (the RS-485 devices' come first).
-        private string[] BuildModules()
-        {
-            var lines = _project.Build().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
-            return lines.Skip(lines.Length - 4).ToArray();
-        }
+        // The build's lines of the extension modules, a block or an error each (the RS-485 devices' come first).
+        private string[] BuildModules() => _project.Build().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+            .Where(line => line.Contains(" block ") || line.StartsWith("error: ")).ToArray();
+
+        // A module of a type that the device package names no handler for, added to the project as a handler adds it.
+        private void AddModule(string dev, uint slot) => _host.AddDeviceModule(new DeviceModuleModel(dev, dev, new MxD16NodeContainerFactory()) { SlotNumber = slot });
+
+        private InputOutputElement Input(string dev, int channel) => _host.DeviceModules.GetElement<InputOutputElement>(Model(Node(dev)).InputIdentificators[channel]);
 
         private string[] Titles => ModuleNodes.OfType<TreeNodeEx>().Select(node => node.Text).ToArray();
 
@@ -107,6 +111,46 @@ namespace ElreVio.Tests.DeviceModules
             Assert.Equal(new[] { "M16DDC" }, _host.DeviceModules.Models.Cast<DeviceModuleModel>().Select(model => model.HardwareDev));
             Assert.Equal(16, _host.DeviceModules.Elements.Count);
             Assert.Equal(new[] { "1" }, Find<NComboBox>(Node("M16DDC"), "slotNumCombobox").Items.Cast<object>().Select(item => item.ToString()));
+            Assert.StartsWith("M24.D16 (slot 1)", BuildModules().Single());
+        }
+
+        [Fact]
+        public void SlotChangeMoveAndRemove_KeepTheModuleSelected()
+        {
+            var tree = Node("M16DAC").TreeView;
+            tree.SelectedNode = Node("M16DAC");
+
+            Find<NComboBox>(Node("M16DAC"), "slotNumCombobox").SelectedIndex = 1;
+            Assert.Same(Node("M16DAC"), tree.SelectedNode);
+            _form.RunCommand(() => Run(Node("M16DAC"), "Move up"), Node("M16DAC"));
+            Assert.Same(Node("M16DAC"), tree.SelectedNode);
+
+            // A removed module leaves the modules node selected.
+            _form.RunCommand(() => Run(Node("M16DAC"), "Remove module"), Node("M16DAC"));
+            Assert.Same(_host.DeviceModules.Node.GetTreeNode(), tree.SelectedNode);
+        }
+
+        [Fact]
+        public void Elements_AreJoinedToTheDiscreteModulesShownAndSavedWithTheProject()
+        {
+            var input = Input("M16DDC", 1);
+            var node = (TreeNode)input.Container.GetTreeNode();
+            Assert.Same(Node("M16DDC"), node.Parent);
+            Assert.Equal("I2 (slot 2) (DiscreteInputModule)", node.Text);
+            Assert.Equal("Q8 (slot 2) (DiscreteOutputModule)", _host.DeviceModules.GetElement<InputOutputElement>(Model(Node("M16DDC")).OutputIdentificators[7]).Text);
+
+            node.TreeView.SelectedNode = node;
+            Assert.Single(input.Container.Content.Parent.Controls.OfType<ElementPropertyGrid>(), grid => grid.SelectedObject == input.Properties);
+            ElreVio.Tests.InputOutput.Start.SetInGrid(input.Properties, "Filter", "9");
+            Run(Node("M16DAC"), "Move down");
+            Assert.Equal("I2 (slot 1) (DiscreteInputModule)", node.Text);
+
+            var path = System.IO.Path.GetTempFileName();
+            _project.Save(path);
+            var opened = new Project(new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device()), Modules.All).Open(path);
+            System.IO.File.Delete(path);
+            var module = opened.Host.DeviceModules.Models.Cast<DeviceModuleModel>().Single(model => model.HardwareDev == "M16DDC");
+            Assert.Equal(9, ((DiscreteInputModel)opened.Host.DeviceModules.GetElement<InputOutputElement>(module.InputIdentificators[1]).Model).Filter);
         }
 
         [Fact]
@@ -143,28 +187,48 @@ namespace ElreVio.Tests.DeviceModules
         }
 
         [Fact]
-        public void Build_MakesTheConfigurationBlocksOfTheFourModuleTypes()
+        public void Build_MakesEachModulesBlockFromItsElements()
         {
             Assert.Equal(new[]
             {
                 "M220.D16 (slot 1): status none, block 00 00 00 00 00 00 00 00",
-                "M24.D16 (slot 2): status none, block 05 05 05 05 05 05 05 05 01 01 01 01 01 01 01 01",
-                // Arm: each value aligned to its size; the fields in their declared order.
-                "M6AAC: block 03 00 00 00 00 00 00 40 00 00 80 3F 00 00 00 00 00 00 C8 42 03 00 00 00 00 00 00 40 00 00 80 3F 00 00 00 00 00 00 C8 42 00 00 80 40 01 00 00 00 00 00 80 40 01",
-                "M8ADAC: block 01 02 01 03 00 00 80 3F 00 00 00 00 00 00 48 42 00 00 80 40 00 00 A0 41 01 02 01 03 00 00 80 3F 00 00 00 00 00 00 48 42 00 00 80 40 00 00 A0 41 00 00",
+                // The discrete inputs' filters; the outputs give no state: the device package's stays.
+                "M24.D16 (slot 2): status none, block 0A 0A 0A 0A 0A 0A 0A 0A 01 01 01 01 01 01 01 01",
             }, BuildModules());
+
+            ElreVio.Tests.InputOutput.Start.SetInGrid(Input("M16DDC", 0).Properties, "Filter", "9");
+            ElreVio.Tests.InputOutput.Start.SetInGrid(Input("M16DDC", 2).Properties, "Filter", "9");
+
+            Assert.Equal("M24.D16 (slot 2): status none, block 09 0A 09 0A 0A 0A 0A 0A 01 01 01 01 01 01 01 01", BuildModules()[1]);
+        }
+
+        [Fact]
+        public void Build_MakesTheAnalogModulesBlocksFromTheirAnalogInputsAndThePackage()
+        {
+            AddModule("M6AAC", 2);
+            AddModule("M8ADAC", 3);
+
+            Assert.Equal(new[]
+            {
+                // Arm: each value aligned to its size; the fields in their declared order. The analog inputs give
+                // sensor 11 (current), filter 0.01, limits 0 and 1 (M8ADAC also mode 0, point 0, levels 8 and 9); the
+                // device package the rest: a.res 1, a.ini 4, Pou 1; F.Cnt 3, d.ini 0.
+                "M6AAC (slot 3): status none, block 0B 00 00 00 0A D7 23 3C 00 00 80 3F 00 00 00 00 00 00 80 3F 0B 00 00 00 0A D7 23 3C 00 00 80 3F 00 00 00 00 00 00 80 3F 00 00 80 40 01 00 00 00 00 00 80 40 01",
+                "M8ADAC (slot 4): status none, block 00 0B 00 03 0A D7 23 3C 00 00 00 00 00 00 80 3F 00 00 00 41 00 00 10 41 00 0B 00 03 0A D7 23 3C 00 00 00 00 00 00 80 3F 00 00 00 41 00 00 10 41 00 00",
+            }, BuildModules().Skip(2));
         }
 
         [Fact]
         public void Build_ReportsAStatusVariableThatIsNotDiscreteAndAMissingParameter()
         {
             Model(Node("M16DAC")).StatusVariableDescriptor = _host.Variables.All.Single(item => item.NameVariable == "Counter");
+            AddModule("M8ADAC", 2);
             _host.DeviceModules.Find("M8ADAC").InputParameters.RemoveAll(parameter => parameter.Name == "F.Cnt");
 
             var log = BuildModules();
 
             Assert.Equal("error: The variable Counter of type Integer does not fit M220.D16: status variable.", log[0]);
-            Assert.Equal("error: F.Cnt", log[3]);
+            Assert.Equal("error: F.Cnt", log[2]);
         }
 
         [Fact]
