@@ -194,14 +194,19 @@ namespace Host
             }
         }
 
+        /// <summary>As the IDE's page shows its model, the element's page is made anew each time it is shown.</summary>
         public void ShowElement(InputOutputElement element)
         {
             _view.Controls.Clear();
+            element.Join(element.Module, element.Model, element.Properties, element.Module.CreateNodeContainer(element.Model));
             if (element.Container != null)
             {
                 ShowContainer(element.Container);
+                // The page made anew has no node in the tree: no command removes it, and it is not checked when left.
+                _shown = null;
             }
-            var grid = new ElementPropertyGrid(element, _project.Host.Messages) { Dock = element.Container == null ? DockStyle.Fill : DockStyle.Right, Width = 300 };
+            var grid = new ElementPropertyGrid(element, _project.Host.Messages) { Dock = element.Container == null ? DockStyle.Fill : DockStyle.Right, Width = 300, Tag = element };
+            grid.PropertyValueChanged += (sender, args) => BeginInvoke((Action)(() => ShowElement(element)));
             _view.Controls.Add(grid);
             grid.SendToBack();
         }
@@ -221,6 +226,10 @@ namespace Host
             if (errors.Length > 0)
             {
                 _project.Host.Messages.Show(errors, MessageBoxButtons.OK, this);
+            }
+            if (_view.Controls.OfType<ElementPropertyGrid>().SingleOrDefault()?.Tag is InputOutputElement element)
+            {
+                ShowElement(element);
             }
         }
 

@@ -130,6 +130,19 @@ namespace ElreVio.Tests.InputOutput
         }
 
         [Fact]
+        public void Tab_ShowsTheModelAfterAGridChangeAndAReadFromTheDevice()
+        {
+            _start.InGrid("Work mode", "Discrete");
+            var workMode = Find<NComboBox>("workModeCombobox");
+            Assert.Equal(("Discrete", true), (workMode.GetItemText(workMode.SelectedItem), Find<NGroupBox>("discreteGroupBox").Enabled));
+
+            _start.Project.WriteToDevice();
+            _start.Device.Memory["F.tAu[0]"] = "2.5";
+            _start.Click("Read from device");
+            Assert.Equal("2.5", Find<NTextBox>("filterTextBox").Text);
+        }
+
+        [Fact]
         public void SaveAndOpen_KeepTheSettings()
         {
             Start.SetInGrid(_input.Properties, "WorkMode", "Discrete");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
@@ -56,6 +57,30 @@ namespace ElreVio.Tests.InputOutput
             typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { args });
             return args.Cancel;
         }
+
+        /// <summary>The property rows of the shown element's property grid.</summary>
+        public IEnumerable<GridItem> GridRows()
+        {
+            var root = All(Form).OfType<ElementPropertyGrid>().Single().SelectedGridItem;
+            while (root.Parent != null)
+            {
+                root = root.Parent;
+            }
+            return root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>());
+        }
+
+        /// <summary>A text entered in a row of the shown element's property grid, as Mono's grid sets it; the window follows.</summary>
+        public void InGrid(string label, string text)
+        {
+            var row = GridRows().Single(item => item.Label == label);
+            row.GetType().GetMethod("SetValue").Invoke(row, new object[] { text, null });
+            Application.DoEvents();
+        }
+
+        /// <summary>The toolbar's command, clicked.</summary>
+        public void Click(string command) => All(Form).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).Single(item => item.Text == command).PerformClick();
+
+        private static IEnumerable<Control> All(Control control) => control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
 
         /// <summary>The names of the properties that the property grid shows.</summary>
         public static string[] Shown(object properties)
