@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 namespace AddonCleanUp
 {
@@ -22,10 +23,14 @@ namespace AddonCleanUp
             // Wait for the addon's main process to exit.
             try
             {
-                // Blocks until the add-on exits, so its temp folder is no longer held open; an
-                // already-exited process throws ArgumentException and cleanup runs at once.
-                Process.GetProcessById(parentPID)
-                    .WaitForExit();
+                // Waits until the add-on exits, so its temp folder is no longer held open; an
+                // already-exited process throws ArgumentException and cleanup runs at once. Polled:
+                // under Mono, WaitForExit returns at once for a process that is not this one's child.
+                var process = Process.GetProcessById(parentPID);
+                while (!process.HasExited)
+                {
+                    Thread.Sleep(100);
+                }
             }
             catch (ArgumentException)
             {

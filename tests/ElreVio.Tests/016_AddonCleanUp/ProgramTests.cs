@@ -52,6 +52,22 @@ namespace ElreVio.Tests.AddonCleanUp
         }
 
         [Fact]
+        public void ARunningAddOnsFolderIsDeletedOnlyAfterItExits()
+        {
+            var addonFolder = MakeDirectory("addon_rtc_now", 0);
+            // The add-on is the shell's child, not this process's: Mono's WaitForExit returns at once for it.
+            using (var shell = Process.Start(new ProcessStartInfo("sh", "-c \"sleep 2 & echo $!; wait\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                var addon = shell.StandardOutput.ReadLine();
+
+                RunProgram(addon, addonFolder);
+
+                Assert.False(Directory.Exists("/proc/" + addon));
+                Assert.False(Directory.Exists(addonFolder));
+            }
+        }
+
+        [Fact]
         public void WrongArgumentCountCleansNothing()
         {
             var addonFolder = MakeDirectory("addon_rtc_now", 0);
