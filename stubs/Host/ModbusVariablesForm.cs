@@ -23,6 +23,8 @@ namespace Host
             ClientSize = new Size(760, 300);
             var grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, DataSource = logic.Variables };
             Controls.Add(grid);
+            // Mono's grid stays bound to the list after its window is disposed.
+            FormClosed += (sender, args) => grid.DataSource = null;
             grid.DataBindingComplete += (sender, args) =>
             {
                 foreach (DataGridViewColumn column in grid.Columns)
