@@ -162,13 +162,14 @@ namespace ElreVio.InputOutputModule.Models
         private float _level1 = 9f;
 
         /// <summary>
-        /// New inputs start in analog mode with a current sensor and a filter of 0.01, the least
-        /// value the presenter allows.
+        /// New inputs start in analog mode with a current sensor (scale limits 0 and 1) and a filter
+        /// of 0.01, the least value the presenter allows.
         /// </summary>
         public AnalogInputModel(int parameterIndex)
         {
             _workMode = TypeInputEnum.Analogue;
             _sensorType = TypeSensorEnum.Current;
+            _highLimit = HighLimitDefaultValue;
             _filter = 0.01f;
             _parameterIndex = parameterIndex;
             _errorMessages = new List<string>();

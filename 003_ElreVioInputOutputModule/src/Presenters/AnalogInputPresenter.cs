@@ -27,11 +27,12 @@ namespace ElreVio.InputOutputModule.Presenters
             get => _model.SensorType;
             set
             {
+                var changed = _model.SensorType != value;
                 _model.SensorType = value;
 
-                // Choosing the current sensor resets the scale limits to 0 and 1; other sensor
-                // types keep the limits they had.
-                if (value == TypeSensorEnum.Current)
+                // Changing to the current sensor resets the scale limits to 0 and 1; other sensor
+                // types, and the same sensor set again, keep the limits they had.
+                if (changed && value == TypeSensorEnum.Current)
                 {
                     _model.LowLimit = AnalogInputModel.LowLimitDefaultValue;
                     _model.HighLimit = AnalogInputModel.HighLimitDefaultValue;

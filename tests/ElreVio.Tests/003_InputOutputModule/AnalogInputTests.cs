@@ -132,6 +132,8 @@ namespace ElreVio.Tests.InputOutput
         [Fact]
         public void SaveAndOpen_KeepTheSettings()
         {
+            Start.SetInGrid(_input.Properties, "HighLimit", "50");
+            Start.SetInGrid(_input.Properties, "LowLimit", "-10");
             Start.SetInGrid(_input.Properties, "WorkMode", "Discrete");
             Start.SetInGrid(_input.Properties, "Level0", "4");
             _input.Properties.Comment = "tank level";
@@ -139,6 +141,8 @@ namespace ElreVio.Tests.InputOutput
             var opened = (AnalogInputModel)_start.Reopen().Elements.Single().Model;
 
             Assert.Equal((TypeInputEnum.Discret, 4f, 9f, "tank level"), (opened.WorkMode, opened.Level0, opened.Level1, opened.Comment));
+            // Opening builds the analog tab, which sets the sensor box: the same sensor keeps its limits.
+            Assert.Equal((TypeSensorEnum.Current, -10f, 50f), (opened.SensorType, opened.LowLimit, opened.HighLimit));
         }
 
         [Fact]
