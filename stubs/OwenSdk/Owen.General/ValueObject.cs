@@ -1,9 +1,11 @@
 // Stand-in for the vendor library Owen.General: a value object compared by its equality attributes.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Owen.General
 {
+    [Serializable]
     public abstract class ValueObject<T> where T : ValueObject<T>
     {
         protected abstract IEnumerable<object> GetEqualityAttributes();

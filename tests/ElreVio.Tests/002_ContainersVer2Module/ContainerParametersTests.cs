@@ -45,10 +45,10 @@ namespace ElreVio.Tests.ContainersVer2Module
             CultureInfo.CurrentCulture = _culture;
         }
 
-        private void Open()
+        private void Open(string path = null)
         {
             _form?.Dispose();
-            _project = new Project(_host, Modules.All);
+            _project = path == null ? new Project(_host, Modules.All) : _project.Open(path);
             _form = new MainForm(_project);
             _form.Show();
         }
@@ -112,12 +112,14 @@ namespace ElreVio.Tests.ContainersVer2Module
             Assert.Equal(new[] { "17", "9600", "Even" }, Column(network, "Value").Take(3));
             Assert.True(_host.ParameterContainers.IsModified);
 
-            _project.Save();
+            var path = Path.GetTempFileName();
+            _project.Save(path);
 
             var stored = (DescriptionItemStoreModel)_host.ParameterContainers.StoreModels.Single();
             Assert.Equal("settings", stored.ContainerName);
             Assert.Equal(new[] { new DescriptionNodeValue(1, "DATA", "17"), new DescriptionNodeValue(3, "DATA", "1") }, stored.GetValues());
-            Open();
+            Open(path);
+            File.Delete(path);
             Assert.Equal(new[] { "17", "9600", "Even" }, Column(Grid("Network"), "Value").Take(3));
         }
 
