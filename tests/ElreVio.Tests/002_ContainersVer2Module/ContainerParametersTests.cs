@@ -146,14 +146,11 @@ namespace ElreVio.Tests.ContainersVer2Module
                 return candidates[1];
             };
             var grid = Grid("Network");
-            var row = Row(grid, "Slave address");
-            // The column's editor as the grid sets it up; Mono's text box cell puts its own text box in
-            // the grid instead, so the grid's commit of the editor's value is done here.
-            var editor = new LabelButtonEditingControl();
-            ((VariableDescriptorColumn)grid.Columns["BindingVariable"]).InitializeEditingControl(editor, row);
-            Assert.Equal("(not set)", editor.Controls.OfType<Label>().Single().Text);
-            editor.Controls.OfType<Button>().Single().PerformClick();
-            row.BindingVariable = (IVariableDescriptor)editor.EditingControlFormattedValue;
+            // A click on the selected cell: under Mono the cell opens the picker as its edit begins.
+            grid.CurrentCell = grid.Rows[0].Cells["BindingVariable"];
+            Assert.True(grid.BeginEdit(true));
+            Assert.Equal("Counter", grid.EditingControl.Text);
+            Assert.True(grid.EndEdit());
 
             var counter = _host.Variables.All.Single(variable => variable.NameVariable == "Counter");
             Assert.Same(counter, Row(grid, "Slave address").BindingVariable);

@@ -18,11 +18,21 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Details
 			// presenter factory.
 			if (!(OwningColumn is VariableDescriptorColumn editingPresenterColumn)) throw new InvalidOperationException();
 
-			// This cast holds because EditType is LabelButtonEditingControl.
-			var editingControl = (LabelButtonEditingControl)DataGridView.EditingControl;
+			// The grid makes the editor of EditType, but Mono's text box cell puts its own text box in
+			// its place: there the cell opens the picker itself, takes the choice and shows its name.
+			var editingControl = DataGridView.EditingControl as LabelButtonEditingControl ?? new LabelButtonEditingControl();
 			editingPresenterColumn.InitializeEditingControl(editingControl,
 				OwningRow.DataBoundItem);
+			if (editingControl != DataGridView.EditingControl && editingControl.Presenter.Edit())
+			{
+				Value = editingControl.EditingControlFormattedValue;
+				DataGridView.EditingControl.Text = editingControl.Presenter.Text;
+			}
 		}
+
+		/// <summary>Text from Mono's text box keeps the cell's variable.</summary>
+		public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+			TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter) => formattedValue as IVariableDescriptor ?? Value;
 
 		public override Type ValueType => typeof(IVariableDescriptor);
 
