@@ -45,10 +45,10 @@ namespace ElreVio.Tests.ContainersVer2Module
             CultureInfo.CurrentCulture = _culture;
         }
 
-        private void Open()
+        private void Open(string path = null)
         {
             _form?.Dispose();
-            _project = new Project(_host, Modules.All);
+            _project = path == null ? new Project(_host, Modules.All) : _project.Open(path);
             _form = new MainForm(_project);
             _form.Show();
         }
@@ -112,12 +112,14 @@ namespace ElreVio.Tests.ContainersVer2Module
             Assert.Equal(new[] { "17", "9600", "Even" }, Column(network, "Value").Take(3));
             Assert.True(_host.ParameterContainers.IsModified);
 
-            _project.Save();
+            var path = Path.GetTempFileName();
+            _project.Save(path);
 
             var stored = (DescriptionItemStoreModel)_host.ParameterContainers.StoreModels.Single();
             Assert.Equal("settings", stored.ContainerName);
             Assert.Equal(new[] { new DescriptionNodeValue(1, "DATA", "17"), new DescriptionNodeValue(3, "DATA", "1") }, stored.GetValues());
-            Open();
+            Open(path);
+            File.Delete(path);
             Assert.Equal(new[] { "17", "9600", "Even" }, Column(Grid("Network"), "Value").Take(3));
         }
 
@@ -144,14 +146,11 @@ namespace ElreVio.Tests.ContainersVer2Module
                 return candidates[1];
             };
             var grid = Grid("Network");
-            var row = Row(grid, "Slave address");
-            // The column's editor as the grid sets it up; Mono's text box cell puts its own text box in
-            // the grid instead, so the grid's commit of the editor's value is done here.
-            var editor = new LabelButtonEditingControl();
-            ((VariableDescriptorColumn)grid.Columns["BindingVariable"]).InitializeEditingControl(editor, row);
-            Assert.Equal("(not set)", editor.Controls.OfType<Label>().Single().Text);
-            editor.Controls.OfType<Button>().Single().PerformClick();
-            row.BindingVariable = (IVariableDescriptor)editor.EditingControlFormattedValue;
+            // A click on the selected cell: under Mono the cell opens the picker as its edit begins.
+            grid.CurrentCell = grid.Rows[0].Cells["BindingVariable"];
+            Assert.True(grid.BeginEdit(true));
+            Assert.Equal("Counter", grid.EditingControl.Text);
+            Assert.True(grid.EndEdit());
 
             var counter = _host.Variables.All.Single(variable => variable.NameVariable == "Counter");
             Assert.Same(counter, Row(grid, "Slave address").BindingVariable);
