@@ -1,7 +1,8 @@
 // Stand-in for the IDE's program builder and code generator as far as the modules go: it asks each RS-485
 // device for its Modbus data and its status and enable-polling variables, and builds each extension
 // module's status variable and configuration block (from its parameters); the project variables stand for
-// the built ones. The log: one line per device and per variable, then one line per extension module.
+// the built ones. The log: one line per device and per variable, then one line per extension module. A
+// visualization reserves its RAM blocks and links its variables into the device's containers through it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,13 +10,14 @@ using System.Text;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.General.Interfaces;
+using Owen.ProgrammableRelay;
 using Owen.ProgrammableRelay.Exceptions;
 using Owen.ProgrammableRelay.Helper;
 using Owen.ProgrammableRelay.Interfaces;
 
 namespace Host
 {
-    public sealed class Builder : IGeneratorFacade, ISeries200BuilderFacade, IBuilderFacade
+    public sealed class Builder : IGeneratorFacade, ISeries200BuilderFacade, IBuilderFacade, IVisualizationBuilderFacade
     {
         private readonly ModuleHost _host;
 
@@ -104,5 +106,11 @@ namespace Host
         public void ReserveSystemRamMemoryBlock(int size) => SystemRam += size;
 
         public void ReserveVisualizationRamMemoryBlock(int size) => VisualizationRam += size;
+
+        /// <summary>The variables a graphic visualization linked into the device's containers, one line each.</summary>
+        public List<string> VisualizationLinks { get; } = new List<string>();
+
+        public void BuildLinkFromVariable(IVariableDescriptor variable, string container, int index)
+            => VisualizationLinks.Add($"{variable.NameVariable} linked to {container}, node {index}");
     }
 }

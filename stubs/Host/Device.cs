@@ -6,15 +6,21 @@ using System.Collections.Generic;
 using Owen.ExternalInterfaces;
 using Owen.ExternalInterfaces.BoundaryObjects;
 using Owen.ProgrammableRelay;
+using Owen.ProgrammableRelay.ContainersVer2;
 using Owen.ProgrammableRelay.Series200;
 
 namespace Host
 {
     public sealed class Device : IDeviceParameterFactory
     {
-        public Device()
+        /// <param name="graphicDisplay">A graphic display device (its screens edited by 005) instead of the symbol display.</param>
+        public Device(bool graphicDisplay = false)
         {
             Password = new DevicePassword(this);
+            if (graphicDisplay)
+            {
+                Description.DeviceFamily = GraphicDisplayFamily();
+            }
         }
 
         public DeviceInstanceInfo Info { get; } = new DeviceInstanceInfo { DeviceUniqueId = Guid.NewGuid() };
@@ -87,15 +93,18 @@ namespace Host
         /// <summary>
         /// A graphic display device's family (containers version 2): the screens manager hands its screens to the
         /// graphic editor (005), whose module the visualization loads from this library and class as a command
-        /// processor. 005 is WPF: the start keeps the symbol display device, this family is for the join alone.
+        /// processor; its control catalogue is 005's embedded one, its editor configuration the file 005 ships
+        /// into the device package (the program's folder).
         /// </summary>
-        public static DeviceFamily GraphicDisplayFamily() => new DeviceFamily
+        public static DeviceFamily GraphicDisplayFamily() => new ContainersVer2System
         {
-            VersionContainers = 2,
+            ResourceVisualObjects = "GraphicDisplayControls.xml",
             Display = new GraphicsDisplay
             {
                 Width = 480,
                 Height = 272,
+                CodePage = 1251,
+                AdditionalConfigurationFile = "GraphicDisplayConfiguration.xml",
                 VisualizationModuleLibrary = "ElreVio.LibraryGraphDisplay.dll",
                 VisualizationModuleClass = "ElreVio.LibraryGraphDisplay.VisualizationAdapter",
             },

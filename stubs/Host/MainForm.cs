@@ -230,7 +230,7 @@ namespace Host
             {
                 action();
             }
-            catch (Exception e) when (e is DeviceOfflineException || e is InvalidOperationException || e is IOException || e is SerializationException)
+            catch (Exception e) when (e is DeviceOfflineException || e is InvalidOperationException || e is IOException || e is SerializationException || e is CommandProcessor.ContractException)
             {
                 _project.Host.Messages.Show(e.Message, MessageBoxButtons.OK, this);
             }

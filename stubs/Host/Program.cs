@@ -6,11 +6,12 @@ namespace Host
 {
     internal static class Program
     {
+        /// <param name="args">"--graphic-display": the device has a graphic display (its screens edited by 005) instead of the symbol display.</param>
         [STAThread]
-        private static void Main()
+        private static void Main(string[] args)
         {
             Application.EnableVisualStyles();
-            var host = new ModuleHost(new Messages(), new Notifications(), new Device());
+            var host = new ModuleHost(new Messages(), new Notifications(), new Device(Array.IndexOf(args, "--graphic-display") >= 0));
             var project = new Project(host, Modules.All);
             // The project starts with an element on each of the device's inputs and outputs.
             foreach (var point in project.Points)

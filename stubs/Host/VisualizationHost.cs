@@ -1,7 +1,9 @@
 // Stand-in for the IDE's hosting of the visualization module (009): it makes the module, hands it the window
 // (IMainFrameFacade: the docked panels), the device's visualization data (the element catalogue and the
 // buttons' events), the document tabs of its editors, the library browser, the property panel's element, the
-// command manager and the project's modified state; and it builds the screens for the project.
+// command manager and the project's modified state, the event aggregator of its modules (a graphic display's
+// editor, 005, and the screens manager tell each other of their changes through it); and it builds the screens
+// for the project.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,17 +11,22 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using CommandProcessor;
+using ElreVio.Visualization.Domain.ContainersVer2;
 using Nevron.UI.WinForm.Controls;
 using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.InternalVisualization.Messages.Events;
+using Owen.General;
 using Owen.General.Interfaces;
 using Owen.ProgrammableRelay;
 using Owen.ProgrammableRelay.VisualStructures;
 
 namespace Host
 {
-    public sealed class VisualizationHost : IMainFrameFacade
+    public sealed class VisualizationHost : IMainFrameFacade, IEventAggregator
     {
         private readonly ModuleHost _host;
+        private Events _events = new Events();
 
         public VisualizationHost(ModuleHost host)
         {
@@ -69,8 +76,9 @@ namespace Host
             // The module's controls would install the window's synchronization context on this thread; the
             // program's message loop installs its own, so the caller's is kept.
             var context = System.Threading.SynchronizationContext.Current;
+            _events = new Events();
             Module = (IModuleVisualization)Activator.CreateInstance(moduleType);
-            Module.Initialize(this, _host, _host);
+            Module.Initialize(this, _host, this);
             System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             if (load == null)
             {
@@ -95,6 +103,11 @@ namespace Host
             SelectedElement = null;
             Changed?.Invoke();
         }
+
+        /// <summary>A module's event goes to the handlers the modules registered (those of the module joined last).</summary>
+        public void Publish(Event @event) => _events.Publish(@event);
+
+        public IDisposable RegisterHandler(object handler) => _events.RegisterHandler(handler);
 
         public void AddDockPanel(Control panel, DockStyle dockStyle)
         {
@@ -162,11 +175,18 @@ namespace Host
 
         /// <summary>
         /// Builds the screens as the IDE's builder does: the compiled screens are packed (each object its kind
-        /// and properties; constant values apart) and the module tells the room they take in the device.
+        /// and properties; constant values apart) and the module tells the room they take in the device. A graphic
+        /// display's screens reserve their room while compiled and then write their files for the device.
         /// </summary>
         public string Build()
         {
-            var compiled = (VisualizationStructure)Module.Compiling(new Builder(_host));
+            var builder = new Builder(_host);
+            var built = Module.Compiling(builder);
+            if (built is GraphicVisualObject graphic)
+            {
+                return BuildGraphic(graphic, builder);
+            }
+            var compiled = (VisualizationStructure)built;
             var visualization = new List<byte>();
             var constants = new List<byte>();
             foreach (var screen in compiled.Screens)
@@ -180,6 +200,26 @@ namespace Host
             {
                 text.AppendLine(screen.ToString());
             }
+            return text.ToString();
+        }
+
+        /// <summary>The room reserved, the device resources written and the variables linked to the containers.</summary>
+        private static string BuildGraphic(GraphicVisualObject graphic, Builder builder)
+        {
+            var text = new StringBuilder($"Reserved: {builder.SystemRam} bytes of system RAM, {builder.VisualizationRam} bytes of visualization RAM.{Environment.NewLine}");
+            using (DomainEvents.RegisterHandler<VisualizationResourceRecordCreatedEvent>(record => text.AppendLine($"{record.Name} at 0x{record.Address:X4}: {record.Data.Length} bytes")))
+            {
+                try
+                {
+                    graphic.WriteVisualizationData();
+                }
+                catch (ContractException exception)
+                {
+                    // The module's refusal (e.g. its WPF theme under Mono) is the build's error; the room stays reserved.
+                    text.AppendLine("The device's files were not written: " + exception.Message);
+                }
+            }
+            builder.VisualizationLinks.ForEach(link => text.AppendLine(link));
             return text.ToString();
         }
 

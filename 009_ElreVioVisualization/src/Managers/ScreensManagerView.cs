@@ -14,25 +14,27 @@ namespace ElreVio.Visualization.Managers
     internal sealed class ScreensManagerView : UserControl, IScreensManagerView
     {
         private readonly IScreensManagerPresenter _presenter;
+        private readonly ToolStrip _toolbar = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, LayoutStyle = ToolStripLayoutStyle.Flow, CanOverflow = false };
 
         public ScreensManagerView(IScreensManagerPresenter presenter)
         {
             _presenter = presenter;
             var split = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 250 };
-            var toolbar = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, LayoutStyle = ToolStripLayoutStyle.Flow, CanOverflow = false };
-            presenter.FillInToolbar(new NCommandCollection(toolbar.Items));
-            toolbar.Visible = toolbar.Items.Count > 0;
             foreach (var control in presenter.VisualizationItemView)
             {
                 split.Panel1.Controls.Add(control);
             }
-            split.Panel1.Controls.Add(toolbar);
+            split.Panel1.Controls.Add(_toolbar);
             presenter.PropertyView.Dock = DockStyle.Fill;
             split.Panel2.Controls.Add(presenter.PropertyView);
             Controls.Add(split);
         }
 
-        public void ResetData() => _presenter.ResetData();
+        public void ResetData()
+        {
+            _presenter.ResetData();
+            FillInToolbar();
+        }
 
         public void ShowDefaultPage() => _presenter.ShowDefaultPage();
 
@@ -41,10 +43,22 @@ namespace ElreVio.Visualization.Managers
 
         public IEnumerable<byte> Serialize(ISerializeCommandProcessor commandProcessor) => _presenter.Serialize(commandProcessor);
 
-        public void Deserialize(IEnumerable<byte> data, IDeserializeCommandProcessor commandProcessor) => _presenter.Deserialize(data, commandProcessor);
+        public void Deserialize(IEnumerable<byte> data, IDeserializeCommandProcessor commandProcessor)
+        {
+            _presenter.Deserialize(data, commandProcessor);
+            FillInToolbar();
+        }
 
         public IVisualObject AnaliseVisualization(IBuilderFacade buildingFacade) => _presenter.AnaliseVisualization(buildingFacade);
 
         public int GetAllocatedSize(ICollection<byte> visualizationData, ICollection<byte> constantData) => _presenter.GetAllocatedSize(visualizationData, constantData);
+
+        /// <summary>The tree's toolbar commands, which a graphic display's module gives with its tree (loaded or opened).</summary>
+        private void FillInToolbar()
+        {
+            _toolbar.Items.Clear();
+            _presenter.FillInToolbar(new NCommandCollection(_toolbar.Items));
+            _toolbar.Visible = _toolbar.Items.Count > 0;
+        }
     }
 }

@@ -28,7 +28,9 @@ namespace ElreVio.Tests.LibraryGraphDisplay
     /// <summary>
     /// The editor of graphic displays as its host drives it, through VisualizationAdapter.Handle, on a device
     /// package with the editor's sample configuration; the host answers variable look-ups and records events.
+    /// In the start's collection: the start's graphic display device makes this module too (its state is static).
     /// </summary>
+    [Collection("Host")]
     public class VisualizationAdapterTests : IDisposable, ICommandProcessor, IEventAggregator
     {
         private readonly string _package = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ElreVio.Visualization.Presenters;
@@ -75,17 +74,20 @@ namespace ElreVio.Tests.Visualization
         }
     
         [Fact]
-        public void GraphicDisplay_TheModuleProxyFindsTheGraphicEditorsCommandProcessor()
+        public void GraphicDisplay_TheBridgeMakesTheEditorsModuleAndTheBuildReservesItsMemoryInTheVisualizationArea()
         {
-            // v2 (containers version 2): the screens go to 005's module; it is WPF and is not made here.
-            var description = new DeviceDescription { DeviceFamily = Device.GraphicDisplayFamily() };
-            var display = description.DeviceFamily.Display;
+            // The start for a graphic display device: 009's version-2 bridge makes 005's module (its new project).
+            var host = new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device(graphicDisplay: true));
+            host.Visualization.Join(global::Host.Modules.Visualization);
+            var root = ((ElreVio.Visualization.VisualizationAdapter)host.Visualization.Module).GetTreeNodeDescriptions().Single(item => item.Parent == null);
+            var builder = new Builder(host);
 
-            Assert.False(new ElreVio.Visualization.Proxies.VisualizationModuleProxy(description).IsEmpty());
-            var type = System.Reflection.Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, display.VisualizationModuleLibrary))
-                .GetType(display.VisualizationModuleClass, true);
-            Assert.Same(typeof(ElreVio.LibraryGraphDisplay.VisualizationAdapter), type);
-            Assert.True(typeof(CommandProcessor.ICommandProcessor).IsAssignableFrom(type));
+            host.Visualization.Module.Compiling(builder);
+
+            Assert.Equal(("Visualization", "Group 1", "Screen 1"), (root.Text, root.Children.Single().Text, root.Children.Single().Children.Single().Text));
+            // 005 reports one empty screen's 284 bytes in flash memory: the visualization area.
+            Assert.Equal((0, 284), (builder.SystemRam, builder.VisualizationRam));
+            host.Visualization.Leave();
         }
     }
 }

@@ -3,11 +3,11 @@ using Owen.General.Interfaces;
 namespace ElreVio.Visualization.Domain.ContainersVer2
 {
     /// <summary>A built graphic visualization: the builder has it write its files to the device's containers.</summary>
-    internal sealed class GraphicVisualObject : IVisualObject
+    public sealed class GraphicVisualObject : IVisualObject
     {
         private readonly IWriteVisualDataService _writer;
 
-        public GraphicVisualObject(IWriteVisualDataService writer)
+        internal GraphicVisualObject(IWriteVisualDataService writer)
         {
             _writer = writer;
         }
