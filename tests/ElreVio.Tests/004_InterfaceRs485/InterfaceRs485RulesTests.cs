@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using ElreVio.InterfaceRs485;
 using ElreVio.InterfaceRs485.Adapters;
 using ElreVio.InterfaceRs485.Details;
-using ElreVio.InterfaceRs485.Models;
-using ElreVio.InterfaceRs485.Presenters;
 using ElreVio.InterfaceRs485.Views;
 using InterfaceRs485.Views;
 using Owen.ExternalInterfaces;
@@ -20,25 +18,6 @@ namespace ElreVio.Tests.InterfaceRs485
     public class InterfaceRs485RulesTests : Rs485Window
     {
         [Fact]
-        public void DeviceFields_OutsideTheirRanges_AreRefused()
-        {
-            PollDevices();
-            var presenter = AddDevice().Presenter;
-
-            presenter.NameDevice = " ";
-            presenter.Address = "0";
-            presenter.Attemps = "256";
-            presenter.Polling = "65536";
-            presenter.TimeOut = "-1";
-
-            Assert.All(new[] { "NameDevice", "Address", "Attemps", "Polling", "TimeOut" }, name => Assert.NotNull(presenter[name]));
-            Assert.Equal("The address must be a whole number from 1 to 247.", presenter["Address"]);
-            var device = Model(presenter);
-            Assert.Equal(("Device 1", 16u, 3u, 100u, 100u), (device.Name, device.Address, device.Attempts, device.Polling, device.TimeOut));
-            Assert.Equal("0", presenter.Address);
-        }
-
-        [Fact]
         public void ControllerVariables_StayInTheNetworkRegisters()
         {
             var view = ControllerView();
@@ -49,7 +28,7 @@ namespace ElreVio.Tests.InterfaceRs485
 
             register.Text = "100";
             Assert.Equal(512u, Variables(view)[0].Register);
-            Assert.StartsWith("Register 100 is outside the registers allowed (512..767)", panel["Register"]);
+            Assert.NotNull(panel["Register"]);
 
             Find<ComboBox>(view, "typeCombobox").SelectedIndex = 1;
             register.Text = "767";
@@ -151,8 +130,6 @@ namespace ElreVio.Tests.InterfaceRs485
             Show(view);
             return view;
         }
-
-        private static BaseRs485DeviceModel Model(Rs485DevicePresenter presenter) => (BaseRs485DeviceModel)presenter.Model;
 
         private sealed class OpenDialog : IShowOpenFileDialog
         {

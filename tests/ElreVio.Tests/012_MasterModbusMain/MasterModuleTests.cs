@@ -45,11 +45,17 @@ namespace ElreVio.Tests.MasterModbusMain
             var moved = _window.Logic.Devices[1];
             Assert.Equal(("ETH", ModbusProtocol.TcpIp, "10.0.0.5", 503u), (moved.InterfaceName, moved.Protocol, moved.IpAddress.ToString(), moved.Port));
 
+            _window.Show(first);
+            AddVariable();
             _window.Command(first, 0);
             Assert.Equal(new[] { "Pump" }, _window.Root.Nodes.Cast<TreeNodeEx>().Select(n => n.Text));
             Assert.Equal(new[] { "Pump" }, _window.Logic.Devices.Select(d => d.Name));
             _window.Show(second);
             Assert.False(_window.Page.TopControl.IsDisposed || _window.Page.Content.IsDisposed);
+            AddVariable();
+            Assert.Equal("Variable 1", _window.Logic.Variables.Single().Name);
+            Assert.Equal("Device 1", _window.AddDevice().Text);
+            Assert.Equal(1, _window.Logic.Devices.Last().Address);
         }
 
         [Fact]
@@ -58,6 +64,8 @@ namespace ElreVio.Tests.MasterModbusMain
             _window.AddDevice();
             _window.Show(_window.AddDevice());
 
+            _window.Type("nTextBox4", "0");
+            Assert.Equal("The device address must be a whole number in the range 1..247.", _window.Device["Address"]);
             _window.Type("nTextBox4", "1");
             _window.Type("nTextBox6", "0");
             _window.Type("nTextBox5", "x");
@@ -70,6 +78,50 @@ namespace ElreVio.Tests.MasterModbusMain
             Assert.Equal("The device name must not be empty or only spaces.", _window.Device["DeviceName"]);
             var device = _window.Logic.Devices[1];
             Assert.Equal(("Device 2", 2, 3, 1000), (device.Name, device.Address, device.AttemptCount, device.ResponseTimeout));
+        }
+
+        [Fact]
+        public void Devices_GoToTheFirstFreeAddressOfTheirLinkAndMoveOnlyToALinkWithRoomAndNoDeviceAtTheirAddress()
+        {
+            _window.Logic.DeviceDescription = _window.Logic.DeviceDescription.Replace("\"MaxDeviceCount\":16", "\"MaxDeviceCount\":2");
+            _window.Open();
+            var first = _window.AddDevice();
+            var second = _window.AddDevice();
+            _window.AddDevice();
+            Assert.Equal(("Device 3", "COM2", 1), (_window.Logic.Devices[2].Name, _window.Logic.Devices[2].InterfaceName, _window.Logic.Devices[2].Address));
+
+            _window.Show(first);
+            _window.Choose("nComboBox1", 1);
+            Assert.Equal("Interface RS-485 2 already has device Device 3 with address 1.", _window.Device["InterfacesSelectedIndex"]);
+            _window.AddDevice();
+            _window.Show(second);
+            _window.Choose("nComboBox1", 1);
+
+            Assert.Equal("The interface is busy.", _window.Device["InterfacesSelectedIndex"]);
+            Assert.Equal(new[] { "COM1", "COM1", "COM2", "COM2" }, _window.Logic.Devices.Select(d => d.InterfaceName));
+        }
+
+        [Fact]
+        public void EthernetDevices_ClashOnlyOnTheSameAddressIpAddressAndPort()
+        {
+            var first = _window.AddDevice();
+            var second = _window.AddDevice();
+            _window.Show(first);
+            _window.Choose("nComboBox1", 2);
+            _window.Type("nTextBox3", "10.0.0.1");
+            _window.Show(second);
+            _window.Choose("nComboBox1", 2);
+            _window.Type("nTextBox3", "300.1.1.1");
+            Assert.Equal("The IP address must be four numbers in the range 0..255 separated by dots.", _window.Device["IpAddress"]);
+            _window.Type("nTextBox3", "10.0.0.1");
+            _window.Type("nTextBox2", "503");
+            _window.Type("nTextBox4", "1");
+
+            _window.Type("nTextBox2", "502");
+
+            Assert.Equal("Device Device 1 already has this address, IP address and port.", _window.Device["Port"]);
+            var device = _window.Logic.Devices[1];
+            Assert.Equal(("10.0.0.1", 1, 503u), (device.IpAddress.ToString(), device.Address, device.Port));
         }
 
         [Fact]
@@ -117,6 +169,8 @@ namespace ElreVio.Tests.MasterModbusMain
             _window.Type("periodComboBox", "500");
             _window.Find<System.Windows.Forms.Button>("selectVariableAsCommandButton").PerformClick();
             Assert.Equal("Start", _window.Variable.VariableNameAsCommand);
+            _window.Logic.Pick = (candidates, current) => null;
+            _window.Find<System.Windows.Forms.Button>("selectVariableAsCommandButton").PerformClick();
             _window.Type("periodComboBox", "Disabled");
 
             var hosted = Hosted("Motor");
@@ -192,6 +246,8 @@ namespace ElreVio.Tests.MasterModbusMain
             AddVariable();
             _window.Open();
             var hosted = _window.Logic.Variables.Single();
+            var device = ((TreeNodeEx)_window.Root.FirstNode).ParamsContainer.GetModelInfo();
+            device.IsModified = false;
 
             hosted.Name = "Level";
             _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Name));
@@ -201,6 +257,10 @@ namespace ElreVio.Tests.MasterModbusMain
             _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Register));
             hosted.Register = 70000;
             Assert.Throws<InvalidOperationException>(() => _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Register)));
+            hosted.Register = 100;
+            hosted.Bit = 1;
+            Assert.Throws<InvalidOperationException>(() => _window.Logic.SendEdit(hosted, nameof(ModbusVariable.Bit)));
+            Assert.True(device.IsModified);
 
             _window.Show((TreeNodeEx)_window.Root.FirstNode);
             Assert.Equal(new[] { "Level", "Float", "100" }, Enumerable.Range(0, 3).Select(c => _window.Cell(0, c)));
@@ -233,6 +293,7 @@ namespace ElreVio.Tests.MasterModbusMain
             _window.Check("nCheckBox2", true);
             AddVariable();
             _window.Type("registerTextBox", "40");
+            Assert.Equal((true, false), (_window.Logic.Devices[1].IsElderRegisterForward, _window.Logic.Devices[1].IsElderByteForward));
 
             _window.Open();
 
