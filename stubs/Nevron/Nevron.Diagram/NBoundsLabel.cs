@@ -13,12 +13,6 @@ namespace Nevron.Diagram
 
         public NBoundsLabel(string text, Guid anchorUniqueId, NMargins margins) : base(text)
         {
-            AnchorUniqueId = anchorUniqueId;
-            Margins = margins;
         }
-
-        public Guid AnchorUniqueId { get; set; }
-
-        public NMargins Margins { get; set; }
     }
 }

@@ -39,16 +39,6 @@ namespace Nevron.Diagram
 
         public NNodeList Children(Filters.NInstanceOfTypeFilter filter) => Children().Filter(filter);
 
-        /// <summary>This element and all below it.</summary>
-        public IEnumerable<NDiagramElement> Descendants()
-        {
-            yield return this;
-            foreach (var child in Children().OfType<NDiagramElement>().SelectMany(c => c.Descendants()))
-            {
-                yield return child;
-            }
-        }
-
         /// <summary>Sets the parent and the drawing of this element and of all below it.</summary>
         internal virtual void Attach(INNode parent, NDrawingDocument drawing)
         {

@@ -5,15 +5,12 @@ namespace Nevron.Dom
     {
         public NTransactionResult(string name)
         {
-            Name = name;
         }
 
         public NTransactionResult(bool succeeded)
         {
             Status = succeeded ? TransactionResultStatus.Succeeded : TransactionResultStatus.Failed;
         }
-
-        public string Name { get; }
 
         public bool Succeeded => Status == TransactionResultStatus.Succeeded;
 

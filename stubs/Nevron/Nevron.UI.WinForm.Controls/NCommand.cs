@@ -60,7 +60,5 @@ namespace Nevron.UI.WinForm.Controls
 
         /// <summary>Raised when whoever shows the command asks for its state (before showing it).</summary>
         public event System.EventHandler QueryUIState;
-
-        public void UpdateUIState() => QueryUIState?.Invoke(this, System.EventArgs.Empty);
     }
 }

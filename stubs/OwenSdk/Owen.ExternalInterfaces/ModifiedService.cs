@@ -51,9 +51,8 @@ namespace Owen.ExternalInterfaces
 
         public ServiceStatus PauseEx()
         {
-            var status = new ServiceStatus(IsStarted);
             Pause();
-            return status;
+            return default;
         }
 
         /// <summary>Undoes its PauseEx: the service is back in the state it was in (paused still if it was).</summary>

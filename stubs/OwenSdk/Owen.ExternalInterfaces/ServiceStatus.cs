@@ -1,13 +1,7 @@
-// Stand-in for the IDE SDK's state of a paused service (whether it ran), to resume it as it was.
+// Stand-in for the IDE SDK's state of a paused service, handed back to resume it (the service counts its pauses).
 namespace Owen.ExternalInterfaces
 {
     public struct ServiceStatus
     {
-        public ServiceStatus(bool wasStarted)
-        {
-            WasStarted = wasStarted;
-        }
-
-        public bool WasStarted { get; }
     }
 }

@@ -1,10 +1,9 @@
-// Stand-in for the IDE SDK's target processors of the code generator (little endian both): Arm aligns
-// each value to its size, Avr packs them without gaps.
+// Stand-in for the IDE SDK's target processors of the code generator: Arm (little endian, each value
+// aligned to its size).
 namespace Owen.ProgrammableRelay.Helper
 {
     public enum Architecture
     {
-        Arm,
-        Avr
+        Arm
     }
 }

@@ -7,9 +7,6 @@ namespace Owen.ProgrammableRelay.VisualStructures
     {
         public TextBoxVisualObject(int id, IEnumerable<VisualBaseProperty> properties) : base(properties)
         {
-            TextBoxId = id;
         }
-
-        public int TextBoxId { get; }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the IDE SDK's binary packer of low-level structures: an object's instance fields in
-// declaration order (nested objects and arrays in place), little endian, aligned for the architecture.
+// declaration order (nested objects and arrays in place), little endian, each value aligned to its size (Arm).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,11 +18,11 @@ namespace Owen.ProgrammableRelay
         public static byte[] Pack(object value, Architecture architecture)
         {
             var bytes = new List<byte>();
-            Write(value, architecture, bytes);
+            Write(value, bytes);
             return bytes.ToArray();
         }
 
-        private static void Write(object value, Architecture architecture, List<byte> bytes)
+        private static void Write(object value, List<byte> bytes)
         {
             byte[] data;
             switch (value)
@@ -59,7 +59,7 @@ namespace Owen.ProgrammableRelay
                 case IEnumerable items when !(items is string):
                     foreach (var item in items)
                     {
-                        Write(item, architecture, bytes);
+                        Write(item, bytes);
                     }
                     return;
                 default:
@@ -71,17 +71,14 @@ namespace Owen.ProgrammableRelay
                     {
                         foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         {
-                            Write(field.GetValue(value), architecture, bytes);
+                            Write(field.GetValue(value), bytes);
                         }
                     }
                     return;
             }
-            if (architecture == Architecture.Arm)
+            while (bytes.Count % data.Length != 0)
             {
-                while (bytes.Count % data.Length != 0)
-                {
-                    bytes.Add(0);
-                }
+                bytes.Add(0);
             }
             bytes.AddRange(data);
         }
