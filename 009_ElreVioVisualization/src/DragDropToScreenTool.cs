@@ -105,6 +105,8 @@ namespace ElreVio.Visualization
                     View.Selection.SingleSelect(list);
                 }
             }
+            // The drop is one undo step: its group ends here, later edits are steps of their own.
+            ((ScreenDrawingDocument)Document).Commit();
 
             // Cleanup runs whether or not the insert succeeded, then modified notifications resume
             // and one change is signalled for the drop.

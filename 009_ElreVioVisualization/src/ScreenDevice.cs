@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using Nevron.Diagram;
 using Owen.ExternalInterfaces;
@@ -11,9 +12,11 @@ namespace ElreVio.Visualization
     /// document goes as its own serialized data and is made again from it after the load.
     /// </summary>
     [Serializable]
-    public sealed class ScreenDevice : IModifiedEventHandler
+    public sealed class ScreenDevice : IModifiedEventHandler, IObjectReference
     {
-        public static readonly ScreenDevice Empty = new ScreenDevice(string.Empty);
+        private static readonly Guid EmptyId = new Guid("5c0e1b7e-0d6e-4e5a-9a4b-3f2d8c1e0a01");
+
+        public static readonly ScreenDevice Empty = new ScreenDevice(string.Empty, EmptyId);
 
         private readonly Guid _uniqueId;
         private string _title;
@@ -33,9 +36,13 @@ namespace ElreVio.Visualization
         [field: NonSerialized]
         public event EventHandler ScreenContentChanged;
 
-        public ScreenDevice(string title)
+        public ScreenDevice(string title) : this(title, Guid.NewGuid())
         {
-            _uniqueId = Guid.NewGuid();
+        }
+
+        private ScreenDevice(string title, Guid uniqueId)
+        {
+            _uniqueId = uniqueId;
             _title = title;
         }
 
@@ -46,6 +53,12 @@ namespace ElreVio.Visualization
             _description = snapshot.Description;
             _screenDocument = SymbolsScreenDrawingDocument.FromSnapshot(snapshot.DocumentSnapshot, deviceDescription);
             _screenDocument.ScreenDevice = this;
+            // The snapshot keeps no element numbers: the elements of each kind are numbered anew, in their order.
+            foreach (var element in _screenDocument.ActiveLayer.Children().OfType<ControlElement>())
+            {
+                element.Id = _screenDocument.GetFreeControlElementId(element.GetType());
+            }
+            _screenDocument.Initialize();
         }
 
         public Guid UniqueId => _uniqueId;
@@ -99,6 +112,9 @@ namespace ElreVio.Visualization
                 _documentData = ScreenSerializator.Serialize(_screenDocument);
             }
         }
+
+        /// <summary>Empty is compared by reference: a binary load gives its one instance back, not a copy.</summary>
+        object IObjectReference.GetRealObject(StreamingContext context) => _uniqueId == EmptyId ? Empty : this;
 
         public override string ToString() => _title;
     }

@@ -81,6 +81,11 @@ namespace ElreVio.Visualization
                 else
                 {
                     document.HistoryService.Commit();
+                    // The moved elements' X and Y follow their new cells.
+                    foreach (var element in View.Selection.Nodes.OfType<ControlElement>())
+                    {
+                        element.UpdateCoordinates();
+                    }
                     // Resume and signal only after commit, so the modified state reflects a move
                     // that was kept.
                     modifiedService.Resume();

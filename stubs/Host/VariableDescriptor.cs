@@ -48,13 +48,14 @@ namespace Host
 
         public IRealVariable GetVariable(ProgramCode program) => this;
 
-        /// <summary>An equal reference is kept once (a loaded device adds its references again).</summary>
+        /// <summary>
+        /// An equal reference is kept once: a loaded part adds its references again, and the one added last holds
+        /// the live target (a reference read from the project file may not).
+        /// </summary>
         public void AddVariableReference(BaseReferenceToVariableDescriptor referenceToVariableDescriptor)
         {
-            if (!_references.Contains(referenceToVariableDescriptor))
-            {
-                _references.Add(referenceToVariableDescriptor);
-            }
+            _references.Remove(referenceToVariableDescriptor);
+            _references.Add(referenceToVariableDescriptor);
         }
 
         public int RemoveExternalReference(object target) => _references.RemoveAll(reference => reference.EqualsTarget(target));

@@ -45,6 +45,15 @@ namespace Host
             };
             form.FormClosed += (sender, args) => _documentsWindow.Dispose();
             form.Shown += (sender, args) => _documentsWindow.Show(form);
+            // A tab's context menu closes its document (the IDE's document tabs close on the user's request).
+            _documents.MouseUp += (sender, args) =>
+            {
+                var page = _documents.TabPages.Cast<TabPage>().Where((item, index) => _documents.GetTabRect(index).Contains(args.Location)).FirstOrDefault();
+                if (args.Button == MouseButtons.Right && page?.Tag is NUIDocument document)
+                {
+                    new ContextMenuStrip { Items = { { "Close", null, (s, a) => _visualization.RemoveContainer(document) } } }.Show(_documents, args.Location);
+                }
+            };
             _library.ItemDrag += (sender, args) => _library.DoDragDrop(new DataObject(NLibraryDataObject.FormatName, new NLibraryDataObject((NMaster)((ListViewItem)args.Item).Tag)), DragDropEffects.Copy);
             visualization.LibraryBrowser.TabsChanged += (sender, args) => FillLibrary();
             visualization.Changed += Refresh;
@@ -102,6 +111,11 @@ namespace Host
             }
             foreach (var page in _documents.TabPages.Cast<TabPage>().Where(page => page.Tag is NUIDocument document && !_visualization.Documents.Contains(document)).ToList())
             {
+                // Mono's tabs fail to remove the page that holds the window's focus: the tabs take it first.
+                if (page.Contains(_documentsWindow.ActiveControl))
+                {
+                    _documentsWindow.ActiveControl = _documents;
+                }
                 _documents.TabPages.Remove(page);
                 page.Controls.Clear();
                 ((NUIDocument)page.Tag).Client.Dispose();

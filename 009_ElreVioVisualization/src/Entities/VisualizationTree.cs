@@ -341,6 +341,11 @@ namespace ElreVio.Visualization.Entities
                 if (treeNodeDescription != null)
                 {
                     treeNodeDescription.Parent.Children.Remove(treeNodeDescription);
+                    // The editor of what is removed closes with it.
+                    if (treeNodeDescription is BaseVisualizationItemViewModel item && FindAmongOpenedDocuments(item.GetDocument()) is { } document)
+                    {
+                        _host.RemoveContainer(document);
+                    }
                 }
 
                 _host.SetModifiedProject();

@@ -154,10 +154,9 @@ internal sealed class ScreenCopyPasteService : IScreenCopyPasteService
                 AddVariablesToProject(clipboardData.Variables, out var oldVariableIdToNew);
 
                 HandleVariableReferenceDiscoveredEvents(variableReferenceEvents, oldVariableIdToNew);
-                var transactionResult = Paste(clipboardData, screenDrawingDocument, selection);
-                // Runs after the insert, so the ids in the inserted nodes change after the history
-                // transaction committed.
+                // New ids before the insert, which makes the elements' variable references.
                 InitializeElementsAfterPaste(new NNodeList(clipboardData.Elements.ToList()));
+                var transactionResult = Paste(clipboardData, screenDrawingDocument, selection);
                 if (!transactionResult.Succeeded)
                 {
                     _host.ShowMessage(string.Join(Resources.NewLine, transactionResult.ErrorLog.ToArray()));

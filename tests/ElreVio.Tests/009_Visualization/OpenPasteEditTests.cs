@@ -1,0 +1,146 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ElreVio.Visualization;
+using ElreVio.Visualization.Factories;
+using Host;
+using Nevron.Diagram.WinForm;
+using Xunit;
+
+namespace ElreVio.Tests.Visualization
+{
+    // Screens opened from a project file or pasted, and edited after: drop, undo, mouse moves, references, tabs.
+    [Collection("Host")]
+    public class OpenPasteEditTests : ScreensWindow
+    {
+        private readonly string _path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        private void SaveAndOpen(string extension)
+        {
+            Project.Save(_path + extension);
+            Project.Open(_path + extension);
+            File.Delete(_path + extension);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OpenedFromJsonOrPasted_AScreenIsEditedAndSavedAsANewOne(bool opened)
+        {
+            Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Text", 2, 1);
+            if (opened)
+            {
+                SaveAndOpen(".evpj");
+            }
+            else
+            {
+                Run(Node("Screens", "Group 1", "Screen 1"), "Copy");
+                Run(Node("Screens", "Group 1"), "Paste");
+            }
+            var screen = Node("Screens", "Group 1").Children.Last();
+
+            var view = EditScreen(screen);
+            Drop(view, "Text", 2, 2);
+
+            Assert.Equal(new[] { "Text 1", "Text 2" }, Elements(view).Select(element => element.Title.Trim()).OrderBy(title => title));
+            Assert.True(Screens.Documents.Last().Client.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Any(item => item.Text == "Undo"));
+            SaveAndOpen(".evp");
+        }
+
+        [Fact]
+        public void OpenedFromBinary_BuildsAndSavesAsJson()
+        {
+            Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Text", 2, 1);
+            SaveAndOpen(".evp");
+
+            Assert.StartsWith("1 screens, ", Screens.Build());
+            SaveAndOpen(".evpj");
+        }
+
+        [Fact]
+        public void Undo_AfterADropAndAPropertyEdit_UndoesTheEditOnly()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            var label = Drop(view, "Text", 2, 1);
+            var text = label.GetProperty("Text").Value;
+            Property("Text").SetValue(null, "Hello");
+
+            Screens.Documents.Last().Client.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().First(item => item.Text == "Undo").PerformClick();
+
+            Assert.Same(label, Elements(view).Single());
+            Assert.Equal(text, label.GetProperty("Text").Value);
+        }
+
+        [Fact]
+        public void MouseMove_GivesTheElementItsNewCell()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            var label = Drop(view, "Text", 0, 1);
+            Property("X").SetValue(null, "0");
+            Property("Y").SetValue(null, "1");
+
+            Mouse(view, "OnMouseDown", 0, 1);
+            Mouse(view, "OnMouseMove", 0.1, 1);
+            Mouse(view, "OnMouseMove", 6, 2);
+            Mouse(view, "OnMouseUp", 6, 2);
+            typeof(ScreenDrawingView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new KeyEventArgs(Keys.Right) });
+
+            Assert.Equal((7, 2), (Convert.ToInt32(label.GetProperty("CoordinateX").Value), Convert.ToInt32(label.GetProperty("CoordinateY").Value)));
+            Assert.Equal(new Point(7, 2), label.GetLocation());
+        }
+
+        private static void Mouse(NDrawingView view, string step, double column, int line) =>
+            typeof(NDrawingView).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)(30 + column * 40), 30 + line * 60 + 5, 0) });
+
+        [Fact]
+        public void PasteOfAnElement_KeepsValidReferences_RemovingTheCopyLeavesNone()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            var logic = Drop(view, "Logic value", 2, 1);
+            var variable = Project.Host.Variables.All.First(item => item.NameVariable == "ExchangeStatus");
+            ((Owen.ProgrammableRelay.IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", variable);
+            view.CopyFromDocument();
+            view.PasteToDocument().Wait();
+
+            Assert.Equal(2, variable.GetReferences().Count());
+            Assert.Equal("All references of the screens hold.", VisualizationWindow.CheckReferences(Screens));
+
+            DeleteCommandsFactory.RemoveElements(view.Selection.Nodes, view);
+
+            Assert.Single(variable.GetReferences());
+            Assert.Equal("All references of the screens hold.", VisualizationWindow.CheckReferences(Screens));
+        }
+
+        [Fact]
+        public void OpenedProject_TheVariablesReferencesTellTheirPlace()
+        {
+            var logic = Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Logic value", 2, 1);
+            ((Owen.ProgrammableRelay.IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", Project.Host.Variables.All.First(item => item.NameVariable == "ExchangeStatus"));
+
+            SaveAndOpen(".evpj");
+
+            var variable = Project.Host.Variables.All.First(item => item.NameVariable == "ExchangeStatus");
+            Assert.Equal("Screen \"Screen 1\" -> Element \"Logic value 1\"", variable.GetReferences().Single().GetPath().Trim());
+        }
+
+        [Fact]
+        public void EditorTabs_CloseWithTheirScreen_AndOnOpenWithAFocusedEditor()
+        {
+            Run(Node("Screens", "Group 1"), "Add screen");
+            EditScreen(Node("Screens", "Group 1", "Screen 2"));
+            Run(Node("Screens", "Group 1", "Screen 2"), "Remove");
+
+            Assert.Empty(Screens.Documents);
+
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            view.FindForm().ActiveControl = view;
+            SaveAndOpen(".evp");
+
+            Assert.Empty(Screens.Documents);
+        }
+    }
+}
