@@ -317,11 +317,8 @@ namespace ElreVio.Visualization
             var point = GetLocation();
             var x = GetProperty(PropertyCoordinateX);
             var y = GetProperty(PropertyCoordinateY);
-            // A coordinate bound to a variable stays bound.
-            if (!(x.Value is IVariableDescriptor))
-                x.UpdateCurrentValue(point.X);
-            if (!(y.Value is IVariableDescriptor))
-                y.UpdateCurrentValue(point.Y);
+            x.UpdateCurrentValue(point.X);
+            y.UpdateCurrentValue(point.Y);
             OnPropertyChanged();
         }
 
