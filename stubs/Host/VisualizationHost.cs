@@ -141,7 +141,8 @@ namespace Host
             Changed?.Invoke();
         }
 
-        public void SetTooltip(string text) => Tooltip?.Invoke(text);
+        /// <summary>An element's tip, told in the status bar: its markup (bold, escaped brackets) shown as plain text.</summary>
+        public void SetTooltip(string text) => Tooltip?.Invoke(text == null ? null : System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>", string.Empty)));
 
         public void SetModified()
         {

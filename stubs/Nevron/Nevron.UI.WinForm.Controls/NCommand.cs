@@ -1,5 +1,5 @@
 // Stand-in for Nevron's command (a menu or toolbar item): its properties and its click; each toolbar or
-// menu that shows it gets an item of its own, which raises Click and follows Enabled.
+// menu that shows it gets an item of its own, with its tooltip, which raises Click and follows Enabled.
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -38,6 +38,7 @@ namespace Nevron.UI.WinForm.Controls
             var item = new ToolStripButton(Properties.Text, Properties.ImageInfo.Image, (sender, args) => Click?.Invoke(this, new CommandEventArgs(this)))
             {
                 Enabled = _enabled,
+                ToolTipText = Properties.TooltipText,
                 DisplayStyle = ToolStripItemDisplayStyle.ImageAndText
             };
             _items.Add(item);

@@ -1,6 +1,6 @@
 // Stand-in for Nevron's tree view: a Windows Forms tree view of NTreeNodes with their images, several
 // selected nodes (Control or Shift adds), each node's context menu on a right click, notifications of its
-// items, and nodes dragged within the tree (a drop between nodes moves, a drop on a node's middle copies into it).
+// items (also of a node selected by code), and nodes dragged within the tree (a drop between nodes moves, a drop on a node's middle copies into it).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -14,6 +14,7 @@ namespace Nevron.UI.WinForm.Controls
     {
         private readonly List<NTreeNode> _selected = new List<NTreeNode>();
         private NTreeNode _dragged;
+        private bool _clicking;
 
         public NTreeViewEx()
         {
@@ -81,6 +82,11 @@ namespace Nevron.UI.WinForm.Controls
             {
                 _selected.Add(node);
                 SelectedNode = node;
+                // Selected by code: the tree's handlers are told as on a click (which tells them once, below).
+                if (!_clicking)
+                {
+                    RaiseItemNotify(new NLightUIItemNotifyData(node, LightUINotifyCode.SelectionChanged));
+                }
             }
             else if (!selected)
             {
@@ -99,6 +105,7 @@ namespace Nevron.UI.WinForm.Controls
             {
                 return;
             }
+            _clicking = true;
             var adding = SelectionMode == ItemSelectionMode.Multiple && (ModifierKeys & (Keys.Control | Keys.Shift)) != 0;
             if (adding && node.Selected)
             {
@@ -115,6 +122,7 @@ namespace Nevron.UI.WinForm.Controls
                 }
                 node.Selected = true;
             }
+            _clicking = false;
             RaiseItemNotify(new NLightUIItemNotifyData(node, LightUINotifyCode.SelectionChanged));
         }
 
