@@ -70,8 +70,8 @@ namespace ElreVio.Visualization
             // A target screen with a smaller Y than the source gets an upward connector;
             // otherwise, including equal Y, the connector goes down.
             var direction = shape.Location.Y > screenShape.Location.Y
-                                ? TransitionDirection.Down
-                                : TransitionDirection.Up;
+                                ? TransitionDirection.Up
+                                : TransitionDirection.Down;
 
             NShape connector = _builders[direction].CreateAndConnect(shape, screenShape);
             

@@ -33,6 +33,8 @@ namespace ElreVio.Visualization
                     dialog.ShowDialog();
                 }
             }
+            // The list keeps one empty transition, last, for the next one.
+            transitions.Optimize();
             return value;
         }
     }

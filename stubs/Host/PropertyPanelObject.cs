@@ -1,12 +1,16 @@
 // The IDE's property panel stand-in: shows an object through its own type descriptor, each property under
 // a name of its own. The visualization's elements name every grid entry "Value" (the value of each of their
 // properties), which the IDE's grid tells apart by display name; Mono's grid finds entries by name, so here
-// each is given its place as its name and reads and writes through the element's own descriptor.
+// each is given its place as its name and reads and writes through the element's own descriptor; its drop-down
+// editors end as the IDE's do.
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
 
 namespace Host
 {
@@ -22,9 +26,12 @@ namespace Host
 
         public object Target { get; }
 
-        public PropertyDescriptorCollection GetProperties(Attribute[] attributes) =>
-            new PropertyDescriptorCollection(TypeDescriptor.GetProperties(Target, attributes).Cast<PropertyDescriptor>()
-                .Select((descriptor, index) => (PropertyDescriptor)new Entry(descriptor, index, Target, _refused)).ToArray());
+        public PropertyDescriptorCollection GetProperties(Attribute[] attributes) => Entries(TypeDescriptor.GetProperties(Target, attributes), Target, _refused);
+
+        /// <summary>The target's properties, each under a name of its own (those of an expanded property too).</summary>
+        private static PropertyDescriptorCollection Entries(PropertyDescriptorCollection properties, object target, Action<string> refused) =>
+            new PropertyDescriptorCollection(properties.Cast<PropertyDescriptor>()
+                .Select((descriptor, index) => (PropertyDescriptor)new Entry(descriptor, index, target, refused)).ToArray());
 
         public PropertyDescriptorCollection GetProperties() => GetProperties(new Attribute[0]);
 
@@ -69,7 +76,7 @@ namespace Host
             public override Type ComponentType => typeof(PropertyPanelObject);
             public override bool IsReadOnly => _inner.IsReadOnly;
             public override Type PropertyType => _inner.PropertyType;
-            public override TypeConverter Converter => new ConverterInContext(_inner.Converter, this);
+            public override TypeConverter Converter => new ConverterInContext(_inner.Converter, this, _refused);
             public override object GetEditor(Type editorBaseType) =>
                 _inner.GetEditor(editorBaseType) is UITypeEditor editor ? new EditorInContext(editor, this) : null;
 
@@ -80,17 +87,10 @@ namespace Host
             public override void ResetValue(object component) => _inner.ResetValue(_owner);
             public override void SetValue(object component, object value)
             {
-                // The IDE's grid turns the text typed through the property's converter (which checks it); Mono's
-                // leaves text as it is when the property's type is object.
                 // A value refused is told (the IDE's grid shows why in a message).
-                var context = Inner(null);
                 try
                 {
-                    if (value is string text && _inner.PropertyType != typeof(string) && _inner.Converter.CanConvertFrom(context, typeof(string)))
-                    {
-                        value = _inner.Converter.ConvertFrom(context, CultureInfo.CurrentCulture, text);
-                    }
-                    _inner.SetValue(_owner, value);
+                    _inner.SetValue(_owner, Typed(value));
                 }
                 catch (Exception e) when (!(e is OutOfMemoryException))
                 {
@@ -99,6 +99,15 @@ namespace Host
                 }
             }
             public override bool ShouldSerializeValue(object component) => _inner.ShouldSerializeValue(_owner);
+
+            /// <summary>
+            /// Text turned into the property's value by its converter (which checks it), as the IDE's grid turns the
+            /// text typed; Mono's leaves text as it is when the property's type is object.
+            /// </summary>
+            public object Typed(object value) =>
+                value is string text && _inner.PropertyType != typeof(string) && _inner.Converter.CanConvertFrom(Inner(null), typeof(string))
+                    ? _inner.Converter.ConvertFrom(Inner(null), CultureInfo.CurrentCulture, text)
+                    : value;
         }
     
         private sealed class Context : ITypeDescriptorContext
@@ -124,9 +133,11 @@ namespace Host
         {
             private readonly TypeConverter _inner;
             private readonly Entry _entry;
+            private readonly Action<string> _refused;
 
-            public ConverterInContext(TypeConverter inner, Entry entry)
+            public ConverterInContext(TypeConverter inner, Entry entry, Action<string> refused)
             {
+                _refused = refused;
                 _inner = inner;
                 _entry = entry;
             }
@@ -138,6 +149,9 @@ namespace Host
             public override bool GetStandardValuesSupported(ITypeDescriptorContext context) => _inner.GetStandardValuesSupported(_entry.Inner(context));
             public override bool GetStandardValuesExclusive(ITypeDescriptorContext context) => _inner.GetStandardValuesExclusive(_entry.Inner(context));
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) => _inner.GetStandardValues(_entry.Inner(context));
+            public override bool GetPropertiesSupported(ITypeDescriptorContext context) => _inner.GetPropertiesSupported(_entry.Inner(context));
+            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes) =>
+                _inner.GetProperties(_entry.Inner(context), value, attributes) is { } properties ? Entries(properties, value, _refused) : null;
         }
 
         private sealed class EditorInContext : UITypeEditor
@@ -151,11 +165,53 @@ namespace Host
                 _entry = entry;
             }
 
-            public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) => _inner.EditValue(_entry.Inner(context), provider, value);
+            public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+            {
+                var edited = _inner.EditValue(_entry.Inner(context), provider == null ? null : new EditorService(provider), value);
+                // Handed on typed: Mono's grid shows the value set only when it reads the same back. Text refused goes
+                // on as it is, to be refused and told when set.
+                try
+                {
+                    return _entry.Typed(edited);
+                }
+                catch (Exception e) when (!(e is OutOfMemoryException))
+                {
+                    return edited;
+                }
+            }
             public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context) => _inner.GetEditStyle(_entry.Inner(context));
             public override bool GetPaintValueSupported(ITypeDescriptorContext context) => _inner.GetPaintValueSupported(_entry.Inner(context));
             public override void PaintValue(PaintValueEventArgs e) => _inner.PaintValue(new PaintValueEventArgs(_entry.Inner(e.Context), e.Value, e.Graphics, e.Bounds));
             public override bool IsDropDownResizable => _inner.IsDropDownResizable;
+        }
+
+        /// <summary>
+        /// The grid's editor service, its drop-down ended as the IDE's grid ends it: the control shown is left (the
+        /// elements' drop-down editors take their value then); Mono's grid closes it with the control still focused.
+        /// </summary>
+        private sealed class EditorService : IServiceProvider, IWindowsFormsEditorService
+        {
+            private readonly IServiceProvider _provider;
+
+            public EditorService(IServiceProvider provider)
+            {
+                _provider = provider;
+            }
+
+            private IWindowsFormsEditorService Inner => (IWindowsFormsEditorService)_provider.GetService(typeof(IWindowsFormsEditorService));
+
+            public object GetService(Type serviceType) =>
+                serviceType == typeof(IWindowsFormsEditorService) && Inner != null ? this : _provider.GetService(serviceType);
+
+            public void CloseDropDown() => Inner.CloseDropDown();
+
+            public DialogResult ShowDialog(Form dialog) => Inner.ShowDialog(dialog);
+
+            public void DropDownControl(Control control)
+            {
+                Inner.DropDownControl(control);
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            }
         }
     }
 }

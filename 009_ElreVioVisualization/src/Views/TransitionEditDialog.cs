@@ -87,6 +87,12 @@ namespace ElreVio.Visualization.Views
 			comboScreens.DataBindings.Add("SelectedItem", _sourcePresenter, "ScreenDevice", true, DataSourceUpdateMode.OnPropertyChanged);
 			textVariableScreen.DataBindings.Add("Text", _sourcePresenter, "ScreenVariableDescriptorAsString");
 			textCondition.DataBindings.Add("Text", _sourcePresenter, "ConditionVariableAsString");
+			// A choice enables its editors: the bindings read the presenter again (Mono's binding source
+			// does not refresh the others on a change through one, nor on ResetCurrentItem).
+			foreach (NRadioButton radio in new[] { radioButtonEvents, radioVariableEvents, _radioButtonConst, _radioButtonVariable })
+			{
+				radio.CheckedChanged += (sender, args) => _sourcePresenter.ResetBindings(false);
+			}
 			// With no event chosen yet, the first event is selected and written back so the
 			// presenter never keeps a null event; this throws if the event list is empty.
 			if (_presenter.ButtonEvent == null)
@@ -108,7 +114,7 @@ namespace ElreVio.Visualization.Views
 			_presenter.ScreenVariableDescriptor = variableDescriptor;
 			// The descriptor is set on the presenter directly, so the bound text boxes are
 			// refreshed by hand.
-			_sourcePresenter.ResetCurrentItem();
+			_sourcePresenter.ResetBindings(false);
 		}
 
 		private void OnSelectConditionVariable(object sender, EventArgs e)
@@ -120,7 +126,7 @@ namespace ElreVio.Visualization.Views
 				return;
 			}
 			_presenter.ConditionVariableDescriptor = variableDescriptor;
-			_sourcePresenter.ResetCurrentItem();
+			_sourcePresenter.ResetBindings(false);
 		}
 
 		private void OnOK(object sender, EventArgs e)

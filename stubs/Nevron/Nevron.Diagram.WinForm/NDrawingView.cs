@@ -1,5 +1,5 @@
 // Stand-in for Nevron's view of a drawing document: it paints the document's background and the shapes of
-// its active layer with the selection marked, selects the shape clicked, tells shapes of the mouse (down, up,
+// its active layer (at once when one is added or removed) with the selection marked, selects the shape clicked, tells shapes of the mouse (down, up,
 // enter, leave) and the document of double clicks, and passes the mouse and drag-and-drop to its tools.
 using System;
 using System.Drawing;
@@ -31,13 +31,17 @@ namespace Nevron.Diagram.WinForm
                 {
                     _document.Views.Remove(this);
                     _document.ViewsRefreshing -= OnViewsRefreshing;
+                    _document.ActiveLayer.ChildInserted -= OnLayerChanged;
+                    _document.ActiveLayer.ChildRemoved -= OnLayerChanged;
                 }
                 _document = value;
                 if (_document != null)
                 {
                     _document.Views.Add(this);
                     _document.ViewsRefreshing += OnViewsRefreshing;
-                    AutoScrollMinSize = new Size((int)_document.Width + 2 * Margin, (int)_document.Height + 2 * Margin);
+                    _document.ActiveLayer.ChildInserted += OnLayerChanged;
+                    _document.ActiveLayer.ChildRemoved += OnLayerChanged;
+                    AutoScrollMinSize = new Size((int)Scene.Width + 2 * Margin, (int)Scene.Height + 2 * Margin);
                 }
                 Invalidate();
             }
@@ -49,11 +53,21 @@ namespace Nevron.Diagram.WinForm
 
         private void OnViewsRefreshing(object sender, EventArgs e) => Refresh();
 
+        /// <summary>A shape added to the document or taken away is shown at once.</summary>
+        private void OnLayerChanged(object sender, NChildNodeEventArgs e) => Invalidate();
+
+        /// <summary>The scene shown: the document's bounds, and its layer's shapes where its bounds follow them.</summary>
+        private NRectangleF Scene => _document.AutoBoundsMode == AutoBoundsMode.ActiveLayer
+            ? _document.ActiveLayer.OfType<NModel>().Select(model => model.Bounds).Aggregate(_document.Bounds, NRectangleF.Union)
+            : _document.Bounds;
+
+        protected override NPointF Origin => _document == null ? NPointF.Empty : Scene.Location;
+
         public override void Refresh()
         {
             if (_document != null)
             {
-                AutoScrollMinSize = new Size((int)_document.Width + 2 * Margin, (int)_document.Height + 2 * Margin);
+                AutoScrollMinSize = new Size((int)Scene.Width + 2 * Margin, (int)Scene.Height + 2 * Margin);
             }
             Selection.Prune();
             base.Refresh();
@@ -70,7 +84,7 @@ namespace Nevron.Diagram.WinForm
             var matrix = SceneToDevice;
             graphics.TranslateTransform(matrix.OffsetX, matrix.OffsetY);
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            graphics.FillRectangle(Brushes.White, _document.Bounds.ToRectangleF());
+            graphics.FillRectangle(Brushes.White, Scene.ToRectangleF());
             var context = new NPaintContext(graphics, this);
             _document.PaintBackground(context);
             foreach (var shape in _document.ActiveLayer.OfType<NStyleableElement>())

@@ -25,7 +25,10 @@ namespace Nevron.Diagram.WinForm
 
         public NInteractiveAppearance InteractiveAppearance { get; } = new NInteractiveAppearance();
 
-        public NMatrix2DF SceneToDevice => new NMatrix2DF(1, AutoScrollPosition.X + Margin, AutoScrollPosition.Y + Margin);
+        /// <summary>The scene's point shown at the top left, within the margin.</summary>
+        protected virtual NPointF Origin => NPointF.Empty;
+
+        public NMatrix2DF SceneToDevice => new NMatrix2DF(1, AutoScrollPosition.X + Margin - Origin.X, AutoScrollPosition.Y + Margin - Origin.Y);
 
         /// <summary>The scene's mapping to the view's client area (InvertPoint maps a client point to the scene).</summary>
         public NMatrix2DF SceneToWorld => SceneToDevice;

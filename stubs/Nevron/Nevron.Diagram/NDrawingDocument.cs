@@ -25,12 +25,14 @@ namespace Nevron.Diagram
         protected NDrawingDocument(SerializationInfo info, StreamingContext context) : base(info, context)
         {
             ActiveLayer = (NLayer)info.GetValue("ActiveLayer", typeof(NLayer));
+            AutoBoundsMode = (AutoBoundsMode)info.GetValue("AutoBoundsMode", typeof(AutoBoundsMode));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.GetObjectData(info, context);
             info.AddValue("ActiveLayer", ActiveLayer);
+            info.AddValue("AutoBoundsMode", AutoBoundsMode);
         }
 
         [OnDeserialized]
