@@ -57,6 +57,7 @@ namespace ElreVio.Tests.Visualization
                 Run(Node("Screens", "Group 1"), "Edit group");
 
                 Assert.Equal(new[] { ("Screen 2", "Screen 3", "Down"), ("Screen 2", "Screen 1", "ModuleState1") }, Joined());
+                Assert.Contains("ScreenVisualObject(1=1)[TransitionVisualObject(32=2, 33=6), TransitionVisualObject(32=0, 33=@ModuleState1)]", Screens.Build());
             }
             finally
             {
