@@ -522,7 +522,7 @@ internal class Compiler
 			PowerOfExpression pe =>
 				CompilePowerOfExpression(pe, environment, networkOperations, targetType),
 			NegationExpression ne =>
-				CompileNegationExpression(ne, environment, networkOperations),
+				CompileNegationExpression(ne, environment, networkOperations, targetType),
 			AndExpression ae =>
 				CompileAndExpression(ae, environment, networkOperations),
 			OrExpression oe =>
@@ -642,14 +642,16 @@ internal class Compiler
 	private NetworkOperationsCollection CompileNegationExpression(
 		NegationExpression ne,
 		LocalEnvironments env,
-		NetworkOperationsCollection networkOperations)
+		NetworkOperationsCollection networkOperations,
+		StType targetType)
 	{
-		CompileExpressionTree(ne.Expression, env, networkOperations, StType.Real);
-		// Negation multiplies by -1.0 as a float, so the operand is always compiled as REAL, even
-		// for integer expressions.
-		var index = ConvertFloatLiteralToArgumentValue(-1);
+		var isInt = StType.Int.AreEquivalent(targetType);
+		CompileExpressionTree(ne.Expression, env, networkOperations, targetType);
+		// Negation multiplies by -1: by 0xFFFFFFFF for UDINT (Mul wraps modulo 2^32), by -1.0 as a
+		// float for REAL.
+		var index = isInt ? uint.MaxValue : ConvertFloatLiteralToArgumentValue(-1);
 		networkOperations.Add(new PostfixOperation(OpCode.StackLoad, index, 1, ne.Line));
-		networkOperations.Add(new Operation(OpCode.FMul, -1, ne.Line));
+		networkOperations.Add(new Operation(isInt ? OpCode.Mul : OpCode.FMul, -1, ne.Line));
 		return networkOperations;
 	}
 

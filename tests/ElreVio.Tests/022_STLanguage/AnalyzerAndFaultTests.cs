@@ -39,6 +39,8 @@ namespace ElreVio.Tests.STLanguage
         [InlineData("f := a + 1.5;", "The types of the operands do not match")]
         [InlineData("f := a ** 2;", "The expression a ** 2 does not support operands of type UDINT")]
         [InlineData("f := 2 ** 3;", "Cannot assign an expression of type REAL to a target of type UDINT")]
+        [InlineData("VAR r : REAL; END_VAR r := r MOD 2.5;", "The expression r mod 2.5 does not support operands of type REAL")]
+        [InlineData("VAR r : REAL; END_VAR r := 7 MOD 2;", "Cannot assign an expression of type UDINT to a target of type REAL")]
         [InlineData("f := -5;", "An integer literal can only be positive")]
         [InlineData("", "A file must contain a function")]
         [InlineData(G + G, "A file can contain only one function or program")]
@@ -86,6 +88,16 @@ namespace ElreVio.Tests.STLanguage
             var module = Module(("f.st", Function(body)));
 
             Assert.Equal(expected, Simulate(module, "f.st", 8));
+        }
+
+        [Theory]
+        [InlineData("f := 10 + -a;", 7u)]
+        [InlineData("IF -a > 5 THEN f := -(a * 2); END_IF;", 4294967290u)]
+        public void NegationOfAUdintWrapsModulo2To32(string body, uint expected)
+        {
+            var module = Module(("f.st", Function(body)));
+
+            Assert.Equal(expected, Simulate(module, "f.st", 3));
         }
 
         [Fact]

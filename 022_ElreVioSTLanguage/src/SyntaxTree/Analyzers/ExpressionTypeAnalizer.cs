@@ -265,9 +265,12 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
 				yield return new ProgramError(node.InnerNode, text, environment.SourceFile);
 			}
 
-			// A power is REAL, also of two literals, as the compiler computes it in REAL.
+			// A power is REAL, also of two literals, as the compiler computes it in REAL; a remainder
+			// of two literals is UDINT, as the device's Mod takes integers.
 			if (b is PowerOfExpression)
 				node.Type = StType.Real;
+			else if (b is ModuloExpression && node.Type == StType.AnyNumber)
+				node.Type = StType.Int;
 		}
 
 		private IEnumerable<ProgramError> AnalizeFunctionExpression(SyntaxNode node, FunctionInvocationExpression f, ProgramEnvironment environment)

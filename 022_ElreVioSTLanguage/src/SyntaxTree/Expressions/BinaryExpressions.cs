@@ -110,12 +110,12 @@ public class DivisionExpression(int offset, int length, int line, int column, IE
 }
 
 /// <summary>
-/// Derives from BinaryExpression directly yet declares the same numeric-only type set as the
-/// arithmetic operators.
+/// Derives from BinaryExpression directly; the device's Mod is an integer remainder, so it takes
+/// UDINT operands only.
 /// </summary>
 public class ModuloExpression(int offset, int length, int line, int column, IExpression left, IExpression right) : BinaryExpression(offset, length, line, column, left, right)
 {
-    private static readonly IEnumerable<StType> _types = new[]{ StType.AnyNumber };
+    private static readonly IEnumerable<StType> _types = new[]{ StType.Int };
     
     public override IEnumerable<StType> SupportedTypes => _types;
     public override string Operation => "mod";
