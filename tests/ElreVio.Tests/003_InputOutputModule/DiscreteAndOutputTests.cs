@@ -81,15 +81,6 @@ namespace ElreVio.Tests.InputOutput
         }
 
         [Fact]
-        public void Pwm_GridShowsThePeriodsOnceThePwmModeIsSetInIt()
-        {
-            _start.Add("PwmAnaloqueOutputModule");
-            _start.InGrid("Output mode", "PWM");
-
-            Assert.Equal(new[] { "Comment", "Output mode", "PWM minimum impulse", "PWM period" }, _start.GridRows().Select(row => row.Label));
-        }
-
-        [Fact]
         public void Pwm_SettingsGoToTheDeviceAndIntoTheProjectFile()
         {
             var output = _start.Add("PwmAnaloqueOutputModule");

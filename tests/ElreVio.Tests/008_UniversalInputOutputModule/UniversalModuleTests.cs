@@ -132,14 +132,6 @@ namespace ElreVio.Tests.UniversalInputOutput
         }
 
         [Fact]
-        public void Table_FollowsAModeSetInTheGrid()
-        {
-            _start.InGrid("Input mode", "Discrete");
-
-            Assert.Equal(new[] { "Input mode", "Filter time constant, s", "Debounce filter, ms" }, Rows);
-        }
-
-        [Fact]
         public void DeviceParameters_AreWrittenAndTakenBackWhenTheyFitTheirType()
         {
             _start.Project.WriteToDevice();

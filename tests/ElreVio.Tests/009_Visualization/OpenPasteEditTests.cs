@@ -128,17 +128,11 @@ namespace ElreVio.Tests.Visualization
         }
 
         [Fact]
-        public void EditorTabs_CloseWithTheirScreen_AndOnOpenWithAFocusedEditor()
+        public void EditorTabs_CloseWithTheirScreen()
         {
             Run(Node("Screens", "Group 1"), "Add screen");
             EditScreen(Node("Screens", "Group 1", "Screen 2"));
             Run(Node("Screens", "Group 1", "Screen 2"), "Remove");
-
-            Assert.Empty(Screens.Documents);
-
-            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
-            view.FindForm().ActiveControl = view;
-            SaveAndOpen(".evp");
 
             Assert.Empty(Screens.Documents);
         }

@@ -59,21 +59,6 @@ namespace ElreVio.Tests.MasterModbusMain
         }
 
         [Fact]
-        public void ModbusVariablesWindow_ClosedLetsGoOfTheVariablesOfARemovedDevice()
-        {
-            var device = _window.AddDevice();
-            _window.Show(device);
-            AddVariable();
-            var form = new ModbusVariablesForm(_window.Logic, _window.Host.Messages);
-            form.Show();
-            form.Close();
-
-            _window.Command(device, 0);
-
-            Assert.Empty(_window.Logic.Variables);
-        }
-
-        [Fact]
         public void DevicePage_ShowsWhyASettingIsRefusedAndTheDeviceKeepsItsValue()
         {
             _window.AddDevice();

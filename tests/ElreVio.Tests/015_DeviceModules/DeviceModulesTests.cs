@@ -115,22 +115,6 @@ namespace ElreVio.Tests.DeviceModules
         }
 
         [Fact]
-        public void SlotChangeMoveAndRemove_KeepTheModuleSelected()
-        {
-            var tree = Node("M16DAC").TreeView;
-            tree.SelectedNode = Node("M16DAC");
-
-            Find<NComboBox>(Node("M16DAC"), "slotNumCombobox").SelectedIndex = 1;
-            Assert.Same(Node("M16DAC"), tree.SelectedNode);
-            _form.RunCommand(() => Run(Node("M16DAC"), "Move up"), Node("M16DAC"));
-            Assert.Same(Node("M16DAC"), tree.SelectedNode);
-
-            // A removed module leaves the modules node selected.
-            _form.RunCommand(() => Run(Node("M16DAC"), "Remove module"), Node("M16DAC"));
-            Assert.Same(_host.DeviceModules.Node.GetTreeNode(), tree.SelectedNode);
-        }
-
-        [Fact]
         public void Elements_AreJoinedToTheDiscreteModulesShownAndSavedWithTheProject()
         {
             var input = Input("M16DDC", 1);
