@@ -342,9 +342,14 @@ namespace ElreVio.Visualization.Entities
                 {
                     treeNodeDescription.Parent.Children.Remove(treeNodeDescription);
                     // The editor of what is removed closes with it.
-                    if (treeNodeDescription is BaseVisualizationItemViewModel item && FindAmongOpenedDocuments(item.GetDocument()) is { } document)
+                    if (treeNodeDescription is BaseVisualizationItemViewModel item)
                     {
-                        _host.RemoveContainer(document);
+                        NUIDocument document = FindAmongOpenedDocuments(item.GetDocument());
+
+                        if (document != null)
+                        {
+                            _host.RemoveContainer(document);
+                        }
                     }
                 }
 
