@@ -14,9 +14,7 @@ namespace ElreVio.Visualization
     [Serializable]
     public sealed class ScreenDevice : IModifiedEventHandler, IObjectReference
     {
-        private static readonly Guid EmptyId = new Guid("5c0e1b7e-0d6e-4e5a-9a4b-3f2d8c1e0a01");
-
-        public static readonly ScreenDevice Empty = new ScreenDevice(string.Empty, EmptyId);
+        public static readonly ScreenDevice Empty = new ScreenDevice(string.Empty, Guid.Empty);
 
         private readonly Guid _uniqueId;
         private string _title;
@@ -114,7 +112,7 @@ namespace ElreVio.Visualization
         }
 
         /// <summary>Empty is compared by reference: a binary load gives its one instance back, not a copy.</summary>
-        object IObjectReference.GetRealObject(StreamingContext context) => _uniqueId == EmptyId ? Empty : this;
+        object IObjectReference.GetRealObject(StreamingContext context) => _uniqueId == Guid.Empty ? Empty : this;
 
         public override string ToString() => _title;
     }
