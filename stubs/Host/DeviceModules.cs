@@ -16,6 +16,8 @@ namespace Host
 {
     public sealed class DeviceModules
     {
+        private Dictionary<Guid, string> _saved = new Dictionary<Guid, string>();
+
         public DeviceModules(Device device)
         {
             Types = DevicePackage.CreateModuleTypes(device);
@@ -107,8 +109,6 @@ namespace Host
             Elements.Add(element);
             return element.UniqueId;
         }
-
-        private Dictionary<Guid, string> _saved = new Dictionary<Guid, string>();
 
         private static uint Slot(object node) => ((IDeviceModuleModelInfo)((TreeNodeEx)node).ParamsContainer.GetModelInfo()).SlotNumber;
     }

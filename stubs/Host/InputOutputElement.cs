@@ -14,6 +14,7 @@ namespace Host
     public sealed class InputOutputElement : NDiagramElement, IDynamicElement, IDeviceDescriptor
     {
         private readonly DeviceDescription _device;
+        private string _title;
 
         public InputOutputElement(InOutDescription description, DeviceDescription device)
         {
@@ -37,8 +38,6 @@ namespace Host
                 Changed?.Invoke();
             }
         }
-
-        private string _title;
 
         public IInputOutputModule Module { get; private set; }
 

@@ -9,7 +9,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CommandProcessor;
 using ElreVio.Visualization.Domain.ContainersVer2;
@@ -26,7 +28,7 @@ namespace Host
     public sealed class VisualizationHost : IMainFrameFacade, IEventAggregator
     {
         private readonly ModuleHost _host;
-        private Events _events = new Events();
+        private Events _events;
 
         public VisualizationHost(ModuleHost host)
         {
@@ -155,7 +157,7 @@ namespace Host
         }
 
         /// <summary>An element's tip, told in the status bar: its markup (bold, escaped brackets) shown as plain text.</summary>
-        public void SetTooltip(string text) => Tooltip?.Invoke(text == null ? null : System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(text, "<[^>]*>", string.Empty)));
+        public void SetTooltip(string text) => Tooltip?.Invoke(text == null ? null : WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", string.Empty)));
 
         public void SetModified()
         {
