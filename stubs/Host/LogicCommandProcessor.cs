@@ -1,7 +1,7 @@
 // Stand-in for the IDE's logic context as a graphic visualization module's editors reach it: a project variable
 // by its id, the variable picker among the project's variables of the types asked, a warning in the message
-// window; the simulator's commands are taken and left (the IDE's simulation is not here); the commands it does
-// not answer go to the host's command processor.
+// window; the simulator's commands go to the start's simulation (a button, pressed, runs the module's toolbar
+// command; a variable's value is kept); the commands it does not answer go to the host's command processor.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,6 +10,7 @@ using Owen.ProgrammableRelay;
 using ProgramRelayFbd.Messages.CommandResults;
 using ProgramRelayFbd.Messages.Commands;
 using ProgramRelayFbd.Messages.Commands.Simulator;
+using VisualizationContext.Messages.Commands;
 using Fbd = ProgramRelayFbd.Messages;
 
 namespace Host
@@ -27,10 +28,12 @@ namespace Host
         };
 
         private readonly ModuleHost _host;
+        private readonly ICommandProcessor _visualizationContext;
 
-        public LogicCommandProcessor(ModuleHost host) : base(null)
+        public LogicCommandProcessor(ModuleHost host, ICommandProcessor visualizationContext) : base(null)
         {
             _host = host;
+            _visualizationContext = visualizationContext;
         }
 
         protected override CommandResult HandleCommand(Command command)
@@ -47,8 +50,11 @@ namespace Host
                 case DisplayWarningCommand warning:
                     _host.Messages.Show(warning.Message, MessageBoxButtons.OK);
                     return SuccessfulResult.Instance;
-                case AddSimulationToolbarButtonCommand _:
-                case UpdateSimulationVariableCommand _:
+                case AddSimulationToolbarButtonCommand button:
+                    _host.Visualization.Simulation.AddButton(button.Description, button.Image, () => _visualizationContext.Handle(new ExecuteToolbarCommand(button.CommandUniqueId)));
+                    return SuccessfulResult.Instance;
+                case UpdateSimulationVariableCommand update:
+                    _host.Visualization.Simulation.Write(update.VariableUniqueId, update.Value);
                     return SuccessfulResult.Instance;
             }
             return _host.Handle(command) ?? throw new UnhandledCommandException(command);

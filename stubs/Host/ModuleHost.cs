@@ -148,7 +148,7 @@ namespace Host
         /// <summary>The logic's events that a visualization takes (none here).</summary>
         public IEventHandler GetVariableEventHandler() => new ProjectModified(Visualization);
 
-        public BaseCommandProcessor CreateLogicCommandProcessor(ICommandProcessor visualizationContext) => new LogicCommandProcessor(this);
+        public BaseCommandProcessor CreateLogicCommandProcessor(ICommandProcessor visualizationContext) => new LogicCommandProcessor(this, visualizationContext);
 
         public IEnumerable<Nevron.UI.WinForm.Controls.NUIDocument> GetDocumentTabs() => Visualization.Documents;
 

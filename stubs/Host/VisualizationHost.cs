@@ -38,6 +38,7 @@ namespace Host
             var keys = new[] { "F1", "F2", "F3", "F4", "Up", "Down", "Enter", "Esc" };
             data.ButtonEvents.AddRange(keys.Select((key, index) => new ButtonEvent(index + 1, key)));
             SourceData = data;
+            Simulation = new Simulation(this);
         }
 
         public ModuleHost Host => _host;
@@ -52,6 +53,9 @@ namespace Host
         public LibraryBrowser LibraryBrowser { get; } = new LibraryBrowser();
 
         public List<Control> DockPanels { get; } = new List<Control>();
+
+        /// <summary>The IDE's simulation of the program (a graphic display's screens follow it).</summary>
+        public Simulation Simulation { get; }
 
         public List<NUIDocument> Documents { get; } = new List<NUIDocument>();
 
@@ -94,6 +98,7 @@ namespace Host
 
         public void Leave()
         {
+            Simulation.Leave();
             Documents.ToList().ForEach(RemoveContainer);
             (Module as IDisposable)?.Dispose();
             Module = null;

@@ -2,7 +2,7 @@
 // Forms, in a window beside the project's): the module's docked panels (the screens manager), its editors as
 // document tabs, the library browser (the elements to drag onto a screen) above the property panel of the
 // element selected; and the Screens menu (on the project window too: the screens window; build; check the
-// variable references).
+// variable references); for a graphic display, the simulation's toolbar.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -69,6 +69,7 @@ namespace Host
             var ownStatus = new StatusStrip();
             ownStatus.Items.Add(_ownStatus);
             _documentsWindow.Controls.Add(ownTools);
+            _documentsWindow.Controls.Add(visualization.Simulation);
             _documentsWindow.Controls.Add(ownStatus);
             Refresh();
         }

@@ -281,6 +281,12 @@ namespace ElreVio.LibraryGraphDisplay.Properties {
             }
         }
 
+        internal static string ErrorTitleTaken {
+            get {
+                return ResourceManager.GetString("ErrorTitleTaken", resourceCulture);
+            }
+        }
+
         internal static string Group {
             get {
                 return ResourceManager.GetString("Group", resourceCulture);

@@ -74,9 +74,9 @@ namespace ElreVio.LibraryGraphDisplay.Tree
         {
             var node = GetNodeById(movingNode);
             var parent = GetNodeById(parentNode);
+            node.MoveTo(parent, position);
             if (parent.Children.Any(c => c != node && c.Title == node.Title))
                 node.Title = UniqueTitle(node.Title, parent);
-            node.MoveTo(parent, position);
             _host.NotifyOnVisualizationChanges();
         }
 

@@ -18,13 +18,14 @@ namespace ElreVio.Tests.Visualization
     // user's answers to messages; the screens manager's tree, its commands, editors and the property panel.
     public abstract class ScreensWindow : IDisposable
     {
-        protected ScreensWindow()
+        /// <param name="graphicDisplay">A graphic display device (005's screens through 009's bridge).</param>
+        protected ScreensWindow(bool graphicDisplay = false)
         {
             Project = new Project(new ModuleHost(new Messages((text, buttons, owner) =>
             {
                 Shown.Add(text);
                 return Answer;
-            }), new Notifications(), new Device(), new ProjectVariables()), Modules.All);
+            }), new Notifications(), new Device(graphicDisplay), new ProjectVariables()), Modules.All);
             Form = new MainForm(Project);
             Form.Show();
             Application.DoEvents();

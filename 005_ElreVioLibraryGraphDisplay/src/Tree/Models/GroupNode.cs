@@ -27,6 +27,8 @@ namespace ElreVio.LibraryGraphDisplay.Tree.Models
             get => _title;
             set
             {
+                if (IsTitleTaken(value))
+                    return;
                 _title = value;
                 _messenger.Send(new GroupNameChangeMessage(Id, value, FullName));
             }

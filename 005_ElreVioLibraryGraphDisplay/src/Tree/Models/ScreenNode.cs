@@ -35,6 +35,8 @@ namespace ElreVio.LibraryGraphDisplay.Tree.Models
             get => ScreenModel.Title;
             set
             {
+                if (IsTitleTaken(value))
+                    return;
                 ScreenModel.Title = value;
                 _messenger.Send(new ScreenNameChangeMessage(Id, value, FullName));
             }

@@ -2,16 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using ElreVio.GraphicInterfaces;
+using ElreVio.LibraryGraphDisplay.Properties;
 
 namespace ElreVio.LibraryGraphDisplay.Tree.Models
 {
     /// <summary>
     /// A node of the visualization's tree: the root, its groups and their screens. The node itself is what
-    /// the host's property grid shows of it.
+    /// the host's property grid shows of it, with the reason a title was refused.
     /// </summary>
-    public abstract class TreeNode : ITreeNode
+    public abstract class TreeNode : ITreeNode, IDataErrorInfo
     {
+        private string _titleError;
+
         protected TreeNode(Guid id) => Id = id;
 
         [Browsable(false)]
@@ -51,5 +55,20 @@ namespace ElreVio.LibraryGraphDisplay.Tree.Models
         }
 
         public override string ToString() => Title;
+
+        public string this[string columnName] => columnName == nameof(Title) ? _titleError : null;
+
+        [Browsable(false)]
+        public string Error => null;
+
+        /// <summary>
+        /// A title a sibling already has is refused (a screen is found by its group's title and its own).
+        /// </summary>
+        protected bool IsTitleTaken(string title)
+        {
+            var taken = Parent?.Children.Any(c => c != this && c.Title == title) == true;
+            _titleError = taken ? string.Format(Resources.ErrorTitleTaken, title) : null;
+            return taken;
+        }
     }
 }
