@@ -100,7 +100,10 @@ namespace Host
 
         public void Leave()
         {
-            Simulation.Leave();
+            if (Module != null)
+            {
+                Simulation.Leave();
+            }
             Documents.ToList().ForEach(RemoveContainer);
             (Module as IDisposable)?.Dispose();
             Module = null;
