@@ -51,6 +51,22 @@ namespace ElreVio.Tests.Visualization
         }
 
         [Fact]
+        public void OpenedFromJson_BuildsAsSaved()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            Drop(view, "Number", 0, 0);
+            Drop(view, "Text", 0, 1);
+            Drop(view, "Clock", 0, 2);
+            var logic = Drop(view, "Logic value", 0, 3);
+            ((Owen.ProgrammableRelay.IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", Project.Host.Variables.All.First(item => item.NameVariable == "Mode"));
+            var built = Screens.Build();
+
+            SaveAndOpen(".evpj");
+
+            Assert.Equal(built, Screens.Build());
+        }
+
+        [Fact]
         public void OpenedFromBinary_BuildsAndSavesAsJson()
         {
             Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Text", 2, 1);

@@ -39,7 +39,7 @@ internal  sealed class PropertyVariable : BasePropertyElement
     {
         _value = snapshot.PropertyValue.IsVariableReferenceDefined()
              ? FromVariableUId(snapshot.PropertyValue.VariableId)
-             : snapshot.PropertyValue.Value;
+             : DefaultValue;
 
         NonResolvedProperty FromVariableUId(Guid variableUId)
         {
