@@ -37,6 +37,18 @@ namespace ElreVio.Tests.Visualization
         }
 
         [Fact]
+        public void NumberLimits_AreConstantsChecked()
+        {
+            var number = Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Number", 2, 1);
+
+            Assert.Null(Property("Minimum").GetEditor(typeof(System.Drawing.Design.UITypeEditor)));
+            Assert.Null(Property("Maximum").GetEditor(typeof(System.Drawing.Design.UITypeEditor)));
+            Property("Minimum").SetValue(null, "5");
+            Assert.Throws<ArgumentException>(() => Property("Maximum").SetValue(null, "4"));
+            Assert.Equal((5u, 9999), (Convert.ToUInt32(number.GetProperty("MinValue").Value), Convert.ToInt32(number.GetProperty("MaxValue").Value)));
+        }
+
+        [Fact]
         public void GroupNames_AreUnique()
         {
             Select(Node("Screens"));
