@@ -5,6 +5,7 @@
 // variable references).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
@@ -27,6 +28,7 @@ namespace Host
         private readonly ToolStripStatusLabel _status;
         private readonly ToolStripStatusLabel _ownStatus = new ToolStripStatusLabel();
         private readonly List<Control> _docked = new List<Control>();
+        private TabPage _selectedIn;
 
         public VisualizationWindow(Form form, VisualizationHost visualization, ToolStrip tools, ToolStripStatusLabel status)
         {
@@ -109,8 +111,10 @@ namespace Host
                 panel.SendToBack();
                 _docked.Add(panel);
             }
+            var closed = false;
             foreach (var page in _documents.TabPages.Cast<TabPage>().Where(page => page.Tag is NUIDocument document && !_visualization.Documents.Contains(document)).ToList())
             {
+                closed |= page == _selectedIn;
                 // Mono's tabs fail to remove the page that holds the window's focus: the tabs take it first.
                 if (page.Contains(_documentsWindow.ActiveControl))
                 {
@@ -120,15 +124,46 @@ namespace Host
                 page.Controls.Clear();
                 ((NUIDocument)page.Tag).Client.Dispose();
             }
+            if (closed)
+            {
+                _visualization.SelectPropertyElement(null);
+            }
             foreach (var page in _documents.TabPages.Cast<TabPage>().Where(page => page.Tag is NUIDocument))
             {
                 page.Text = ((NUIDocument)page.Tag).Text;
             }
-            if (!ReferenceEquals((_properties.SelectedObject as PropertyPanelObject)?.Target, _visualization.SelectedElement))
+            // The panel follows the element's changes (the IDE's does), and is emptied when the element's editor closes.
+            var shown = (_properties.SelectedObject as PropertyPanelObject)?.Target;
+            if (!ReferenceEquals(shown, _visualization.SelectedElement))
             {
+                if (shown is INotifyPropertyChanged old)
+                {
+                    old.PropertyChanged -= Follow;
+                }
                 _properties.SelectedObject = _visualization.SelectedElement == null ? null : new PropertyPanelObject(_visualization.SelectedElement, text => _status.Text = _ownStatus.Text = text);
+                if (_visualization.SelectedElement is INotifyPropertyChanged selected)
+                {
+                    selected.PropertyChanged += Follow;
+                }
+                _selectedIn = _documents.SelectedTab;
             }
         }
+
+        /// <summary>The panel reads the element's values again; Mono's grid selects its first row then, so the row selected is selected again.</summary>
+        private void Follow(object sender, PropertyChangedEventArgs args)
+        {
+            var selected = _properties.SelectedGridItem?.Label;
+            _properties.Refresh();
+            var root = _properties.SelectedGridItem;
+            while (root?.Parent != null)
+            {
+                root = root.Parent;
+            }
+            _properties.SelectedGridItem = Rows(root).FirstOrDefault(row => row.Label == selected) ?? _properties.SelectedGridItem;
+        }
+
+        private static IEnumerable<GridItem> Rows(GridItem item) =>
+            item == null ? Enumerable.Empty<GridItem>() : item.GridItems.Cast<GridItem>().SelectMany(child => new[] { child }.Concat(Rows(child)));
 
         private void Activate(NUIDocument document)
         {
