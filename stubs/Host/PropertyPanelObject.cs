@@ -83,7 +83,10 @@ namespace Host
             /// <summary>The grid's context as the element's own converters and editors see it: the element and its descriptor.</summary>
             public ITypeDescriptorContext Inner(ITypeDescriptorContext context) => new Context(context, _owner, _inner);
             public override bool CanResetValue(object component) => _inner.CanResetValue(_owner);
-            public override object GetValue(object component) => _inner.GetValue(_owner);
+            public object Value => _inner.GetValue(_owner);
+
+            /// <summary>A text value as its converter shows it: Mono's grid shows text as it is and asks no converter (the IDE's asks).</summary>
+            public override object GetValue(object component) => Value is string text ? Converter.ConvertToString(text) : Value;
             public override void ResetValue(object component) => _inner.ResetValue(_owner);
             public override void SetValue(object component, object value)
             {
@@ -167,7 +170,7 @@ namespace Host
 
             public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
             {
-                var edited = _inner.EditValue(_entry.Inner(context), provider == null ? null : new EditorService(provider), value);
+                var edited = _inner.EditValue(_entry.Inner(context), provider == null ? null : new EditorService(provider), _entry.Value);
                 // Handed on typed: Mono's grid shows the value set only when it reads the same back. Text refused goes
                 // on as it is, to be refused and told when set.
                 try

@@ -79,6 +79,14 @@ namespace ElreVio.Tests.Visualization
         }
 
         [Fact]
+        public void PropertyPanel_ShowsAClocksTimeAsItsConverterDoes()
+        {
+            Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Clock", 2, 1);
+
+            Assert.Equal("00:00:00", InPanel("Time"));
+        }
+
+        [Fact]
         public void Tree_AddGroupOfScreens_RightAfterStart()
         {
             Click("Add group of screens");

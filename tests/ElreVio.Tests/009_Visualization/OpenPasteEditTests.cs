@@ -114,48 +114,25 @@ namespace ElreVio.Tests.Visualization
             var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
             Drop(view, "Text", 12, 1);
             var commands = Screens.Documents.Single().Client.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().ToList();
-            Assert.Equal("10", Shown("X"));
+            Assert.Equal("10", InPanel("X"));
 
             Row("Length").GetType().GetMethod("SetValue").Invoke(Row("Length"), new object[] { "8", null });
-            Assert.Equal("8", Shown("X"));
-            Assert.Equal("8", Shown("Length"));
+            Assert.Equal("8", InPanel("X"));
+            Assert.Equal("8", InPanel("Length"));
             commands.First(item => item.Text == "Undo").PerformClick();
-            Assert.Equal("5", Shown("Length"));
+            Assert.Equal("5", InPanel("Length"));
             commands.First(item => item.Text == "Redo").PerformClick();
-            Assert.Equal("8", Shown("Length"));
-            Assert.Equal("1", Shown("Y"));
+            Assert.Equal("8", InPanel("Length"));
+            Assert.Equal("1", InPanel("Y"));
             Mouse(view, "OnMouseDown", 8, 1);
             Mouse(view, "OnMouseMove", 8.1, 1);
             Mouse(view, "OnMouseMove", 4, 2);
             Mouse(view, "OnMouseUp", 4, 2);
-            Assert.Equal("2", Shown("Y"));
+            Assert.Equal("2", InPanel("Y"));
 
             Screens.RemoveContainer(Screens.Documents.Single());
 
             Assert.Null(Panel.SelectedObject);
-        }
-
-        private PropertyGrid Panel => All(Form.OwnedForms.Single(form => form.Text == "Screens")).OfType<PropertyGrid>().Single(grid => grid.Parent.Controls.OfType<ListView>().Any());
-
-        private GridItem Row(string label)
-        {
-            var root = Panel.SelectedGridItem;
-            while (root.Parent != null)
-            {
-                root = root.Parent;
-            }
-            return root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).Single(item => item.Label == label);
-        }
-
-        /// <summary>The text of the row's edit box in the window's property panel, the row selected the first time (the box shows the value it had then).</summary>
-        private string Shown(string label)
-        {
-            Application.DoEvents();
-            if (Panel.SelectedGridItem.Label != label)
-            {
-                Panel.SelectedGridItem = Row(label);
-            }
-            return All(Panel).OfType<TextBox>().Single(box => box.Visible).Text;
         }
 
         private static void Mouse(NDrawingView view, string step, double column, int line) =>

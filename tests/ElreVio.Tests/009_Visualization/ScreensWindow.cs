@@ -128,6 +128,30 @@ namespace ElreVio.Tests.Visualization
         internal static IEnumerable<ControlElement> Elements(ScreenDrawingView view) =>
             ((NDrawingDocument)view.Document).ActiveLayer.Children().OfType<ControlElement>();
 
+        /// <summary>The screens window's property panel.</summary>
+        protected PropertyGrid Panel => All(Form.OwnedForms.Single(form => form.Text == "Screens")).OfType<PropertyGrid>().Single(grid => grid.Parent.Controls.OfType<ListView>().Any());
+
+        protected GridItem Row(string label)
+        {
+            var root = Panel.SelectedGridItem;
+            while (root.Parent != null)
+            {
+                root = root.Parent;
+            }
+            return root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>()).Single(item => item.Label == label);
+        }
+
+        /// <summary>The text of the row's edit box in the window's property panel, the row selected the first time (the box shows the value it had then).</summary>
+        protected string InPanel(string label)
+        {
+            Application.DoEvents();
+            if (Panel.SelectedGridItem.Label != label)
+            {
+                Panel.SelectedGridItem = Row(label);
+            }
+            return All(Panel).OfType<TextBox>().Single(box => box.Visible).Text;
+        }
+
         /// <summary>The property panel's entry (by its shown name) of the element selected.</summary>
         protected System.ComponentModel.PropertyDescriptor Property(string displayName) =>
             new PropertyPanelObject(Screens.SelectedElement).GetProperties().Cast<System.ComponentModel.PropertyDescriptor>().Single(item => item.IsBrowsable && item.DisplayName == displayName);
