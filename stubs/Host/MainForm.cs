@@ -24,6 +24,8 @@ namespace Host
         private readonly TreeView _tree = new TreeView { Dock = DockStyle.Left, Width = 280, HideSelection = false };
         private readonly Panel _view = new Panel { Dock = DockStyle.Fill };
         private INodeContainer _shown;
+        /// <summary>The tree's node of the view shown (an element's page, made anew, has a node of its own out of the tree).</summary>
+        private TreeNode _shownNode;
 
         public MainForm(Project project)
         {
@@ -78,7 +80,7 @@ namespace Host
             {
                 if (args.Node.Tag is InputOutputElement element)
                 {
-                    ShowElement(element);
+                    ShowElement(element, args.Node);
                 }
                 else
                 {
@@ -103,7 +105,7 @@ namespace Host
             };
         }
 
-        public void ShowContainer(INodeContainer container)
+        public void ShowContainer(INodeContainer container, TreeNode node = null)
         {
             Leave();
             _view.Controls.Clear();
@@ -121,6 +123,7 @@ namespace Host
                 content.BringToFront();
             }
             _shown = container;
+            _shownNode = node ?? container.GetTreeNode();
             (container as IActivatedView)?.OnActivatedView();
         }
 
@@ -142,7 +145,7 @@ namespace Host
             {
                 _tree.SelectedNode = parent;
             }
-            if (_shown != null && _shown.GetTreeNode()?.TreeView == null)
+            if (_shown != null && _shownNode?.TreeView == null)
             {
                 _shown = null;
                 _tree.SelectedNode = node.TreeView == null ? null : node;
@@ -153,14 +156,14 @@ namespace Host
         /// <summary>The node shown is checked (a failure is shown in the status bar) and told that it is left.</summary>
         private void Leave()
         {
-            if (_shown == null || _shown.GetTreeNode()?.TreeView == null)
+            if (_shown == null || _shownNode?.TreeView == null)
             {
                 return;
             }
             var result = _shown.ValidateData();
             if (result != ValidationResult.Success)
             {
-                _project.Host.Notifications.Show(_shown.GetTreeNode().Text, result.Message);
+                _project.Host.Notifications.Show(_shownNode.Text, result.Message);
             }
             (_shown as IActivatedView)?.OnDeactivatedView();
         }
@@ -210,21 +213,44 @@ namespace Host
             }
         }
 
-        /// <summary>As the IDE's page shows its model, the element's page is made anew each time it is shown.</summary>
-        public void ShowElement(InputOutputElement element)
+        /// <summary>
+        /// As the IDE's page shows its model, the element's page is made anew each time it is shown (the one it replaces
+        /// goes), checked and told when left as its node is; its grid follows the element's changes.
+        /// </summary>
+        public void ShowElement(InputOutputElement element, TreeNode node = null)
         {
+            var replaced = element.Container;
+            _view.Controls.OfType<ElementPropertyGrid>().ToList().ForEach(old => old.Dispose());
             _view.Controls.Clear();
             element.Join(element.Module, element.Model, element.Properties, element.Module.CreateNodeContainer(element.Model));
+            var grid = new ElementPropertyGrid(element, _project.Host.Messages) { Dock = element.Container == null ? DockStyle.Fill : DockStyle.Right, Width = 300, Tag = element };
             if (element.Container != null)
             {
-                ShowContainer(element.Container);
-                // The page made anew has no node in the tree: no command removes it, and it is not checked when left.
-                _shown = null;
+                ShowContainer(element.Container, node);
+                Follow(element.Container.Content, grid);
             }
-            var grid = new ElementPropertyGrid(element, _project.Host.Messages) { Dock = element.Container == null ? DockStyle.Fill : DockStyle.Right, Width = 300, Tag = element };
-            grid.PropertyValueChanged += (sender, args) => BeginInvoke((Action)(() => ShowElement(element)));
+            // The first page stays: its node is the element's in the tree.
+            if (replaced?.GetTreeNode()?.TreeView == null)
+            {
+                (replaced as IDisposable)?.Dispose();
+            }
+            grid.PropertyValueChanged += (sender, args) => BeginInvoke((Action)(() => ShowElement(element, node)));
             _view.Controls.Add(grid);
             grid.SendToBack();
+        }
+
+        /// <summary>The grid reads the element again once a box of its tab is left or a cell of its table is changed (the tab takes its edits then, and tells no one).</summary>
+        private static void Follow(Control control, PropertyGrid grid)
+        {
+            control.Validated += (sender, args) => grid.Refresh();
+            if (control is DataGridView table)
+            {
+                table.CellValueChanged += (sender, args) => grid.Refresh();
+            }
+            foreach (Control child in control.Controls)
+            {
+                Follow(child, grid);
+            }
         }
 
         private void AddNode(InputOutputElement element, TreeNode parent = null)
@@ -245,7 +271,7 @@ namespace Host
             }
             if (_view.Controls.OfType<ElementPropertyGrid>().SingleOrDefault()?.Tag is InputOutputElement element)
             {
-                ShowElement(element);
+                ShowElement(element, _shownNode);
             }
         }
 

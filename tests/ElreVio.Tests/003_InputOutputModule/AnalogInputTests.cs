@@ -143,6 +143,24 @@ namespace ElreVio.Tests.InputOutput
         }
 
         [Fact]
+        public void Grid_FollowsTheEditsOfTheTabAndOfAUniversalTable()
+        {
+            Assert.Equal("1", _start.InGridBox("High limit"));
+            var high = Find<NTextBox>("highTextBox");
+            high.Text = "50";
+            Start.Leave(high);
+            Assert.Equal("50", _start.InGridBox("High limit"));
+
+            var table = Start.Find<NDataGridView>(_start.Add("TableViewModule"), "nDataGridView2");
+            Assert.Equal("100", _start.InGridBox("High limit"));
+            table.CurrentCell = table.Rows[3].Cells[1];
+            table.BeginEdit(true);
+            table.EditingControl.Text = "50";
+            table.EndEdit();
+            Assert.Equal("50", _start.InGridBox("High limit"));
+        }
+
+        [Fact]
         public void SaveAndOpen_KeepTheSettings()
         {
             Start.SetInGrid(_input.Properties, "HighLimit", "50");

@@ -50,11 +50,15 @@ namespace ElreVio.Tests.InputOutput
         public static T Find<T>(InputOutputElement element, string name) where T : Control
             => (T)element.Container.Content.Controls.Find(name, true).Single();
 
-        /// <summary>The focus leaves the box: its Validating handlers run; true when they keep the focus.</summary>
+        /// <summary>The focus leaves the box: its Validating handlers run, then, where they let it go, its Validated ones; true when they keep the focus.</summary>
         public static bool Leave(Control box)
         {
             var args = new CancelEventArgs();
             typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { args });
+            if (!args.Cancel)
+            {
+                typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+            }
             return args.Cancel;
         }
 
@@ -67,6 +71,18 @@ namespace ElreVio.Tests.InputOutput
                 root = root.Parent;
             }
             return root.GridItems.Cast<GridItem>().SelectMany(category => category.GridItems.Cast<GridItem>());
+        }
+
+        /// <summary>The text of the row's edit box in the shown element's property grid, the row selected the first time (the box shows the value it had then).</summary>
+        public string InGridBox(string label)
+        {
+            Application.DoEvents();
+            var grid = All(Form).OfType<ElementPropertyGrid>().Single();
+            if (grid.SelectedGridItem.Label != label)
+            {
+                grid.SelectedGridItem = GridRows().Single(item => item.Label == label);
+            }
+            return All(grid).OfType<TextBox>().Single(box => box.Visible).Text;
         }
 
         /// <summary>A text entered in a row of the shown element's property grid, as Mono's grid sets it; the window follows.</summary>
