@@ -51,6 +51,22 @@ namespace ElreVio.Tests.Visualization
         }
 
         [Fact]
+        public void OpenedFromJson_BuildsAsSaved()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            Drop(view, "Number", 0, 0);
+            Drop(view, "Text", 0, 1);
+            Drop(view, "Clock", 0, 2);
+            var logic = Drop(view, "Logic value", 0, 3);
+            ((Owen.ProgrammableRelay.IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", Project.Host.Variables.All.First(item => item.NameVariable == "Mode"));
+            var built = Screens.Build();
+
+            SaveAndOpen(".evpj");
+
+            Assert.Equal(built, Screens.Build());
+        }
+
+        [Fact]
         public void OpenedFromBinary_BuildsAndSavesAsJson()
         {
             Drop(EditScreen(Node("Screens", "Group 1", "Screen 1")), "Text", 2, 1);
@@ -90,6 +106,33 @@ namespace ElreVio.Tests.Visualization
 
             Assert.Equal((7, 2), (Convert.ToInt32(label.GetProperty("CoordinateX").Value), Convert.ToInt32(label.GetProperty("CoordinateY").Value)));
             Assert.Equal(new Point(7, 2), label.GetLocation());
+        }
+
+        [Fact]
+        public void PropertyPanel_FollowsTheElementsChanges_AndEmptiesWithItsEditor()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            Drop(view, "Text", 12, 1);
+            var commands = Screens.Documents.Single().Client.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().ToList();
+            Assert.Equal("10", InPanel("X"));
+
+            Row("Length").GetType().GetMethod("SetValue").Invoke(Row("Length"), new object[] { "8", null });
+            Assert.Equal("8", InPanel("X"));
+            Assert.Equal("8", InPanel("Length"));
+            commands.First(item => item.Text == "Undo").PerformClick();
+            Assert.Equal("5", InPanel("Length"));
+            commands.First(item => item.Text == "Redo").PerformClick();
+            Assert.Equal("8", InPanel("Length"));
+            Assert.Equal("1", InPanel("Y"));
+            Mouse(view, "OnMouseDown", 8, 1);
+            Mouse(view, "OnMouseMove", 8.1, 1);
+            Mouse(view, "OnMouseMove", 4, 2);
+            Mouse(view, "OnMouseUp", 4, 2);
+            Assert.Equal("2", InPanel("Y"));
+
+            Screens.RemoveContainer(Screens.Documents.Single());
+
+            Assert.Null(Panel.SelectedObject);
         }
 
         private static void Mouse(NDrawingView view, string step, double column, int line) =>
