@@ -65,6 +65,7 @@ namespace Host
             Elements.Clear();
             Models.AddRange(models);
             _saved = elements;
+            Drawing.SmartRefreshAllViews();
         }
 
         /// <summary>The elements' saved models, by their ids.</summary>

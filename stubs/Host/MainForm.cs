@@ -170,8 +170,8 @@ namespace Host
 
         private void FillTree()
         {
-            // An extension module's node sits under the device's modules node, which goes in once.
-            foreach (var node in _project.Modules.Select(module => Root(module.Container.GetTreeNode())).Distinct())
+            // An extension module's node sits under the device's modules node, which goes in once (also with none).
+            foreach (var node in _project.Modules.Select(module => Root(module.Container.GetTreeNode())).Append(_project.Host.DeviceModules.Node.GetTreeNode()).Distinct())
             {
                 _tree.Nodes.Add(node);
             }

@@ -137,7 +137,9 @@ namespace Host
             Host.Logic.Load((object[])saved[6]);
             Host.ParameterContainers.Save((List<IModelInfo>)saved[7]);
             Host.DeviceModules.Replace((List<IModelInfo>)saved[8], (Dictionary<Guid, string>)saved[9]);
-            var project = new Project(Host, global::Host.Modules.All,
+            // Of the extension modules, those the project kept are joined (a removed one stays out).
+            var project = new Project(Host, global::Host.Modules.All.Where(entry => entry.HardwareDev == null
+                || Host.DeviceModules.Models.Any(model => ((IDeviceModuleModelInfo)model).HardwareDev == entry.HardwareDev)),
                 module => ((bool)saved[4] ? (Action<IEnumerable<byte>>)module.DeserializeFromJson : module.Deserialize)((byte[])saved[5]));
             project.Elements.AddRange(((List<SavedElement>)saved[3]).Select(item => project.InputOutputs.Join(
                 project.Points.Single(point => point.ModuleName == item.Module && point.ParameterId == item.ParameterId), item.Data)));
