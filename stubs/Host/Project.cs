@@ -32,6 +32,8 @@ namespace Host
             InputOutputs = new InputOutputModules(host, global::Host.Modules.InputOutputs);
             host.DeviceModules.InputOutputs = InputOutputs;
             Modules = entries.Select(entry => entry.Join(host)).ToList();
+            // An opened project's modules are joined in the start's order, shown in the order of their slots.
+            host.DeviceModules.Sort(modulesNode.Nodes);
             JoinInterfaces();
             // 009: the visualization module (the screens manager), made and initialized as the IDE does.
             host.Visualization.Join(global::Host.Modules.Visualization, screens);

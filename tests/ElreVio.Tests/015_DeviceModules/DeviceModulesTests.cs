@@ -128,15 +128,22 @@ namespace ElreVio.Tests.DeviceModules
             ElreVio.Tests.InputOutput.Start.SetInGrid(input.Properties, "Filter", "9");
             Run(Node("M16DAC"), "Move down");
             Assert.Equal("I2 (slot 1) (DiscreteInputModule)", node.Text);
+            Assert.Equal(new[] { "M24.D16 (slot 1)", "M220.D16 (slot 2)" }, Reopen().Host.DeviceModules.Node.GetTreeNode().Nodes.OfType<TreeNodeEx>().Select(tab => tab.Text));
             Run(Node("M16DAC"), "Remove module");
 
+            var opened = Reopen();
+            Assert.Equal(new[] { "M24.D16 (slot 1)" }, opened.Host.DeviceModules.Node.GetTreeNode().Nodes.OfType<TreeNodeEx>().Select(tab => tab.Text));
+            var module = opened.Host.DeviceModules.Models.Cast<DeviceModuleModel>().Single(model => model.HardwareDev == "M16DDC");
+            Assert.Equal(9, ((DiscreteInputModel)opened.Host.DeviceModules.GetElement<InputOutputElement>(module.InputIdentificators[1]).Model).Filter);
+        }
+
+        private Project Reopen()
+        {
             var path = System.IO.Path.GetTempFileName();
             _project.Save(path);
             var opened = new Project(new ModuleHost(new Messages((text, buttons, owner) => DialogResult.OK), new Notifications(), new Device()), Modules.All).Open(path);
             System.IO.File.Delete(path);
-            Assert.Equal(new[] { "M24.D16 (slot 1)" }, opened.Host.DeviceModules.Node.GetTreeNode().Nodes.OfType<TreeNodeEx>().Select(tab => tab.Text));
-            var module = opened.Host.DeviceModules.Models.Cast<DeviceModuleModel>().Single(model => model.HardwareDev == "M16DDC");
-            Assert.Equal(9, ((DiscreteInputModel)opened.Host.DeviceModules.GetElement<InputOutputElement>(module.InputIdentificators[1]).Model).Filter);
+            return opened;
         }
 
         [Fact]
