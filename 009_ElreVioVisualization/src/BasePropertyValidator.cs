@@ -316,7 +316,9 @@ internal sealed class ValidatorElementWidth : BasePropertyValidator
         if (offset <= 0)
             return;
         var property = parent.GetProperty("CoordinateX");
+        var before = property.Value;
         property.Value = coordinateX - offset;
+        parent.RecordValue(property, before);
         parent.OnPropertyChanged(property.Name);
     }
 }

@@ -16,6 +16,7 @@ using Nevron.Dom;
 using Nevron.GraphicsCore;
 using Owen.Compiling;
 using Owen.ExternalInterfaces;
+using Owen.ExternalInterfaces.History;
 using Owen.ExternalInterfaces.Interfaces;
 using Owen.ProgrammableRelay;
 
@@ -321,6 +322,10 @@ namespace ElreVio.Visualization
             y.UpdateCurrentValue(point.Y);
             OnPropertyChanged();
         }
+
+        /// <summary>The value a property had before the element moved goes into the drawing's history (while it records), with the move.</summary>
+        internal void RecordValue(BasePropertyElement property, object before) =>
+            ((HistoryManager)Drawing.GetServiceOfType(typeof(HistoryManager)))?.Record(new PropertyChangedAction(property, new StateProperty("Value", before)));
 
         protected virtual void OnCoordXChanged(object sender, PropertyValueEventArgs e)
         {

@@ -80,12 +80,14 @@ namespace ElreVio.Visualization
                     document.HistoryService.Rollback();
                 else
                 {
-                    document.HistoryService.Commit();
-                    // The moved elements' X and Y follow their new cells.
+                    // The moved elements' X and Y follow their new cells, in the move's undo step.
                     foreach (var element in View.Selection.Nodes.OfType<ControlElement>())
                     {
+                        foreach (var property in new[] { ControlElement.PropertyCoordinateX, ControlElement.PropertyCoordinateY }.Select(element.GetProperty))
+                            element.RecordValue(property, property.Value);
                         element.UpdateCoordinates();
                     }
+                    document.HistoryService.Commit();
                     // Resume and signal only after commit, so the modified state reflects a move
                     // that was kept.
                     modifiedService.Resume();

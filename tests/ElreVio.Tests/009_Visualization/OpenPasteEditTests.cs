@@ -135,6 +135,32 @@ namespace ElreVio.Tests.Visualization
             Assert.Null(Panel.SelectedObject);
         }
 
+        [Fact]
+        public void Undo_GivesBackTheXAndYOfAMove_AndTakesBackOneEditOfThePanel()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            var label = Drop(view, "Text", 12, 1);
+            var undo = Screens.Documents.Single().Client.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().First(item => item.Text == "Undo");
+            Row("Length").GetType().GetMethod("SetValue").Invoke(Row("Length"), new object[] { "8", null });
+            Assert.Equal("8", InPanel("X"));
+            undo.PerformClick();
+            Assert.Equal(("10", new Point(10, 1)), (InPanel("X"), label.GetLocation()));
+
+            Mouse(view, "OnMouseDown", 12, 1);
+            Mouse(view, "OnMouseMove", 12.1, 1);
+            Mouse(view, "OnMouseMove", 4, 2);
+            Mouse(view, "OnMouseUp", 4, 2);
+            undo.PerformClick();
+            Assert.Equal(("10", "1", new Point(10, 1)), (InPanel("X"), InPanel("Y"), label.GetLocation()));
+
+            Row("Text").GetType().GetMethod("SetValue").Invoke(Row("Text"), new object[] { "Hi", null });
+            Assert.Equal("Hi", InPanel("Text"));
+            Row("Length").GetType().GetMethod("SetValue").Invoke(Row("Length"), new object[] { "3", null });
+            Assert.Equal("3", InPanel("Length"));
+            undo.PerformClick();
+            Assert.Equal(("5", "Hi"), (InPanel("Length"), InPanel("Text")));
+        }
+
         private static void Mouse(NDrawingView view, string step, double column, int line) =>
             typeof(NDrawingView).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)(30 + column * 40), 30 + line * 60 + 5, 0) });

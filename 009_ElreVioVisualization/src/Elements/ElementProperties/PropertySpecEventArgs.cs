@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Reflection;
+using System.Threading;
 
 using Nevron.Diagram;
 
@@ -126,6 +127,10 @@ internal sealed class ElementPropertyDescriptor : PropertyDescriptor
                 new StateProperty("Value", oldValue)
 
                 ));
+
+        // The edit is one undo step: its group ends once what the edit set off is done (the element's
+        // resize, which it posts), so the next edit is a step of its own.
+        SynchronizationContext.Current?.Post(_ => historyManager.Commit(), null);
     }
 
     public override bool ShouldSerializeValue(object component)
