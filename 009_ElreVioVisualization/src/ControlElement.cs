@@ -108,6 +108,9 @@ namespace ElreVio.Visualization
                         return new PropertyConstantValue(constantSnapshot);
                     case PropertyDateTimeSnapshot dateTimeSnapshot:
                         return new PropertyDateTime(dateTimeSnapshot);
+                    // A logic value property (true or false, or a logic variable) is saved in a value property's form.
+                    case PropertyValueSnapshot valueSnapshot when valueSnapshot.ElementPropertySnapshot.DataType == VariableType.Logic:
+                        return new PropertyBoolean(valueSnapshot);
                     case PropertyValueSnapshot valueSnapshot:
                         return new PropertyValue(valueSnapshot);
                     case PropertyEnumSnapshot enumSnapshot:

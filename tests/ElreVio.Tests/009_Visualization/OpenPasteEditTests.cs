@@ -57,8 +57,11 @@ namespace ElreVio.Tests.Visualization
             Drop(view, "Number", 0, 0);
             Drop(view, "Text", 0, 1);
             Drop(view, "Clock", 0, 2);
+            Property("Time").SetValue(null, Project.Host.Variables.All.First(item => item.NameVariable == "Status"));
             var logic = Drop(view, "Logic value", 0, 3);
             ((Owen.ProgrammableRelay.IVariableDescriptorContainer)logic).SetVariableDescriptor("Variable", Project.Host.Variables.All.First(item => item.NameVariable == "Mode"));
+            Property("Editable").SetValue(null, "Yes");
+            Drop(view, "Button", 6, 0);
             var built = Screens.Build();
 
             SaveAndOpen(".evpj");

@@ -1,5 +1,7 @@
 using System.ComponentModel;
+using ElreVio.Visualization.Domain.Events;
 using ElreVio.Visualization.Helper;
+using Owen.General;
 using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Elements.ElementProperties;
@@ -26,6 +28,23 @@ internal sealed class PropertyBoolean : BasePropertyElement
 
     public PropertyBoolean(BasePropertyElement other) : base(other)
     {
+    }
+
+    /// <summary>From its saved form (a value property's: 0 or 1, or a variable id), true or false again.</summary>
+    public PropertyBoolean(PropertyValueSnapshot snapshot) : base(snapshot.ElementPropertySnapshot)
+    {
+        _value = snapshot.PropertyValue.IsVariableReferenceDefined()
+             ? FromVariableUId(snapshot.PropertyValue.VariableId)
+             : Convert.ToBoolean(snapshot.PropertyValue.Value);
+
+        NonResolvedProperty FromVariableUId(Guid variableUId)
+        {
+            DomainEvents.Raise(new VariableReferenceNotResolvedEvent(
+                variableUId, typeof(PropertyBoolean).GetFieldHandle(nameof(_value)),
+                this,
+                DefaultValue));
+            return new NonResolvedProperty();
+        }
     }
 
     public override BaseElementPropertySnapshot CreateSnapshot() =>

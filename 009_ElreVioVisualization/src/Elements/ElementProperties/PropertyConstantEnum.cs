@@ -29,7 +29,7 @@ internal  sealed class PropertyConstantEnum<T> : BasePropertyElement
     public T VariableType
     {
         get { return _value == null ? _variableType : (T)Enum.ToObject(typeof(T), Convert.ToInt32(_value)); }
-        set { Value = value; }
+        set { Value = Convert.ToInt32(value); }
     }
 
     /// <summary>

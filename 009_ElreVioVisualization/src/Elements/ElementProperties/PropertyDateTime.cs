@@ -1,8 +1,10 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 
+using ElreVio.Visualization.Domain.Events;
 using ElreVio.Visualization.Helper;
 
+using Owen.General;
 using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Elements.ElementProperties;
@@ -87,10 +89,20 @@ internal  sealed class PropertyDateTime : BasePropertyElement
 
     public PropertyDateTime(PropertyDateTimeSnapshot snapshot) : base(snapshot.ElementPropertySnapshot)
     {
-        _value = snapshot.Value;
+        // A saved variable id becomes a placeholder until the variable reference is resolved.
+        _value = snapshot.Value is Guid variableUId ? FromVariableUId(variableUId) : snapshot.Value;
         _dateTime = snapshot.DateTime;
         _displayFormat = snapshot.DisplayFormat;
         _displayDate = snapshot.DisplayDate;
+
+        NonResolvedProperty FromVariableUId(Guid variableUId)
+        {
+            DomainEvents.Raise(new VariableReferenceNotResolvedEvent(
+                variableUId, typeof(PropertyDateTime).GetFieldHandle(nameof(_value)),
+                this,
+                DefaultValue));
+            return new NonResolvedProperty();
+        }
     }
 
     public override BaseElementPropertySnapshot CreateSnapshot() =>

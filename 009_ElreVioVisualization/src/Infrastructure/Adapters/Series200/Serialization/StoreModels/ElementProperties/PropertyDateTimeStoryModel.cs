@@ -1,5 +1,6 @@
 using ElreVio.Visualization.Elements.ElementProperties;
 using ElreVio.Visualization.Infrastructure.Details.Serialization.StoreModels.ElementProperties;
+using Owen.ProgrammableRelay;
 using System;
 
 namespace ElreVio.Visualization.Infrastructure.Adapters.Series200.Serialization.StoreModels.ElementProperties
@@ -17,6 +18,9 @@ namespace ElreVio.Visualization.Infrastructure.Adapters.Series200.Serialization.
         /// returns as long.
         /// </summary>
         public object? Value { get; init; }
+
+        /// <summary>The bound variable's id (its place in Value is left empty); an empty Guid means none.</summary>
+        public Guid VariableId { get; init; }
 
         /// <summary>
         /// Round-trips through FromBinary; a plain tick count would lose whether the time was local
@@ -36,7 +40,8 @@ namespace ElreVio.Visualization.Infrastructure.Adapters.Series200.Serialization.
             return new PropertyDateTimeStoryModel
             {
                 ElementProperty = ElementPropertyStoreModel.From(snapshot.ElementPropertySnapshot),
-                Value = snapshot.Value,
+                Value = snapshot.Value is IVariableDescriptor ? null : snapshot.Value,
+                VariableId = (snapshot.Value as IVariableDescriptor)?.UniqueId ?? Guid.Empty,
                 DateTime = snapshot.DateTime.ToBinary(),
                 DisplayFormat = snapshot.DisplayFormat,
                 DisplayDate = snapshot.DisplayDate,
@@ -45,7 +50,7 @@ namespace ElreVio.Visualization.Infrastructure.Adapters.Series200.Serialization.
 
         public PropertyDateTimeSnapshot CreatePropertySnapshot() =>
             new(ElementProperty!.CreatePropertySnapshot(),
-                Value,
+                VariableId != Guid.Empty ? VariableId : Value,
                 System.DateTime.FromBinary(DateTime),
                 DisplayFormat,
                 DisplayDate);
