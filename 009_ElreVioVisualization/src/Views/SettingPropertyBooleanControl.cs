@@ -75,6 +75,19 @@ namespace ElreVio.Visualization.Views
                 "Enabled", bindingSource, "IsBindingToVariable");
             this.button_Variable.DataBindings.Add(
                 "Enabled", bindingSource, "IsBindingToVariable");
+
+            // The presenter tells no change: the controls bound to it are refreshed by hand once a radio button has set it.
+            this.radioButton_Variable.CheckedChanged += (a, b) => bindingSource.ResetBindings(false);
+            // "..." picks a logic variable that the filter lets through; cancelled, the value stays.
+            this.button_Variable.Click += (a, b) =>
+            {
+                IVariableDescriptor variable = presenter.SelectVariableDescriptor(new[] { VariableType.Logic });
+                if (variable != null && _filterVariables(variable))
+                {
+                    presenter.PropertyValue = variable;
+                    this.textBox_Variable.Text = variable.ToString();
+                }
+            };
             
             object propertyValue = presenter.PropertyValue;
 

@@ -73,9 +73,20 @@ namespace ElreVio.Tests.Visualization
             Edit(Property("X"), control => Find<TextBox>(control, "textBox_Constant").Text = "4");
             var clock = Drop(view, "Clock", 2, 2);
             Edit(Property("Time"), control => Find<DateTimePicker>(control, "timePicker").Value = new DateTime(2000, 1, 1, 12, 34, 56));
+            var button = Drop(view, "Button", 2, 3);
+            Edit(Property("Pressed"), control => Find<ComboBox>(control, "comboBox_Constant").SelectedIndex = 0);
+            var pressed = InPanel("Pressed");
+            Edit(Property("Pressed"), control =>
+            {
+                Find<RadioButton>(control, "radioButton_Variable").Checked = true;
+                Choose("ModuleState1");
+                Find<Button>(control, "button_Variable").PerformClick();
+            });
 
             Assert.Equal(4, Convert.ToInt32(number.GetProperty("CoordinateX").Value));
             Assert.Equal(new DateTime(2000, 1, 1, 12, 34, 56), ((PropertyDateTime)clock.GetProperty("Variable")).DateTime);
+            Assert.Equal("True", pressed);
+            Assert.Equal("ModuleState1", button.GetProperty("Pressed").Value.ToString());
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 using System.ComponentModel;
+using System.Drawing.Design;
 using ElreVio.Visualization.Domain.Events;
-using ElreVio.Visualization.Helper;
 using Owen.General;
 using Owen.ProgrammableRelay;
 
@@ -10,7 +10,7 @@ namespace ElreVio.Visualization.Elements.ElementProperties;
 [Serializable]
 internal sealed class PropertyBoolean : BasePropertyElement
 {
-    [TypeConverter(typeof(PropertyVariableConverter))]
+    [Editor(typeof(PropertyBooleanEditor), typeof(UITypeEditor))]
     public override object Value
     {
         get { return _value; }
