@@ -85,7 +85,9 @@ namespace ElreVio.Visualization
                 {
                     int y = Convert.ToInt32(property.Value);
                     ++y;
+                    var before = property.Value;
                     property.Value = y;
+                    node.RecordValue(property, before);
                 }
             }
         }
@@ -103,7 +105,9 @@ namespace ElreVio.Visualization
                 {
                     int y = Convert.ToInt32(property.Value);
                     y--;
+                    var before = property.Value;
                     property.Value = y;
+                    node.RecordValue(property, before);
                 }
             }
         }
@@ -121,7 +125,9 @@ namespace ElreVio.Visualization
                 {
                     int x = Convert.ToInt32(property.Value);
                     x++;
+                    var before = property.Value;
                     property.Value = x;
+                    node.RecordValue(property, before);
                 }
             }
         }
@@ -139,7 +145,9 @@ namespace ElreVio.Visualization
                 {
                     int x = Convert.ToInt32(property.Value);
                     x--;
+                    var before = property.Value;
                     property.Value = x;
+                    node.RecordValue(property, before);
                 }
             }
         }

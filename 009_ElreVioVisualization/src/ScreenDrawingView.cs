@@ -47,6 +47,7 @@ namespace ElreVio.Visualization
                 case Keys.Up:
                 case Keys.Down:
                     new ControlsMoveTool(ScreenDocument).Move(selected, e.KeyCode);
+                    ScreenDocument.Commit();
                     Refresh();
                     break;
                 case Keys.Delete:

@@ -254,8 +254,10 @@ namespace ElreVio.Visualization
             BasePropertyElement coordinatesProperty = element.GetProperty("CoordinateY");
             // A Y coordinate bound to a variable is left alone; only a fixed value is rewritten
             // from the element's pixel position.
+            var before = coordinatesProperty.Value;
             if (!(coordinatesProperty.Value is IVariableDescriptor))
                 coordinatesProperty.Value = GetLocation(element).Y;
+            element.RecordValue(coordinatesProperty, before);
         }
 
         /// <summary>
@@ -510,6 +512,7 @@ namespace ElreVio.Visualization
                 // Modified is signalled once after the whole insert, rather than per step.
                 modified.Signal();
             }
+            _history.Commit();
 
             RefreshBackground();
         }
@@ -605,6 +608,7 @@ namespace ElreVio.Visualization
             // Height is recorded before changing so undo can restore it.
             _history.Record(new PropertyChangedAction(this, new StateProperty("Height", Height)));
             Height += -65f;
+            _history.Commit();
             RefreshBackground();
 
             System.Diagnostics.Trace.WriteLine(this.ActiveLayer.ChildrenCount(new NInstanceOfTypeFilter(typeof(ButtonShape))));

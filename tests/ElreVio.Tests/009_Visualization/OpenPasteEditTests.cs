@@ -159,6 +159,26 @@ namespace ElreVio.Tests.Visualization
             Assert.Equal("3", InPanel("Length"));
             undo.PerformClick();
             Assert.Equal(("5", "Hi"), (InPanel("Length"), InPanel("Text")));
+
+            // A key press and a line inserted or removed are steps of their own too, each giving back the X and Y it wrote.
+            Action left = () => typeof(ScreenDrawingView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { new KeyEventArgs(Keys.Left) });
+            left();
+            left();
+            undo.PerformClick();
+            Assert.Equal(("9", new Point(9, 1)), (InPanel("X"), label.GetLocation()));
+            var document = (SymbolsScreenDrawingDocument)view.Document;
+            document.InsertLine((SymbolsLineGrid)document.Lines[0], true);
+            left();
+            undo.PerformClick();
+            Assert.Equal(new Point(9, 2), label.GetLocation());
+            document.RemoveLine((SymbolsLineGrid)document.Lines[0]);
+            left();
+            undo.PerformClick();
+            Assert.Equal(new Point(9, 1), label.GetLocation());
+            undo.PerformClick();
+            Assert.Equal(("2", new Point(9, 2)), (InPanel("Y"), label.GetLocation()));
+            undo.PerformClick();
+            Assert.Equal(("1", new Point(9, 1)), (InPanel("Y"), label.GetLocation()));
         }
 
         private static void Mouse(NDrawingView view, string step, double column, int line) =>
