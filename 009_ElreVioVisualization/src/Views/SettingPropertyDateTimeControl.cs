@@ -104,6 +104,19 @@ namespace ElreVio.Visualization.Views
             this.buttonVariable.DataBindings.Add(
                 "Enabled", bindingSource, "IsBindingToVariable");
 
+            // The presenter tells no change: the controls bound to it are refreshed by hand once a radio button has set it.
+            this.radioButtonVariable.CheckedChanged += (a, b) => bindingSource.ResetBindings(false);
+            // "..." picks a variable of the time's type that the filter lets through; cancelled, the value stays.
+            this.buttonVariable.Click += (a, b) =>
+            {
+                IVariableDescriptor variable = presenter.SelectVariableDescriptor(new[] { VariableType.TUINT32 });
+                if (variable != null && _filterVariables(variable))
+                {
+                    ((PropertyDateTime)presenter.PropertyValue).Value = variable;
+                    this.textBoxVariable.Text = variable.ToString();
+                }
+            };
+
             foreach (var item in _displayParams)
             {
                 this.comboBoxDisplayParam.Items.Add(item);

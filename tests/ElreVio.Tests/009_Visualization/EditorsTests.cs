@@ -73,6 +73,12 @@ namespace ElreVio.Tests.Visualization
             Edit(Property("X"), control => Find<TextBox>(control, "textBox_Constant").Text = "4");
             var clock = Drop(view, "Clock", 2, 2);
             Edit(Property("Time"), control => Find<DateTimePicker>(control, "timePicker").Value = new DateTime(2000, 1, 1, 12, 34, 56));
+            Edit(Property("Time"), control =>
+            {
+                Find<RadioButton>(control, "radioButtonVariable").Checked = true;
+                Choose("Counter");
+                Find<Button>(control, "buttonVariable").PerformClick();
+            });
             var button = Drop(view, "Button", 2, 3);
             Edit(Property("Pressed"), control => Find<ComboBox>(control, "comboBox_Constant").SelectedIndex = 0);
             var pressed = InPanel("Pressed");
@@ -85,6 +91,7 @@ namespace ElreVio.Tests.Visualization
 
             Assert.Equal(4, Convert.ToInt32(number.GetProperty("CoordinateX").Value));
             Assert.Equal(new DateTime(2000, 1, 1, 12, 34, 56), ((PropertyDateTime)clock.GetProperty("Variable")).DateTime);
+            Assert.Equal("Counter", clock.GetProperty("Variable").Value.ToString());
             Assert.Equal("True", pressed);
             Assert.Equal("ModuleState1", button.GetProperty("Pressed").Value.ToString());
         }
