@@ -158,6 +158,16 @@ public abstract class BasePropertyElement : IElementProperty
 
     public abstract BaseElementPropertySnapshot CreateSnapshot();
 
+    /// <summary>A saved variable id becomes a placeholder until the variable reference is resolved (else the default value).</summary>
+    protected NonResolvedProperty FromVariableUId(Guid variableUId)
+    {
+        DomainEvents.Raise(new Domain.Events.VariableReferenceNotResolvedEvent(
+            variableUId, typeof(BasePropertyElement).GetFieldHandle(nameof(_value)),
+            this,
+            DefaultValue));
+        return new NonResolvedProperty();
+    }
+
     protected virtual PropertyDeserializationValueConverter? DeserializationConverter => null;
 
     /// <summary>

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Drawing.Design;
-using ElreVio.Visualization.Domain.Events;
-using Owen.General;
 using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Elements.ElementProperties;
@@ -36,15 +34,6 @@ internal sealed class PropertyBoolean : BasePropertyElement
         _value = snapshot.PropertyValue.IsVariableReferenceDefined()
              ? FromVariableUId(snapshot.PropertyValue.VariableId)
              : Convert.ToBoolean(snapshot.PropertyValue.Value);
-
-        NonResolvedProperty FromVariableUId(Guid variableUId)
-        {
-            DomainEvents.Raise(new VariableReferenceNotResolvedEvent(
-                variableUId, typeof(PropertyBoolean).GetFieldHandle(nameof(_value)),
-                this,
-                DefaultValue));
-            return new NonResolvedProperty();
-        }
     }
 
     public override BaseElementPropertySnapshot CreateSnapshot() =>

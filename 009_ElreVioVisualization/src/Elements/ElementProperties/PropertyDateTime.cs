@@ -1,10 +1,8 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 
-using ElreVio.Visualization.Domain.Events;
 using ElreVio.Visualization.Helper;
 
-using Owen.General;
 using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Elements.ElementProperties;
@@ -94,15 +92,6 @@ internal  sealed class PropertyDateTime : BasePropertyElement
         _dateTime = snapshot.DateTime;
         _displayFormat = snapshot.DisplayFormat;
         _displayDate = snapshot.DisplayDate;
-
-        NonResolvedProperty FromVariableUId(Guid variableUId)
-        {
-            DomainEvents.Raise(new VariableReferenceNotResolvedEvent(
-                variableUId, typeof(PropertyDateTime).GetFieldHandle(nameof(_value)),
-                this,
-                DefaultValue));
-            return new NonResolvedProperty();
-        }
     }
 
     public override BaseElementPropertySnapshot CreateSnapshot() =>

@@ -39,15 +39,6 @@ internal  sealed class PropertyValue : BasePropertyElement
         _value = snapshot.PropertyValue.IsVariableReferenceDefined()
              ? FromVariableUId(snapshot.PropertyValue.VariableId)
              : snapshot.PropertyValue.Value;
-
-        NonResolvedProperty FromVariableUId(Guid variableUId)
-        {
-            DomainEvents.Raise(new VariableReferenceNotResolvedEvent(
-                variableUId, typeof(PropertyListString).GetFieldHandle(nameof(_value)),
-                this,
-                DefaultValue));
-            return new NonResolvedProperty();
-        }
     }
 
     public override BaseElementPropertySnapshot CreateSnapshot() =>

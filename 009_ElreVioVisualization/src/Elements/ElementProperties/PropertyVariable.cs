@@ -40,15 +40,6 @@ internal  sealed class PropertyVariable : BasePropertyElement
         _value = snapshot.PropertyValue.IsVariableReferenceDefined()
              ? FromVariableUId(snapshot.PropertyValue.VariableId)
              : DefaultValue;
-
-        NonResolvedProperty FromVariableUId(Guid variableUId)
-        {
-            DomainEvents.Raise(new VariableReferenceNotResolvedEvent(
-                variableUId, typeof(PropertyListString).GetFieldHandle(nameof(_value)),
-                this,
-                DefaultValue));
-            return new NonResolvedProperty();
-        }
     }
 
     public override BaseElementPropertySnapshot CreateSnapshot()
