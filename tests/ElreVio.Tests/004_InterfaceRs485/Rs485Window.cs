@@ -19,6 +19,7 @@ namespace ElreVio.Tests.InterfaceRs485
     {
         protected Rs485Window()
         {
+            PostsToThisThread.Install();
             var variables = new ProjectVariables(offered =>
             {
                 Offered = offered;

@@ -21,8 +21,7 @@ namespace ElreVio.Tests.Visualization
         /// <param name="graphicDisplay">A graphic display device (005's screens through 009's bridge).</param>
         protected ScreensWindow(bool graphicDisplay = false)
         {
-            // As under the program's message loop, what the parts post runs on this thread when messages are handled.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            PostsToThisThread.Install();
             Project = new Project(new ModuleHost(new Messages((text, buttons, owner) =>
             {
                 Shown.Add(text);
