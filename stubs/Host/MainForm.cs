@@ -153,10 +153,10 @@ namespace Host
             }
         }
 
-        /// <summary>The node shown is checked (a failure is shown in the status bar) and told that it is left.</summary>
+        /// <summary>The node shown is checked (a failure is shown in the status bar) and told that it is left; a removed one (whose container has no node any more) is not.</summary>
         private void Leave()
         {
-            if (_shown == null || _shownNode?.TreeView == null)
+            if (_shown == null || _shown.GetTreeNode() == null || _shownNode?.TreeView == null)
             {
                 return;
             }

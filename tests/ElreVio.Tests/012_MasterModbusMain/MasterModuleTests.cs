@@ -45,7 +45,7 @@ namespace ElreVio.Tests.MasterModbusMain
             var moved = _window.Logic.Devices[1];
             Assert.Equal(("ETH", ModbusProtocol.TcpIp, "10.0.0.5", 503u), (moved.InterfaceName, moved.Protocol, moved.IpAddress.ToString(), moved.Port));
 
-            _window.Show(first);
+            _window.Click(first);
             AddVariable();
             _window.Command(first, 0);
             Assert.Equal(new[] { "Pump" }, _window.Root.Nodes.Cast<TreeNodeEx>().Select(n => n.Text));

@@ -60,6 +60,13 @@ namespace ElreVio.Tests.MasterModbusMain
             _form.ShowContainer(node.ParamsContainer);
         }
 
+        /// <summary>Clicks the node: the tree selects it and the start shows its page.</summary>
+        public void Click(TreeNodeEx node)
+        {
+            Page = node.ParamsContainer;
+            node.TreeView.SelectedNode = node;
+        }
+
         public T Find<T>(string name) where T : Control =>
             (T)new[] { Page.TopControl, Page.Content }.Where(c => c != null)
                 .SelectMany(c => c.Controls.Find(name, true)).Single();
