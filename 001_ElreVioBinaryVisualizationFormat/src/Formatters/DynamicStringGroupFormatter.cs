@@ -50,7 +50,7 @@ internal class DynamicStringGroupFormatter : IObjectFormatter<IDynamicStringGrou
 
         var allStringsAttribute = new FormatAttribute(TextAttributerId,
             AttributeFormatter.ValueTypeAndAttributeToSingleByte(AttributeFormatter.ConstantValueAttributeType, AttributeFormatter.GetValueTypeBinary(typeof(string))),
-            _typeConverters[typeof(string)].Invoke(strings.Select(s => s.StringValue).Aggregate((p, c) => p + "\n" + c), null));
+            _typeConverters[typeof(string)].Invoke(string.Join("\n", strings.Select(s => s.StringValue)), null));
 
         var attributes = new List<FormatAttribute>()
         {

@@ -174,5 +174,19 @@ namespace ElreVio.Tests.BinaryVisualizationFormat
             Assert.Empty(_resources.Resources);
             Assert.False(File.Exists(Path.Combine(_folder, "VizuConfig.bin")));
         }
+
+        [Fact]
+        public void ADynamicTextWithoutStringsBuilds()
+        {
+            _model.Alarms.Controls.Add(new VizuControl("DynamicTextModel", new VizuProperty("Strings", VariableType.String16, new EmptyStrings())));
+            Build();
+
+            Assert.Single(_resources.Resources);
+        }
+
+        private class EmptyStrings : IDynamicStringGroup
+        {
+            public IEnumerable<IDynamicString> Strings => Enumerable.Empty<IDynamicString>();
+        }
     }
 }
