@@ -14,8 +14,8 @@ namespace ElreVio.BinaryVisualizationFormat.ResourceCalculators
 
         public int CalculateRamUsage(IVisualizationRoot root)
         {
-            // Max throws when there are no screens.
-            return root.Screens.Select(CalculateScreenSize).Max();
+            // No screens yields zero usage.
+            return root.Screens.Select(CalculateScreenSize).DefaultIfEmpty(0).Max();
         }
 
         public static int CalculateScreenSize(IGraphicScreen screen)

@@ -102,6 +102,12 @@ namespace ElreVio.Tests.BinaryVisualizationFormat
         }
 
         [Fact]
+        public void ASlotDisplayWithoutScreensNeedsNoRam()
+        {
+            Assert.Equal(0, Adapter(DisplayTypes.SlotDisplay).CalculateDeviceRamUsage(new VizuRoot()));
+        }
+
+        [Fact]
         public void VariableOffsetsAreAlignedToTheirSlots()
         {
             var calculator = new PrMemoryAddressCalculator();
