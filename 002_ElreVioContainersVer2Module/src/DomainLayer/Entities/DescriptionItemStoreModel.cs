@@ -47,7 +47,9 @@ namespace ElreVio.ContainersVer2Module.DomainLayer.Entities
     {
       unchecked
       {
-        return ((_descriptionItemValues != null ? _descriptionItemValues.GetHashCode() : 0)*397)
+        return ((_descriptionItemValues != null
+                  ? _descriptionItemValues.Aggregate(0, (hash, value) => hash*31 + (value != null ? value.GetHashCode() : 0))
+                  : 0)*397)
                ^ (_containerName != null ? _containerName.GetHashCode() : 0);
       }
     }
