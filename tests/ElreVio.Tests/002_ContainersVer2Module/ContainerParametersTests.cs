@@ -124,6 +124,18 @@ namespace ElreVio.Tests.ContainersVer2Module
         }
 
         [Fact]
+        public void Grid_NameEditorStartsWithTheNameWithoutTheUnit()
+        {
+            var grid = Grid("Network");
+            grid.CurrentCell = grid.Rows[1].Cells["UnitName"];
+
+            Assert.True(grid.BeginEdit(true));
+            Assert.Equal("Baud rate", grid.EditingControl.Text);
+            Assert.True(grid.EndEdit());
+            Assert.Equal("Baud rate, bit/s", Column(grid, "UnitName")[1]);
+        }
+
+        [Fact]
         public void StartRegisterChange_MovesTheRegistersAndRefreshesTheAttributes()
         {
             var grid = Grid("Inputs");

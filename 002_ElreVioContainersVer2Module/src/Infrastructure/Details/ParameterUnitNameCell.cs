@@ -19,9 +19,9 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Details
 		}
 
 		/// <summary>
-		/// A null edit type means this cell creates no editing control of its own.
+		/// The cell is edited with a standard text box editing control.
 		/// </summary>
-		public override Type EditType => null;
+		public override Type EditType => typeof(DataGridViewTextBoxEditingControl);
 
 		public override Type ValueType => typeof(string);
 
