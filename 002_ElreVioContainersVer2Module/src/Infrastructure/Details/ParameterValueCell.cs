@@ -59,7 +59,7 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Details
 
 		public override Type EditType => GetEditingControlType();
 
-		public override Type ValueType => typeof(uint);
+		public override Type ValueType => typeof(object);
 
 		public override Type FormattedValueType => typeof(string);
 
