@@ -36,7 +36,7 @@ namespace ElreVio.ContainersVer2Module.Infrastructure.Details
 
 		public override Type ValueType => typeof(IVariableDescriptor);
 
-		public override Type FormattedValueType => typeof(IVariableDescriptor);
+		public override Type FormattedValueType => typeof(string);
 
 		public override Type EditType => typeof(LabelButtonEditingControl);
 
