@@ -393,9 +393,11 @@ namespace ElreVio.InputOutputModule.ElementProperties
             // WorkMode is copied after the levels and limits and goes through its setter, so the
             // target's port type is updated and the change is reported.
             props.WorkMode = this.WorkMode;
-            // TypeSensor is set after the limits, so a current sensor resets the limits it just
-            // received to 0 and 1.
+            // TypeSensor is set after the limits; a current sensor resets them to 0 and 1, so the
+            // limits are copied again afterwards.
             props.TypeSensor = this.TypeSensor;
+            props.HighLimit = this.HighLimit;
+            props.LowLimit = this.LowLimit;
         }
 
         /// <inheritdoc />

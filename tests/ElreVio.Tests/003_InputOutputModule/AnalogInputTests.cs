@@ -187,6 +187,19 @@ namespace ElreVio.Tests.InputOutput
             Assert.Equal((5f, 7f), (Model.Filter, ((AnalogInputModel)clone.Model).Filter));
         }
 
+        [Fact]
+        public void CopyTo_GivesAnotherInputTheLimitsOfItsCurrentSensor()
+        {
+            Start.SetInGrid(_input.Properties, "HighLimit", "50");
+            Start.SetInGrid(_input.Properties, "LowLimit", "-10");
+            var other = _start.Add("AnaloqueInputModule");
+
+            ((ICopyable)_input.Properties).CopyTo(other.Properties);
+
+            var copied = (AnalogInputModel)other.Model;
+            Assert.Equal((TypeSensorEnum.Current, -10f, 50f), (copied.SensorType, copied.LowLimit, copied.HighLimit));
+        }
+
         [Theory]
         [InlineData("AnaloqueInputModule")]
         [InlineData("DiscreteInputModule")]
