@@ -97,10 +97,11 @@ namespace ElreVio.InterfaceRs485.Models
         protected BaseRs485DeviceModel(BaseRs485DeviceModel template, BaseInterfaceRs485Model interfaceModel, INodeContainerFactory devicePresenterFactory) 
             : this(template.Name, interfaceModel, devicePresenterFactory)
         {
-            // The template's metadata instance is taken over as is rather than copied. This
-            // replaces the fresh metadata created by the chained constructor, whose UniqueId was
-            // set to the new device id.
-            _metaData = template._metaData;
+            // The template's metadata is copied through a snapshot. This replaces the fresh
+            // metadata created by the chained constructor, and the copy is then given the new
+            // device id.
+            _metaData = new DeviceMetaData(template._metaData.CreateSnapshot());
+            UpdateUniqueId(_deviceId);
 
             _address = template._address;
             _polling = template._polling; 

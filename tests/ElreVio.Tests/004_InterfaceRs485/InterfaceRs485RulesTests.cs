@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using ElreVio.InterfaceRs485;
 using ElreVio.InterfaceRs485.Adapters;
 using ElreVio.InterfaceRs485.Details;
+using ElreVio.InterfaceRs485.Models;
 using ElreVio.InterfaceRs485.Views;
 using InterfaceRs485.Views;
 using Owen.ExternalInterfaces;
@@ -99,6 +100,17 @@ namespace ElreVio.Tests.InterfaceRs485
 
             Assert.Equal("Device 1: The variable StartRead of type Boolean does not fit RS-485 interface 1, device Device 1.",
                 Project.Build().Split(new[] { Environment.NewLine }, StringSplitOptions.None)[0]);
+        }
+
+        [Fact]
+        public void DeviceFromATemplate_HasMetaDataOfItsOwn()
+        {
+            var template = (BaseRs485DeviceModel)Interface.GetModelChildren().Single();
+
+            var device = Interface.CreateDeviceModel(template, new Rs485DevicePresenterFactory());
+            device.Name = "Meter";
+
+            Assert.Equal(("This controller", device.UniqueId), (template.Name, device.MetaData.UniqueId));
         }
 
         [Fact]
