@@ -198,7 +198,10 @@ namespace ElreVio.InterfaceRs485.Presenters
         // A variable must have at least one of read or write; if both would be NoFunction, the
         // read function is set to the entry at index 1, clamped to the list.
         if (writeFunctionFromIndex == Rs485WriteFunction.NoFunction && this._viewModel.Model.ReadFunction == Rs485ReadFunction.NoFunction)
+        {
           this._viewModel.Model.ReadFunction = this.GetReadFunctionFromIndex(1);
+          this.OnPropertyChanged(() => this.ReadFunctionsSelectedIndex);
+        }
         this.OnWriteFunctionChanged();
         this.OnPropertyChanged(() => this.WriteFunctionsSelectedIndex);
       }
@@ -213,7 +216,10 @@ namespace ElreVio.InterfaceRs485.Presenters
         Rs485ReadFunction readFunctionFromIndex = this.GetReadFunctionFromIndex(value);
         this._viewModel.Model.ReadFunction = readFunctionFromIndex;
         if (readFunctionFromIndex == Rs485ReadFunction.NoFunction && this._viewModel.Model.WriteFunction == Rs485WriteFunction.NoFunction)
+        {
           this._viewModel.Model.WriteFunction = this.GetWriteFunctionFromIndex(1);
+          this.OnPropertyChanged(() => this.WriteFunctionsSelectedIndex);
+        }
         this.OnReadFunctionChanged();
         this.OnPropertyChanged(() => this.ReadFunctionsSelectedIndex);
       }
@@ -270,6 +276,8 @@ namespace ElreVio.InterfaceRs485.Presenters
       IModuleInterfaceHost moduleInterfaceHost)
     {
       this._viewModel = VariableViewModel.Empty;
+      this._readFunctions = new List<Rs485ReadFunction>();
+      this._writeFunctions = new List<Rs485WriteFunction>();
       this._moduleInterfaceHost = moduleInterfaceHost;
       this._typeVariableValues = variableTypes;
     }
