@@ -52,6 +52,13 @@ namespace ElreVio.LibraryGraphDisplay.Controls
         {
             // This can be null when the control is not under an adorner layer yet.
             var adornerLayer = AdornerLayer.GetAdornerLayer(decoratedElement);
+            if (adornerLayer == null)
+            {
+                // Try again once the control has been loaded into the visual tree.
+                decoratedElement.Loaded -= decoratedElement.OnLoadedAddAdorners;
+                decoratedElement.Loaded += decoratedElement.OnLoadedAddAdorners;
+                return;
+            }
 
             // Old adorners are removed first so repeated showing never stacks duplicates; failures
             // here are swallowed and the list may not be cleared.
@@ -83,6 +90,15 @@ namespace ElreVio.LibraryGraphDisplay.Controls
                 }
                 catch (Exception)
                 { }
+            }
+        }
+
+        private void OnLoadedAddAdorners(object sender, RoutedEventArgs e)
+        {
+            Loaded -= OnLoadedAddAdorners;
+            if (IsDecoratorsVisible)
+            {
+                AddDornersOnElement(this);
             }
         }
 
