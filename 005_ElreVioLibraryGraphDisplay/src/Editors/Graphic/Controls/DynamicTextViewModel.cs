@@ -65,6 +65,7 @@ namespace ElreVio.LibraryGraphDisplay.Editors.Graphic.Controls
 				}
 
 				var strings = EditorViewModel?.StringsWithUniqueVariable;
+				EditorViewModel = null;
 				if (strings == null)
 				{
 					return;
