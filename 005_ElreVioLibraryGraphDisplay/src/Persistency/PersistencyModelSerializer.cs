@@ -14,6 +14,7 @@ using ElreVio.LibraryGraphDisplay.Tree.Models;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -323,6 +324,31 @@ namespace ElreVio.LibraryGraphDisplay.Persistency
         readonly DeviceEditorConfiguration _configuration;
         readonly IHost _host;
 
-        static JsonSerializerSettings _serializationSettings = new JsonSerializerSettings() { TypeNameHandling = TypeNameHandling.All };
+        static JsonSerializerSettings _serializationSettings = new JsonSerializerSettings() { TypeNameHandling = TypeNameHandling.All, SerializationBinder = new PersistenceTypesBinder() };
+
+        private sealed class PersistenceTypesBinder : DefaultSerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = base.BindToType(assemblyName, typeName);
+                if (!IsAllowed(type))
+                    throw new JsonSerializationException($"Type '{typeName}' is not allowed in persisted data.");
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed))
+                    return false;
+                if (type.IsPrimitive || type.IsEnum || type.IsValueType || type == typeof(string))
+                    return true;
+                var ns = (type.IsGenericType ? type.GetGenericTypeDefinition() : type).Namespace ?? "";
+                return ns.StartsWith("ElreVio", StringComparison.Ordinal)
+                    || ns == "System.Collections.Generic"
+                    || ns == "System.Collections.ObjectModel";
+            }
+        }
     }
 }
