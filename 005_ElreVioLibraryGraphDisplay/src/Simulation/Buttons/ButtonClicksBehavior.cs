@@ -143,13 +143,14 @@ namespace ElreVio.LibraryGraphDisplay.Simulation.Buttons
             AssociatedObject.PreviewMouseLeftButtonUp += OnMouseLeftButtonUp;
             _hook.KeyDown += OnKeyDown;
             _hook.KeyUp += OnKeyUp;
-            // Resolved once on attach. If the button is not yet in a window this is null, and the
-            // active and minimized checks then never block _hook keys.
+            // Resolved on attach. If the button is not yet in a window this is null, and it is
+            // resolved again on the next _hook key.
             _window = Window.GetWindow(AssociatedObject);
         }
 
         private void OnKeyUp(object sender, HookEventArgs e)
         {
+            _window = _window ?? Window.GetWindow(AssociatedObject);
             Key pressedKey = GetPressedKey(this);
 
             // Key-up skips the active-window check, so a key released after the window loses focus
@@ -165,6 +166,7 @@ namespace ElreVio.LibraryGraphDisplay.Simulation.Buttons
 
         private void OnKeyDown(object sender, HookEventArgs e)
         {
+            _window = _window ?? Window.GetWindow(AssociatedObject);
             Key pressedKey = GetPressedKey(this);
 
             // The IsKeyPressed guard ignores repeated key-downs while the key is held, so
@@ -220,7 +222,7 @@ namespace ElreVio.LibraryGraphDisplay.Simulation.Buttons
         private void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Space and Enter on the focused button count as a press, like a left mouse press.
-            if (e.Key == Key.Space || e.Key == Key.Enter || e.Key == Key.Return)
+            if (!e.IsRepeat && (e.Key == Key.Space || e.Key == Key.Enter || e.Key == Key.Return))
             {
                 InitialClickOnButton();
             }
