@@ -50,7 +50,7 @@ namespace ElreVio.LibraryGraphDisplay.Simulation.Controls
                 return;
                 
             var converted = Convert.ToUInt32(value);
-            var variableString = Strings.FirstOrDefault(s => s.BindedVariableValue == converted);
+            var variableString = Strings.FirstOrDefault(s => s != _outOfRangeString && s.BindedVariableValue == converted);
             // At most one placeholder entry exists. It is removed on every update and added again
             // only when the value still has no match.
             if (_outOfRangeString != null)
