@@ -11,7 +11,7 @@ namespace ElreVio.LibraryGraphDisplay.Simulation.Controls.Extensions
             // that "12." passes while the user is still typing.
             input = input.Replace(",", ".");
 
-            if (input[input.Length - 1] == '.')
+            if (input.Length > 0 && input[input.Length - 1] == '.')
             {
                 input = input.Substring(0, input.Length-1);
             }
