@@ -57,6 +57,7 @@ namespace ElreVio.LibraryGraphDisplay.Simulation.Controls
                 {
                     // The padded text is stored before validation, so an out-of-range entry stays
                     // visible while Error is set.
+                    value = _precision > 0 ? value.Replace(_separator, string.Empty) : value;
                     _bindedValue = ToDeviceView(value);
                     uint newValue = ConvertVariableToValue(value);
                     if (IsValid(newValue))
