@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
 
@@ -22,12 +23,21 @@ namespace ElreVio.LibraryGraphDisplay.WpfExtensions
                 return null;
             }
 
-            var icon = Icon.FromHandle(bitmap.GetHicon());
+            var iconHandle = bitmap.GetHicon();
+            var icon = Icon.FromHandle(iconHandle);
 
             var result = new BitmapImage();
             using (var stream = new MemoryStream())
             {
-                icon.Save(stream);
+                try
+                {
+                    icon.Save(stream);
+                }
+                finally
+                {
+                    icon.Dispose();
+                    DestroyIcon(iconHandle);
+                }
                 // Rewind after saving so decoding starts at the first byte of the icon data.
                 stream.Position = 0;
 
@@ -47,6 +57,9 @@ namespace ElreVio.LibraryGraphDisplay.WpfExtensions
         {
             throw new NotSupportedException();
         }
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
     }
 
