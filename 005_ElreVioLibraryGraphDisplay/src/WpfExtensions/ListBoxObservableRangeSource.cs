@@ -14,6 +14,8 @@ namespace ElreVio.LibraryGraphDisplay.WpfExtensions
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(IObservableRangeCollection), typeof(ListBoxObservableRangeSource), new FrameworkPropertyMetadata(default(IObservableRangeCollection), FrameworkPropertyMetadataOptions.None, new PropertyChangedCallback(ItemsSourceChanged)));
 
+        private NotifyCollectionChangedEventHandler _collectionChangedHandler;
+
         public IObservableRangeCollection ItemsSource
         {
             get { return (IObservableRangeCollection)GetValue(ItemsSourceProperty); }
@@ -22,8 +24,10 @@ namespace ElreVio.LibraryGraphDisplay.WpfExtensions
 
         private static void ItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (e.OldValue is INotifyCollectionChanged oldNotifier) oldNotifier.CollectionChanged -= ot;
-            if (e.NewValue is INotifyCollectionChanged newNotifier) newNotifier.CollectionChanged += ot;
+            ListBoxObservableRangeSource behavior = (ListBoxObservableRangeSource)d;
+            if (e.OldValue is INotifyCollectionChanged oldNotifier) oldNotifier.CollectionChanged -= behavior._collectionChangedHandler;
+            behavior._collectionChangedHandler = ot;
+            if (e.NewValue is INotifyCollectionChanged newNotifier) newNotifier.CollectionChanged += behavior._collectionChangedHandler;
 
             void ot(object sender, NotifyCollectionChangedEventArgs e)
             {
