@@ -13,7 +13,7 @@ namespace ElreVio.Visualization
 
       private BaseElementDecorator next;
       /// <summary>
-      /// The enumerator is created lazily and kept for reuse. It is not serialized, so it is
+      /// The most recently created enumerator. It is not serialized, so it is
       /// rebuilt after load.
       /// </summary>
       [System.NonSerialized]
@@ -49,20 +49,21 @@ namespace ElreVio.Visualization
          // Unlinks matching behaviors by pointing the preceding link past them. The starting link
          // has no predecessor in the chain.
          IEnumerator<BaseElementDecorator> enumerator = this.GetEnumerator();
+         BaseElementDecorator currentBehavior = enumerator.Current;
          while (true)
          {
-            BaseElementDecorator currentBehavior = enumerator.Current;
             if (!enumerator.MoveNext())
             {
                break;
             }
             BaseElementDecorator nextBehavior = enumerator.Current;
-            if (nextBehavior.GetType() == typeof(T))
+            if (nextBehavior.GetType() == typeof(T) && currentBehavior != null)
             {
-               if (currentBehavior != null)
-               {
-                  currentBehavior.next = nextBehavior.next;
-               }
+               currentBehavior.next = nextBehavior.next;
+            }
+            else
+            {
+               currentBehavior = nextBehavior;
             }
          }
       }
@@ -88,8 +89,8 @@ namespace ElreVio.Visualization
       /// </summary>
       internal IEnumerator<BaseElementDecorator> GetEnumerator()
       {
-         // Returns the same cached enumerator on every call rather than a new one.
-         return iterator ?? (iterator = new BehaviorIterator(this));
+         // Returns a new enumerator on every call so each walk starts from the current link.
+         return iterator = new BehaviorIterator(this);
       }
 
       /// <summary>
