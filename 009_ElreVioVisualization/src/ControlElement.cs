@@ -47,6 +47,8 @@ namespace ElreVio.Visualization
         private Dictionary<string, BasePropertyElement> _properties;
         private PropertyCollection _propList;
         private bool _isHoveringElement;
+        [NonSerialized]
+        private Dictionary<BasePropertyElement, (Action<object, IVariableDescriptor> Added, Action<object, IVariableDescriptor> Removed)> _referenceHandlers;
 
         public const string HoveredElementName = nameof(HoveredElementName);
         /// <summary>
@@ -181,15 +183,12 @@ namespace ElreVio.Visualization
             // This registers a variable already bound at load or paste time. The handlers below
             // track later bindings.
             RestoreVariableReference(property);
-            property.VariableReferenceAdded += (sender, descriptor) =>
-            {
-                descriptor.AddVariableReference(CreateVariableReference(prop.Name));
-            };
-            property.VariableReferenceRemoved += (sender, descriptor) =>
-            {
-                // Removal is keyed by this element, not by property name.
-                descriptor.RemoveExternalReference(this);
-            };
+            var added = OnVariableReferenceAdded(prop);
+            var removed = OnVariableReferenceRemoved();
+            property.VariableReferenceAdded += added;
+            property.VariableReferenceRemoved += removed;
+            // Kept so that removal from the document can unsubscribe these very handlers.
+            (_referenceHandlers ??= new Dictionary<BasePropertyElement, (Action<object, IVariableDescriptor> Added, Action<object, IVariableDescriptor> Removed)>())[property] = (added, removed);
         }
 
         private void RestoreVariableReference(BasePropertyElement propertyElement)
@@ -269,6 +268,7 @@ namespace ElreVio.Visualization
             OnPropertyListCreated();
             UpdateCoordinates();
             AttachToEvents();
+            _referenceHandlers = new Dictionary<BasePropertyElement, (Action<object, IVariableDescriptor> Added, Action<object, IVariableDescriptor> Removed)>();
             foreach (var property in _propList)
             {
                 // This registers a variable that is already bound before subscribing, so both
@@ -277,8 +277,11 @@ namespace ElreVio.Visualization
                 {
                     variableDescriptor.AddVariableReference(CreateVariableReference(property.Name));
                 }
-                property.VariableReferenceAdded += OnVariableReferenceAdded(property);
-                property.VariableReferenceRemoved += OnVariableReferenceRemoved();
+                var added = OnVariableReferenceAdded(property);
+                var removed = OnVariableReferenceRemoved();
+                property.VariableReferenceAdded += added;
+                property.VariableReferenceRemoved += removed;
+                _referenceHandlers[property] = (added, removed);
             }
         }
 
@@ -294,6 +297,7 @@ namespace ElreVio.Visualization
         {
             return (sender, descriptor) =>
             {
+                // Removal is keyed by this element, not by property name.
                 descriptor.RemoveExternalReference(this);
             };
         }
@@ -309,8 +313,12 @@ namespace ElreVio.Visualization
 
             foreach (var element in _propList)
             {
-                element.VariableReferenceAdded -= OnVariableReferenceAdded(element);
-                element.VariableReferenceRemoved -= OnVariableReferenceRemoved();
+                if (_referenceHandlers == null || !_referenceHandlers.TryGetValue(element, out var handlers))
+                {
+                    continue;
+                }
+                element.VariableReferenceAdded -= handlers.Added;
+                element.VariableReferenceRemoved -= handlers.Removed;
             }
         }
 

@@ -207,6 +207,32 @@ namespace ElreVio.Tests.Visualization
             Assert.Equal("All references of the screens hold.", VisualizationWindow.CheckReferences(Screens));
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void RemovedElement_TheUndoAndRedoOfItsBindingLeaveTheVariableWithoutReference(bool opened)
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            Drop(view, "Logic value", 2, 1);
+            if (opened)
+            {
+                SaveAndOpen(".evpj");
+                view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+                Mouse(view, "OnMouseDown", 2, 1);
+                Mouse(view, "OnMouseUp", 2, 1);
+            }
+            var variable = Project.Host.Variables.All.First(item => item.NameVariable == "ExchangeStatus");
+            Property("Variable").SetValue(null, variable);
+            var commands = Screens.Documents.Single().Client.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().ToList();
+
+            DeleteCommandsFactory.RemoveElements(view.Selection.Nodes, view);
+            commands.First(item => item.Text == "Undo").PerformClick();
+            commands.First(item => item.Text == "Redo").PerformClick();
+
+            Assert.Empty(Elements(view));
+            Assert.Empty(variable.GetReferences());
+        }
+
         [Fact]
         public void OpenedProject_TheVariablesReferencesTellTheirPlace()
         {
