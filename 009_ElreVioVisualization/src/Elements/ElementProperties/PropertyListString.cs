@@ -62,8 +62,8 @@ internal  sealed class PropertyListString : BasePropertyElement
         }
 
         // A single entry is treated as default only when key 0 holds Resources.String4; if the one
-        // key is not 0, the lookup throws.
-        return !Equals(Resources.String4, _values[0]);
+        // key is not 0, the list is serialized.
+        return !_values.TryGetValue(0, out var first) || !Equals(Resources.String4, first);
     }
 
     public PropertyListString(string name, VariableType typeProperty) : base(name, typeProperty)
