@@ -519,7 +519,8 @@ namespace ElreVio.Visualization.Entities
                 {
                     _pasteCommandScreen, new TreeNodeCommandDescription(
                         _pasteCommandScreen,
-                        () =>_selectedTreeNodes
+                        () => _selectedTreeNodes.All(n => n is ScreenViewModel)
+                            && _selectedTreeNodes
                             .Cast<ScreenViewModel>()
                             .Select(s => s.Parent)
                             .Distinct()
