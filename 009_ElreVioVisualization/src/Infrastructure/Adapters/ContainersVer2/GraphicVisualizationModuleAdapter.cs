@@ -92,9 +92,16 @@ public sealed class GraphicVisualizationModuleAdapter : BaseVisualizationModuleF
                 break;
             case Keys.Delete:
                 // Delete acts without a modifier key and removes every selected node in one
-                // command; an exception from it propagates to the caller.
-                _visualizationModule.Handle(new RemoveNodeFromTreeCommand(visualizationTree.SelectedNodeDescriptions.Select(item => item.UniqueId)))
-                    .ThrowIfCommandExecutedWithException();
+                // command; an error from it is shown to the user here.
+                try
+                {
+                    _visualizationModule.Handle(new RemoveNodeFromTreeCommand(visualizationTree.SelectedNodeDescriptions.Select(item => item.UniqueId)))
+                        .ThrowIfCommandExecutedWithException();
+                }
+                catch (Exception ex)
+                {
+                    _host.ShowErrorMessageWithDetails(ex);
+                }
                 break;
         }
     }
