@@ -75,7 +75,7 @@ namespace ElreVio.Visualization.Infrastructure.Adapters.ContainersVer2
             {
                 // Because of this threshold, a value closer than 0.1 to the current one is never
                 // stored, e.g. 1.0 to 1.05 leaves 1.0.
-                if (Math.Abs(ScaleValue - value) < 0.1)
+                if (Math.Round(Math.Abs(ScaleValue - value), 2) < 0.1)
                     return;
 
                 _scaleValue = value;
