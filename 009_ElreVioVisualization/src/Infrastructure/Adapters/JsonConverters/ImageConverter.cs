@@ -18,10 +18,10 @@ public sealed class ImageConverter : JsonConverter<Image>
     {
         string base64 = reader.GetString() ?? throw new JsonException();
         var bytes = Convert.FromBase64String(base64);
-        // The stream is disposed once the image is made; GDI+ images loaded this way may need
+        // The stream is left open once the image is made; GDI+ images loaded this way may need
         // their stream kept open for later use.
-        using (var memoryStream = new MemoryStream(bytes))
-            return Image.FromStream(memoryStream);
+        var memoryStream = new MemoryStream(bytes);
+        return Image.FromStream(memoryStream);
     }
 
     public override void Write(Utf8JsonWriter writer, Image value, JsonSerializerOptions options)
