@@ -61,7 +61,7 @@ namespace ElreVio.Visualization
             // would fail until InitializeAfterDeserialized runs.
             _transitions = snapshot.TransitionSnapshots
                                    .Select(item => new TransitionToScreen(item, this))
-                                   .Concat(new[] { CreateTransition() })
+                                   .Concat(new[] { CreateEmptyTransition() })
                                    .ToList();
         }
         
@@ -128,18 +128,23 @@ namespace ElreVio.Visualization
         
         private TransitionToScreen CreateTransition()
         {
+            var transition = CreateEmptyTransition();
+
+            AttachVariableReferenceEventHandlers(transition);
+            transition.NumberScreenChanged += OnTransitionNumberScreenChanged;
+
+            return transition;
+        }
+
+        private TransitionToScreen CreateEmptyTransition()
+        {
             var id = new PropertyValue(string.Empty, VariableType.UInt32);
             // The event choice list maps each TypeEvents value, as a UInt16, to its name.
             var events = new PropertyListString(Owen.General.ExtensionMethods.GetValuesFromEnum<TypeEvents>()
                                                     .ToDictionary(item => Convert.ToUInt16(item.Item2), item => item.Item1), 
                                                 VariableType.UInt16);
             
-            var transition = new TransitionToScreen(id, events, this);
-
-            AttachVariableReferenceEventHandlers(transition);
-            transition.NumberScreenChanged += OnTransitionNumberScreenChanged;
-            
-            return transition;
+            return new TransitionToScreen(id, events, this);
         }
         
         private void AttachVariableReferenceEventHandlers(TransitionToScreen transition)
