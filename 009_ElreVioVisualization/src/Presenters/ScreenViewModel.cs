@@ -143,7 +143,7 @@ namespace ElreVio.Visualization.Presenters
 				}
 				// Any earlier blank-name error is cleared before the rename goes on.
 				_errors.Remove("Name");
-				if (string.Equals(_screenDevice.Title, value, StringComparison.CurrentCulture) && !FireNameChanging(value))
+				if (!string.Equals(_screenDevice.Title, value, StringComparison.CurrentCulture) && !FireNameChanging(value))
 				{
 					return;
 				}
