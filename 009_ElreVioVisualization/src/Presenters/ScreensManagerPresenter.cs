@@ -69,8 +69,8 @@ namespace ElreVio.Visualization.Presenters
             ((NImageAndTextItem)_helpLabel.Item).Image = Resources.Information_16;
 
             // The handler is weak, so the description list holding it does not keep this presenter
-            // alive. The root list is never added to _bindingTreeNodes, so OnListChanged throws
-            // InvalidOperationException when it fires for this list.
+            // alive. The root list is never added to _bindingTreeNodes; OnListChanged uses the tree
+            // view's own nodes for it.
             _visualizationTree.TreeNodeDescriptions.ListChanged += new WeakEventHandler<ListChangedEventArgs>(OnListChanged).Handler;
             _propertyGrid.PropertyValueChanged += OnPropertyGridPropertyValueChanged;
         }
@@ -361,11 +361,17 @@ namespace ElreVio.Visualization.Presenters
         {
             var nodeDescriptions = _visualizationTree.TreeNodeDescriptions;
             // As in ResetData, events stay off while the data loads and the tree is rebuilt
-            // afterwards. If Handle throws, the rest of this method is skipped and events stay
-            // off.
+            // afterwards. If Handle throws, events are still switched back on before the exception
+            // propagates.
             nodeDescriptions.RaiseListChangedEvents = false;
-            commandProcessor.Handle(new DeserializeCommand(data.ToArray(), _visualizationTree));
-            nodeDescriptions.RaiseListChangedEvents = true;
+            try
+            {
+                commandProcessor.Handle(new DeserializeCommand(data.ToArray(), _visualizationTree));
+            }
+            finally
+            {
+                nodeDescriptions.RaiseListChangedEvents = true;
+            }
             InitializeTreeView();
         }
 
@@ -455,7 +461,13 @@ namespace ElreVio.Visualization.Presenters
                 throw new InvalidOperationException();
             }
 
-            if (!_bindingTreeNodes.TryGetValue(nodeDescriptions, out var treeNodes))
+            NTreeNodeCollection treeNodes;
+            // The root list's nodes are the tree view's own.
+            if (ReferenceEquals(nodeDescriptions, _visualizationTree.TreeNodeDescriptions))
+            {
+                treeNodes = ((NTreeViewEx)_treeView).Nodes;
+            }
+            else if (!_bindingTreeNodes.TryGetValue(nodeDescriptions, out treeNodes))
             {
                 throw new InvalidOperationException();
             }
