@@ -47,11 +47,14 @@ namespace ElreVio.Visualization
         protected override void EndMove(Boolean commit)
         {
             var modifiedService = _proxyModifiedService.GetService(Document);
-            // No mouse travel means nothing moved. The saved modified flag is restored and
-            // notifications resume without touching history.
-            if (StartMouseInfo.ScenePoint == Controller.MouseInfo.ScenePoint)
+            // A cancelled move or no mouse travel means nothing moved. The open transaction is
+            // rolled back, the saved modified flag is restored and notifications resume.
+            if (!commit || StartMouseInfo.ScenePoint == Controller.MouseInfo.ScenePoint)
             {
+                if (!commit)
+                    base.EndMove(false);
                 RemoveHoverElements();
+                ((ScreenDrawingDocument)Document).HistoryService.Rollback();
                 if (Document.IsModified != _savedModified)
                     Document.IsModified = _savedModified;
                 modifiedService.Resume();
@@ -62,8 +65,12 @@ namespace ElreVio.Visualization
             if (!document.CheckDragDrop(Controller.MouseInfo.ScenePoint, _hoveredElements, el => _startOffsetElements[el]))
             {
                 // Invalid target: the base move is cancelled. The transaction opened in StartMove
-                // is neither committed nor rolled back on this path.
+                // is rolled back and the saved modified flag is restored.
                 base.EndMove(false);
+                document.HistoryService.Rollback();
+                if (Document.IsModified != _savedModified)
+                    Document.IsModified = _savedModified;
+                modifiedService.Resume();
             }
             else
             {
@@ -77,7 +84,10 @@ namespace ElreVio.Visualization
                 // of the translate.
                 base.EndMove(false);
                 if (!batchResult.Succeeded)
+                {
                     document.HistoryService.Rollback();
+                    modifiedService.Resume();
+                }
                 else
                 {
                     // The moved elements' X and Y follow their new cells, in the move's undo step.

@@ -112,6 +112,23 @@ namespace ElreVio.Tests.Visualization
         }
 
         [Fact]
+        public void MouseMove_OutOfTheScreen_LeavesLaterEditsMarkingTheScreenModified()
+        {
+            var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
+            Drop(view, "Text", 2, 1);
+            view.Document.IsModified = false;
+
+            Mouse(view, "OnMouseDown", 2, 1);
+            Mouse(view, "OnMouseMove", 2.1, 1);
+            Mouse(view, "OnMouseMove", -3, -1);
+            Mouse(view, "OnMouseUp", -3, -1);
+            Assert.False(view.Document.IsModified);
+            Property("Text").SetValue(null, "Hello");
+
+            Assert.True(view.Document.IsModified);
+        }
+
+        [Fact]
         public void PropertyPanel_FollowsTheElementsChanges_AndEmptiesWithItsEditor()
         {
             var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
