@@ -39,6 +39,7 @@ namespace ElreVio.Visualization
       {
          _screenProperty = new ScreenShapeProperty(screen, visualFacade, this);
          screen.TitleScreenChanged += OnTitleScreenChanged;
+         screen.Modified += OnScreenDeviceModified;
       }
 
       /// <summary>
@@ -50,6 +51,7 @@ namespace ElreVio.Visualization
          UniqueId = snapshot.UniqueId;
          _screenProperty = new ScreenShapeProperty(snapshot.PropertySnapshot, visualizationFacade, this);
          _screenProperty.Screen.TitleScreenChanged += OnTitleScreenChanged;
+         _screenProperty.Screen.Modified += OnScreenDeviceModified;
       }
 
       #endregion Constructors
