@@ -13,7 +13,7 @@ namespace ElreVio.Visualization.Serialization
 			}
 			// Stored numbers use a dot; for example "1.5" becomes "1,5" under a culture whose
 			// separator is a comma.
-			return text.Replace(".", CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator);
+			return text.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 		}
 	}
 }
