@@ -121,12 +121,16 @@ public sealed class TransitionToScreen : ICloneable, IVariableDescriptorContaine
         _direction = snapshot.Direction;
         // A destination screen is not resolved here. A placeholder is stored and a discovery event
         // is raised so a handler can fill _numberScreen by field handle once the screen exists.
-        // With an empty Guid, _numberScreen stays null.
+        // With an empty Guid, _numberScreen holds the empty screen, so IsEmpty is true.
         if (!Equals(snapshot.DestinationScreen, Guid.Empty))
         {
             _numberScreen = new NonResolvedProperty();
             DomainEvents.Raise(new ScreenDeviceDiscoveredEvent(snapshot.DestinationScreen,
                 ExtensionMethods.GetFieldHandle(typeof(TransitionToScreen), nameof(_numberScreen)), this));
+        }
+        else
+        {
+            _numberScreen = new PropertyValue(PropertyNumberScreenName, VariableType.UInt32) { DefaultValue = ScreenDevice.Empty };
         }
 
         // The condition list is rebuilt from every TypeEvents value, keyed by its UInt16 number,
@@ -165,6 +169,8 @@ public sealed class TransitionToScreen : ICloneable, IVariableDescriptorContaine
         _numberScreen.Name = PropertyNumberScreenName;
         _condition.InitializeAfterDeserialized(host);
         _condition.Name = PropertyConditionName;
+        // The list's trailing transition is built new, with the handler already attached.
+        _numberScreen.ValueChanged -= OnNumberScreenValueChanged;
         _numberScreen.ValueChanged += OnNumberScreenValueChanged;
         RestoreVariableReference(_numberScreen, referenceFactory);
         RestoreVariableReference(_condition, referenceFactory);

@@ -66,6 +66,43 @@ namespace ElreVio.Tests.Visualization
         }
 
         [Fact]
+        public void Transitions_AfterASaveAndOpen_ANewOneIsToldOnce()
+        {
+            Run(Node("Screens", "Group 1"), "Add screen");
+            Run(Node("Screens", "Group 1"), "Edit group");
+            var diagram = All(Screens.Documents.Single().Client).OfType<LoopDrawingView>().Single();
+            diagram.Selection.SingleSelect(((NDrawingDocument)diagram.Document).ActiveLayer.Children().OfType<ScreenBaseShape>().Last());
+            AddTransition(dialog => Find<ComboBox>(dialog, "comboScreens").SelectedIndex = 1);
+            var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName() + ".evpj");
+            try
+            {
+                Project.Save(path);
+                Project.Open(path);
+            }
+            finally
+            {
+                System.IO.File.Delete(path);
+            }
+            Run(Node("Screens", "Group 1"), "Edit group");
+            diagram = All(Screens.Documents.Single().Client).OfType<LoopDrawingView>().Single();
+            var screen = ((NDrawingDocument)diagram.Document).ActiveLayer.Children().OfType<ScreenBaseShape>().First();
+            diagram.Selection.SingleSelect(screen);
+            var added = 0;
+            ((ScreenShapeProperty)screen.ScreenProperty).Transitions.TransitionsChanged += (sender, args) => added += args.TransitionActions == TransitionActions.AddTransition ? 1 : 0;
+
+            AddTransition(dialog =>
+            {
+                Find<RadioButton>(dialog, "radioVariableEvents").Checked = true;
+                Choose("ModuleState2");
+                Find<Button>(dialog, "buttonVariableTransition").PerformClick();
+                Find<ComboBox>(dialog, "comboScreens").SelectedIndex = 1;
+            });
+
+            Assert.Contains(("Screen 1", "Screen 2", "ModuleState2"), Joined());
+            Assert.Equal(1, added);
+        }
+
+        [Fact]
         public void DropDownEditors_OpenAndSetTheirValue()
         {
             var view = EditScreen(Node("Screens", "Group 1", "Screen 1"));
