@@ -129,6 +129,11 @@ namespace PluginUpdaterUI.ViewModels
 						return;
 					}
 
+					if (this.Plugins.Any(p => p.Id == status.Id))
+					{
+						return;
+					}
+
 					var model = this.CreateViewModel(
 						installedPlugin,
 						new PackageStatus(isInstalled: true, needUpdate: false, installedPlugin.Version.ToString()));
