@@ -224,6 +224,20 @@ namespace ElreVio.Tests.MasterModbusMain
         }
 
         [Fact]
+        public void EditChain_AFloatOnOneRegisterIsShownAtTheCountWithTheFloatsRange()
+        {
+            _window.Show(_window.AddDevice());
+            AddVariable();
+            _window.Choose("registerCountComboBox", 1);
+            _window.Choose("typeComboBox", 2);
+
+            _window.Choose("registerCountComboBox", 0);
+
+            Assert.Equal("The register must be in the range 0..65534.", _window.Variable["RegisterCountSelectedIndex"]);
+            Assert.Equal((VariableType.Float, 2), (Hosted("Variable 1").Type, Hosted("Variable 1").RegisterCount));
+        }
+
+        [Fact]
         public void Overlap_MarksTheOtherVariableAndFailsTheDeviceCheck()
         {
             _window.Show(_window.AddDevice());

@@ -56,7 +56,7 @@ namespace MasterModbus.Application.Variables
                 // Two registers take addresses N and N+1, so the start address can be at most
                 // 65534.
                 case 2: return ushort.MaxValue - 1;
-                default: throw new NotSupportedException();
+                default: return variableType == VariableType.Float ? ushort.MaxValue - 1u : variableType == VariableType.Boolean ? 4095u : ushort.MaxValue;
             }
         }
     }
