@@ -112,10 +112,9 @@ internal class VariableAccessCompiler
     {
         var arg = (ushort) (_functionEnvironment.GetVariableStackPosition(aStm.Target.Identifier) +
                             networkOperations.StackDelta);
-        // The array size here counts one per dimension, unlike ArgumentToStackSize; for [0..1,
-        // 0..1] it gives 4.
+        // The array size is the element count of its one range, the same size the read path uses.
         var attr = new VariableAttribute(4, 0,
-            targetType.Ranges.Sum(r => r.End - r.Start) + targetType.Ranges.Count);
+            _functionEnvironment.GetArraySizeByName(aStm.Target.Identifier));
         // The store pops two values.
         networkOperations.Add(new AttributedOperation(OpCode.RsPut, attr, arg, stackMovement: -2, sourceLine: aStm.Line));
 
