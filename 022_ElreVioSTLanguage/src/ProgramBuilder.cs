@@ -27,11 +27,12 @@ namespace ElreVio.STLanguage
                 {
                     Compiler compiler = new(_moduleEnviorment, units);
 
-                    _cachedResult = compiler.Compile();
+                    var compiled = compiler.Compile();
 
                     // Maps each network number to the name of the unit with the same source file.
-                    _networkToUnitName = _cachedResult.Networks
+                    _networkToUnitName = compiled.Networks
                         .ToDictionary(n => n.Number, n => units.First(u => u.SourceFile == n.SourceFile).Name);
+                    _cachedResult = compiled;
                 }
                 catch (AggregateException e)
                 {
