@@ -84,12 +84,13 @@ namespace ElreVio.STLanguage.Simulation
             {
                 throw new SimulationException(
                     Resources.SimulationError_NetworkHasNotBeenCompiled.Format(networkNumber),
-                    CallingFunctionStack.Peek());
+                    networkNumber);
             }
 
             _networkPointer = networkNumber;
             _stack = callingStack;
             MaxSP = 0;
+            _callDepth = 0;
 
             CallingFunctionStack.Clear();
             CallingFunctionStack.Push(networkNumber);
@@ -496,7 +497,7 @@ namespace ElreVio.STLanguage.Simulation
 
         private SimulationResult Mod()
         {
-            return UintMathOperation((left, right) => left % right);
+            return UintMathOperation((left, right) => right == 0 ? 0 : left % right);
         }
 
         private SimulationResult Not()
@@ -706,8 +707,8 @@ namespace ElreVio.STLanguage.Simulation
         private SimulationResult Extract()
         {
             CheckForStackCorruption(1);
-            var right = Convert.ToInt32(_stack.Pop());
-            var left = Convert.ToInt32(_stack.Pop());
+            var right = unchecked((int)_stack.Pop());
+            var left = unchecked((int)_stack.Pop());
             // Returns bit number right of left, as 0 or 1. Shift counts on int use only their low
             // 5 bits.
             _stack.Push(Convert.ToUInt32((1 & (left >> right))));
@@ -722,14 +723,14 @@ namespace ElreVio.STLanguage.Simulation
             // to change.
             var right = Convert.ToInt32(_stack.Pop() & 1);
             var middle = Convert.ToInt32(_stack.Pop() & 31);
-            var left = Convert.ToInt32(_stack.Pop());
+            var left = unchecked((int)_stack.Pop());
             if (right == 0)
             {
-                _stack.Push(Convert.ToUInt32(left & ~(1 << middle)));
+                _stack.Push(unchecked((uint)(left & ~(1 << middle))));
             }
             else
             {
-                _stack.Push(Convert.ToUInt32(left | (1 << middle)));
+                _stack.Push(unchecked((uint)(left | (1 << middle))));
             }
 
             _programCounter += 2;
@@ -739,7 +740,7 @@ namespace ElreVio.STLanguage.Simulation
         private SimulationResult LShift()
         {
             CheckForStackCorruption(1);
-            var shiftsCount = Convert.ToInt32(_stack.Pop());
+            var shiftsCount = unchecked((int)_stack.Pop());
             var result = _stack.Pop();
             // For uint shifts only the low 5 bits of the count are used, so a count of 32 leaves
             // the value unchanged.
@@ -751,7 +752,7 @@ namespace ElreVio.STLanguage.Simulation
         private SimulationResult RShift()
         {
             CheckForStackCorruption(1);
-            var shiftsCount = Convert.ToInt32(_stack.Pop());
+            var shiftsCount = unchecked((int)_stack.Pop());
             var result = _stack.Pop();
             _stack.Push(result >> shiftsCount);
             _programCounter += 2;
@@ -761,9 +762,9 @@ namespace ElreVio.STLanguage.Simulation
         private SimulationResult Decode32()
         {
             CheckForStackCorruption(0);
-            var index = Convert.ToInt32(_stack.Pop());
+            var index = unchecked((int)_stack.Pop());
             // The index also uses only its low 5 bits, so 33 gives 2.
-            _stack.Push(Convert.ToUInt32(1 << index));
+            _stack.Push(unchecked((uint)(1 << index)));
             _programCounter += 2;
             return SimulationResult.InProgress;
         }
@@ -771,7 +772,7 @@ namespace ElreVio.STLanguage.Simulation
         private SimulationResult Code32()
         {
             CheckForStackCorruption(0);
-            var current = Convert.ToInt32(_stack.Pop());
+            var current = _stack.Pop();
             uint index = 0;
             // Counts bits up to the highest set bit. 8 takes four rounds and gives 3; 0 and 1 both
             // give 0.

@@ -100,6 +100,20 @@ namespace ElreVio.Tests.STLanguage
             Assert.Equal(expected, Simulate(module, "f.st", 3));
         }
 
+        [Theory]
+        [InlineData("f := 7 MOD a;", 0u, 0u)]
+        [InlineData("IF a.31 THEN f := 1; END_IF;", 0x80000000u, 1u)]
+        [InlineData("a.0 := FALSE; f := a;", 0x80000001u, 0x80000000u)]
+        [InlineData("a.31 := TRUE; f := a;", 1u, 0x80000001u)]
+        [InlineData("f := dc32(a);", 31u, 0x80000000u)]
+        [InlineData("f := cd32(a);", 0x80000000u, 31u)]
+        public void ModByZeroAndBit31DoNotAbortTheSimulation(string body, uint a, uint expected)
+        {
+            var module = Module(("f.st", Function(body)));
+
+            Assert.Equal(expected, Simulate(module, "f.st", a));
+        }
+
         [Fact]
         public void RecursionIsAnErrorWhenFilesAreLoaded()
         {
