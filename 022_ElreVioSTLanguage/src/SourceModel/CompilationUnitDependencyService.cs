@@ -22,14 +22,20 @@ namespace ElreVio.STLanguage.SourceModel
 
             // Both maps are keyed by source file, so updating a unit replaces its earlier
             // dependency list.
-            _unitToDependencies[unit.SourceFile] = dependencySourceFiles;
-            _sourceFileToUnit[unit.SourceFile] = unit;
+            lock (_lock)
+            {
+                _unitToDependencies[unit.SourceFile] = dependencySourceFiles;
+                _sourceFileToUnit[unit.SourceFile] = unit;
+            }
         }
 
         public void RemoveDependenciesOfUnit(ICompilationUnit unit)
         {
-            _unitToDependencies.Remove(unit.SourceFile);
-            _sourceFileToUnit.Remove(unit.SourceFile);
+            lock (_lock)
+            {
+                _unitToDependencies.Remove(unit.SourceFile);
+                _sourceFileToUnit.Remove(unit.SourceFile);
+            }
         }
 
         public IEnumerable<ICompilationUnit> UnitsDependentOnFunction(string functionName)
@@ -51,13 +57,17 @@ namespace ElreVio.STLanguage.SourceModel
         public IEnumerable<string> UnitsDependencySources(string sourceFile)
         {
             // A file that was never registered yields an empty sequence.
-            _unitToDependencies.TryGetValue(sourceFile, out IEnumerable<string>? dependencies);
+            lock (_lock)
+            {
+                _unitToDependencies.TryGetValue(sourceFile, out IEnumerable<string>? dependencies);
 
-            return dependencies == null
-                ? Enumerable.Empty<string>()
-                : _sourceFileToUnit.Values.OfType<CompilationUnit>()
-                    .Where(u => dependencies.Any(d => u.Name.Equals(d, StringComparison.OrdinalIgnoreCase)))
-                    .Select(u => u.SourceFile);
+                return dependencies == null
+                    ? Enumerable.Empty<string>()
+                    : _sourceFileToUnit.Values.OfType<CompilationUnit>()
+                        .Where(u => dependencies.Any(d => u.Name.Equals(d, StringComparison.OrdinalIgnoreCase)))
+                        .Select(u => u.SourceFile)
+                        .ToList();
+            }
         }
     }
 }
