@@ -36,7 +36,15 @@ namespace ElreVio.STLanguage.SourceModel
                 // The new name is registered before the old one is dropped; the old name also
                 // leaves the module environment's scope.
                 AddUnitToRepo(newUnit);
-                RemoveUnit(oldUnit);
+                if (_unitNameToUnit.TryGetValue(oldUnit.Name, out CompilationUnit? owner) &&
+                    owner.SourceFile == oldUnit.SourceFile)
+                {
+                    RemoveUnit(oldUnit);
+                }
+                else
+                {
+                    RemoveOverlapError(oldUnit.Name, oldUnit.SourceFile);
+                }
             }
         }
 
@@ -48,6 +56,10 @@ namespace ElreVio.STLanguage.SourceModel
                 unit.SourceFile == e.Unit.SourceFile)
             {
                 RemoveUnit((CompilationUnit)e.Unit);
+            }
+            else
+            {
+                RemoveOverlapError(e.Unit.Name, e.Unit.SourceFile);
             }
         }
 

@@ -137,6 +137,18 @@ END_FUNCTION";
         }
 
         [Fact]
+        public void ADuplicateThatIsRenamedOrRemovedLeavesTheOwnerAndNoClashError()
+        {
+            var module = Module(("lib.st", Add2), ("main.st", Main), ("twin.st", Add2), ("twin2.st", Add2));
+
+            module.UpdateUnit("twin.st", Add2.Replace("add2", "add4"));
+            module.RemoveUnit("twin2.st");
+
+            Assert.Empty(module.Errors);
+            Assert.Equal(170u, Simulate(module, "main.st", 1));
+        }
+
+        [Fact]
         public void SnippetsOfferVariablesCodeBlocksAndOtherFunctions()
         {
             var module = Module(("lib.st", Add2), ("main.st", Main));
