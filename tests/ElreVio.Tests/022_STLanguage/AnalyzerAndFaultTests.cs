@@ -27,6 +27,7 @@ namespace ElreVio.Tests.STLanguage
         [InlineData("IF a THEN f := 1; END_IF;", "The IF condition must be of type BOOL")]
         [InlineData("BEGIN END;", "A BEGIN...END block can only stand at the end of a program")]
         [InlineData("PROGRAM p " + G + G + "BEGIN END.", "Function g is already declared")]
+        [InlineData("PROGRAM p " + G + "FUNCTION G : UDINT VAR_INPUT b : UDINT; END_VAR G := b; END_FUNCTION BEGIN END.", "Function g is already declared")]
         [InlineData("f := 1; PROGRAM p BEGIN END.", "A program can only be declared at the top of a file")]
         [InlineData("REPEAT f := 1; UNTIL a END_REPEAT;", "The loop condition must be of type BOOL")]
         [InlineData("WHILE a DO f := 1; END_WHILE;", "The loop condition must be of type BOOL")]

@@ -16,7 +16,7 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
             var allFunctions = program.Children.OfType<FunctionStatement>();
             // Duplicate function names are reported here, since the environment builder silently
             // keeps one of them.
-            var allPairs = AnalizerHelper.SelectAllPairs(allFunctions).Where(p => p.Item1.Name == p.Item2.Name);
+            var allPairs = AnalizerHelper.SelectAllPairs(allFunctions).Where(p => string.Equals(p.Item1.Name, p.Item2.Name, System.StringComparison.OrdinalIgnoreCase));
 
             foreach (var pair in allPairs)
             {                                
