@@ -23,6 +23,8 @@ namespace ElreVio.Tests.STLanguage
         [InlineData("f := 1; " + G, "A function can only be declared at the top of a file or in a program")]
         [InlineData("FUNCTION f : ARRAY[0..1] OF UDINT VAR_INPUT a : UDINT; END_VAR END_FUNCTION", "Arrays are not supported in a function's signature")]
         [InlineData("VAR a : UDINT; END_VAR", "Variable a is already declared")]
+        [InlineData("VAR x : UDINT; X : UDINT; END_VAR", "Variable X is already declared")]
+        [InlineData("VAR F : UDINT; END_VAR", "A variable cannot have the name of its function")]
         [InlineData("FUNCTION f : UDINT f := 1; VAR_INPUT a : UDINT; END_VAR END_FUNCTION", "Statements cannot stand before declarations")]
         [InlineData("IF a THEN f := 1; END_IF;", "The IF condition must be of type BOOL")]
         [InlineData("BEGIN END;", "A BEGIN...END block can only stand at the end of a program")]

@@ -21,7 +21,7 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
             var allVars = localVars.Concat(inputVars).ToArray();
             // Every matching pair is reported at its second element, so three variables sharing
             // one name give three errors.
-            var allPairs = AnalizerHelper.SelectAllPairs(allVars).Where(p => p.Item1.Name == p.Item2.Name);
+            var allPairs = AnalizerHelper.SelectAllPairs(allVars).Where(p => string.Equals(p.Item1.Name, p.Item2.Name, System.StringComparison.OrdinalIgnoreCase));
 
             foreach (var pair in allPairs)
             {
@@ -30,9 +30,9 @@ namespace ElreVio.STLanguage.SyntaxTree.Analyzers
                 yield return new(pair.Item2, error, environment.SourceFile);
             }
 
-            // Names are compared with ordinal equality here, so a case difference from the
-            // function name passes.
-            foreach (var sameName in allVars.Where(v => v.Name == fs.Name))
+            // Names are compared ignoring case, as the environment does, so a case difference
+            // from the function name is reported too.
+            foreach (var sameName in allVars.Where(v => string.Equals(v.Name, fs.Name, System.StringComparison.OrdinalIgnoreCase)))
             {
                 yield return new(sameName.GeneralErrorPosition, Resources.ProgramError_CannotDeclareVariableWithFuncName, environment.SourceFile);
             }
