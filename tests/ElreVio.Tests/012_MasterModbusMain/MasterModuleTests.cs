@@ -235,6 +235,8 @@ namespace ElreVio.Tests.MasterModbusMain
 
             Assert.Equal("The register must be in the range 0..65534.", _window.Variable["RegisterCountSelectedIndex"]);
             Assert.Equal((VariableType.Float, 2), (Hosted("Variable 1").Type, Hosted("Variable 1").RegisterCount));
+            _window.Type("registerTextBox", "5");
+            Assert.Equal("", _window.Variable["Register"]);
         }
 
         [Fact]

@@ -46,7 +46,7 @@ namespace MasterModbus.Application.Variables
                 case 1 when variableType == VariableType.Long: return 65535;
                 case 1 when variableType == VariableType.Boolean: return 4095;
                 case 2: return 65534;
-                default: throw new NotSupportedException();
+                default: return variableType == VariableType.Float ? 65534u : variableType == VariableType.Boolean ? 4095u : 65535u;
             }
         }
     }
