@@ -309,10 +309,9 @@ internal sealed class ValidatorElementWidth : BasePropertyValidator
             throw new ArgumentException(Resources.String67);
         if (width > displayDescriptor.Width)
             throw new ArgumentException(Resources.OutOfCanvas);
-        // Unsigned arithmetic: when width + X is not above the display width this wraps to a large
-        // value, so the shift fires for any position where width + X differs from the display
-        // width. For example, width 8, X 10 and display 16 give offset 2, so X becomes 8.
-        var offset = width - displayDescriptor.Width + coordinateX;
+        // Signed arithmetic: the shift fires only when width + X is above the display width. For
+        // example, width 8, X 10 and display 16 give offset 2, so X becomes 8.
+        var offset = (long)width - (long)displayDescriptor.Width + (long)coordinateX;
         if (offset <= 0)
             return;
         var property = parent.GetProperty("CoordinateX");
