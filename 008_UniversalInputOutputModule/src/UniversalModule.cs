@@ -143,12 +143,12 @@ namespace UniversalInputOutputModule
             catch (ArgumentException e)
             {
                 ((IShowingMessage) _host).ShowMessage(e.GetBaseException().Message, MessageBoxButtons.OK,
-                    NSystemImages.Exclamation, (IWin32Window) null, (IHyperLinkProcessor) null);
+                    NSystemImages.Exclamation, null, null);
             }
             catch (IOException e)
             {
                 ((IShowingMessage) _host).ShowMessage(e.GetBaseException().Message, MessageBoxButtons.OK,
-                    NSystemImages.Exclamation, (IWin32Window) null, (IHyperLinkProcessor) null);
+                    NSystemImages.Exclamation, null, null);
             }
             finally
             {
@@ -180,12 +180,12 @@ namespace UniversalInputOutputModule
             catch (ArgumentException e)
             {
                 ((IShowingMessage) _host).ShowMessage(e.GetBaseException().Message, MessageBoxButtons.OK,
-                    NSystemImages.Exclamation, (IWin32Window) null, (IHyperLinkProcessor) null);
+                    NSystemImages.Exclamation, null, null);
             }
             catch (IOException e)
             {
                 ((IShowingMessage) _host).ShowMessage(e.GetBaseException().Message, MessageBoxButtons.OK,
-                    NSystemImages.Exclamation, (IWin32Window) null, (IHyperLinkProcessor) null);
+                    NSystemImages.Exclamation, null, null);
             }
             finally
             {

@@ -36,7 +36,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       set
       {
         this._intersectedVariables = value;
-        this.OnPropertyChanged(nameof (IntersectedVariables), (string) null);
+        this.OnPropertyChanged(nameof (IntersectedVariables), null);
       }
     }
 
@@ -50,7 +50,7 @@ namespace ElreVio.InterfaceRs485.Presenters
         VariableViewModelOfTable viewModelOfTable = value ?? VariableViewModelOfTable.Empty;
         this._selectedVariableOfTable = viewModelOfTable;
         this._variableSettingsPresenter.ViewModelOfTable = viewModelOfTable;
-        this.OnPropertyChanged(nameof (SelectedVariableOfTable), (string) null);
+        this.OnPropertyChanged(nameof (SelectedVariableOfTable), null);
       }
     }
 
@@ -60,7 +60,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       set
       {
         this._variableSettingsPresenter.ViewModel = value;
-        this.OnPropertyChanged(nameof (SelectedVariableViewModel), (string) null);
+        this.OnPropertyChanged(nameof (SelectedVariableViewModel), null);
       }
     }
 
@@ -91,7 +91,7 @@ namespace ElreVio.InterfaceRs485.Presenters
 
     internal void RefreshIntersectedVariables()
     {
-      this.OnPropertyChanged(nameof (IntersectedVariables), (string) null);
+      this.OnPropertyChanged(nameof (IntersectedVariables), null);
     }
 
     private void OnDeviceModelVariableRemoved(object sender, Owen.General.ActionEventArgs<IRs485VariableInfo> e)

@@ -58,7 +58,7 @@ namespace ElreVio.InterfaceRs485.Presenters
         if (this.Validate((object) value, nameof (Register)))
           this._variableModel.Register = value;
         this._register = value;
-        this.OnPropertyChanged(nameof (Register), (string) null);
+        this.OnPropertyChanged(nameof (Register), null);
       }
     }
 
@@ -104,12 +104,12 @@ namespace ElreVio.InterfaceRs485.Presenters
     /// Shared placeholder with the -1 type and no device, used by reference comparison to mean
     /// "nothing selected"; it must not be edited.
     /// </summary>
-    internal static VariableViewModel Empty { get; } = new VariableViewModel(new Rs485VariableModel((VariableType) (-1), (BaseRs485DeviceModel) null)
+    internal static VariableViewModel Empty { get; } = new VariableViewModel(new Rs485VariableModel((VariableType) (-1), null)
     {
       Name = string.Empty,
       Comment = string.Empty,
       ReadFunction = Rs485ReadFunction.NoFunction,
       WriteFunction = Rs485WriteFunction.NoFunction
-    }, (IServiceProvider) null);
+    }, null);
   }
 }

@@ -29,7 +29,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       internal set
       {
         this._name = value;
-        this.OnPropertyChanged(nameof (Name), (string) null);
+        this.OnPropertyChanged(nameof (Name), null);
       }
     }
 
@@ -42,7 +42,7 @@ namespace ElreVio.InterfaceRs485.Presenters
         if (this._variableType == value)
           return;
         this._variableType = value;
-        this.OnPropertyChanged(nameof (TypeVariable), (string) null);
+        this.OnPropertyChanged(nameof (TypeVariable), null);
       }
     }
 
@@ -54,7 +54,7 @@ namespace ElreVio.InterfaceRs485.Presenters
         if (this._register == value)
           return;
         this._register = value;
-        this.OnPropertyChanged(nameof (Register), (string) null);
+        this.OnPropertyChanged(nameof (Register), null);
       }
     }
 
@@ -64,7 +64,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       internal set
       {
         this._comment = value;
-        this.OnPropertyChanged(nameof (Comment), (string) null);
+        this.OnPropertyChanged(nameof (Comment), null);
       }
     }
 
