@@ -32,7 +32,7 @@ internal class ActionsCollectionFormatter : IObjectFormatter<IEnumerable<IGraphi
 
         // Picks action groups out of control property values; properties holding anything else are
         // skipped by OfType.
-        var actions = screens.SelectMany(s => s.InteractiveElements).SelectMany(c => c.Properties).Select(p => (object)p.Value).OfType<IActionGroup>();
+        var actions = screens.SelectMany(s => s.InteractiveElements).SelectMany(c => c.Properties).Select(p => p.Value).OfType<IActionGroup>();
 
         FormatObject actionsFormatted = _actionsFormatter.MakeFormattedObject(actions);
 

@@ -26,7 +26,7 @@ namespace ElreVio.BinaryVisualizationFormat.Formatters
             OwenFormatTreePacker.FormatAttribute buttonIdAttribute = new OwenFormatTreePacker.FormatAttribute(
                 _visualizationTypesRepository.GetAttributeTypeId(realButton.Name, "Id"),
                 AttributeFormatter.ValueTypeAndAttributeToSingleByte(1, AttributeFormatter.GetValueTypeBinary(typeof(byte))),
-                new byte[] { (byte)((IDeviceButton)realButton).IdOnDevice });
+                new byte[] { (byte)realButton.IdOnDevice });
 
             // Index 0 puts the on-device id ahead of every attribute taken from the button's
             // properties.

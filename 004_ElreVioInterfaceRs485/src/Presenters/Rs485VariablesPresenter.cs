@@ -125,7 +125,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       IRs485VariableInfo variableModel = viewModelOfTable.VariableModel;
       // A row without a model maps to the Empty view model; a model of another type becomes null
       // in the cast, and the constructor then throws.
-      return variableModel != null ? new VariableViewModel(variableModel as Rs485VariableModel, (IServiceProvider) this._devicePresenter) : VariableViewModel.Empty;
+      return variableModel != null ? new VariableViewModel(variableModel as Rs485VariableModel, this._devicePresenter) : VariableViewModel.Empty;
     }
 
     internal void AddNewVariable()

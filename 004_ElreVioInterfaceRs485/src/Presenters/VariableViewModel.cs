@@ -31,7 +31,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get => this._dataType;
       set
       {
-        if (this.Validate((object) value, nameof (DataType)))
+        if (this.Validate(value, nameof (DataType)))
           this._variableModel.Type = value;
         this._dataType = value;
       }
@@ -43,7 +43,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get => this._name;
       set
       {
-        if (this.Validate((object) value, nameof (Name)))
+        if (this.Validate(value, nameof (Name)))
           this._variableModel.Name = value;
         this._name = value;
       }
@@ -55,7 +55,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get => this._register;
       set
       {
-        if (this.Validate((object) value, nameof (Register)))
+        if (this.Validate(value, nameof (Register)))
           this._variableModel.Register = value;
         this._register = value;
         this.OnPropertyChanged(nameof (Register), null);
@@ -68,7 +68,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get => this._bit;
       set
       {
-        if (this.Validate((object) value, nameof (Bit)))
+        if (this.Validate(value, nameof (Bit)))
           this._variableModel.Bit = value;
         this._bit = value;
       }

@@ -20,7 +20,7 @@ namespace ElreVio.LibraryGraphDisplay.WpfExtensions
 
         public object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { SetValue(SelectedItemProperty, value); }
         }
 

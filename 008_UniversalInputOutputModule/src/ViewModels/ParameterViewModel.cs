@@ -69,8 +69,8 @@ namespace UniversalInputOutputModule.ViewModels
                         ? (!flag1
                             ? string.Format(Resources.String2, value)
                             : Resources.ValueCannotBeEmpty)
-                        : string.Format(Resources.FieldValueRangeBold, (object)this._model.ParameterDescriptor.MinValue,
-                            (object)this._model.ParameterDescriptor.MaxValue);
+                        : string.Format(Resources.FieldValueRangeBold, this._model.ParameterDescriptor.MinValue,
+                            this._model.ParameterDescriptor.MaxValue);
 
                     // The grid's DataError handler displays this message, so the text is meant for
                     // the user.
