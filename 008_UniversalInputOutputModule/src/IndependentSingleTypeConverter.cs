@@ -15,12 +15,12 @@ namespace UniversalInputOutputModule
         {
             // Both comma and dot are accepted as the decimal separator, so "1,5" and "1.5" both
             // parse to 1.5 regardless of the user's locale.
-            var vzn = value != null ? value.ToString().Replace(',', '.') : null;
+            var invariantText = value != null ? value.ToString().Replace(',', '.') : null;
             // The incoming culture is ignored and the invariant culture used, which only
             // understands the dot.
             return base.ConvertFrom(context,
                 CultureInfo.InvariantCulture,
-                vzn);
+                invariantText);
         }
     }
 }

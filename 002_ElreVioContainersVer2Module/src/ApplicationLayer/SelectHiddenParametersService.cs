@@ -72,9 +72,9 @@ namespace ElreVio.ContainersVer2Module.ApplicationLayer
                 // of kind "PARAM", compared case-insensitively. For example, index 3 with links
                 // (DATA, PARAM) stays visible, while index 5 with only DATA is hidden.
                 var hiddenParametersNodeIndexes = containerGroup
-                    .Select(group => (group.Item2.Item2, group.Item2.Item1))
+                    .Select(containerLink => (containerLink.Item2.Item2, containerLink.Item2.Item1))
                     .GroupBy(result => result.Item1)
-                    .Where(group1 => !group1.Any(item1 => string.Equals(item1.Item2, "PARAM", StringComparison.InvariantCultureIgnoreCase)))
+                    .Where(indexGroup => !indexGroup.Any(link => string.Equals(link.Item2, "PARAM", StringComparison.InvariantCultureIgnoreCase)))
                     .Select(group => group.Key);
 
                 // Container names are lower-cased before storing, so lookups must use the same

@@ -83,9 +83,9 @@ namespace ElreVio.InterfaceRs485.Views
 
 			// The provider shows the presenter's validation errors beside the bound controls,
 			// provided the presenter reports them through IDataErrorInfo.
-			ErrorProvider errorProvider12 = new ErrorProvider(this);
-			errorProvider12.Icon = Resources.warning_2099;
-			errorProvider12.DataSource = bs;
+			ErrorProvider errorProvider = new ErrorProvider(this);
+			errorProvider.Icon = Resources.warning_2099;
+			errorProvider.DataSource = bs;
 			
 			// The handlers capture the presenter and are never detached. They live as long as the
 			// buttons do.

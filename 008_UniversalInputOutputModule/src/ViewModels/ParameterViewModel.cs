@@ -62,11 +62,11 @@ namespace UniversalInputOutputModule.ViewModels
                     // Picks the error text. With both bounds present the range message is shown;
                     // otherwise an empty-value message or a value-specific message is shown,
                     // depending on the input.
-                    bool flag = string.IsNullOrEmpty(this._model.ParameterDescriptor.MinValue)
-                                || string.IsNullOrEmpty(this._model.ParameterDescriptor.MaxValue);
-                    bool flag1 = value == null || string.IsNullOrWhiteSpace(value.ToString());
-                    string text = flag
-                        ? (!flag1
+                    bool hasNoRange = string.IsNullOrEmpty(this._model.ParameterDescriptor.MinValue)
+                                      || string.IsNullOrEmpty(this._model.ParameterDescriptor.MaxValue);
+                    bool isValueEmpty = value == null || string.IsNullOrWhiteSpace(value.ToString());
+                    string message = hasNoRange
+                        ? (!isValueEmpty
                             ? string.Format(Resources.String2, value)
                             : Resources.ValueCannotBeEmpty)
                         : string.Format(Resources.FieldValueRangeBold, this._model.ParameterDescriptor.MinValue,
@@ -74,7 +74,7 @@ namespace UniversalInputOutputModule.ViewModels
 
                     // The grid's DataError handler displays this message, so the text is meant for
                     // the user.
-                    throw new InvalidOperationException(text);
+                    throw new InvalidOperationException(message);
                 }
                 // An unchanged value neither triggers range checks nor raises PropertyChanged,
                 // which also avoids re-running the table's filter.

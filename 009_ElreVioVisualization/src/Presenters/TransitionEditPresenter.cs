@@ -130,17 +130,17 @@ internal sealed class TransitionEditPresenter :
     {
         // A variable target that is the empty descriptor is stored as ScreenDevice.Empty, so an
         // unset variable means no jump.
-        var num = _isVariableScreen
+        var targetScreen = _isVariableScreen
             ? (_variableScreenNumber != _host.EmptyVariableDescriptor
                 ? (object)_variableScreenNumber
                 : ScreenDevice.Empty)
             : _screenDevice;
-        var isScreenChanged = !(_propertyValue.NumberScreen.Value == num);
-        _propertyValue.NumberScreen.Value = num;
+        var isScreenChanged = !(_propertyValue.NumberScreen.Value == targetScreen);
+        _propertyValue.NumberScreen.Value = targetScreen;
 
         // With no target screen the condition is reset to the empty descriptor, whatever trigger
         // was chosen.
-        var condition = num != ScreenDevice.Empty
+        var condition = targetScreen != ScreenDevice.Empty
             ? IsVariableEvents
                 ? (object)(_variableCondition ?? _host.EmptyVariableDescriptor)
                 : _buttonEvent

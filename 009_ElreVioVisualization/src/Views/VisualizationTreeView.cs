@@ -58,13 +58,13 @@ namespace ElreVio.Visualization.Views
 		{
 			// The count is taken before the base handler so a deselection can be detected
 			// afterwards.
-			int num = base.SelectedNodes.Length;
+			int selectedCountBefore = base.SelectedNodes.Length;
 			base.OnMouseDown(e);
 			if (Control.ModifierKeys == Keys.Control || Control.ModifierKeys == Keys.Shift)
 			{
 				// Ctrl or Shift clicks that remove nodes from the selection are reported as a
 				// selection change here, since the base handler does not report them.
-				if (base.SelectedNodes.Length < num)
+				if (base.SelectedNodes.Length < selectedCountBefore)
 				{
 					this.RaiseItemNotify(new NLightUIItemNotifyData(null, ELightUINotifyData.SelectionChanged));
 				}

@@ -168,17 +168,17 @@ namespace ElreVio.Visualization.Infrastructure.Adapters.Series200
                 // Hovering elements are left out of the compiled screen.
                 var elements = document.GetControlElements().OfType<ControlElement>().Where(item => !item.IsHoveringElement);
                 
-                foreach (ControlElement element1 in elements)
+                foreach (ControlElement controlElement in elements)
                 {
                     try
                     {
-                        properties.AddRange(element1.GetVisualObject(buildFacade));
+                        properties.AddRange(controlElement.GetVisualObject(buildFacade));
                     }
                     catch (ApiException)
                     {
                         // Rethrown with the element's path from its screen, so the error names
                         // which control failed.
-                        throw new ApiException(element1.GetPathFromScreenDevice(screen));
+                        throw new ApiException(controlElement.GetPathFromScreenDevice(screen));
                     }
                 }
 
