@@ -56,10 +56,10 @@ namespace ElreVio.Visualization
             for (int index = 0; index < elementLength && index < sb.Length; index++)
             {
                 new NTextPrimitive(sb[index].ToString(CultureInfo.InvariantCulture),
-                                                    elementLocation.X + index * 40,
+                                                    elementLocation.X + index * BaseElement.SymbolWidth,
                                                     elementLocation.Y,
-                                                    40,
-                                                    60).CreateShape().Compose(_element);
+                                                    BaseElement.SymbolWidth,
+                                                    BaseElement.SymbolHeight).CreateShape().Compose(_element);
             }
         }
 

@@ -33,10 +33,10 @@ namespace ElreVio.Visualization
             for (int index = 0; index < text.Length && index < elementLength; index++)
             {
                 new NTextPrimitive(text[index].ToString(CultureInfo.InvariantCulture),
-                                    elementLocation.X + index * 40,
+                                    elementLocation.X + index * BaseElement.SymbolWidth,
                                     elementLocation.Y,
-                                    40,
-                                    60).CreateShape().Compose(_element);
+                                    BaseElement.SymbolWidth,
+                                    BaseElement.SymbolHeight).CreateShape().Compose(_element);
             }
         }
 

@@ -234,7 +234,7 @@ namespace ElreVio.Visualization
             };
 
             //цикл инициализации линий.
-            NSizeF cellSize = new NSizeF(40f, 60f);
+            NSizeF cellSize = new NSizeF(Constants.WidthSymbol, Constants.HeightSymbol);
             int currentRow = 0;
             // Rows are 60 px tall with a 5 px gap, so the pitch is 65 px starting at y = 5; a row
             // is created only if it fits fully. For Height 330: rows at 5, 70, 135, 200, 265
@@ -438,7 +438,7 @@ namespace ElreVio.Visualization
         
         internal void InsertLine(SymbolsLineGrid currentLine, bool isDown)
         {
-            NSizeF cellSize = new NSizeF(40f, 60f);
+            NSizeF cellSize = new NSizeF(Constants.WidthSymbol, Constants.HeightSymbol);
             int index = _lines.IndexOf(currentLine);
             NPointF point = currentLine.Cells[0].Rect.Location;
             var modified = (ModifiedService)GetServiceOfType(typeof(ModifiedService));

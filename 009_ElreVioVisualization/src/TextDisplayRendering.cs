@@ -60,8 +60,8 @@ namespace ElreVio.Visualization
             {
                 path.StartFigure();
                 path.AddLine(0, 0, size.Width, 0);
-                path.AddLine(size.Width, 0, size.Width, 60);
-                path.AddLine(size.Width, 60, 0, 60);
+                path.AddLine(size.Width, 0, size.Width, BaseElement.SymbolHeight);
+                path.AddLine(size.Width, BaseElement.SymbolHeight, 0, BaseElement.SymbolHeight);
                 path.CloseFigure();
                 using (NCustomPath startCursorPath = new NCustomPath(path, PathType.Open)
                 {
