@@ -52,7 +52,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get
       {
         IVariableDescriptor statusVariableDescriptor = this._viewModel.Model.RwStatusVariableDescriptor;
-        return (object) statusVariableDescriptor == null ? Resources.EmptyVariable : ((object) statusVariableDescriptor).ToString();
+        return statusVariableDescriptor == null ? Resources.EmptyVariable : statusVariableDescriptor.ToString();
       }
     }
 
@@ -61,7 +61,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get
       {
         IVariableDescriptor writingVariableDescriptor = this._viewModel.Model.StartWritingVariableDescriptor;
-        return (object) writingVariableDescriptor == null ? Resources.EmptyVariable : ((object) writingVariableDescriptor).ToString();
+        return writingVariableDescriptor == null ? Resources.EmptyVariable : writingVariableDescriptor.ToString();
       }
     }
 
@@ -70,7 +70,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get
       {
         IVariableDescriptor readingVariableDescriptor = this._viewModel.Model.StartReadingVariableDescriptor;
-        return (object) readingVariableDescriptor == null ? Resources.EmptyVariable : ((object) readingVariableDescriptor).ToString();
+        return readingVariableDescriptor == null ? Resources.EmptyVariable : readingVariableDescriptor.ToString();
       }
     }
 
@@ -88,7 +88,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       get
       {
         int count = this._viewModel.Model.GetRegisterCount();
-        return this.GetRegisterCountValues().ToList<int>().FindIndex((Predicate<int>) (item => item == count));
+        return this.GetRegisterCountValues().ToList<int>().FindIndex(item => item == count);
       }
       set
       {
@@ -111,7 +111,7 @@ namespace ElreVio.InterfaceRs485.Presenters
           this._viewModel.Model.Comment = value;
           this.ViewModelOfTable.Comment = this._viewModel.Model.Comment;
         }
-        this.OnPropertyChanged(nameof (Comment), (string) null);
+        this.OnPropertyChanged(nameof (Comment), null);
       }
     }
 
@@ -190,7 +190,7 @@ namespace ElreVio.InterfaceRs485.Presenters
     public int WriteFunctionsSelectedIndex
     {
       // Returns -1 if the model's function is not in the list for the current type.
-      get => this.WriteFunctions.FindIndex((Predicate<Rs485WriteFunction>) (item => item == this._viewModel.Model.WriteFunction));
+      get => this.WriteFunctions.FindIndex(item => item == this._viewModel.Model.WriteFunction);
       set
       {
         Rs485WriteFunction writeFunctionFromIndex = this.GetWriteFunctionFromIndex(value);
@@ -209,7 +209,7 @@ namespace ElreVio.InterfaceRs485.Presenters
 
     public int ReadFunctionsSelectedIndex
     {
-      get => this.ReadFunctions.FindIndex((Predicate<Rs485ReadFunction>) (item => this._viewModel.Model.ReadFunction == item));
+      get => this.ReadFunctions.FindIndex(item => this._viewModel.Model.ReadFunction == item);
       set
       {
         // Out-of-range indexes are clamped by GetReadFunctionFromIndex instead of throwing.
@@ -227,7 +227,7 @@ namespace ElreVio.InterfaceRs485.Presenters
 
     public int TypeVariableSelectedIndex
     {
-      get => this._typeVariableValues.Keys.ToList<VariableType>().FindIndex((Predicate<VariableType>) (item => item == this._viewModel.DataType));
+      get => this._typeVariableValues.Keys.ToList<VariableType>().FindIndex(item => item == this._viewModel.DataType);
       set
       {
         // Ignored while nothing is selected so the Empty placeholder keeps its type.
@@ -256,7 +256,7 @@ namespace ElreVio.InterfaceRs485.Presenters
           if (this[nameof (Bit)] != null && index != VariableType.TYPE_BOOL)
           {
             this._viewModel.Bit = model.Bit;
-            this.SetPropertyError(nameof (Bit), (string) null);
+            this.SetPropertyError(nameof (Bit), null);
           }
           // A type change always resets both functions to the entry at index 1 of the new lists,
           // or to the last entry if the list is shorter.
@@ -264,7 +264,7 @@ namespace ElreVio.InterfaceRs485.Presenters
           model.WriteFunction = this.GetWriteFunctionFromIndex(1);
           this.FireTypeChanged();
           this.FireAddressChanged();
-          this.OnPropertyChanged("TypeVariableSelectedIndex", (string) null);
+          this.OnPropertyChanged("TypeVariableSelectedIndex", null);
         }
       }
     }
@@ -332,7 +332,7 @@ namespace ElreVio.InterfaceRs485.Presenters
     /// </summary>
     internal IEnumerable<int> GetRegisterCountValues()
     {
-      return (IEnumerable<int>) new int[2]{ 1, 2 };
+      return new int[2]{ 1, 2 };
     }
 
     private void OnWriteFunctionChanged()
@@ -406,7 +406,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       EventHandler<EventArgs> addressChanged = this.AddressChanged;
       if (addressChanged == null)
         return;
-      addressChanged((object) this, EventArgs.Empty);
+      addressChanged(this, EventArgs.Empty);
     }
 
     private void FireTypeChanged()
@@ -414,7 +414,7 @@ namespace ElreVio.InterfaceRs485.Presenters
       EventHandler typeChanged = this.TypeChanged;
       if (typeChanged == null)
         return;
-      typeChanged((object) this, EventArgs.Empty);
+      typeChanged(this, EventArgs.Empty);
     }
 
     /// <summary>
