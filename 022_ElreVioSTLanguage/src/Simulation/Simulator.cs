@@ -375,7 +375,7 @@ namespace ElreVio.STLanguage.Simulation
 
             var arraySize = VariableAttribute.GetArraySize(packedArrayDimensionsInInstruction);
 
-            var effectiveBegin = (ushort) (offset);
+            var effectiveBegin = offset;
             var effectiveEnd = offset + arraySize - 1;
 
             if ((effectiveBegin + index) < 2 || index > effectiveEnd)

@@ -59,10 +59,9 @@ internal sealed class ScreenCopyPasteService : IScreenCopyPasteService
     public void Copy(IEnumerable<ControlElement> controlElements)
     {
         var elements = controlElements.ToList();
-        // Only property values that are variable descriptors are collected; the cast to object
-        // lets OfType filter values of any type.
+        // Only property values that are variable descriptors are collected.
         var variables = elements.SelectMany(item => (from prop in item.GetElementProperties()
-                                                     select (object)prop.Value).OfType<IVariableDescriptor>())
+                                                     select prop.Value).OfType<IVariableDescriptor>())
                                 .Distinct();
 
         _clipboardTool.SetData(new ScreenDrawingDataObject(elements, variables));
