@@ -370,7 +370,7 @@ namespace ElreVio.Visualization
         {
             // There are 40 width units per character, rounded half up and never below 1. Width 100
             // gives 2.5 + 0.5, so 3. Width 10 gives 0.75, which truncates to 0 and is raised to 1.
-            int new_length = (int)(newBounds.Width / 40 + 0.5f);
+            int new_length = (int)(newBounds.Width / SymbolWidth + 0.5f);
             new_length = Math.Max(new_length, 1);
             GetProperty(PropertyLength).Value = Math.Max(1, new_length);
         }
@@ -438,7 +438,7 @@ namespace ElreVio.Visualization
             _countSymbols = count;
             // Each character is 40 wide and the element is 60 high. 3 characters give 120 x 60,
             // matching the 40-unit step in SetSymbolCountFromBounds.
-            _desireSize = new NSizeF(40 * _countSymbols, 60);
+            _desireSize = new NSizeF(SymbolWidth * _countSymbols, SymbolHeight);
         }
 
         /// <summary>
