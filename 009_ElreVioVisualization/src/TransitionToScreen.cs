@@ -320,10 +320,10 @@ public sealed class TransitionToScreen : ICloneable, IVariableDescriptorContaine
     /// </summary>
     public IEnumerable<IVariableDescriptor> GetVariableDescriptors()
     {
-        if (_numberScreen.Value is IVariableDescriptor variableDescriptor1)
-            yield return variableDescriptor1;
-        if (_condition.Value is IVariableDescriptor variableDescriptor2)
-            yield return variableDescriptor2;
+        if (_numberScreen.Value is IVariableDescriptor screenNumberVariable)
+            yield return screenNumberVariable;
+        if (_condition.Value is IVariableDescriptor conditionVariable)
+            yield return conditionVariable;
     }
 
     public void SetVariableDescriptor(string propertyName, IVariableDescriptor variableDescriptor)

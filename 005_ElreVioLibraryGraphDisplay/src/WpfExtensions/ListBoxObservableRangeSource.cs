@@ -26,10 +26,10 @@ namespace ElreVio.LibraryGraphDisplay.WpfExtensions
         {
             ListBoxObservableRangeSource behavior = (ListBoxObservableRangeSource)d;
             if (e.OldValue is INotifyCollectionChanged oldNotifier) oldNotifier.CollectionChanged -= behavior._collectionChangedHandler;
-            behavior._collectionChangedHandler = ot;
+            behavior._collectionChangedHandler = OnItemsSourceCollectionChanged;
             if (e.NewValue is INotifyCollectionChanged newNotifier) newNotifier.CollectionChanged += behavior._collectionChangedHandler;
 
-            void ot(object sender, NotifyCollectionChangedEventArgs e)
+            void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
             {
                 ListBox listBox = ((ListBoxObservableRangeSource)d).AssociatedObject;
 
