@@ -1,6 +1,7 @@
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using ElreVio.Visualization.Infrastructure.Details.Serialization;
 using Owen.ExternalInterfaces;
 
 namespace ElreVio.Visualization
@@ -24,7 +25,7 @@ namespace ElreVio.Visualization
             {
                 try
                 {
-                    return new BinaryFormatter().Deserialize(stream) as ScreenDrawingDocument;
+                    return new BinaryFormatter { Binder = new SymbolsSerializationBinder() }.Deserialize(stream) as ScreenDrawingDocument;
                 }
                 catch (SerializationException)
                 {

@@ -79,6 +79,25 @@ namespace ElreVio.Tests.Visualization
             SaveAndOpen(".evpj");
         }
 
+        [Serializable]
+        private sealed class NotScreensData
+        {
+            internal static bool Made;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void OnDeserialized(System.Runtime.Serialization.StreamingContext context) => Made = true;
+        }
+
+        [Fact]
+        public void OpenedFromBinary_DataOfAnotherTypeIsRefusedBeforeItIsMade()
+        {
+            var stream = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, new NotScreensData());
+
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => Screens.Module.Deserialize(stream.ToArray()));
+            Assert.False(NotScreensData.Made);
+        }
+
         [Fact]
         public void Undo_AfterADropAndAPropertyEdit_UndoesTheEditOnly()
         {

@@ -14,7 +14,7 @@ namespace ElreVio.Visualization.Infrastructure.Details.Serialization
 
         public void Handle(DeserializeCommand command)
         {
-            var formatter = new BinaryFormatter();
+            var formatter = new BinaryFormatter { Binder = new SymbolsSerializationBinder() };
             using var ms = new MemoryStream(command.SerializedData);
             if (formatter.Deserialize(ms) is BaseSerializationService serializationVersion)
             {
