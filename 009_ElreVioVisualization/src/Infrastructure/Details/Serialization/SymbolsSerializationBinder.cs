@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Nevron.Diagram;
-using Nevron.GraphicsCore;
-using Owen.General;
 using Owen.ProgrammableRelay;
 
 namespace ElreVio.Visualization.Infrastructure.Details.Serialization
@@ -19,7 +17,7 @@ namespace ElreVio.Visualization.Infrastructure.Details.Serialization
     internal sealed class SymbolsSerializationBinder : SerializationBinder
     {
         private static readonly HashSet<Assembly> DataAssemblies = new HashSet<Assembly>(
-            new[] { typeof(ScreenDevice), typeof(SerializationSection), typeof(VariableType), typeof(NDrawingDocument), typeof(NStrokeStyle) }
+            new[] { typeof(ScreenDevice), typeof(VariableType), typeof(NDrawingDocument) }
                 .Select(type => type.Assembly));
 
         private static readonly HashSet<Type> FrameworkTypes = new HashSet<Type>
